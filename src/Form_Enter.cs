@@ -1,0 +1,159 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+using System.Windows.Automation;
+using System.Windows.Threading;
+using System.Windows.Controls.Primitives;
+using System.Windows.Markup;
+
+using Button = System.Windows.Controls.Button;
+
+
+using System.Speech.Recognition; //uses .Net 3.5
+
+using DebugStuff;
+using MyBase__Namespace;
+using TMA_Windows;
+using TMA_Cloud;
+
+  namespace FenvaTra {
+
+    public partial class MyForms
+     { public partial class Form_Enter : MyFormType
+       {private static MyForms.Form_Enter ___inst = null;
+
+        /// <summary>
+        /// Every field is static. All state belongs to the single instance made by makeInstance and
+        /// lasts from one use of the dialog to the next.
+        /// </summary>
+        private static String     __xml_str__ = "";
+
+
+        public static MyForms.MyControl_Button _myHamburgerBut;
+               private static MyForms.MyControl_Label  _myPostfix_Lbl;
+
+               private static MyForms.MyControl_Label  _myNewFileLbl;
+
+               private static MyForms.MyControl_Label  _myVerifyLbl;
+               private static MyForms.MyControl_Label  _myNewDirLbl;
+               private static MyForms.MyControl_Label  _myRenameLbl;
+               private static MyForms.MyControl_Label  _myToLbl;
+               private static MyForms.MyControl_Label  _myFromLbl;
+
+               private static MyForms.MyControl_Label  _myNameToRenameLbl;
+               private static MyForms.MyControl_Label  _myRowsCol_Lbl;
+               private static MyForms.MyControl_Label  _myRows_Lbl;
+
+         private static MyForms.MyControl_Label  _myDirPathLbl;
+         private static MyForms.MyControl_Label  _myRenamePathLbl;
+         private static MyForms.MyControl_Label  _myNamePathLbl;
+
+          private static MyForms.MyControl_Label  _myVerifyLbl1;
+          private static MyForms.MyControl_Label  _myVerifyLbl2;
+          private static MyForms.MyControl_Label  _myVerifyLbl3;
+          private static MyForms.MyControl_Label  _myVerifyLbl4;
+
+               private static MyForms.MyControl_Label _myDelAcctLbl;
+
+               private static MyForms.MyControl_Label  _myDelAcctLbl1;
+               private static MyForms.MyControl_Label  _myDelAcctLbl2;
+
+               private static MyForms.MyControl_Label  _myDelAcctLbl3;
+               private static MyForms.MyControl_Label  _myDelAcctLbl4;
+
+
+      private static MyForms.MyControl_Button  _myKeyboardBut;
+      private static MyForms.MyControl_Button  _myCancelBut;
+      private static MyForms.MyControl_Button  _myDelAcctBut;
+      private static MyForms.MyControl_Button   _myVerifyBut;
+      private static MyForms.MyControl_Button   _myNewDirBut;
+      private static MyForms.MyControl_Button   _myNewFileBut;
+      private static MyForms.MyControl_Button   _myRenameBut;
+      private static MyForms.MyControl_Button   _myCreateMatrix_But;
+
+      private static MyForms.MyControl_Panel    _myDelAcctPnl;
+      private static MyForms.MyControl_Panel    _myVerifyPnl;
+      private static MyForms.MyControl_Panel    _myNewDirPnl;
+
+      private static MyForms.MyControl_Panel    _myNewFilePnl;
+      private static MyForms.MyControl_Panel    _myRenamePnl;
+      private static MyForms.MyControl_Panel    _myRowsColsPnl;
+
+      private static MyForms.MyControl_Panel    _myDelAcctBorderPnl;
+      private static MyForms.MyControl_Panel    _myVerifyBorderPnl;
+      private static MyForms.MyControl_Panel    _myNewDirBorderPnl;
+      private static MyForms.MyControl_Panel    _myNewFileBorderPnl;
+      private static MyForms.MyControl_Panel    _myRenameBorderPnl;
+      private static MyForms.MyControl_Panel    _myRowsColsBorderPnl;
+
+      private static MyForms.MyControl_Panel    _myTooPnl;
+      private static MyForms.MyControl_Panel    _myFromPnl;
+
+      private static MyForms.MyControl_Panel    _myNonKeyboardPnlBrdr;
+      private static MyForms.MyControl_Panel    _myNonKeyboardPnl;
+
+      public static MyForms.MyControl_TextBox _myDelAcct_TB;
+             private static MyForms.MyControl_TextBox _myVerify_TB;
+             private static MyForms.MyControl_TextBox _myNewDir_TB;
+             private static MyForms.MyControl_TextBox _myNewFile_TB;
+             private static MyForms.MyControl_TextBox _myRename_TB;
+
+      private static MyForms.MyControl_TextBox _myRows_TB;
+      private static MyForms.MyControl_TextBox _myCols_TB;
+
+
+    public static Action myOkAction;
+    /// <summary>
+    /// The starting text of the file and directory name boxes, kept so later input can be compared
+    /// against it.
+    /// </summary>
+    private static string InitialTxtValue_file = "";
+
+    private static string InitialTxtValue_dir = "";
+
+     /// <summary>
+     /// Records which kind of entry the dialog is doing now. The dialog holds one set of panels and
+     /// switches between them.
+     /// </summary>
+     public static enterForm whichEnterForm = enterForm.NONE;
+
+     public static MyFormType callingForm;
+
+     private static MyFileInfo currentFI;
+     private static MyPageDiag PageToClose;
+     private static string theCodeFromServer = "";
+
+     /// <summary>
+     /// Callbacks run when the user confirms or cancels. Each one gets indent text and the calling
+     /// form.
+     /// </summary>
+     private static Func<string, MyFormType, bool> onGood;
+     private static Func<string, MyFormType, bool> onCancel;
+
+    
+     public static bool haveInstance() { return ___inst != null; }
+     /// <summary>
+     /// Builds the form only the first time it is called. Later calls keep the existing instance
+     /// and its state.
+     /// </summary>
+     public static void makeInstance(string indent)
+     { if(___inst == null)
+       { ___inst = new MyForms.Form_Enter();
+       StartBuildForm_Instance(indent, ___inst, true);
+        }
+     }
+
+
+     /// <summary>
+     /// Null until makeInstance has run. Check haveInstance before using it.
+     /// </summary>
+     public static MyForms.Form_Enter _this_{get {return  ___inst;}}
+
+
+      /// <summary>
+      /// Flags saying whether the rows or columns box has focus.
+      /// </summary>
+      public static bool rows_TB__focussed;
+      public static bool cols_TB__focussed;
+  } } }

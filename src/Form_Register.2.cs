@@ -1,0 +1,703 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DebugStuff;
+using XmlLib;
+using TMA_Cloud;
+using TMA_Cloud.CloudML;
+using StrTable = MyStringTable.StrTable;
+
+namespace FenvaTra
+{
+	public partial class MyForms
+	{
+		public partial class Form_Register : MyFormType
+		{
+			/// <summary>
+			/// The button shows a filled or empty checkbox next to the editor label. A touch flips
+			/// the contact's edit right through canEditCB.
+			/// </summary>
+			static public MyDiagButton MakeCanEditButton(string indent, bool canEdit, int height)
+			{
+				EntityPair ep = Entity.CheckboxEmpty;
+				if (canEdit) { ep = Entity.CheckboxFilled; }
+
+				int w = height * 6;
+				int h = height;
+
+				MyDiagButton mBut = new MyDiagButton
+																( indent
+																, new MyXml( ML.mrow( ML.mo(ep, "") +
+																											ML.mtext(Type__Editor, "")
+																										, "" ))
+																, "CanEditBut"
+																, null
+																, new MyTouches(canEditCB, MyButton.Button_Down)
+																);
+
+				// The button is docked right with no background, so it sits on the row's own
+				// color.
+				mBut.SetChildren_FontSize(indent, SysConst.kDef_RegisterList_FontSize);
+				mBut.setDocked_Right();
+
+				mBut._myBackgroundColor = null;
+
+				mBut.ButtonType = eDiagCheckBoxType.Editor;
+				return mBut;
+			}
+
+			/// <summary>
+			/// Marked rows are deleted one at a time from the active list. A failure is reported
+			/// per user, and the remaining users are still tried.
+			/// </summary>
+			static public void BT_Clk__User_DelBut(string indent)
+			{
+				if (!xCloud.isConnected_User()) {
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+				bool first = true;
+				
+				if (_myUser_List.my_ViewStk != null)
+				{
+					bool something_marked = false;
+					
+					MyForEach<MyBase> fe = new MyForEach<MyBase>(_myUser_List.my_ViewStk.ChildListToArray(), false);
+					while (fe.inRange)
+					{
+						if (fe.current is MyRowStk)
+						{
+							MyRowStk rStk = (MyRowStk)fe.current;
+							int idx = fe.currentIdx; 
+							// The row's position in the view stack is used as the index into
+							// myUserList_Data, so rows must stay in the same order as the data.
+							// The Count check skips rows that have no matching entry.
+							if (rStk.isMarked && (idx < myUserList_Data.Count) ) {
+								
+								string name = myUserList_Data.AtIndex(idx)._user_name;
+								MyDebug.DPrint($"{indent} Usr_ToDelete: {name}");
+
+								if (current_group_is_sharefile || MyFile_Group != null)
+								{
+									// The wait message is shown once, for the first marked user,
+									// and only when a LiveShare list or a files group is active.
+									if (first) {
+										_this_.TurnMsg_On(indent, "Please Wait", $"Deleting Users");
+										first = false;
+									}
+								}
+
+								if (current_group_is_sharefile)
+								{
+									something_marked = true;
+									bool ok;
+									string c_error;
+									ok = xCloud.Del_ShareContact(indent, name, "", out c_error);
+									MyDebug.DPrint($"{indent} failed");
+									if (!ok)
+									{
+										APP.SendMsgBox_OK(indent, "Failed to delete " + name, c_error, myDoNothing_OK);
+									}
+								}
+								else if (MyFile_Group != null)
+								{
+									something_marked = true;
+									bool ok;
+									string del_no_error;
+									ok = xCloud.Remove_UserFromGroup(indent, MyFile_Group, name, out del_no_error);
+									MyDebug.DPrint($"{indent} failed");
+									if (!ok)
+									{
+										APP.SendMsgBox_OK(indent, "Failed to delete " + name, del_no_error, myDoNothing_OK);
+									}
+								}
+							}
+						}
+						fe.next();
+					}
+	
+					// When no row is marked, the delete button acts as "delete all" and goes
+					// through that confirm dialog. Otherwise the list is reloaded so the deleted
+					// users disappear.
+					if (!something_marked)
+					{
+						BT_Clk__User_DeleteAllBut(indent);
+					}
+					else
+					{
+						BT_Clk__RldBut(indent);
+					}
+				}
+			}
+
+			static public void BT_Clk__syncUsersBut(string indent)
+			{
+				if (!xCloud.isConnected_User()) {
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+
+				// Both contact lists are fetched first. A null list means its fetch failed, and
+				// the sync stops before asking the user.
+				getContacts_Both(indent);
+				if (MyContacts_ShareFiles == null)
+				{
+					OpenMsgBox_OKBut(indent, new string[] { "LiveShare list had an error.", 
+																									"Cannot sync users for", MyCntx.Current_Login.UserName });
+					return;
+				}
+
+				if (MyContacts_FilesGrp == null)
+				{
+					OpenMsgBox_OKBut(indent, new string[] { "Files list had an error.", 
+																									"Cannot sync users for", MyCntx.Current_Login.UserName });
+					return;
+				}
+				string[] msg = new string[] {	"Combine " + MyContacts_ShareFiles.Count.ToString() +"  LiveShare contacts ",
+																			"    and " + MyContacts_FilesGrp.Count.ToString() +"  Files contacts: "};
+
+				// The counts shown come from the fetch just made. The merge runs only after OK,
+				// and the lists are then reloaded.
+				OpenMsgBox_OKBut_CancelBut(indent, msg, (string str) =>
+				{
+					onDoSync(indent);
+
+					// Queue up re-setup of the display lists
+					APP.addMyToDo(indent, APP.eToDo.eReloadLists);
+					return true;
+				});
+			}
+
+			static public void onDoSync(string indent)
+			{
+				MyDebug.DPrint($"{indent}Got OK");
+				
+				string del_no_error;
+				if (!xCloud.Sync_Contacts(indent, out del_no_error))
+				{
+					OpenMsgBox_OKBut(indent, "Delete of all users failed");
+				}
+			}
+
+			static public void setupWhichListButtons (string indent)
+			{
+				setTxt_Icons(indent, _myFilesBut, null, Entity.Contacts, "My Accounts");
+
+				_myShareFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
+				_myFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
+
+				// In files mode, the files tab is shown with a thick bottom border and the pressed
+				// color. The LiveShare tab is hidden with no border.
+				if (!current_group_is_sharefile)
+				{
+					_myShareFilesBut.setVisible(indent, false);
+					_myShareFilesBut.myVS.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
+					_myShareFilesBut.myVS._myBorderColor = transparentOr(SysConst.kDef_Connected_BackColor);
+					_myShareFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
+
+					_myFilesBut.setVisible(indent, true);
+					_myFilesBut.setBorder_Bottom(eBorderType.Thick);
+					_myFilesBut.myVS._myBorderColor = transparentOr(SysConst.kDef_Connected_BackColor);
+					_myFilesBut.myBackColor = SysConst.kDef_Button_Pressed_BackColor;
+				}
+				else
+				{
+					_myShareFilesBut.setVisible(indent, false);
+
+					_myShareFilesBut.setBorder_Bottom(eBorderType.Thick);
+					_myShareFilesBut.myBackColor = SysConst.kDef_Button_Pressed_BackColor;
+					_myShareFilesBut.myVS._myBorderColor = transparentOr(SysConst.kDef_Connected_BackColor);
+
+					_myFilesBut.setVisible(indent, false);
+					_myFilesBut.myVS.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
+					_myFilesBut.myVS._myBorderColor = transparentOr(SysConst.kDef_Connected_BackColor);
+					_myFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
+				}
+
+				// Font size is applied before the layout pass so the sizes are worked out with the
+				// new font.
+				_myShareFilesBut?.myVS?.SetChildren_FontSize(indent, SysConst.kRegister_CB_FontSize);
+				_myFilesBut?.myVS?.SetChildren_FontSize(indent, SysConst.kRegister_CB_FontSize);
+
+				_myShareFilesBut?.myVS?.CalcSizeLayout(indent, eDebug.Turn_Off, false, false, false, false, false);
+				_myFilesBut?.myVS?.CalcSizeLayout(indent, eDebug.Turn_Off, false, false, false, false, false);
+
+				_myShareFilesBut?.refreshMe_BM(indent);
+				_myFilesBut?.refreshMe_BM(indent);
+			}
+
+			static public void BT_Clk__FilesBut(string indent)
+			{
+				if (!xCloud.isConnected_User()) {
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+
+				// The flag must be set before setupWhichListButtons, which reads it to choose
+				// which tab looks pressed.
+				current_group_is_sharefile = false;
+				setupWhichListButtons(indent);
+				cldReload_UserList(indent);
+				_this_.TurnMsg_Off(indent);
+			}
+
+			static public void BT_Clk__ShareFilesBut(string indent)
+			{
+				if (!xCloud.isConnected_User()) {
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+
+				// The flag must be set before the buttons are restyled and the list reloaded,
+				// since both depend on it.
+				current_group_is_sharefile = true;
+				setupWhichListButtons(indent);
+				cldReload_UserList(indent);
+				_this_.TurnMsg_Off(indent);
+			}
+			static public void BT_Clk__User_DeleteAllBut(string indent)
+			{
+				if (!xCloud.isConnected_User()) {
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+
+				// A files group takes this branch only when LiveShare is not selected. If neither
+				// applies, no dialog is shown.
+				if (!current_group_is_sharefile && MyFile_Group != null)
+				{
+					string[] msg = new string[] { "Delete all " + myUserList_Data.Count +" users in: ", 
+																				MyFile_Group.dirName,
+																				"Note: This operation cannot be undone.",
+																				"No group data will be lost." };
+
+					OpenMsgBox_OKBut_CancelBut(indent, msg, (string str) =>
+					{
+						// The lambda reads MyFile_Group and current_group_is_sharefile when OK is
+						// pressed, not when the dialog opens. If the list is switched while the
+						// dialog is open, the delete acts on the newly selected list.
+						onDoDeleteAll(indent, MyFile_Group, current_group_is_sharefile);
+
+						// Queue up re-setup of the display lists
+						APP.addMyToDo(indent, APP.eToDo.eReloadLists);
+						return true;
+					});
+
+				}
+				else if (current_group_is_sharefile)
+				{
+					string[] msg = new string[] { "Delete all " + myUserList_Data.Count +" users in: ", 
+																				"LiveShare",
+																				"Note: This operation cannot be undone.",
+																				"No group data will be lost." };
+
+					OpenMsgBox_OKBut_CancelBut(indent, msg, (string str) =>
+					{
+						onDoDeleteAll(indent, MyFile_Group, current_group_is_sharefile);
+
+						// Queue up re-setup of the display lists
+						APP.addMyToDo(indent, APP.eToDo.eReloadLists);
+						return true;
+					});
+
+				}
+			}
+
+			static public void onDoDeleteAll(string indent, MyGroup del_group_users, bool group_is_sharefile)
+			{
+				MyDebug.DPrint($"{indent}Got OK");
+				if (group_is_sharefile)
+				{
+					string del_no_error;
+					if (!xCloud.Del_ShareContactAll(indent, out del_no_error))
+					{
+						OpenMsgBox_OKBut(indent, "Delete of all users failed");
+					}
+				}
+				else
+				{
+					string del_no_error;
+					// Users are deleted only when the passed group is still the current
+					// MyFile_Group. A null group or any other group does nothing.
+					if (del_group_users != null && (del_group_users == MyFile_Group))
+					{
+						if (!xCloud.Delete_AllGroupUsers(indent, del_group_users, out del_no_error))
+						{
+							OpenMsgBox_OKBut(indent, "Delete of all users failed");
+						}
+					}
+				}
+			}	
+			static public void refreshMiddle_Panel(string indent)
+			{
+				_myUser_ListPnl?.refreshMe_BM(indent);
+				_myUser_List?.refreshMe_BM(indent);
+
+				_myUser_DelAllBut?.refreshMe_BM(indent);
+
+				_myUser_SaveBut?.refreshMe_BM(indent);
+				_myPasteClipboard?.refreshMe_BM(indent);
+
+				_myEnableUserBut?.refreshMe_BM(indent);
+				_myRldBut?.refreshMe_BM(indent);
+			}
+			static public void BT_Clk__helpBut(string indent)
+			{
+				doHelpButton(indent, _this_.theType);
+			}
+
+			#region Clk_
+			static public void LV_Clk__newOU_list(string indent) { }
+			static public void PN_Clk__newOU_innerPnl(string indent) { }
+			static public void PN_Clk__newOU_Pnl(string indent) { }
+			static public void PN_Clk__newOU_resultPnl(string indent) { }
+			static public void PN_Clk__newOU_listPnl(string indent) { }
+			static public void TB_Chngd__Usr_UserTB(string indent) { }
+			#endregion Clk_
+
+			static public void processAllPlaceholders(string indent, MyControl_TextBox tb)
+			{
+				if (tb == _myUser_UserTB) {
+					tb.ProcPlcHolder_Focus(indent); } else { _myUser_UserTB?.ProcPlcHolder_Unfocus(indent); }
+			}
+
+			static public void TB_Foc__Usr_UserTB(string indent) {
+				processAllPlaceholders(indent, _myUser_UserTB);
+				MyControl_TextBox tb = _myUser_UserTB;
+				// The text box selected is the one inside the view stack, so keyboard input goes
+				// to it.
+				APP.setSelected_MyTextBox_only(indent, tb.getMyVS()?.GetChild_myTextBox());
+				_this_.clearListSelections(indent);
+				MyKeyboard.Keyboard_AutoOn(indent);
+			}
+
+			#region Clk_
+			static public void BT_Clk__connectedBut(string indent) { doConnectedButton(MyDebug.GetIndent(), _this_.theType); }
+			static public void PN_Clk__headerPnl(string indent) { _this_.clearListSelections(indent); }
+			static public void PN_Clk__contentPnl(string indent) { }
+			static public void PN_Clk__buttonPnl(string indent) { _this_.clearListSelections(indent); }
+			static public void PN_Clk__backPnl(string indent) { }
+			static public void PN_Clk__iconWait(string indent) { }
+			static public void PN_Clk__iconPanel(string indent) { doIconButton(); }
+			static public void BT_Clk__backBut(string indent) { doBackButton(indent, _this_.theType); }
+			static public void BT_Clk__nextBut(string indent) { doForwardButton(indent); }
+			static public void BT_Clk__hamburgerBut(string indent) { doHamburgerButton(indent, _this_.theType); }
+			static public void BT_Clk__openPickerBut(string indent) { doOpenFilePicker(_this_.theType); }
+			static public void BT_Clk__homeBut(string indent) { APP.addMyToDo(indent, APP.eToDo.eOpenHomePage, _this_.theType); }
+			static public void PN_Clk__mainPnl(string indent) { _this_.clearListSelections(indent); }
+			static public void PN_Clk__waitPnl(string indent) { }
+			static public void PN_Clk__msgIcon(string indent) { }
+			static public void PN_Clk__msgPnl(string indent) { }
+			static public void LV_Clk__Usr_List(string indent) {
+				// Without a hardware keyboard, a single click on the list is handled as a double
+				// click.
+				if (!APP.hasKeyboard) { _this_.Usr_List_DoubleClick(User_List()); }
+			}
+
+			#endregion Clk_
+
+			static public void BT_Clk__PasteBut(string indent)
+			{
+				if (!xCloud.isConnected_User())
+				{
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+				APP.addMyToDo(indent, APP.eToDo.eButton_Ctrl_V);
+			}
+
+			static public void BT_Clk__User_SaveBut(string indent)
+			{
+				if (!xCloud.isConnected_User())
+				{
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+				string name = _myUser_UserTB.myText;
+				// The exact name "TMA" keeps its case. Every other entry is lower-cased before it
+				// is checked.
+				if (!name.Equals("TMA")) {
+					name = name.ToLower();
+				}
+
+				MyCntx.SaveOrCreate_Context(indent, arySrc: "");
+
+				if (!APP.isValid(name))
+				{
+					MyDebug.DPrint($"{indent}{name} failed");
+					APP.SendMsgBox_OK(indent, "Failed to create ", "Missing or Invalid ", "User name entered", myDoNothing_OK);
+					return;
+				}
+
+				// Commas become spaces so a comma-separated list of addresses is split into
+				// separate words by ParseWords_toXml.
+				name = name.Replace(",", " ");
+				string c_error = "";
+				MyLinkedList<string> word_list;
+				
+				string strXML = DebugStuff.Global.ParseWords_toXml(indent, name, out word_list);
+				
+				if (xCloud.isConnected_User(xCloud.myClient_User))
+				{
+					// Clear the textbox for the next entry to be entered.
+					_myUser_UserTB.myText = "";
+										
+					if (!APP.isValid(word_list))
+					{
+						APP.SendMsgBox_OK(indent, "Failed to create ", "Missing or Invalid ", "User name(s) entered", myDoNothing_OK);
+						return;
+					}
+					else
+					{
+						// One bad address stops the whole batch before anything is added, so a
+						// partial batch is never registered.
+						foreach (string str in word_list)
+						{
+							if (!APP.isValidUserName(str))
+							{
+								OpenMsgBox_OKBut(indent, new string[] {"Invalid user name: ", str, 
+																												"User name must be an email address" });
+								return;
+							}
+						}
+					}
+
+					_this_.TurnMsg_On(indent, "Please Wait", $"Registering {word_list.Count} Users");
+
+					/// When the do stuff happens - TurnMsg_Off() is called too quickly.
+					APP.addMyToDo(indent, APP.eToDo.eSyncMethod, (string str) =>
+					{
+						/// Sync to have progress message
+						/// 
+						onDoAddUsersToGrp_sync(indent, word_list);
+						return (true);
+					});
+				}
+				else
+				{
+					MyDebug.DPrint($"{indent}  failed  !!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
+					MyDebug.DPrint($"{indent}{name} Not connected");
+					APP.SendMsgBox_OK(indent, "Failed to create " + name, "Not connected", c_error, myDoNothing_OK);
+				}
+			}
+
+			static public bool onDoAddUsersToGrp_sync(string indent, MyLinkedList<string> word_list)
+			{
+				int cnt = 0;
+				int existing = 0;
+
+				// Each address is tried once. A failed add is not retried, and only successes are
+				// counted in cnt.
+				foreach (string c in word_list)
+				{
+					if (current_group_is_sharefile)
+					{
+						/// ShareFile
+						///
+						string c_error;
+						bool account_exists;
+						if (xCloud.Add_ShareContact(indent, c, "", out c_error, out account_exists))
+						{
+							// account_exists counts addresses that already had an account. They
+							// still count as added.
+							if (account_exists)
+								existing++;
+
+							cnt++;
+						}
+					}
+					else
+					{
+						/// Files User
+						/// 
+						MyGroupContact new_user = 
+										new MyGroupContact( MyFile_Group.id, // c = the email address
+																				c, 
+																				0,
+																				"",
+																				false,    // can_edit,
+																				null, "");
+
+						string c_error;
+						bool account_exists;
+						if (xCloud.Add_FilesUserToGroup(indent, MyFile_Group, new_user, out c_error, out account_exists))
+						{							
+							// While the editor toggle is on, each new files user gets a queued
+							// edit-right change set to true. LiveShare contacts never get one.
+							if (enableButtonSet)
+							{
+								MyDebug.DPrint($"{indent}user:  {c}");
+								APP.addMyToDo (indent, APP.eToDo.eCanEditBut, c, null, true, MyFile_Group);
+							}
+
+							if (account_exists)
+								existing++;
+
+							cnt++;
+						}
+					}
+				}
+
+				// Check for error
+				if (cnt != word_list.Count) 
+				{
+					APP.SendMsgBox_OK(indent, "Unable to Register all", cnt.ToString() + " users added",  "from " + word_list.Count.ToString() + " users attempted", myDoNothing_OK);
+				}
+				else 
+				{
+					string msg_line1 = "";
+					string msg_line2 = "";
+					string msg_line3 = "";
+
+					if (existing != 0)
+					{
+						msg_line1 = existing.ToString() + " existing accounts";
+						// New accounts are the attempted total minus existing ones. For example, 5
+						// addresses with 2 existing gives 3 new.
+						msg_line2 = (word_list.Count - existing).ToString() + " new accounts created";
+					}
+				}
+
+				// The lists are reloaded in every case, so the partial successes also show.
+				APP.addMyToDo(indent, APP.eToDo.eReloadLists);
+				return (true);
+			}
+			static public bool my_ReLogin(string indent)
+			{
+				APP.m_Signin(null);
+				return true;
+			}
+
+			static public void BT_Clk__enableBut(string indent)
+			{
+				// The toggle only affects users added later. Existing users keep their edit right.
+				enableButtonSet = !enableButtonSet;
+
+				if (enableButtonSet)
+				{
+					setTxt_Icons(indent, _myEnableUserBut, null, Entity.CheckboxFilled, Type__Editor);
+				}
+				else
+				{
+					setTxt_Icons(indent, _myEnableUserBut, null, Entity.CheckboxEmpty, Type__Editor);
+				}
+				// The border is set again after the icon text is replaced, and the button is then
+				// redrawn.
+				_myEnableUserBut.myVS.setBorderType(eBorderType.All, eBorderType.Mid, eBorderType.none, eBorderType.none);
+				APP.RefreshMe(indent, _myEnableUserBut.myVS);
+			}
+
+			static public void BT_Clk__RldBut(string indent)
+			{
+				if (!xCloud.isConnected_User())
+				{
+					APP.SendMsgBox_OK(indent, "Not Connected", "This feature only worked when online.");
+					return;
+				}
+				cldReload_UserList(indent);
+			}
+
+			#region Clk_
+			static public void PN_Clk__Usr_ButPnl(string indent) { }
+			static public void PN_Clk__Usr_Pnl(string indent) { }
+			static public void PN_Clk__Usr_InnerPnl(string indent) { }
+			static public void PN_Clk__Usr_sListPnl(string indent) { }
+			static public void TB_Unfoc__Usr_UserTB(string indent) { }
+			#endregion Clk_
+
+			static public void BT_Clk__keyboardBut(string indent) { MyKeyboard.ToggleKeyboard(indent, false); }
+			public override void SetKeyboard(string indent, bool on_off)
+			{
+				MyForms.SetKeyboard(indent, this, on_off);
+			}
+
+			#region Clk_ Related
+			
+			static public eKeyBehavior canEditCB(object o)
+			{
+				bool canEdit = false;
+				string userName ="";
+
+				if (o != null && o is MyRowStk)
+				{
+					MyRowStk rowStk = (MyRowStk)o;
+					int index = rowStk.myIndex;
+
+					// The row index must map to a MyGroupContact in the list's object array, or
+					// this cast throws.
+					MyGroupContact c = (MyGroupContact)_myUser_List.getObjAryAtRow(index);
+
+					userName = c._user_name;
+					// The contact's flag is flipped in memory first. The queued item carries the
+					// new value, so the display and the request agree.
+					c._can_edit = !c._can_edit;
+					canEdit = c._can_edit;
+
+					// A new indent is taken because the touch callback receives no indent.
+					string indent = MyDebug.GetIndent();
+					MyDebug.DPrint($"{indent}Clicked  {rowStk.namedPtr}");
+                    APP.addMyToDo(indent, APP.eToDo.eCanEditBut, userName, rowStk, canEdit, MyFile_Group);
+                }
+				return eKeyBehavior.DoNothing;
+			}
+
+			/// <summary>
+			/// A marked row shows the delete icon and an unmarked row shows an empty round
+			/// checkbox. The button is square, sized to the row height.
+			/// </summary>
+			static public MyDiagButton MakeMarkedButton(string indent, bool marked, int height)
+			{
+				EntityPair ep;
+				if (marked) { ep = Entity.DeleteAll; }
+				else { ep = Entity.CheckboxEmpty_rnd; }
+				
+				MyDiagButton mBut = new MyDiagButton(indent, new MyXml(ML.mo(ep,"")),
+                                                            "MarkedBut", new MyRectangle(height, height),
+                                                            new MyTouches(mySetMarkedFileBut, MyButton.Button_Down));
+
+				mBut.SetChildren_FontSize(indent, SysConst.kPicker_Time_FontSize);
+				mBut._myBackgroundColor = null;
+				mBut.ButtonType = eDiagCheckBoxType.Marked;
+				
+				return mBut;
+			}
+			static public eKeyBehavior mySetMarkedFileBut(object o)
+			{
+				string indent = "";
+				if (o != null && (o is MyRowStk))
+				{
+					int rowIdx = ((MyRowStk)o).myIndex;
+					MyRowStk rStk = (MyRowStk)o;
+
+					/// Set the marked field only - in the row stack
+					/// 
+					rStk.isMarked = !rStk.isMarked;
+					setEntity_MarkedButton(indent, rStk, rStk.isMarked); // Change the button out.
+
+					/// When the rows are refreshed - the rows will keep their "marked" status
+				}
+				return eKeyBehavior.DoNothing;
+			}			
+			static public void setEntity_MarkedButton(string indent, MyRowStk rowStk, bool marked = false)
+			{
+				MyDiagButton mDiagButton = rowStk.GetChild_myDiagButton(eDiagCheckBoxType.Marked);
+				if (mDiagButton != null)
+				{
+					rowStk.isMarked = marked;
+
+					// The old button is removed and the new one is inserted at the removed slot,
+					// so it keeps its place in the row.
+					int rm = mDiagButton.RemoveMe(indent);
+					MyDiagButton myNewDiagBut = MakeMarkedButton(indent, rowStk.isMarked, icon_WH); 
+					rowStk.myAddChild(indent, myNewDiagBut, true, rm);
+
+					// After the child is swapped, the row is laid out again before it is redrawn.
+					MyView_Stk.calcSizeLoc_withTempVS(indent, rowStk);
+					APP.RefreshMe(indent, rowStk);
+				}
+			}
+
+			#endregion Clk_ Related
+		}
+	} /// <summary>End of MyForms Class</summary> 
+} /// <summary>End of namespace FenvaTra</summary>

@@ -1,0 +1,15 @@
+#region Header
+
+
+#endregion // Header
+
+namespace FenvaTra
+{
+  /// <summary>
+  /// Has only an empty constructor.
+  /// </summary>
+  public class SymPred
+  {
+    public SymPred () { }
+  } // class SymPred
+}
