@@ -2,12 +2,11 @@ using System;
 using System.Security.Cryptography;
 using System.Diagnostics;
 using TMA_Cloud;
-using MyForms;
+using static FenvaTra.MyForms;
 using DebugStuff;
 
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Math_objects.Matrices;
 using MathNet.Numerics.LinearAlgebra;
 using static FenvaTra.APP;
 

@@ -6,14 +6,10 @@ using System.Drawing;
 using System.Xml.Serialization;
 
 using DebugStuff;
-using MyBase;
+using static FenvaTra.MyBase;
 
 using static FenvaTra.APP;
-using static MyBase.MyFormsExtension;
-using static MyFileSystem.MyFileSystemBase;
-using static FenvaTra.Syntax;
-using static Dynamics;
-using static ScreenInfo;
+using static FenvaTra.Dynamics;
 using static DebugStuff.Global;
 using FenvaTra;
 

@@ -16,10 +16,6 @@ using System.Linq;
 
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
-using System.Speech.Synthesis;
-using System.Windows.Annotations;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
 using System.Windows;
 using System.Windows.Forms.VisualStyles;
@@ -28,7 +24,7 @@ using PdfSharp.Drawing;
 
 using TMA_Cloud;
 
-using static FenvaTra.Global;
+using static DebugStuff.Global;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
@@ -36,9 +32,6 @@ using DebugStuff;
 using static FenvaTra.MyMainWindow;
 using static System.Random;
 using Microsoft.VisualBasic.Logging;
-using static FenvaTra.MyBirthdayClass;
-using static FenvaTra.localCommonItems;
-using static FenvaTra.MyGlobals;
 using static FenvaTra.MyForms.MyFormType;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 
@@ -46,7 +39,6 @@ using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 namespace FenvaTra
 {
     using static APP.Modes;
-    using static Dbg_MenuStk_;
 
     public static partial class APP
     {

@@ -1,5 +1,4 @@
 using FenvaTra;
-using InterLinked;
 using System;
 using System.Diagnostics;
 

@@ -1,5 +1,5 @@
 using DebugStuff;
-using MyForms;
+using static FenvaTra.MyForms;
 
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,7 @@ using MathNet.Numerics.LinearAlgebra.Double;
 
 namespace FenvaTra
 {
-    using static Dynamics;
+    using static FenvaTra.Dynamics;
 
     public static partial class APP
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using DebugStuff;
-using MyForms;
+using static FenvaTra.MyForms;
 
 namespace FenvaTra
 {

@@ -4,15 +4,13 @@ using System.Text;
 using System.Windows.Forms;
 using DebugStuff;
 using TMA_Cloud;
-using System.Speech.Synthesis;
 using Microsoft.Win32;
-using Math_objects.Matrices;
 using System.Numerics;
 using System.Media;
 using System.Threading;
 
 using Global = DebugStuff.Global;
-using MyForms;
+using static FenvaTra.MyForms;
 using MathNet.Numerics.RootFinding;
 
 namespace FenvaTra

@@ -4,18 +4,10 @@ using System.Drawing;
 using System.Diagnostics; // used for asserts
 using System.Xml.XPath;
 using System.Windows.Forms;
-using System.Windows.Media;
 using static System.Net.Mime.MediaTypeNames;
 
-using MyOper;
-using EqE_Pad;
 using static DebugStuff.Global;
-using EqEditor = FenvaTra.APP.EqEditor;
-using System.Windows.Media.Animation;
 using static DebugStuff.MyDebug;
-using System.Windows.Interop;
-using eqe_install_tester;
-using static FenvaTra.ExampleBuilder.Builder_of_Examples;
 
 namespace FenvaTra
 {

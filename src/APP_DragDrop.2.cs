@@ -4,9 +4,7 @@ using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Windows;
 using System.Windows.Forms;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media;
 using static DebugStuff.Global;
 using DebugStuff;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Input;
 using DebugStuff;
-using FormsApp;
-using Tools;
 using static FenvaTra.APP;
 
 namespace FenvaTra

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
-using System.Windows.Media.Effects;
 using System.Runtime;
-using System.Windows.Threading;
 
 using System.Runtime.InteropServices;
 
@@ -12,14 +10,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using DebugStuff;
-using XmlStuff;
-using EqEdit;
-using Lazy_Utilities;
-using ViewControl;
-using EqEdit.MathJax.Controls;
-using NumberControl;
-using Utilities;
-using EqEdit.Eq_Visual_Stuff;
 using System.Diagnostics.Eventing.Reader;
 using System.Security.Policy;
 using System.Drawing.Drawing2D;

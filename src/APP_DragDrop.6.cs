@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using System.Windows.Media;
 using DebugStuff;
-using EdExtensions;
 using System.Windows.Forms;
 using TMA_Cloud;
 

@@ -5,7 +5,6 @@ using DebugStuff;
 using TMA_Cloud;
 using static TMA_Cloud.CloudML;
 
-using TextLayout_cs;
 
 // ==================================================
 namespace FenvaTra
@@ -19,26 +18,26 @@ namespace FenvaTra
         {
             // Returns -1 when no keyboards exist; callers can't tell this apart from "none was
             // showing", since that case also returns the old index of -1.
-            if (TMA_Cloud.MyKeyboard.List_Kybrds == null || TMA_Cloud.MyKeyboard.List_Kybrds.Count == 0)
+            if (MyKeyboard.List_Kybrds == null || MyKeyboard.List_Kybrds.Count == 0)
                 return -1;
 
             MyForms.Form_Editor.ClearDoShift(indent);
 
-            int old_CurKybrd_Index = TMA_Cloud.MyKeyboard.CurKybrd_Index;
-            if (TMA_Cloud.MyKeyboard.CurKybrd_Index != -1)
+            int old_CurKybrd_Index = MyKeyboard.CurKybrd_Index;
+            if (MyKeyboard.CurKybrd_Index != -1)
             {
-                MyDebug.DPrint_whereFrom(Global.sprintf("{0}CurrentKeyboard: {1}      {2}", indent, TMA_Cloud.MyKeyboard.CurKybrd_Index, MyForms.getTopInstance(indent)?.NamedPtr));
+                MyDebug.DPrint_whereFrom(Global.sprintf("{0}CurrentKeyboard: {1}      {2}", indent, MyKeyboard.CurKybrd_Index, MyForms.getTopInstance(indent)?.NamedPtr));
                 // Index must be below List_Kybrds.Count, or the RemoveMe call below would index
                 // past the end of the list.
-                MyDebug.DoAssert(TMA_Cloud.MyKeyboard.CurKybrd_Index < TMA_Cloud.MyKeyboard.List_Kybrds.Count,
-                                        Global.sprintf(indent + "{0} index too high, only have {1} keyboard indexes ", TMA_Cloud.MyKeyboard.CurKybrd_Index, TMA_Cloud.MyKeyboard.List_Kybrds.Count - 1));
+                MyDebug.DoAssert(MyKeyboard.CurKybrd_Index < MyKeyboard.List_Kybrds.Count,
+                                        Global.sprintf(indent + "{0} index too high, only have {1} keyboard indexes ", MyKeyboard.CurKybrd_Index, MyKeyboard.List_Kybrds.Count - 1));
 
                 // Order matters: the keyboard is removed while CurKybrd_Index still points at it,
                 // and only then is the index saved as the last one and reset to -1.
-                TMA_Cloud.MyKeyboard.List_Kybrds[TMA_Cloud.MyKeyboard.CurKybrd_Index].RemoveMe(indent);
+                MyKeyboard.List_Kybrds[MyKeyboard.CurKybrd_Index].RemoveMe(indent);
                 CurrentKeyboard = null;
-                TMA_Cloud.MyKeyboard.Last_CurKybrd_Index = TMA_Cloud.MyKeyboard.CurKybrd_Index;
-                TMA_Cloud.MyKeyboard.CurKybrd_Index = -1;
+                MyKeyboard.Last_CurKybrd_Index = MyKeyboard.CurKybrd_Index;
+                MyKeyboard.CurKybrd_Index = -1;
                 // Unlike the line below, this call is not null-conditional, so a top form must
                 // exist whenever a keyboard is showing.
                 MyForms.getTopInstance(indent).SetKeyboard(indent, false);
@@ -59,7 +58,7 @@ namespace FenvaTra
             int AvailWidth = Math.Min(deviceW, deviceH);
             // Key width = (shorter screen side minus margins for numberKeysAccross+2 gaps) split
             // evenly; e.g. side 600, margin 4, 10 keys: (600 - 4*12)/10 = 55.
-            int gkw = ((AvailWidth - SysConst.kDefLayout_Key_Margin_X * (TMA_Cloud.MyKeyboard.numberKeysAccross + 2))) / TMA_Cloud.MyKeyboard.numberKeysAccross;
+            int gkw = ((AvailWidth - SysConst.kDefLayout_Key_Margin_X * (MyKeyboard.numberKeysAccross + 2))) / MyKeyboard.numberKeysAccross;
             // Keys only ever shrink here: if the computed width is at least the default,
             // UseKey_Width and isSmallKeyboard stay as they were.
             if (gkw < SysConst.kDefLayout_Key_Width)

@@ -9,15 +9,11 @@ using DebugStuff;
 using MathNet.Numerics;
 using MathNet.Numerics.LinearAlgebra.Factorization;
 using MathNet.Numerics.Statistics;
-using MyTypes;
 using PdfSharp.Fonts;
 
 using static FenvaTra.APP;
 using static FenvaTra.APP.eListInc;
 using static TMA_Cloud.CloudML;
-using static TMA_Cloud.CloudStuff;
-using static TMA_Cloud.Forms_TMA_Cloud;
-using static TMA_Cloud.ErrorSupport;
 
 using static DebugStuff.Global;
 using static DebugStuff.MyDebug;

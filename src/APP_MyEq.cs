@@ -3,33 +3,21 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using System.Windows.Media;
-using System.Windows.Media.Animation;
-using static FenvaTra.MyPrimatives;
 
-using MyUtil_Printing;
 
 using System.Drawing;
 
-using ML = TMA_Cloud.MyLib;
-using MySizeF = MyUtil_Printing.MySizeF;
-using MyViewport3D = MyUtil_Printing.MyViewport3D;
-using MyPointCollection = MyUtil_Printing.MyPointCollection;
 using System.Xml.Serialization;
 
-using static TMA_Cloud.xCloud.WebByteArrayParms;
-using TMA_Cloud.CloudML;
+using static TMA_Cloud.CloudML;
 using TMA_Cloud;
-using ClipperLib;
 
-using static TMA_Cloud.MyLib;
 
 using static FenvaTra.MyForms;
 using static FenvaTra.MyForms.MyControl_Button;
 
 using WinForms = System.Windows.Forms;
 using Forms = System.Windows.Forms;
-using static TMA_Cloud.xCloud.xNamedPtrInterface;
 
 using Drawing = System.Drawing;
 using MathNet.Numerics.Optimization;
@@ -37,9 +25,6 @@ using MathNet.Numerics;
 using System.Diagnostics.Eventing.Reader;
 using System.Timers;
 using FenvaTra;
-using ClipperLib_EqSolver;
-using System.Windows.Media.Media3D;
-using System.Windows.Media.TextFormatting;
 using static FenvaTra.MyProject;
 using Microsoft.VisualBasic;
 using static FenvaTra.MyView_Stk;
@@ -47,7 +32,6 @@ using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using System.Numerics;
-using static FenvaTra.MyFunctionBase;
 using MathNet.Numerics.Integration;
 using DebugStuff;
 using Forms_Timer = System.Windows.Forms.Timer;
@@ -55,17 +39,9 @@ using Forms_Timer = System.Windows.Forms.Timer;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 
-using static FenvaTra.MyForms.Form_MatrixMgr;
-using static FenvaTra.MyForms.Form_MonitorBase;
-using static FenvaTra.MyForms.ControlContainer;
 
 using static FenvaTra.MyForms.MyFormType;
-using static FenvaTra.MyForms.MyMatrixViewBase;
-using static FenvaTra.MyForms.Form_MatrixEditor;
 using static FenvaTra.MyCntx;
-using static TMA_Cloud.CloudML.xAllForms;
-using static FenvaTra.MyForms.MyControl;
-using static __Lib_SpecBool.MySpecialBool_Lib;
 #pragma warning disable IDE0060 // Remove unused parameter
 
 namespace FenvaTra

@@ -1,7 +1,6 @@
 using DebugStuff;
-using MyForms;
+using static FenvaTra.MyForms;
 using TMA_Cloud;
-using Math_objects.Matrices;
 
 
 namespace FenvaTra

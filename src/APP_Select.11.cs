@@ -6,23 +6,15 @@ using System.Windows.Input; // needed for mouse-down
 using System.Runtime.CompilerServices;
 
 using TMA_Cloud;
-using TMA_Common;
 
 
-using MyForms;
-using MyWait;
-using MyThread;
+using static FenvaTra.MyForms;
+using static FenvaTra.MyThread;
 
-using MyAlert;
 
-using PageUtils;
 
-using Dynamics;
-using MyDev;
+using static FenvaTra.Dynamics;
 
-using MyClick;
-using MyTimer;
-using MyTests;
 
 
 namespace FenvaTra

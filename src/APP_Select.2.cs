@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 

@@ -8,12 +8,12 @@ using System.Diagnostics;
 using System.Security.Principal;
 using System.Timers;
 using MathNet.Numerics;
-using static DebugStuff.Dynamics;
+using static FenvaTra.Dynamics;
 using static DebugStuff.MyDebug;
 using static DebugStuff.Global;
 using static FenvaTra.MyKeyboard;
-using static MyForms.MyForms;
-using static Entity;
+using static FenvaTra.MyForms;
+using static FenvaTra.Entity;
 
 namespace FenvaTra
 {

@@ -5,18 +5,14 @@ using System.Drawing.Drawing2D;
 using static FenvaTra.MatrixCell;
 using static FenvaTra.MyView_Stk;
 using static FenvaTra.MyForms;
-using static FenvaTra.MyForms.cEvents;
 using static FenvaTra.MyForms.MyEvent;
-using static FenvaTra.IsEqual;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-using static FenvaTra.SearchReg;
 
 namespace FenvaTra {
     public static partial class APP
     {
-        public static MyEqRowDrw Selected_EqRowDrw { get { return Selected_MyTextBox == null ? null : Selected_MyTextBox.myTextField.myEqRowDrw(false); } }
 
         public static MyComment setSelected_MyComment(string indent, MyComment t, bool shifted, [CallerMemberName] string m="", [CallerFilePath] string s = "", [CallerLineNumber] int n=0)
         {
@@ -238,7 +234,7 @@ namespace FenvaTra {
                 if (n == null) {
                     MyDebug.DPrint($"{indent}{Dynamics.NamedPtr(node)} field is empty, insert a ' ' to have a cursor ");
                     node.ChildClearAll(indent);
-                    string xml = ML.mo(MathML.Entity.EmptyBox, "");
+                    string xml = ML.mo(Entity.EmptyBox, "");
                     xml = ML.mrow(xml, "");
                     MyXml myxml = new MyXml(xml);
                     bool Verify_XmlDoc = false;

@@ -8,13 +8,10 @@ using System.Xml.XPath;
 using System.Numerics;
 
 using DebugStuff;
-using ExtensionMethods;
 using static DebugStuff.MyDebug;
 using static DebugStuff.Global;
 
-using static FenvaTra.DebugControl;
-using static FenvaTra.FenvaTra_Globals;
-using static ExtensionMethods.Dynamics;
+using static FenvaTra.Dynamics;
 
 namespace FenvaTra
 {

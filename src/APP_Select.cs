@@ -1,6 +1,5 @@
 using DebugStuff;
-using MyForms;
-using MyJsonFileStuff;
+using static FenvaTra.MyForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 
 using Microsoft.Win32;
-using System.Speech;
 using System.Management;
 
 using System.Security.Cryptography;
@@ -15,16 +14,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Net.NetworkInformation;
 
-using System.Windows.Media;
-using Windows.UI.Notifications;
-using Windows.Data.Xml.Dom;
 
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
 
-using FenvaTra._Support_Features_;
 using DebugStuff;
-using eq_Clk;
 
 
 namespace FenvaTra

@@ -5,24 +5,15 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input; // needed for mouse-down
 
 using TMA_Cloud;
-using TMA_Common;
 
 
-using MyAlert;
 
-using MyClick;
-using MyTimer;
-using MyThread;
+using static FenvaTra.MyThread;
 
-using MyFile;
 
-using MyDev;
 
-using Dynamics;
-using PageUtils;
+using static FenvaTra.Dynamics;
 using DebugStuff;
-using MyWait;
-using MyTests;
 
 
 namespace FenvaTra

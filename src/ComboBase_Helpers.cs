@@ -1,10 +1,7 @@
-using EqStruct;
 
-using LaTeX;
 
 using DebugStuff;
 
-using Shared;
 using System.Xml.Serialization;
 using System.Diagnostics;  // uses Shared as a namespace & class
 #if cPhinix

@@ -150,7 +150,7 @@ namespace FenvaTra
             public override void doReopenStuff(string indent, bool alternate)
             {
                 // On reopen, the connected state is refreshed from the cloud user connection.
-                doConnected(indent, MIVATIX_Cloud.xCloud.isConnected_User());
+                doConnected(indent, TMA_Cloud.xCloud.isConnected_User());
             }
 
             public static MyArrayList<string> buildAboutStrings()
@@ -420,7 +420,7 @@ namespace FenvaTra
             public static MyControl_Panel _myGroupsPnl;
             public static MyControl_Panel _myContactsPnl;
 
-            public  static MIVATIX_Cloud.CloudML.MyGroup currentGroupName = null;
+            public  static TMA_Cloud.CloudML.MyGroup currentGroupName = null;
             /// <summary>
             /// Starts at -1 and null until something assigns a current thread.
             /// </summary>

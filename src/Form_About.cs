@@ -1,12 +1,7 @@
 using DebugStuff;
 using System;
-using TMA_DataObjects;
-using Common.ColorStuff;
 using System.Numerics;
 using TMA_Cloud;
-using AE_Scripting;
-using Common;
-using SentenceRes;
 using System.Windows.Forms;
 using MathNet.Numerics.LinearAlgebra;
 using System.Drawing;

@@ -1,20 +1,16 @@
 using System.Drawing.Imaging;
 using System.IO;
 using TMA_Cloud;
-using static TMA_Cloud.CS_DB;
 using System.Drawing;
 using System;
 using System.Collections.Generic;
 using DebugStuff;
 using static DebugStuff.Global;
-using static APP;
-using static SysConst;
-using EqCode;
+using static FenvaTra.APP;
+using static FenvaTra.SysConst;
 using static FenvaTra.MyForms;
-using static TMA_Cloud.CS_DB;
-using static APP;
+using static FenvaTra.APP;
 using static DebugStuff.Global;
-using MyTreeViewCode;
 
 namespace FenvaTra {
     public partial class MyForms {

@@ -369,6 +369,14 @@ namespace FenvaTra
               // --------------------------------------------------------------
 
 
+            public override void OnFormOpen(string indent)
+            {
+            }
+
+            public override void getExtraHelpStk(string indent, MyLinkedList<HelpInfo> help_list)
+            {
+            }
+
             // ------------------------------------------------------------------
             public override void doReopenStuff(string indent, bool alternate)
             {

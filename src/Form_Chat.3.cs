@@ -1,13 +1,10 @@
 using System;
 using System.Xml;
 
-using static FenvaTra.RefItemHelper;
 
 using DebugStuff;
 using TMA_Cloud;
-using MTH = MathStuff;
 
-using static DebugStuff.PSLib;
 
 
 

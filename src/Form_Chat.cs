@@ -1,10 +1,8 @@
 using DebugStuff;
-using MyStuff;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Unit_Test_Main;
 
 namespace FenvaTra
 {

@@ -1,14 +1,6 @@
 using System.Windows.Forms;
-using Symdif;
-using Globals;
 using DebugStuff;
-using MyFormsLib;
 using System.Numerics;
-using MathStuff;
-using QuickParse;
-using Vector_;
-using UtilsForDifferentDevs;
-using GMyDateTime;
 
 namespace FenvaTra
 {

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 using DebugStuff;
-using MyMath;
 
-using System.Speech.Synthesis;
 using System.Threading;
 
 using Microsoft.Win32;

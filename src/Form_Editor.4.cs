@@ -3,19 +3,15 @@ using System.Linq;
 
 using static DebugStuff.Global;
 using System.CodeDom;
-using static SysConst;
-using System.Windows.Media.TextFormatting;
+using static FenvaTra.SysConst;
 using TMA_Cloud;
 using static TMA_Cloud.xCloud;
 using DebugStuff;
 
-using static MyCntx;
+using static FenvaTra.MyCntx;
 
-using static MyModes;
-using MyButtonTip;
-using static MyDialog.MyDialogs;
+using static FenvaTra.MyButtonTip;
 
-using AppKeys;
 
 namespace FenvaTra
 {

@@ -1,4 +1,3 @@
-using GlobalState;
 
 namespace FenvaTra
 {

@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using static FenvaTra.MyForms;
-using static Global;
-using static VV_Drawing.AppSpecific_Pub;
-using static VV_Drawing.VSCode___DLL_Interface;
+using static DebugStuff.Global;
 using System.IO.Ports;
 using static System.Net.Mime.MediaTypeNames;
 using System.Security.Policy;
@@ -142,9 +140,9 @@ namespace FenvaTra {
         if (!CheckHavePermission(indent)) { return; }
         //
         APP.Clr_AllClipBoards_xml(indent, true);
-        MyForms.MyPageDiag myPageDiag = MyForms.Form_Picker.getTopmostPageDiag(indent);
+        MyPageDiag myPageDiag = MyForms.Form_Picker.getTopmostPageDiag(indent);
         if (myPageDiag != null) {
-          MyForms.MyPage myPage = myPageDiag.getCurrentPage(indent);
+          MyPage myPage = myPageDiag.getCurrentPage(indent);
           DebugStuff.MyDebug.DPrint("{0}CurrentPage: {1}", false, indent, myPage?.namedPtr);      // DEBUG_DEBUG
           // A picker dialog with no current page falls back to the topmost page. Autosave runs
           // only when some page was found.
@@ -182,9 +180,9 @@ namespace FenvaTra {
         // Cleared for the same reason as in undo, so redo and a later paste cannot mix states.
         APP.Clr_AllClipBoards_xml(indent, true);
 
-        MyForms.MyPageDiag myPageDiag = MyForms.Form_Picker.getTopmostPageDiag(indent);
+        MyPageDiag myPageDiag = MyForms.Form_Picker.getTopmostPageDiag(indent);
         if (myPageDiag != null) {
-          MyForms.MyPage myPage = myPageDiag.getCurrentPage(indent);
+          MyPage myPage = myPageDiag.getCurrentPage(indent);
           if (myPage == null) {
             myPage = APP.getTopmostMyPage();
           }

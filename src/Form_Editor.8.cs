@@ -1,26 +1,13 @@
 using DebugStuff;
-using MyThreading;
 using TMA_Cloud;
 
-using TMA_Common;
-using TOC;
-using HTML_handler;
 
-using Parens;
-using CF;
-using WB;
-using WB_Canvas;
-using XO_Objs;
-using MyR_Xml;
 
-using static StaticMethods;
 using static DebugStuff.Global;
 using static DebugStuff.MyDebug;
-using static App;
-using static APPL.APP;
+using static FenvaTra.APP;
 
 
-using XO_Draw;
 
 
 namespace FenvaTra

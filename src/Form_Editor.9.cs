@@ -1,10 +1,7 @@
 using System.Windows.Forms;
 using TMA_Cloud;
-using CloudHelpers;
 using DebugStuff;
-using CollabCloud4;
 using System.Timers;
-using MyFormStuff;
 using static DebugStuff.Global;
 
 namespace FenvaTra

@@ -1,11 +1,8 @@
 using System.Runtime.Remoting.Messaging;
 
-using static FenvaTra.RefItemHelper;
 
 using DebugStuff;
-using MTH = MathStuff;
 
-using static DebugStuff.PSLib;
 
 
 
@@ -367,7 +364,6 @@ partial class MyForms
         public static int kAllPages = 3;
         public static bool assumeDegrees = true;
         public static bool floatCmtVisible;
-        public static bool inEditor_DoEsc = false;
         /// <summary>
         /// Each zoom step changes the scale by 0.15. currentZoomIncrements counts steps from the
         /// reset level, so for example 2 steps in gives 0.30 from the base, assuming the steps are

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Windows;
 
 using DebugStuff;
-using FenvaTra.Properties;
 
 namespace FenvaTra
 {

@@ -1,4 +1,3 @@
-using static MyExtensions.MyExtensions;
 
 using System;
 using static FenvaTra.MyForms;
@@ -67,7 +66,7 @@ namespace FenvaTra {
             /// Shows the rename panel for the given item. fi must not be null, since its
             /// isDirectory and PathName are read right away.
             /// </summary>
-            public void setupRename(string indent, MIVATIX_Cloud.MyFileInfo fi) {
+            public void setupRename(string indent, TMA_Cloud.MyFileInfo fi) {
                 PageToClose = null;
                 whichEnterForm = enterForm.eRename;
                 _myNewFileBorderPnl.setVisible(indent, false);
@@ -380,7 +379,7 @@ namespace FenvaTra {
                 CalcFormSizes(indent);
                 // The form starts in the current user connection state so its controls match it
                 // from the first showing.
-                doConnected(indent, MIVATIX_Cloud.xCloud.isConnected_User());
+                doConnected(indent, TMA_Cloud.xCloud.isConnected_User());
 
             }
         }

@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Speech.Recognition;
 using System.Windows.Forms;
 using static FenvaTra.APP;
 
 using static DebugStuff.Global;
 using static FenvaTra.MyForms;
-using static TMA_Cloud.CloudHandlerUsageExample;
 using static TMA_Cloud.MyFileInfo;
 
 using DebugStuff;
 using TMA_Cloud;
-using TMA_Cloud.XAPI;
 
 namespace FenvaTra
 {

@@ -1,20 +1,12 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Forms;
-using System.Windows.Automation;
-using System.Windows.Threading;
-using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 
-using Button = System.Windows.Controls.Button;
 
 
-using System.Speech.Recognition; //uses .Net 3.5
 
 using DebugStuff;
-using MyBase__Namespace;
-using TMA_Windows;
 using TMA_Cloud;
 
   namespace FenvaTra {

@@ -1,14 +1,11 @@
 using System;
 using System.Diagnostics;
 
-using MyExtentions;
 using Button = System.Windows.Forms.Button;
 using Label = System.Windows.Forms.Label;
 using DebugStuff;
-using MIVATIX_Cloud;
+using TMA_Cloud;
 using System.Linq;
-using MyMsgException;
-using MyDirectory;
 
 namespace FenvaTra
 {

@@ -1,7 +1,5 @@
 using TMA_Cloud;
-using Compatibility;
 using DebugStuff;
-using MyLists;
 
 namespace FenvaTra
 {

@@ -1,8 +1,6 @@
 using DebugStuff;
-using MyStuff;
 using System.Windows.Forms;
 
-using Unit_Test_Main;
 
 namespace FenvaTra
 {

@@ -9,10 +9,10 @@ using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
 using Brush = System.Drawing.Brush;
 
-using APP;
+using static FenvaTra.APP;
 using DebugStuff;
-using SysSettings;
 using TMA_Cloud;
+using static TMA_Cloud.CloudML;
 
 
 namespace FenvaTra

@@ -2,20 +2,13 @@ using System;
 using System.Linq;
 using DebugStuff;
 using static FenvaTra.APP;
-using ML;
+using static FenvaTra.ML;
 
 namespace FenvaTra {
-	using static UtilityClassLib.UtilityClass;
-	using static DisplayClassLib.DisplayClass;
-	using static MyForms.MyForms;
-	using static Dynamics;
-	using static CSung;
-	using static UItilityClass;
-	using static DrawingClass;
+	using static FenvaTra.MyForms;
+	using static FenvaTra.Dynamics;
 	using static SysConst;
 	using static MyColors;
-	using static MyControlTools;
-	using static CU;
 	using static DebugStuff.Global;
 	
 	public partial class MyForms {
@@ -170,11 +163,6 @@ namespace FenvaTra {
 			
 			public static String kSaveAsTB_InitMsg { get { return "Enter Save-As Filename"; } }
 	
-			public enum eDoing {
-				none = 0,
-				openfile = 1,
-				selectViewFile,
-			}
 			
 			public static eDoing doing { get { return ___doing; } }
 	

@@ -1,9 +1,6 @@
 using System;
-using ML;
-using CommonCode;
+using static FenvaTra.ML;
 using DebugStuff;
-using MyFuncs;
-using MyFile;
 using TMA_Cloud;
 using Microsoft.VisualBasic.FileIO;
 using System.Linq;

@@ -3,20 +3,14 @@ using System.Linq;
 using System.Net.Mail;
 using System.Windows;
 using System.Windows.Forms;
-using System.Windows.Automation;
-using System.Windows.Threading;
 using System.Windows.Markup;
 using Thread = System.Threading.Thread;
-using System.Speech.Recognition;
 
 using System.Numerics;
 
 using DebugStuff;
-using MyBase__Namespace;
-using MySystem;
 
 using TMA_Cloud;
-using JetBrains.Annotations;
 
 
   namespace FenvaTra {
@@ -90,7 +84,8 @@ using JetBrains.Annotations;
       eFileOpen,
       eNewDir,
       eNewFileName,
-      eNewFile
+      eNewFile,
+      eFolderList
     }
 
   //===============================================================

@@ -1,6 +1,4 @@
 using DebugStuff;
-using MyDirectory;
-using MyMsgException;
 
 namespace FenvaTra {
     public partial class MyForms
@@ -82,7 +80,7 @@ namespace FenvaTra {
             /// </summary>
             private static eDoing ___doing = eDoing.eFileOpen;
 
-            public static MIVATIX_Cloud.MyFileInfo top_MyDocs_Directory = null;
+            public static TMA_Cloud.MyFileInfo top_MyDocs_Directory = null;
 
             public static int  touchBehaviorFontSize;
 
@@ -99,7 +97,7 @@ namespace FenvaTra {
 
             private static bool doOnce = true;
 
-            public static MIVATIX_Cloud.MyFileInfo lastFI;
+            public static TMA_Cloud.MyFileInfo lastFI;
             public static string lastFIxml;
         } //End ClasForm_Picker
     }

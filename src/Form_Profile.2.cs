@@ -1,14 +1,10 @@
-using MyCloud;
 
 using System;
 
-using Entity = MyForms.FormEntity.Entity;
 
 using DebugStuff;
-using MyDrawing;
+using static FenvaTra.MyDrawing;
 
-using static MyForms.DumpFormClass;
-using ImgLibrary;
 
 namespace FenvaTra
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Forms;
 using DebugStuff;
-using TMA_DataObjects;
 using MathNet.Numerics.LinearAlgebra;
 using System.Xml.Serialization;
 using TMA_Cloud;
-using AE_Scripting;
 using PdfSharp.Pdf;
-using SentenceRes;
 using static FenvaTra.MyForms.MyFormType;
 using static FenvaTra.MyForms;
 

@@ -1,14 +1,9 @@
 namespace FenvaTra
 {
     using global::DebugStuff;
-    using global::MyCheckBox_Namespace;
-    using global::MyControls.Base_Classes;
-    using global::MyControls.Business_Classes;
-    using global::MyDrawing;
+    using static FenvaTra.MyDrawing;
 
-    using PDFs;
     using TMA_Cloud;
-    using Tasks;
 
     using static DebugStuff.Global;
 

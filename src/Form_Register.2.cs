@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DebugStuff;
-using XmlLib;
 using TMA_Cloud;
-using TMA_Cloud.CloudML;
-using StrTable = MyStringTable.StrTable;
+using static TMA_Cloud.CloudML;
 
 namespace FenvaTra
 {
@@ -609,6 +607,23 @@ namespace FenvaTra
 			public override void SetKeyboard(string indent, bool on_off)
 			{
 				MyForms.SetKeyboard(indent, this, on_off);
+			}
+
+			public override void CalcFormSizes(string indent, int y_offset = 0)
+			{
+			}
+
+			public override bool ProcessKey(string indent, APP.MyToDo td)
+			{
+				return false;
+			}
+
+			public override void doReopenStuff(string indent, bool alternate)
+			{
+			}
+
+			public override void doScrollWheel(string indent, int delta)
+			{
 			}
 
 			#region Clk_ Related

@@ -1,9 +1,6 @@
 using System.Windows.Forms;
-using System.Windows.Threading;
 using System.Timers;
-using System.Speech.Recognition;
 
-using ListViewLib;
 
 using DebugStuff;
 using static DebugStuff.Global;

@@ -1,19 +1,14 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using ImageFiles;
 using DebugStuff;
-using Flow;
 using TMA_Cloud;
 using static DebugStuff.Global;
 using static DebugStuff.MyDebug;
-using static SysConst.Resources;
-using ML;
+using static FenvaTra.ML;
 using static FenvaTra.MyForms;
 using static TMA_Cloud.CloudML;
 using static TMA_Cloud.xCloud;
-using static TMA_Cloud.Task_LogTime;
-using FenvaTra.Properties;
 
 
 namespace FenvaTra {

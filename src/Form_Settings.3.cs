@@ -1,15 +1,12 @@
 using System;
-using static SysConst;
+using static FenvaTra.SysConst;
 using static DebugStuff.Global;
-using static MyColors;
+using static FenvaTra.MyColors;
 using TMA_Cloud;
 using static DebugStuff.MyDebug;
-using static APP;
+using static FenvaTra.APP;
 using System.Media;
 using FenvaTra;
-using static SysFnts;
-using Keyboard;
-using static DebugStuff.GrabForms;
 
 
 namespace FenvaTra

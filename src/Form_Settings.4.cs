@@ -1,11 +1,8 @@
-using Compatibility;
 using DebugStuff;
 using TMA_Cloud;
-using MyLists;
 
 namespace FenvaTra
 {
-    using static MyForms.MyMirror;
 
     public partial class MyForms
     {

@@ -1,9 +1,7 @@
 using TMA_Cloud;
-using static TMA_Cloud.CS_DB;
-using System.Speech.Synthesis;
 using DebugStuff;
 using static DebugStuff.Global;
-using static APP;
+using static FenvaTra.APP;
 using static FenvaTra.MyForms;
 
 namespace FenvaTra {
@@ -27,7 +25,6 @@ namespace FenvaTra {
             static public MyControl_Button _mySaveBut;
             static public MyControl_Panel _myKeyboardsPnl;
             static public MyControl_Label _myKeyboardsLbl;
-            static public MyControl_Button _myKybrdMatrix;
             static public MyControl_Panel _myGeneralPnl;
             static public MyControl_Label _myGeneralLbl;
             static public MyControl_Button _mySelectionRect;

@@ -7,105 +7,31 @@ using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Security.Cryptography;
-using System.Web.UI;
 using System.Windows.Forms;
 using static FenvaTra.MyForms.Form_Editor;
 using static FenvaTra.MyFileSystem;
-using static FenvaTra.DebugStuff.MyRemote_Signin_.Prev_LoginData;
 using static FenvaTra.MyForms.Form_Signin;
-using static FenvaTra.DebugStuff.MyRemote_Signin_;
-using static FenvaTra.DebugStuff.MyRemote_Signin_._Shared_Methods;
-using static FenvaTra.Win32;
 using static FenvaTra.MyForms;
 using static System.Net.WebRequestMethods;
-using static FenvaTra.DebugStuff.MyRemote_Signin_.LoginData;
 using FenvaTra;
-using FenvaTra.Properties;
-using static Program;
+using static CalriZa.Program;
 using static FenvaTra.MyDrawing;
-using static FenvaTra.APP.EditDistance;
 using static FenvaTra.MyCntx;
-using static NanoNuke.SysFile;
 using System.Security.Cryptography.X509Certificates;
-using System.EnterpriseServices.CompensatingResourceManager;
-using FenvaTra.DebugStuff;
-using SharpCompress.Common;
 using static FenvaTra.APP;
-using static FenvaTra.DebugStuff.MyDebug;
-using static FenvaTra.DebugStuff.Global;
-using static FenvaTra.DebugStuff.Global.APP_Rich_Msg_Types;
-using static FenvaTra.DebugStuff.Global.APP_Routing_data;
-using static FenvaTra.DebugStuff.Global.Data_verification_V30;
-using static FenvaTra.DebugStuff.Global.Data_Groups;
-using static FenvaTra.DebugStuff.Global.Data_Projects;
-using static FenvaTra.DebugStuff.Global.Data_Details;
-using static FenvaTra.DebugStuff.Global.Data_Device;
-using static FenvaTra.DebugStuff.Global.Data_Login;
-using static FenvaTra.DebugStuff.Global.Data_LoginRecs_V30;
-using static FenvaTra.DebugStuff.Global.Data_NewUser;
-using static FenvaTra.DebugStuff.Global.Data_AWS_TAskClient;
-using static FenvaTra.DebugStuff.Global.Data_All_Cloud;
-using static FenvaTra.DebugStuff.Global.Cloud_Constants;
-using static FenvaTra.DebugStuff.Global.Cloud_Constants.Constants_AWS_TAskClient;
-using static FenvaTra.DebugStuff.Global.Cloud_Constants.Constants_General;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants.Constants_Request_Types;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants.Constants_LogFile;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants.Constants_File_Names;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants.Constants_IndexFile;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants.Constants_Bump_Files;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants.Constants_Token_Files;
-using static FenvaTra.DebugStuff.Global.Cloud_Desktop_Constants.Constants_Token_Abbrevs;
-using static FenvaTra.DebugStuff.TextReport;
-using static FenvaTra.DebugStuff.My_Collections_Arrays;
-using Amazon.Auth.AccessControlPolicy;
+using static DebugStuff.MyDebug;
+using static DebugStuff.Global;
 using System.Drawing.Imaging;
 using System.Net.Mime;
 using System.Security.Policy;
-using FenvaTra.Cloud_TMA;
 using System.Net.NetworkInformation;
-using static FenvaTra.TMA_Cloud.xCloud;
-using static FenvaTra.DebugStuff.Recent_debug_Data;
-using static FenvaTra.APP.Overlay_Panel.overlay_state;
+using static TMA_Cloud.xCloud;
 using static FenvaTra.MyForms.Form_Home;
-using static FenvaTra.DebugStuff.Global.MyText;
-using static FenvaTra.DebugStuff.Global.SpellCheck;
-using static FenvaTra.APP.EditDistance.Dictionary_Actions;
-using static FenvaTra.DebugStuff.MyRemote_Signin_.Prev_LoginData.Previous_UserName_Algorithm;
-using static FenvaTra.DebugStuff.Global.Global_ExecutionTimer;
-using static FenvaTra.DebugStuff.Messages_Thrs;
-using static FenvaTra.DebugStuff.APP_Msgs;
-using static FenvaTra.DebugStuff.APP_Msgs.APP_ThrMsg;
-using static FenvaTra.DebugStuff.ErrorReportDialog_Data;
 using static FenvaTra.MyForms.Form_Picker;
-using static FenvaTra.DebugStuff.DebugReport_v2;
-using static nJson.json_module;
-using static FenvaTra.DebugStuff.Global.APP_IKeys_mapping_table;
-using static FenvaTra.DebugStuff.Global.HTML_Tags;
 using System.Security.Cryptography.Xml;
 using System.Net.Sockets;
-using Amazon.SecurityToken.Model;
-using FenvaTra.APP;
-using static FenvaTra.MyForms.Form_Preview;
-using static FenvaTra.APP.MakeDispWidge_args;
-using static FenvaTra.MyForms.Form_SignHelp_File;
-using static FenvaTra.MyForms.Form_SignHelp_File.SignHelp_Objs;
-using static NanoNuke.NanoNuke;
+using static FenvaTra.APP;
 using Microsoft.Win32;
-using static FenvaTra.APP.EditDocMgr;
-using static FenvaTra.APP.EditDocMgr.OpenDocMgr;
-using static FenvaTra.APP.GraderRecordA.Top_Item;
-using static FenvaTra.DebugStuff.Global.APP_Routing_data.Wordmap_Data;
-using static FenvaTra.MyDrawing.DrawingsMgr;
-using static FenvaTra.MyForms.Form_MergeFiles;
-using static FenvaTra.DebugStuff.AppStyle_Colors;
-using static FenvaTra.DebugStuff.AppStyle_Lines;
-using static FenvaTra.DebugStuff.AppStyle_Rect;
-using static FenvaTra.DebugStuff.AppStyle_Text;
-using static FenvaTra.DebugStuff.AppStyle_Scroll;
-using static FenvaTra.DebugStuff.DynamicTableFactory;
-using Amazon.Runtime.SharedInterfaces;
-using static FenvaTra.Play_TTS;
 
 namespace FenvaTra 
 {
@@ -223,6 +149,16 @@ namespace FenvaTra
             return true;
         }
         return retval;
+      }
+
+      public override void CalcFormSizes(string indent, int msgWide = 0) {
+      }
+
+      public override void SetKeyboard(string indent, bool on_off) {
+        MyForms.SetKeyboard(indent, this, on_off);
+      }
+
+      public override void doScrollWheel(string indent, int delta) {
       }
 
       public override void doReopenStuff(string indent, bool alternate) {

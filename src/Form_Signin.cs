@@ -1,33 +1,17 @@
 using System;
-using eState = FenvaTra.MyForms.MyVisuals.eState;
 
 using ML = System.Management.ManagementClass;
 using MN = System.Management.ManagementBaseObject;
 
 using static FenvaTra.MyForms;
-using static FenvaTra.MyForms.MyVisuals;
 
-using static TMA_Cloud.TMA_Base.XC_StatusList.Status;
 
-using static TMA_Cloud.TMA_Base.XC_StatusList;
-using static EqE_EqPaths.EQ_LibPath.LibPath_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC.ClassDefAttribute_FormInfoListBox_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC.ClassDefAttribute_FormList_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC.ClassDefAttribute_GetInstFileName_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC.ClassDefAttribute_Visible_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC.ClassDefAttribute_Active_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC.ClassDefAttribute_Editable_XC;
-using static TMA_Cloud.TMA_ClassDefs.ClassDefsHolder.ClassDefsList_XC.ClassDefAttribute_XC.ClassDefAttribute_FormInfoListBox_XC.ClassDefAttribute_FormInfo_XC;
 
-using static TMA_Cloud.TMA_Base.XC_StatusList.Status;
-using static DebugStuff.eDebug;
-using static DebugStuff.eAppFontSize;
-using static FenvaTra.TestCmmdCode;
-using static FenvaTra.TMA_ML.ML;
+using static FenvaTra.eDebug;
+using static FenvaTra.ML;
 
 using DebugStuff;
-using static DebugStuff.ML;
+using static FenvaTra.ML;
 using static DebugStuff.Global;
 
 namespace FenvaTra

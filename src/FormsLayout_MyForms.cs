@@ -13,7 +13,6 @@ namespace FenvaTra
 
 public abstract partial class MyFormType : Panel
 {
-   abstract public void   doScrollWheel(string indent, int delta);
 
    public void SetupMsgAndHdrPnls(string indent, bool multiRow = false)
    {

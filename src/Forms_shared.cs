@@ -1,14 +1,11 @@
 using System;
 using System.Drawing;
 using System.Media;
-using System.Speech.Synthesis;
 using System.Timers;
-using System.Windows.Threading;
 using System.Windows.Forms;
 using System.Xml;
 
 using DebugStuff;
-using ListViewLib;
 using static DebugStuff.Global;
 
 

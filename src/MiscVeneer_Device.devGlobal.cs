@@ -1,7 +1,6 @@
 using DebugStuff;
 
-using MyCollections;
-using MyForms;
+using static FenvaTra.MyForms;
 using System.Windows.Forms;
 using System.Drawing;
 

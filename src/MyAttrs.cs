@@ -1,11 +1,4 @@
-using FD_Struct;
-using EipCore;
-using Ink_Canvas;
-using MathLib;
-using myCanvas;
 using TMA_Cloud;
-using Shapes;
-using TMA_Cloud.TMA_Portal.Models;
 
 
 using System;
@@ -13,14 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using DebugStuff;
-using MathLib.MathClass;
-using MathLib.Matrices;
-using MathLib.Tensors;
-using MyPintArray;
 
-using static TMA_Cloud.TMA_SaveLoadReplace;
-using static FD_Struct.FDS;
-using static myCanvas_Mngr.Symbols;
 
 
 namespace FenvaTra {

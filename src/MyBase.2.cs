@@ -2,7 +2,6 @@
 namespace FenvaTra {
     using DebugStuff;
     using global::PdfSharp.Drawing.BarCodes;
-    using globalsHelper;
     using System.ComponentModel.Design;
     using System.Diagnostics.Eventing.Reader;
     using System.Linq;
@@ -10,10 +9,7 @@ namespace FenvaTra {
     using System.Security.AccessControl;
     using System.Security.Policy;
     using System.Windows;
-    using System.Windows.Media;
-    using static FenvaTra.APP.ThemeStateMentValues;
     using static FenvaTra.MyStack;
-    using static PdfSharp.Pdf.PdfWriterLayout;
 
     public abstract partial class MyBase : MyUniveralBase {
         /// <summary>

@@ -5,14 +5,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
-using EqEdit;
 
-using USER_CONTROLS;
-using TouchStuff;
-using TmaDynamics;
-using myMath;
 
-using eNumSpace;
 using DebugStuff;
 
 namespace FenvaTra

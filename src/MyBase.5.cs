@@ -1,4 +1,3 @@
-using EqEdit;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

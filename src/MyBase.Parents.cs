@@ -1,6 +1,5 @@
 using DebugStuff;
 using System.Windows.Forms;
-using Utils;
 
 namespace FenvaTra
 {

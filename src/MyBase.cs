@@ -1,15 +1,6 @@
 using System.Linq;
-using System.Windows.Media.Animation;
 using DebugStuff;
-using EqEDeleg;
-using EqEModels;
-using EqEServices;
-using EqECharGrid;
-using EqECommon;
-using EqECore;
-using static EqEDeleg.uptoDblAnimListEventHandler;
-using static EqEDeleg.WhlFuncEclipseDel;
-using static EqEModels.SysConst;
+using static FenvaTra.SysConst;
 using MathNet.Numerics;
 
 namespace FenvaTra

@@ -7,16 +7,8 @@ using static FenvaTra.MyBase;
 using System.Linq;
 using System.Timers;
 using DebugStuff;
-using static DebugStuff.CS_DebugStuff;
 using static FenvaTra.MyBase.DoLast;
-using FenvaTra.Menus.StaticMenu;
-using static FenvaTra.MyGlobals;
 using static FenvaTra.APP;
-using static FenvaTra.ProtoTest;
-using scm = FenvaTra.SCManager;
-using static FenvaTra.MyBrush;
-using static FenvaTra.Mem;
-using static FenvaTra.SCManager;
 
 namespace FenvaTra 
 {

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using MathNet.Numerics.Providers.FourierTransform;
 using System.Runtime.CompilerServices;
 
-using EqEUtils;
-using Mac;
 using DebugStuff;
 using static DebugStuff.MyDebug;
 using static DebugStuff.Global;

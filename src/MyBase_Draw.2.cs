@@ -5,14 +5,9 @@ using System.Windows.Forms;
 using DebugStuff;
 
 using TMA_Cloud;
-using TMA_Common;
-using TMA_File;
 
 using static DebugStuff.Global;
 using static FenvaTra.APP;
-using static MathStuff.MathConsts;
-using static SomeMath.ptMath;
-using static TMA_File.CloudStore;
 
 namespace FenvaTra
 {

@@ -4,16 +4,12 @@ using System.CodeDom.Compiler;
 using System.Drawing;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using static FenvaTra.SysLists;
 using static FenvaTra.MyBase;
 using static DebugStuff.Global;
 using Microsoft.VisualBasic.Devices;
 using System.Windows.Forms;
-using System.Windows.Media;
 using static System.Net.Mime.MediaTypeNames;
 
-using Size = System.Windows.Size;  // must come after others, so that it's preferred
 
 namespace FenvaTra
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Windows;
-using System.Windows.Media;
-using System.Speech.Synthesis;
 using DebugStuff;
-using static DebugStuff.ForPrintStuff;
 using System.Linq;
 
 namespace FenvaTra

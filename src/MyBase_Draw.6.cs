@@ -2,8 +2,6 @@ using DebugStuff;
 using System;
 using System.Windows;
 using System.Diagnostics;
-using InterfaceHelpers;
-using System.Windows.Media;
 
 using System.Security.Cryptography;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Markup;
-using System.Windows.Media;
 using DebugStuff;
 using MathNet.Numerics;
 using PdfSharp.Drawing;

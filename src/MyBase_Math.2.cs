@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using DebugStuff;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
-using System.Windows.Controls;
 using System.Xml.Linq;
 
 namespace FenvaTra

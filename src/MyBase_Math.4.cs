@@ -1,6 +1,4 @@
 using DebugStuff;
-using MyToolsMisl;
-using MyToolsCtrls;
 using MathNet.Numerics.Distributions;
 using System;
 using System.Numerics;

@@ -7,14 +7,11 @@ using System.Windows.Forms.VisualStyles;
 using System.Security.Principal;
 using System.Security.Policy;
 using MathNet.Numerics.Statistics;
-using System.Windows.Media.Media3D;
 using System.Runtime.CompilerServices;
 
 using DebugStuff;
 using static DebugStuff.Global;
 using static FenvaTra.APP;
-using static FenvaTra.Script_API;
-using static FenvaTra.ParseMath;
 
 namespace FenvaTra
 {

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using smat = FenvaTra.MathParser.myParse;
 
 using DebugStuff;
 using static DebugStuff.Global;
 
-using Mapack;
 
-using ML = FenvaTra.MathLib;
-using Tuple_Spot_SelPos = System.Tuple<FenvaTra.MathML.HostedSpan, FenvaTra.eCursorLoc>;
 using System.Runtime.CompilerServices;
 
 namespace FenvaTra

@@ -1,9 +1,5 @@
 using System.Linq;
 using DebugStuff;
-using LaTeXMathConverter;
-using UtilityStuff;
-using static FenvaTra.MyToken_Max;
-using APIdll;
 
 namespace FenvaTra
 {

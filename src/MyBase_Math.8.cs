@@ -3,13 +3,8 @@ using System;
 using System.Linq;
 using TMA_Cloud;
 using System.Xml;
-using EqEditor;
 using System.IO.MemoryMappedFiles;
-using System.Windows.Media.Media3D;
-using static EqEditor.Ctrls.SelectionForm_Type;
 using static DebugStuff.Global;
-using System.Speech.Recognition;
-using System.Windows.Interop;
 using System.Runtime.Remoting.Contexts;
 using System.CodeDom;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using static DebugStuff.Global;
 using static FenvaTra.MyBase;
-using static FenvaTra.MyBase.MyXmlElement;
 
 namespace FenvaTra
 {
@@ -127,9 +126,6 @@ namespace FenvaTra
         public bool isHighlightScale;
         public List<MyDrawnShape> _myLineList;
         public MyCell myDrawingCell;
-        public List<MyDrawnShape> _cursorLines_Left;
-        public List<MyDrawnShape> _cursorLines_Right;
-        public List<MyDrawnShape> _cursorLines_Box;
         private eCursorLoc __WhichCursor;
         public const string DrawMode_Shape__Arc = "Arc";
         public const string DrawMode_Shape__ArcCircle = "ArcCircle";

@@ -1,6 +1,5 @@
 using System;
 using DebugStuff;
-using WordPlay;
 
 
 using Microsoft.VisualBasic;

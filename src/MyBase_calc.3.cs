@@ -1,8 +1,7 @@
 using DebugStuff;
-using EqEdit;
 using System;
 using System.Linq;
-using static WPF_TempControls.ML;
+using static FenvaTra.ML;
 namespace FenvaTra {
   public abstract partial class MyBase : MyUniveralBase {
 

@@ -2,16 +2,11 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data.SqlTypes;
-using CsXfrm;
 using DebugStuff;
 using System.Runtime.Remoting.Messaging;
 using System.Security.Cryptography;
-using CoreCode;
 using System.Diagnostics.PerformanceData;
-using static FenvaTra.Extern;
-using MyNamespace;
 using static System.Net.Mime.MediaTypeNames;
-using System.Activities.Expressions;
 
 namespace FenvaTra
 {

@@ -4,10 +4,8 @@ using System.Windows.Forms;
 
 using System.Runtime.CompilerServices;
 
-using EqRULES;
 
 using DebugStuff;
-using static FenvaTra.GenericStk;
 
 namespace FenvaTra
 {

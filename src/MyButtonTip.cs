@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using DebugStuff;
-using M4;
 
 namespace FenvaTra
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using DebugStuff;
 using Timers = System.Timers;
-using MenuEntryHelpers;
 using TMA_Cloud;
 
 namespace FenvaTra

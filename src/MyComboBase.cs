@@ -1,13 +1,10 @@
 using System;
 using System.Xml;
-using EqStruct;
 using System.Text;
 
-using LaTeX;
 
 using DebugStuff;
 
-using Shared;
 using System.Xml.Serialization;
 using System.Diagnostics;  // uses Shared as a namespace & class
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 
-using System.Windows.Media.Effects;
 using System.Runtime.InteropServices.ComTypes;
 using DebugStuff;
 using MathNet.Numerics;

@@ -4,7 +4,7 @@ using DebugStuff;
 using static FenvaTra.APP;
 using static FenvaTra.MyBase;
 using static FenvaTra.SysConst;
-using static FenvaTra.Global;
+using static DebugStuff.Global;
 using static DebugStuff.Global;
 
 namespace FenvaTra {

@@ -1,6 +1,5 @@
 using System;
 using DebugStuff;
-using FuncStuff;
  
 namespace FenvaTra
 {

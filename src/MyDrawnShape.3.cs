@@ -1,14 +1,11 @@
 using System;
 using System.Windows;
 using static DebugStuff.Global;
-using System.Windows.Media;
 using DebugStuff;
-using VisMath;
 using System.Collections.Generic;
 using System.Xml;
 using static TMA_Cloud.CloudML;
 using TMA_Cloud;
-using static FenvaTra.MyEdit_Eqn;
 
 namespace FenvaTra
 {

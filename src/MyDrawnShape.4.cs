@@ -4,13 +4,6 @@ using System.Globalization;                   //CultureInfo
 using System.Threading;                       //Thread
 
 using DebugStuff;
-using CoreMath;
-using MyEnums;
-using MyGrid;
-using MyML;    //MyXmlMl
-using MyMouseThings;
-using MyStrings;
-using Services;
 using System.Dynamic;
 using System.Drawing.Imaging;
 using MathNet.Numerics.Interpolation;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MyEntityColor;
 
 using System.Windows;
 using System.Drawing.Drawing2D;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing.Drawing2D;
-using System.Windows.Media.Effects;
 
 namespace FenvaTra
 {

@@ -2,7 +2,6 @@ namespace FenvaTra
 {
 using System.Windows.Forms;
 using DebugStuff;
-using GeometricObjs;
 using Microsoft.VisualBasic;
 using MathNet;
 

@@ -2,20 +2,15 @@ using System;
 
 
 using System.Collections.Generic;
-using System.Windows.Media.TextFormatting;
 using System.Linq;
 
 using Microsoft.VisualBasic;
-using System.Windows.Media.Media3D;
-using System.Windows.Media.Converters;
 
-using System.Windows.Media.Animation;
 using DebugStuff;
 
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 
-using MyCollections;
 using Microsoft.Win32.SafeHandles;
 using System.Runtime.InteropServices;
 using System.Timers;

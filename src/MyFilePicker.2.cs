@@ -1,18 +1,8 @@
 using System;
-using static MyG.MyGlobals;
 using static FenvaTra.APP;
 using static FenvaTra.ML;
 using static DebugStuff.MyDebug;
-using static System.Windows.Input.Key;
-using Eq.InputKeys;
-using EqE.Mouse;
-using EqE.HitObjs;
-using EqE.DisplayObjs;
-using EqE.PenObjs;
-using EqE.SelectionObjs;
-using MyG;
-using MyForms;
-using MyColor;
+using static FenvaTra.MyForms;
 using TMA_Cloud;
 
 namespace FenvaTra // MyFilePicker

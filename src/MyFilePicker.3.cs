@@ -9,22 +9,17 @@ using System.Security.Cryptography;
 using System.IO;
 using System.Media;
 
-using System.Windows.Media.Animation;
-using System.Windows.Controls;
 using System.Windows;
 
 using System.Net.WebSockets;
 using System.Net.NetworkInformation;
 using System.Linq.Expressions;
-using System.Speech.Synthesis;
-using System.Speech.Recognition;
 using Microsoft.VisualBasic.Logging;
 using System.Threading;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Management;
 using Microsoft.VisualBasic;
-using HW_FileOpen_EditCheck;
 
 using TMA_Cloud;
 using DebugStuff;

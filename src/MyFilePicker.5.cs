@@ -1,10 +1,6 @@
 using DebugStuff;
 using Microsoft.Win32;
-using MyControl2;
-using MyForms;
-using MyTablets;
-using MyUpdater;
-using Problem;
+using static FenvaTra.MyForms;
 using System;
 using System.Collections;
 using System.IO;
@@ -12,15 +8,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using TMA_Cloud;
-using xRun;
 using static FenvaTra.MyFilePicker;
-using static MyForms.Form_Editor;
-using static MyForms.Form_Menu;
-using static MyForms.Form_Picker;
-using static MyForms.Form_ProblemFinder;
-using static MyForms.MyForm;
-using static MyForms.MyType;
-using static Streams.StreamPanel;
 
 
 

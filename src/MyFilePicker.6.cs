@@ -1,12 +1,11 @@
 using DebugStuff;
-using MyForms;
+using static FenvaTra.MyForms;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using TMA_Cloud;
-using static MyForms.MyControl_Dump;
 using static System.Resources.ResXFileRef;
 
 namespace FenvaTra

@@ -4,20 +4,17 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using System.Speech.Recognition;
-using System.Speech.Synthesis;
 using System.Media;
 using System.Management;
 using System.Net.NetworkInformation;
 using Microsoft.VisualBasic.Logging;
-using System.Speech.Recognition.SrgsGrammar;
 using System.Reflection.Emit;
 using System.Numerics;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using TMA_Cloud;
-using static MyForms;
+using static FenvaTra.MyForms;
 using System.Drawing.Text;
-using TMA_Cloud.CloudML;
+using static TMA_Cloud.CloudML;
 using DebugStuff;
 // MyFilePicker_Actions_1 : This holds the actions of buttons, menu options
 namespace FenvaTra
@@ -540,17 +537,6 @@ namespace FenvaTra
         private static bool ___Listening = false;
         private static MyFileInfo ___last_Dir_Opened = null;
 
-        public class SharedGroupContacts
-        {
-            public MyGroup group;
-            public MyLinkedList<MyGroupContact> contacts;
-
-            public SharedGroupContacts(string indent, MyGroup _group)
-            {
-                group = _group;
-                contacts = new MyLinkedList<MyGroupContact>("");
-            }
-        }
         public class FromToPair_Fi
         {
             public MyFileInfo from, too;

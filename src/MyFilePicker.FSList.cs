@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using MyForms;
+using static FenvaTra.MyForms;
 using TMA_Cloud;
-using TMA_Cloud.CloudML;
+using static TMA_Cloud.CloudML;
 using DebugStuff;
 
 

@@ -5,9 +5,9 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using TMA_Cloud.CloudML;
+using static TMA_Cloud.CloudML;
 using TMA_Cloud;
-using MyForms;
+using static FenvaTra.MyForms;
 using DebugStuff;
 
 

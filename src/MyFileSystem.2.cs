@@ -1,15 +1,12 @@
 using static DebugStuff.Global;
 
 using DebugStuff;
-using DebugWindow;
-using MyForms;
+using static FenvaTra.MyForms;
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
 using TMA_Cloud;
-using XLib;
-using MyD = DebugStuff.MyDebug;
 
 namespace FenvaTra
 {

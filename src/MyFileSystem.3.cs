@@ -6,7 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using TMA_Cloud;
 
-using MyForms;
+using static FenvaTra.MyForms;
 
 namespace FenvaTra {
     public static partial class MyFileSystem {

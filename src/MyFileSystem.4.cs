@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 
-using static DebugStuff.Exceptions;
 using static DebugStuff.MyDebug;
 using static DebugStuff.Global;
 
 using TMA_Cloud;
 using DebugStuff;
 
-using MyFilePicker;
-using AppCrt;
 namespace FenvaTra {
 	public static partial class MyFileSystem {
         /// <summary>

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using TMA_Cloud;
 using static DebugStuff.Global;
-using static DebugStuff.main;
 using static DebugStuff.MyDebug;
 using static FenvaTra.APP;
-using static FenvaTra.MyFetch;
 using static FenvaTra.MyFileSystem;
-using static LaTexDocXMLComments.Global;
+using static DebugStuff.Global;
 using static TMA_Cloud.MyFileInfo;
-using static TMA_Cloud.TMA_Cloud_Interface;
 
 namespace FenvaTra
 {

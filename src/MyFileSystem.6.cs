@@ -1,6 +1,6 @@
 #pragma warning disable IDE1006 // Naming Styles
 using DebugStuff;
-using MyForms;
+using static FenvaTra.MyForms;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Eventing.Reader;

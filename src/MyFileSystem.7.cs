@@ -5,8 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using DebugStuff;
-using MegaForms;
-using MyForms;
+using static FenvaTra.MyForms;
 using static DebugStuff.Global;
 using TMA_Cloud;
 

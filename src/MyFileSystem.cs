@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using EqApp;
-using CSTriple;
 
 using TMA_Cloud;
 using DebugStuff;
-using osSpecific;
 using System;
 using System.Text;
 using static DebugStuff.MyDebug;

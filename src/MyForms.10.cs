@@ -2,15 +2,9 @@ using System;
 using System.Linq;
 using System.Windows;
 using DebugStuff;
-using System.Windows.Controls;
 using MathNet.Numerics.Interpolation;
-using System.Windows.Media.Effects;
-using System.Windows.Media.Animation;
-using static FenvaTra.TMA_App;
 using static DebugStuff.MyDebug;
 using static DebugStuff.Global;
-using System.Windows.Automation;
-using EqE_Parser;
 
 namespace FenvaTra
 {

@@ -2,33 +2,17 @@ using System;
 using System.Linq;
 using System.Numerics;
 using System.Drawing;
-using static DebugStuff.DebugTools;
 using static DebugStuff.Global;
 using static DebugStuff.MyDebug;
-using static MDefine;
-using static SysConst;
-using static DebugStuff.MyRunningAverages;
-using static DebugStuff.eRunningAverages;
+using static FenvaTra.SysConst;
 
 using FenvaTra;
-using EqClasses;
 using System.Windows;
-using static SymbolClasses.NumOfLists;
 
 namespace FenvaTra {
-    using static DebugStuff.DebugTools;
     using static DebugStuff.Global;
     using static DebugStuff.MyDebug;
-    using static DebugStuff.MyExtensions;
-    using static FenvaTra.SysStatsMemory;
-    using static FenvaTra.FontEtc;
-    using static WpfMath_MyDralemex.LayoutBox;
-    using static EQConvert;
-    using static EqClasses.EqHier;
-    using static EqClasses.Chartable;
-    using static SymbolClasses.NumOfLists;
     using MathNet.Numerics.LinearAlgebra;
-    using EqClasses;
 
     /// <summary>
     /// This file contains code related to forms

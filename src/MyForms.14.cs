@@ -1,4 +1,3 @@
-using LOGFILE;
 using System;
 using System.Collections.Generic;
 using System.Numerics;

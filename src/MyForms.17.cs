@@ -1,6 +1,4 @@
 using DebugStuff;
-using FormatConverter;
-using MLSpace;
 using PdfSharp.Pdf.Filters;
 using System;
 using System.Drawing;

@@ -897,7 +897,7 @@ namespace FenvaTra {
         //==============================================
         // Form_Signin
         //==============================================
-        public class Form_Signin : MyFormType {
+        public partial class Form_Signin : MyFormType {
             /// <summary>
             /// Single instance of the sign-in form, created by makeInstance.
             /// </summary>

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Windows;
 using System.IO;
 using System.Runtime.CompilerServices;
-using SpeechLib;
-using ZedGraph;
 using DebugStuff;
 using TMA_Cloud;
 using static DebugStuff.Global;

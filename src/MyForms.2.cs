@@ -1,22 +1,14 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using System.Windows.Controls;
 using System.IO;
 using System.Timers;
-using System.Windows.Shapes;
 using System.Threading;
 using System.Linq;
-using sysCloud;
-using static sysCloud.SC;
-using ML;
-using static ML.ML;
-using static ML.RenderStk;
-using static ML.ML.Stroke;
+using static FenvaTra.ML;
+using static FenvaTra.ML;
 using Microsoft.VisualBasic.FileIO;
 using WinForms = System.Windows.Forms; // Need for OpenFileDialog.
-using sysPdf;
-using sysSpeech;
 using FileInfo = System.IO.FileInfo;
 using Path = System.IO.Path;
 

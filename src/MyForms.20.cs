@@ -4,7 +4,6 @@ using DebugStuff;
 using MathNet.Numerics;
 using System.Resources;
 using System.Linq;
-using System.Speech.Recognition;
 using System.Windows;
 using static System.Net.Mime.MediaTypeNames;
 

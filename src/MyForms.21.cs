@@ -3,8 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows;
 using System.Runtime.InteropServices;
-using EqE_Parser;
-using Drawing_Tablet;
 using TMA_Cloud;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -12,7 +10,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Security;
 using DebugStuff;
-using SpeechStuff;
 using System.Security.Cryptography;
 using System.Security.Policy;
 

@@ -10,12 +10,7 @@ using System.Windows;
 using System.Windows.Forms;
 using DebugStuff;
 using static DebugStuff.Global;
-using HelperClasses;
-using ML;
-using Project_Objects;
-using SimulationControl2;
-using Simulator;
-using Ist = Database.eSql.ISqlType;
+using static FenvaTra.ML;
 
 namespace FenvaTra
 {

@@ -5,9 +5,7 @@ using System.Runtime.InteropServices;
 using WF = System.Windows.Forms;
 using System.Security.Permissions;
 
-using EqPgStuff;
 using DebugStuff;
-using DebugStuff.MyClass_ObjectNames;
 using static DebugStuff.Global;
 
 namespace FenvaTra

@@ -6,10 +6,8 @@ using System.Linq;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Security;
-using System.Speech.Synthesis;
 using System.Windows.Forms;
 
-using MathLibrary;
 
 using TMA_Cloud;
 

@@ -1,5 +1,4 @@
 using DebugStuff;
-using GlobalThunks;
 using System.Linq;
 
 namespace FenvaTra

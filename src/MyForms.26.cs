@@ -1,8 +1,6 @@
 #define USE_DPRINT_g_data_tree_DumpNode
 
 using DebugStuff;
-using MyMath;
-using MyModels;
 using System;
 using System.Linq;
 using System.Security.Principal;
@@ -11,7 +9,6 @@ using System.Windows.Input;
 using static FenvaTra.MyBase;
 using static FenvaTra.MyDrawnShape;
 using static FenvaTra.MyForms.MyFormType;
-using DynType = DebugStuff.Dynamics.MyDynType;
 
 ///######################################################################################################################
 namespace FenvaTra

@@ -3,14 +3,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Linq;
 using System.Windows;
-using System.Windows.Ink;
 using File = System.IO.File;
 using System.IO;
-using System.Speech.Synthesis;
 using DebugStuff;
-using touch_osc;
 using TMA_Cloud;
-using TMA_Network;
 using static DebugStuff.Global;
 
 namespace FenvaTra {

@@ -3,31 +3,15 @@ using System.IO;
 using System.Windows.Forms;
 using System.Linq;
 using TMA_Cloud;
-using CommonTools;
 using System.Runtime.CompilerServices;
-using System.Speech.Synthesis;
 using System.Management;
 using PdfSharp;
 using System.Windows.Forms.VisualStyles;
-using EquationEditor;
 using static DebugStuff.MyDebug;
 using static DebugStuff.Global;
-using static CommonTools.MyCommonTools;
-using static Selection_Help;
-using static Navigation_Help;
-using static MenuBar_Help;
-using static TMA_Cloud.MyStatic;
-using static Enum_GroupType;
-using static Enum_ContactType;
-using static TMA_Cloud.DB_Init;
-using static TMA_Cloud.Logins;
-using static APP;
+using static FenvaTra.APP;
 
-using static EquationEditor.Operator;
-using static EquationEditor.OperatorInstance;
 
-using static Enum_Direction;
-using static EquationEditor.MyOp;
 
 using static FenvaTra.MyForms.Form_Editor;
 

@@ -1,13 +1,11 @@
 using DebugStuff;
-using MyButtonTipName;
-using MyShapeBaseName;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using static APP;
+using static FenvaTra.APP;
 using static DebugStuff.Global;
 
 namespace FenvaTra

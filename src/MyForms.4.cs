@@ -6,36 +6,22 @@ using System.Drawing.Imaging;
 using System.Linq.Expressions;
 using System.Management;
 using System.Windows.Forms;
-using System.Speech.Synthesis;
 using DebugStuff;
 using System.Runtime.CompilerServices;
-using tmac;
-using PdfUtils;
-using static MyBase.ControlMethods;
-using static tmac.Dynamics;
-using static tmac.Colors;
-using static tmac.ScrPanel;
-using static tmac.SysConst;
+using static FenvaTra.Dynamics;
+using static FenvaTra.SysConst;
 using static FenvaTra.APP;
-using static FenvaTra.APP.ePanel;
-using static FenvaTra.APP.ProgMode_mEQ0;
-using static FenvaTra.APP.BtnStyle;
 
 using Rectangle = System.Drawing.Rectangle;
 using Point = System.Drawing.Point;
 using Color = System.Drawing.Color;
-using Brushes = System.Windows.Media.Brushes;
-using Brush = System.Windows.Media.Brush;
 
 using Font = System.Drawing.Font;
 using Image = System.Drawing.Image;
 using Pen = System.Drawing.Pen;
-using PLabel = DebugStuff.PLabel;
 
 using FenvaTra;
 using PdfSharp.Pdf;
-using static FenvaTra.MyDrg;
-using static FenvaTra.GenPanel;
 
 
 

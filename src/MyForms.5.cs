@@ -7,15 +7,9 @@ using System.Runtime.CompilerServices;
 using DebugStuff;
 using System.Windows;
 using System.Diagnostics.Contracts;
-using ThemesAdmin;
-using Serialized;
 using static FenvaTra.APP;
-using LogViewer_NS;
-using EquationEditor;
 using static FenvaTra.MyForms;
 using System.Reflection;
-using MyBillingLib;
-using System.Speech.Synthesis;
 
 namespace FenvaTra
 {

@@ -4,18 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Management.Instrumentation;
 using System.Runtime.Remoting.Messaging;
-using System.Speech.Recognition;
 using System.Windows.Forms;
 
-using MyInject;
 using DebugStuff;
-using EqEdit;
 using FenvaTra;
 using TMA_Cloud;
 
-using static FenvaTra.ColorSpace;
-using static FenvaTra.Global;
-using static FenvaTra.MyGroup;
+using static DebugStuff.Global;
 
 namespace FenvaTra
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using DebugStuff;
 
-using zzz       = DebugStuff.MyDebug;
 
 namespace FenvaTra
 {

@@ -1,11 +1,10 @@
 using DebugStuff;
-using SharedCommon;
 using System;
 using System.Linq;
 using System.Numerics;
 using System.Windows.Forms;
 using TMA_Cloud;
-using TMA_Cloud.CloudML;
+using static TMA_Cloud.CloudML;
 
 namespace FenvaTra
 {

@@ -3,14 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using _LinkedLists;
 using DebugStuff;
-using static EqEditor.MyTex_Stk;
-using static EqEditor.MyTex_Typ;
-using static ML.MyMathLib;
-using static MyRectangle;
-using static Text_Editor.ePointEntryType;
-using static Text_Editor.MyTEdit;
 
 
 namespace FenvaTra {
@@ -103,7 +96,6 @@ namespace FenvaTra {
 
     static MyLinkedList<MyFormType> ___listOfForms;
 
-    static get_set<int> this___Form_CurrentStack_Index = new get_set<int>();
     static get_set<long> this___lastHoverTimeHandled = new get_set<long>();
 
     /// <summary>
@@ -151,7 +143,6 @@ namespace FenvaTra {
 
     public const string Type__TabPage = "TabPage";
 
-    public static int ___MouseDownCnt = 0;
 
     /// <summary>
     /// Presses are counted rather than flagged so that overlapping downs from more than one touch
@@ -344,33 +335,6 @@ namespace FenvaTra {
     /// <summary>
     ///  Name-Color pairs to assign to logged in User's list of users.
     /// </summary>
-    static MyLinkedList<nameColorPairs> assignedIconList = new MyLinkedList<nameColorPairs>();
-    static int nextColor_A = 0;
-    static int nextColor_B = 0;
-    static int nextColor_C = 0;
-    static int nextColor_D = 0;
-    static int nextColor_E = 0;
-    static int nextColor_F = 0;
-    static int nextColor_G = 0;
-    static int nextColor_H = 0;
-    static int nextColor_I = 0;
-    static int nextColor_J = 0;
-    static int nextColor_K = 0;
-    static int nextColor_L = 0;
-    static int nextColor_M = 0;
-    static int nextColor_N = 0;
-    static int nextColor_O = 0;
-    static int nextColor_P = 0;
-    static int nextColor_Q = 0;
-    static int nextColor_R = 0;
-    static int nextColor_S = 0;
-    static int nextColor_T = 0;
-    static int nextColor_U = 0;
-    static int nextColor_V = 0;
-    static int nextColor_W = 0;
-    static int nextColor_X = 0;
-    static int nextColor_Y = 0;
-    static int nextColor_Z = 0;
 
     /// <summary>
     /// Returns null when the view stack has no bitmap control, since the list view is reached only

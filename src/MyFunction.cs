@@ -4,7 +4,6 @@ namespace FenvaTra
 {
 using System;
 using System.Windows;
-using System.Windows.Media.Animation;
 using DebugStuff;
 
 // ==============================================================================

@@ -1,5 +1,4 @@
 using System.CodeDom;
-using static FenvaTra.TeXFormula;
 
 namespace FenvaTra {
     public partial class MyIcons

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using System.Speech.Synthesis;
-using System.Speech.Recognition;
 using MathNet;
 using MathNet.Numerics;
 using MathNet.Numerics.RootFinding;

@@ -10,7 +10,7 @@ namespace FenvaTra
     /// Rows come in ascending y, and where one y has several spans they follow each other left to
     /// right.
     /// </summary>
-    public class MyIcons
+    public partial class MyIcons
     {
         /// <summary>
         /// Round button outline for minimise on a 48 by 48 canvas. It has 31 rows, from y 7 to 37,

@@ -1,8 +1,5 @@
-using Word = System.Windows.Documents;
-using WORD1 = EqE_Controls;
 using System.Windows.Forms;
 using System.Windows;
-using System.Windows.Controls;
 using System.Web;
 using MathNet.Numerics.LinearAlgebra.Double;
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Windows.Markup;
 using static System.Net.Mime.MediaTypeNames;
-using static FenvaTra.FSSystem;
 
 namespace FenvaTra
 {

@@ -1,4 +1,3 @@
-using MyMathApp;
 
 namespace FenvaTra
 {

@@ -1,5 +1,3 @@
-using GUI_Library2;
-using static GUI_Library2.Color_;
 
 namespace FenvaTra
 {

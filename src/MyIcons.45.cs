@@ -1,6 +1,5 @@
 using System.Security.Policy;
 using System.Windows;
-using System.Windows.Interop;
 using MathNet.Numerics.LinearAlgebra.Double.Factorization;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Management;
 using System.Numerics;
 using System.Windows.Forms;
-using System.Speech.Synthesis;
 using System.Media;
 using System.Windows.Input;
 using Integer = System.Int32;

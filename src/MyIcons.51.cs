@@ -1,4 +1,3 @@
-using My;
 
 namespace FenvaTra
 {

@@ -1,11 +1,8 @@
 // ------- form stuff -----------
 
-using CalcEngineStuff;
-using EqEd;
 using System;
 using System.Linq;
 
-using UIStuff;
 
 using DebugStuff;
 

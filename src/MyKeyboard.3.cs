@@ -1,7 +1,6 @@
 using DebugStuff;
 using System;
 using System.Windows.Forms;
-using MarkupParse;
 using System.Linq;
 using System.Windows;
 

@@ -5,20 +5,13 @@ using System.Resources;
 using System.Windows;
 using DebugStuff;
 using static FenvaTra.APP;
-using static FenvaTra.MyLinkedList;
-using static FenvaTra.MyWndw;
 using static FenvaTra.MyXml;
 using static FenvaTra.SysConst;
-using static MyForms.MyFormType;
-using static MyForms.MyWIP;
 
 using static DebugStuff.MyDebug;
 using System.Windows.Input;
 using static DebugStuff.Global;
 using System.Security.Principal;
-using static MyForms.MyScreen;
-using Keyboard = MyForms.Keyboard;
-using MyEnable = MyFunc.MyEnable;
 
 namespace FenvaTra
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using DebugStuff;
 using System.Security.Policy;
-using System.Speech.Synthesis.TtsEngine;
 
 namespace FenvaTra
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using _root;
 using DebugStuff;
 using Math = System.Math;
 using MathNet.Numerics.LinearAlgebra;

@@ -1,4 +1,3 @@
-using static FenvaTra.Draw;
 using static FenvaTra.APP;
 
 namespace FenvaTra

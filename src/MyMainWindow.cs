@@ -1,42 +1,17 @@
 using System;
 
 using System.Windows.Forms;
-using System.Windows.Media;  //added this for colors
-using System.Windows.Controls;  // added this for ScollBars TextBoxes, Panels, and more...
-using System.Windows.Shapes;  // added this for Lines
 using System.Windows;
-using WinWndw = System.Windows.Window;
-using WinThickns = System.Windows.Thickness;
-using WinGrdSplt = System.Windows.Controls.GridSplitter;
-using WinDpObj = System.Windows.DependencyObject;
 
-using System.Windows.Interop;
-using System.Windows.Threading;
 using Microsoft.VisualBasic.ApplicationServices;
 
 
 using DebugStuff;   ///?? no other dependencies
-using DataObjects;
-using CmdMgrService;
-using XmlBasedSettings;
 
 using FenvaTra;
-using Keyboarding;
-using MathObjFactory;
-using Converters.Displayers.MathDisplayer;
-using G_Be_EventArgs;
 
 
-using Converters.Displayers.MathDisplayer.Parsing;            //for MathParserObj... maybe remove
-using Converters.Displayers.Language.Mathml.Displayers;      //for MathMLDisplayer... maybe remove
-using Converters.Displayers.Language.Mathml.Parsing.Mathml;   //for MathMLParser... maybe remove
-using static Converters.Displayers.Language.RenderState;         //for tester... maybe remove
-using Converters.Displayers.Language.Mathml.Parsing;   //for MathMLParser... maybe remove
 
-using MyLabelType = System.Windows.Controls.Label;
-using MyBlah = WPF_Helpers.WPF_Helpers;
-using MyMouseEventArgs = System.Windows.Input.MouseEventArgs;
-using MyXML = XmlBasedSettings.XML_Form;
 
 namespace FenvaTra {
     public class MyMainWindow : Form

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DebugStuff;
-using MyForms;
-using TMA_APP;
-using Tma;
+using static FenvaTra.MyForms;
 
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
-using TMA;
 using TMA_Cloud;
 using ML = TMA_Cloud.CloudML;
 

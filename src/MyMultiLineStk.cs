@@ -319,12 +319,12 @@ namespace FenvaTra
                 {
                     tmp_mynode?.Get_myPage(false)?.CalcSizeLayout(
                         indent,
-                        DebugStuff.eDebug.Turn_Off,
+                        FenvaTra.eDebug.Turn_Off,
                         true, false, false, false, false);
                 }
                 else
                 {
-                    tmp_mynode?.CalcSizeLayout(indent, DebugStuff.eDebug.Turn_Off, true, false, false, false, false);
+                    tmp_mynode?.CalcSizeLayout(indent, FenvaTra.eDebug.Turn_Off, true, false, false, false, false);
                     tmp_mynode?.Get_mySection(false)?.Calc_Ys(indent);
                     tmp_mynode?.Get_myPage(false)?.Calc_Ys(indent);
                 }

@@ -1,10 +1,6 @@
 using System.Resources;
 
-using TMA_APP;
-using MyForms;
-using Tma;
-using Xml;
-using BasicExpressionEvaluator;
+using static FenvaTra.MyForms;
 using DebugStuff;
 
 

@@ -1,36 +1,25 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Windows.Media;
 using System.Windows.Forms;
 using ML = TMA_Cloud.CloudML;
 using System.Numerics;
-using static Math_AST_Structs.MyMemory;
-using static UtilityLib.MyClasses;
-using UtilityLib;
 using System.Windows.Input;
 using MathNet.Numerics.Distributions;
-using PortableDevice;
 using System.Windows;
 using static FenvaTra.FontDef;
 using System.Xml;
-using Color = System.Windows.Media.Color;
 using Graphics = System.Drawing.Graphics;
 using Brushes = System.Drawing.Brushes;
 using Timer = System.Windows.Forms.Timer;
 using DashStyle = System.Drawing.Drawing2D.DashStyle;
-using DataFormats = System.Windows.DataFormats;
-using ML2 = FenvaTra.CloudML.ML;
 
 using static FenvaTra.APP;
-using static FenvaTra.MyResizeHandler;
 using static FenvaTra.MyBase;
 using static FenvaTra.MyNode;
-using static FenvaTra.Form1;
 
 using static DebugStuff.Global;
 using static DebugStuff.MyDebug;
-using MyTypes;
 
 namespace FenvaTra
 {

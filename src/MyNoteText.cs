@@ -1,5 +1,5 @@
 using DebugStuff;
-using MyForms;
+using static FenvaTra.MyForms;
 
 namespace FenvaTra
 {

@@ -3,20 +3,9 @@ using System.Linq;
 using System.Media;
 using System.Windows.Forms;
 using System.Windows.Input;
-using System.Windows.Media.TextFormatting;
 using DebugStuff;
-using DebugStuff.ce_app;
-using FenvaTra.ce_Eq;
-using FenvaTra.ce_common_;
-using EqE_To_Other_Lang;
-using ParseEq.eq_MathTypeNodes;
-using ParseEq.eq_MathTypeNodes.MT;
-using SSE;
-using TMA_Browser;
 using TMA_Cloud;
 using static DebugStuff.Global;
-using static DebugStuff.JH;
-using DataObject = EqE_To_Other_Lang.DataObject;
 namespace FenvaTra
 {
     public partial class MyOp : MyToolTip

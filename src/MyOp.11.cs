@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-using eMouseEventSource = FenvaTra.APP.eMouseEventSource_eq;
 
 using APP = FenvaTra.APP;
 using static FenvaTra.APP;
 using System.Windows.Forms;
 using static DebugStuff.Global;
 
-using DD = DebugStuff.MyDebug;
-using static DebugStuff.DebugBase;
 
 namespace FenvaTra {
 	public partial class MyOp : MyToolTip {

@@ -1,5 +1,4 @@
 using DebugStuff;
-using IrisUtilities2;
 using System;
 using System.CodeDom;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Linq;
 using static System.Net.Mime.MediaTypeNames;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
-using static IrisUtilities2.MyTriForm;
 
 namespace FenvaTra
 {

@@ -1,6 +1,5 @@
 namespace FenvaTra
 {
-    using Algebra;
     using System;
     using System.Linq;
     using System.Management;
@@ -9,7 +8,7 @@ namespace FenvaTra
     using TMA_Cloud;
     using static APP;
     using static DebugStuff.Global;
-    using static ML;
+    using static FenvaTra.ML;
     using static MyOp;
 
     public partial class MyOp : MyToolTip

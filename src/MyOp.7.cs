@@ -1,15 +1,6 @@
 using System.Linq;
 using DebugStuff;
-using EqBinder;
-using Global_Tables;
 using static FenvaTra.APP;
-using static FenvaTra.DD__CrossHairs;
-using static FenvaTra.DD__HelpDoc;
-using static FenvaTra.MyMath;
-using static FenvaTra.MyOps;
-using static FenvaTra.MyPages;
-using static FenvaTra.MyPaint;
-using static FenvaTra.Utils;
 
 namespace FenvaTra
 {

@@ -1,8 +1,5 @@
 using System;
-using System.Windows.Media.Animation;
 using System.Windows;
-using System.Windows.Media;
-using System.Windows.Controls;
 using Microsoft.VisualBasic;
 using System.Management;
 using MathNet.Numerics.LinearAlgebra;

@@ -1,14 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DebugStuff;
-using EqEditor;
-using EqXmlStuff;
-using MidiStuf;
-using MyToolTips;
 using System.Windows.Forms;
-using static EqEditor.APP_Class;
-using ML_Class;
-using Shared;
 
 namespace FenvaTra {
 public partial class MyOp : MyToolTip

@@ -3,20 +3,9 @@ using System;
 using System.Xml;
 using TMA_Cloud;
 
-using MyBitmap;
-using MyDrawing;
-using MyDrawing.Shapes;
-using MyExpression;
-using MyExpression.Args;
-using MyExpression.Operators;
-using MyExpression.Terms;
-using MyExpression.Terms.Names;
-using MyForms;
-using MyPanel;
+using static FenvaTra.MyDrawing;
+using static FenvaTra.MyForms;
 using System.Collections.Generic;
-using MyTypes;
-using MyMath;
-using MyMathFunctions;
 using DebugStuff;
 
 

@@ -2,7 +2,6 @@ using DebugStuff;
 using System;
 using System.Linq;
 using System.Windows.Forms.VisualStyles;
-using TMA;
 
 namespace FenvaTra
 {

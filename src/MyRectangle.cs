@@ -1,6 +1,5 @@
 using DebugStuff;
-using MyForms;
-using MyHoldover;
+using static FenvaTra.MyForms;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

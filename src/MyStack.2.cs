@@ -1,17 +1,14 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using System.Windows.Ink;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 using DebugStuff;
 using static DebugStuff.MyDebug;
-using static FenvaTra.Global_Tools.Dbg;
 using static DebugStuff.Global;
 
-using Stuff;
 using MathNet;
 
 namespace FenvaTra

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using MyHoldover;
 using DebugStuff;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Media;
-using MyForms;
+using static FenvaTra.MyForms;
 using System.Windows.Forms;
 
 namespace FenvaTra {

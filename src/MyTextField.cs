@@ -2,11 +2,7 @@ using System;
 
 using System.Resources;
 
-using TMA_APP;
-using MyForms;
-using Tma;
-using Xml;
-using BasicExpressionEvaluator;
+using static FenvaTra.MyForms;
 using DebugStuff;
 
 

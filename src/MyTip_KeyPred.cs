@@ -1,5 +1,4 @@
 using DebugStuff;
-using M4;
 
 namespace FenvaTra
 {

@@ -6,7 +6,6 @@ using DebugStuff;
 using static DebugStuff.Global;
 using System.Xml.XPath;
 using System.Windows;
-using System.Windows.Automation.Peers;
 using System.Security.Principal;
 using System.Drawing.Drawing2D;
 

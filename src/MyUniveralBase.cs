@@ -3,11 +3,7 @@ using System.Linq;
 
 using System.Resources;
 
-using TMA_APP;
-using MyForms;
-using Tma;
-using Xml;
-using BasicExpressionEvaluator;
+using static FenvaTra.MyForms;
 using DebugStuff;
 
 

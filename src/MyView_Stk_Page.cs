@@ -1,5 +1,4 @@
 using DebugStuff;
-using MyControlPackage;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,6 +1,5 @@
 using DebugStuff;
 
-using WfTransform2D;
 
 namespace FenvaTra
 {

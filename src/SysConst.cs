@@ -1,4 +1,4 @@
-using ML;
+using static FenvaTra.ML;
 using DebugStuff;
 
 namespace FenvaTra

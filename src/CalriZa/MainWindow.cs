@@ -9,8 +9,6 @@ using System.ComponentModel;
 using FenvaTra;
 using static FenvaTra.MyForms;
 using DebugStuff;
-using StyleStuff;
-using static StyleStuff.MyTabs;
 using File = System.IO.File;
 using Pen = System.Drawing.Pen;
 using static DebugStuff.MyDebug;

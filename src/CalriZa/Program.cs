@@ -12,8 +12,6 @@ using FenvaTra;
 using DebugStuff;
 using static FenvaTra.MyForms;
 using System.Linq;
-using StringPP.Core;
-using MyStackPanel = FenvaTra.MyControl_Lib.MyStackPanel;
 
 namespace CalriZa
 {

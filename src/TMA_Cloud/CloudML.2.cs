@@ -8,7 +8,7 @@ namespace TMA_Cloud
     /// constructor or instance members, so callers reach its content only through the static
     /// property and never need an instance.
     /// </summary>
-    public class CloudML 
+    public partial class CloudML 
     {
         /// <summary>
         /// Returns the complete worked example as one markup string, containing one project with

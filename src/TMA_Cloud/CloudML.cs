@@ -12,7 +12,7 @@ namespace TMA_Cloud {
     /// <summary>
     /// Element names and helpers for reading, building and debugging the app's markup.
     /// </summary>
-    public class CloudML {
+    public partial class CloudML {
         static int fixCount=0;
         /// <summary>
         /// Element names used in the markup. The cdata start and end strings are delimiters, not

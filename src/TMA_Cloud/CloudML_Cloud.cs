@@ -6,8 +6,6 @@ using System.Xml;
 
 using FenvaTra;
 using DebugStuff;
-using FenvaTra.Errors;
-using FenvaTra.MyEditor;
 
 namespace TMA_Cloud
 {

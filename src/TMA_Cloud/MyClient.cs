@@ -1,5 +1,4 @@
 using DebugStuff;
-using mySpace.Sounds;
 using System;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;

@@ -8,17 +8,12 @@ using System.IO;
 using DebugStuff;
 
 using FenvaTra;
-using xData;
-using myPdfUtilities;
 using static FenvaTra.APP;
 using static FenvaTra.MyFilePicker;
 using System.Security.AccessControl;
-using static MyArraySupport.ArrayAndObjs;
 using static FenvaTra.SysConst;
-using static CommunicationLib.Utils;
 using System.ComponentModel.Design.Serialization;
 using System.Security.Cryptography;
-using System.Windows.Media.Media3D;
 
 namespace TMA_Cloud {
     public class MyFileInfo {

@@ -1,8 +1,4 @@
-using AssistantAppNS;
 using DebugStuff;
-using mySpace.email_smtp;
-using mySpace.Sounds;
-using mySpace.VolumeControl;
 using System;
 using System.Collections;
 using System.Drawing.Imaging;

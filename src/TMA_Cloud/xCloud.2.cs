@@ -5,7 +5,6 @@ using DebugStuff;
 using FenvaTra;
 using System.Threading.Tasks;
 
-using M_3D_S1;
 using System.Xml;
 
 

@@ -4,15 +4,12 @@ using System.IO;
 using System.Xml;
 using DebugStuff;
 using FenvaTra;
-using FenvaTra.MyForms;
+using static FenvaTra.MyForms;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
-using TMA_Common;
-using TMA_Common.TmaEqu;
 using static DebugStuff.Global;
 using static FenvaTra.APP;
 using static FenvaTra.MyCntx;
-using static FenvaTra.TraceSev;
 
 
 namespace TMA_Cloud

@@ -14,15 +14,9 @@ using DebugStuff;
 using FenvaTra;
 using static FenvaTra.MyForms;
 
-using EqE_Cloud;
 
-using MathAppSpace;
-using MyUC;
-using Newtonsoft.Json.Linq;
 using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.Filters;
-using TPL;
-using static FenvaTra.FenvaTra;
 
 namespace TMA_Cloud {
   // Public class

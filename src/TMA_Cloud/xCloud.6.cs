@@ -12,12 +12,8 @@ using DebugStuff;
 using FenvaTra;
 using MathNet.Numerics;
 
-using ML;
-using BaseForms;
-using EqE_Gen;
+using static FenvaTra.ML;
 
-using CloudConnect;
-using MyFuncStuff;
 
 using static DebugStuff.MyDebug;
 

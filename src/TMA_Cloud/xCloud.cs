@@ -5,7 +5,6 @@ using System.Net;
 using System.Threading.Tasks;
 using System.Xml;
 using TMA_Cloud;
-using static FenvaTra.MyForms.GenericUserControl;
 using static TMA_Cloud.CloudCnct;
 using static TMA_Cloud.xCloud;
 

@@ -1,0 +1,6 @@
+namespace DebugStuff
+{
+    public static partial class MyDebug
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenvaTra
+{
+    public static partial class Dynamics
+    {
+    }
+}

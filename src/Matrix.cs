@@ -1,0 +1,10 @@
+namespace FenvaTra
+{
+    public partial class Matrix
+    {
+    }
+
+    public partial class MatrixEliminationResult
+    {
+    }
+}

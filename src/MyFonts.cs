@@ -1,0 +1,6 @@
+namespace FenvaTra
+{
+    public partial class MyFonts
+    {
+    }
+}
