@@ -45,6 +45,20 @@ namespace FenvaTra
             // to the larger value in Math.Max.
             return Math.Max(max_w, size_w);
         }
+        public int fixedMax_H()
+        {
+            int max_h = 0;
+            int size_h = 0;
+            if (APP.isValid(_fixed_MaxSize))
+            {
+                max_h = _fixed_MaxSize.Height;
+            }
+            if (APP.isValid(_fixed_Size))
+            {
+                size_h = _fixed_Size.Height;
+            }
+            return Math.Max(max_h, size_h);
+        }
         public int fixedMin_W()
         {
             int min_w = 0;
@@ -607,9 +621,16 @@ namespace FenvaTra
         }
 
         public bool skipCalc_XY { get { return __skipCalc_XY; } set { __skipCalc_XY = value; } }
+        public bool isReadOnly { get { return __isReadOnly; } set { __isReadOnly = value; } }
+        public bool isEditable { get { return !isReadOnly; } }
 
         public string namedPtr { get { return Dynamics.NamedPtr(this); } }
         public string namedPtr_rect { get { return Dynamics.NamedPtr_rect(this); } }
+        public string NamedPtr() { return Dynamics.NamedPtr(this); }
+        public string NamedPtr_rect() { return Dynamics.NamedPtr_rect(this); }
+        public static string NamedPtr(object obj) { return Dynamics.NamedPtr(obj); }
+        public static string NamedPtr_rect(object obj) { return Dynamics.NamedPtr_rect(obj); }
+        public static string NamedPtr_rect(string indent, object obj) { return Dynamics.NamedPtr_rect(indent, obj); }
 
         public string _namedPtr { get { return ____namedPtr; } set { ____namedPtr = value; } }
         public void setLB_NamedPtr(string name) { _namedPtr = name; }
@@ -713,6 +734,17 @@ namespace FenvaTra
         public void SetOrientation(eStkDir o)
         {
             this.myOrientation = o;
+        }
+
+        eHorzAlign ___myHorzAlign;
+        public eHorzAlign myHorzAlign { get { return ___myHorzAlign; } set { ___myHorzAlign = value; } }
+        public void setMyHorzAlign(eHorzAlign h)
+        {
+            this.myHorzAlign = h;
+        }
+        public void setMyVertAlign(eVertAlign v)
+        {
+            this.myVertAlign = v;
         }
 
         public bool IsOnThisStack(MyStack match_this)

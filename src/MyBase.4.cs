@@ -343,6 +343,16 @@ namespace FenvaTra
       return ret_val;
     }
 
+    public static bool isChatMsg(MyBase mb)
+    {
+      return mb is MyStack && (mb as MyStack).isChatMsg;
+    }
+
+    public static bool isFactorCell(MyBase mb)
+    {
+      return mb is MyTextField && (mb as MyStack).isFactorCell;
+    }
+
     public MyStack Get_myChatMsg()
     {
       var c = this;
@@ -408,7 +418,7 @@ namespace FenvaTra
     {
       // The "+" node goes in before the moved children, so the copied contents always follow it in
       // dst.
-      dst.myAddChild(indent, new MyNode(indent, "+"));
+      dst.myAddChild(indent, new MyNode(indent, "+", null, false));
 
       var src_array = src.ChildListToArray();
       if (APP.isValid(src_array))

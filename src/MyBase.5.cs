@@ -314,6 +314,14 @@ namespace FenvaTra
             DebugStuff.MyDebug.DPrint(getDumpItStr(indent, out textField));
         }
 
+        /// <summary>
+        /// Extra text a class adds to its dump line; the subclasses add theirs to this one.
+        /// </summary>
+        public string DumpExtraStuff()
+        {
+            return "";
+        }
+
         public string getDumpItStr(string indent = "")
         {
             return getDumpItStr(indent, out var textField);
@@ -790,7 +798,7 @@ namespace FenvaTra
         {
             // Each child's X is saved before layout and written back by position after scaling, so
             // the child list must keep the same order and count across the calls in between.
-            var mlb = get_MyChildrenList();
+            var mlb = ChildList();
 
             List<int> locs = new List<int>();
 
@@ -861,15 +869,15 @@ namespace FenvaTra
 
         public bool CalcSizeLayout_NoThreadChk(string indent, eDebug debug_action = eDebug.Turn_Off, bool skipResets = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
         {
-            // The counter counts calls to this entry point. It runs layout with mins, Xs and Ys
-            // all disabled.
+            // The counter counts calls to this entry point. It runs layout without the thread
+            // check, and without placing drawing XYs.
             CalcSizeLayout_Counter += 1;
-            return doCalcSizeLayout(indent, debug_action, skipResets: skipResets, calcMins: false, calcXs: false, calcYs: false, m, s, n);
+            return doCalcSizeLayout(indent, debug_action, skipResetMins: skipResets, skip_xys: true, memberName: m, sourceFilePath: s, sourceLineNumber: n);
         }
 
         public bool CalcSizeLayout_skip_XYs(string indent, eDebug debug_action = eDebug.Turn_Off, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
         {
-            return CalcSizeLayout(indent, debug_action, calcXs: true, m: m, sourceFilePath: s, sourceLineNumber: n);
+            return CalcSizeLayout(indent, debug_action, skip_xys: true, m: m, s: s, n: n);
         }
     }
     // *----------------------------------------------------------------------------------------------

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using DebugStuff;
+using static DebugStuff.Global;
 using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Forms;
@@ -352,6 +353,60 @@ namespace FenvaTra {
 			// Height is worked out by a separate recursive pass that writes its result into ret_h.
 			CalcMinSz_H_rcrs(indent, stkMax_H, ref ret_h);
 			return ret_h;
+		}
+
+		/// <summary>
+		/// The height pass of CalcMinSz_W_rcrs: vertical stacks add their children's heights with
+		/// the inner margin between them, other stacks keep the tallest child; both add their own
+		/// margins, and a positive stkMax_H caps the result.
+		/// </summary>
+		private void CalcMinSz_H_rcrs(string indent, int stkMax_H, ref int ret_h, bool top = true) {
+			bool dbg = APP.___Debug_ShowSetSize_h;
+			ret_h = 0;
+			if (!top && this.myType.isMyView_Stk && ((MyView_Stk)this).drawOnTop) {
+				return;
+			}
+			int fixed_Max_h = this.fixedMax_H();
+			if (stkMax_H > 0 || fixed_Max_h > 0) {
+				stkMax_H = Math.Min(stkMax_H, fixed_Max_h);
+			}
+
+			int children_h;
+			if (!HasChildren()) {
+				children_h = myHeight;
+			} else {
+				bool isVert = myOrientation == eStkDir.Vert_TopDown || myOrientation == eStkDir.Vert_BotUp;
+				int max_child_h = 0;
+				int my_y_inner_margin = 0;
+				foreach (MyBase ch in ChildListToArray()) {
+					int y_stkMax = Math.Max(ch.fixedMax_H(), stkMax_H);
+					int child_h = 0;
+					ch.CalcMinSz_H_rcrs(indent + "-    ", y_stkMax, ref child_h, false);
+					if (isVert) {
+						if (!this.ignoreMinSizeCalc_h_forScContainer && !(this is MyDrawing)) {
+							max_child_h += my_y_inner_margin + child_h;
+							my_y_inner_margin = myInnerMargins.Height;
+						}
+					} else {
+						max_child_h = Math.Max(max_child_h, child_h);
+					}
+				}
+				children_h = max_child_h + myMargins.Height * 2;
+			}
+			int my_h = (stkMax_H > 0) ? Math.Min(stkMax_H, children_h) : children_h;
+			if (dbg) DebugStuff.MyDebug.DPrint(sprintf("{0}{1,-40}  children_h: {2}   my_h: {3}", indent, this.NamedPtr_rect(), children_h, my_h), false);
+
+			if (!(this is MyDrawnShape) && HasChildren()) {
+				this.setChildrenSize_h(indent, children_h);
+				if (!this.isStretched_Bottom) {
+					this.Set_Height_aspectChk(indent, my_h);
+				}
+			}
+			ret_h = my_h;
+		}
+
+		private void CalcMinSz_H_bottomUp(string indent, bool debug_this) {
+			CalcMinSz_H(indent, fixedMax_H());
 		}
 	}
 }

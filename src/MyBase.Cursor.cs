@@ -252,8 +252,8 @@ namespace FenvaTra
             MyDebug.DPrint($"{indent}Here: A.1");
           }
           bool clamped = false;
-          MyPoint ptm1 = this.CalcLoc_Recurse(indent, mb1, mb1.myTopLeft, ref clamped);
-          MyPoint ptm2 = this.CalcLoc_Recurse(indent, mb2, mb2.myTopLeft, ref clamped);
+          MyPoint ptm1 = CalcLoc_Recurse(indent, mb1, mb1.myTopLeft, ref clamped);
+          MyPoint ptm2 = CalcLoc_Recurse(indent, mb2, mb2.myTopLeft, ref clamped);
           int mb1_add_w = mb1.myW;
           int mb2_add_w = mb2.myW;
           // A stack with the cursor on its left edge adds no width, so its right side does not
@@ -396,7 +396,7 @@ namespace FenvaTra
       // Clears the earlier shape selection before the new hits are collected.
       drawing?.Sel_DrawnShapes__Clr(indent);
 
-      MyPoint pt = this.CalcLogical_LocOffset(indent, drawing as MyBase);
+      MyPoint pt = CalcLogical_LocOffset(indent, drawing as MyBase);
 
       // Moves the rectangle into the drawing's logical space before shapes are tested.
       MyRectangle shft_rect_mouseMove = new MyRectangle((_rect_MouseMove.loc - pt), _rect_MouseMove.ToSize());

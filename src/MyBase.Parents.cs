@@ -5,6 +5,44 @@ namespace FenvaTra
 {
     public abstract partial class MyBase
     {
+        private get_set<MyBase> ___myParent { get { if (this___myParent == null) this___myParent = new get_set<MyBase>(get_set<MyBase>.kDontDebugThis); return this___myParent; } }
+        public MyBase _myParent { get { return ___myParent.get; } }
+        public MyBase set_myParent(string indent, MyBase parent) { return ___myParent.set_w_this(indent, parent, this); }
+        public bool hasParent { get { return _myParent != null; } }
+
+        /// <summary>
+        /// The child list this element is on; MyLL_MyBase sets and clears it with the parent.
+        /// </summary>
+        public MyLL_MyBase List_Im_On { get { return ___List_Im_On; } set { ___List_Im_On = value; } }
+        public MyLL_MyBase Get_List_Im_On() { return List_Im_On; }
+
+        /// <summary>
+        /// The first of the given elements that is not null, or null.
+        /// </summary>
+        public static MyBase getNonNull(params MyBase[] list)
+        {
+            foreach (MyBase mb in list)
+            {
+                if (mb != null)
+                    return mb;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Walks up from mb, mb included, to the first element written as the given xml element.
+        /// </summary>
+        public static MyBase Get_ParentWithElement(MyBase mb, string element)
+        {
+            for (MyBase lb = mb; lb != null; lb = lb._myParent)
+            {
+                if (lb._myXmlElement == element)
+                    return lb;
+                if (lb == lb._myParent) break;
+            }
+            return null;
+        }
+
         /// <summary>
         /// Walks from this item up through _myParent to the root. A later match overwrites an
         /// earlier one, so each output ends up as the outermost ancestor of that type, not the

@@ -314,7 +314,7 @@ namespace FenvaTra
         }
 
         // returns true if changed
-        public bool setMeSelected(string indent, eSelectType which, bool toggleSelected)
+        public bool setMeSelected(string indent, eSelectType which, bool toggleSelected = false)
         {
             bool ret_status = false;
             switch (which)
@@ -371,7 +371,7 @@ namespace FenvaTra
             return ret_status;
         }
 
-        public bool DoSetSelected(string indent, eSelectType which, bool toggleSelected)
+        public bool DoSetSelected(string indent, eSelectType which, bool toggleSelected = false)
         {
             bool ret_status = false;
             if (this.isTypeSelectable())
@@ -766,6 +766,20 @@ namespace FenvaTra
                 MyDebug.DoAssert(!this._myAttr.matched_h, "can't have stretch_h and matched_h both set");
                 MyDebug.DoAssert(!this._myAttr.docked_b, "can't have stretch_h and docked_b both set");
             }
+        }
+
+        public bool isDocked_Right { get { return this._myAttr != null && this._myAttr.docked_r; } }
+        public bool isDocked_Left { get { return this._myAttr != null && this._myAttr.docked_l; } }
+        public bool isDocked_Bottom { get { return this._myAttr != null && this._myAttr.docked_b; } }
+        public bool isStretched_Width { get { return this._myAttr != null && this._myAttr.stretch_w; } }
+        public bool isStretched_Bottom { get { return this._myAttr != null && this._myAttr.stretch_h; } }
+        /// <summary>
+        /// True when nothing pins the element to the top or bottom, so the layout centres it
+        /// vertically.
+        /// </summary>
+        public bool Not_VerticallyCentered
+        {
+            get { return myVertAlign != eVertAlign.Top && myVertAlign != eVertAlign.Bottom && !isDocked_Bottom; }
         }
 
         public int getGrid_X

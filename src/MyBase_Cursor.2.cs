@@ -223,7 +223,7 @@ namespace FenvaTra
         /// blocked or being deleted stay on the list with Loc none, so list positions keep matching
         /// the tree.
         /// </summary>
-        public static void FlatListForCursor(string indent, MyBase mb, ref MyArrayList<MB_CursorEntry> flatList, int level, MyLinkedList<MyBase> toBeDeleted_list, bool all_toBeDeleted = false)
+        public static void FlatListForCursor(string indent, MyBase mb, ref MyArrayList<MB_CursorEntry> flatList, int level = 0, MyLinkedList<MyBase> toBeDeleted_list = null, bool all_toBeDeleted = false)
         {
             bool debugging = false;
 
@@ -718,12 +718,12 @@ namespace FenvaTra
         }
 
         //----------------------------------------
-        public MyBase NextCursor(string indent, eCursorLoc direction, MyLinkedList<MyBase> toBeDeleted_list, bool skipEqRow = false)
+        public MyBase NextCursor(string indent, eCursorLoc direction = eCursorLoc.Right, MyLinkedList<MyBase> toBeDeleted_list = null, bool skipEqRow = false)
         {
             return NextCursor(indent, direction, false, toBeDeleted_list, skipEqRow);
         }
 
-        public MyBase NextCursor(string indent, eCursorLoc direction, bool shifted, MyLinkedList<MyBase> toBeDeleted_list, bool skipEqRow = false)
+        public MyBase NextCursor(string indent, eCursorLoc direction, bool shifted, MyLinkedList<MyBase> toBeDeleted_list = null, bool skipEqRow = false)
         {
             MyArrayList<MB_CursorEntry> list = new MyArrayList<MB_CursorEntry>();
             MyBase last_this = null;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using DebugStuff;
 
@@ -197,7 +198,7 @@ namespace FenvaTra
                     }
                     // An entry with NoCursor, or one whose setCursor refuses, is skipped and the
                     // walk goes on to the next index.
-                    if ((entry._whichCursor != eCursorLoc.NoCursor) && entry._this.setCursor(indent, entry._whichCursor, shifted)) {
+                    if ((entry._whichCursor != eCursorLoc.none) && entry._this.setCursor(indent, entry._whichCursor, shifted)) {
                         if (APP.Debug_CursorNext) {
                             MyDebug.DPrint(Global.sprintf("{0} cur_idx {1} ", indent, cur_idx), false, "NextCursor", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1813);
                         }
@@ -257,8 +258,8 @@ namespace FenvaTra
             MyArrayList<MB_CursorEntry> list = new MyArrayList<MB_CursorEntry>();
             FlatListForCursor(indent, this, ref list);
             MyBase retNode = null;
-            foreach (MB_CursorEntry entry in list.NewEnumerator(!last)) {
-                if (entry._this.isSelected && (entry._whichCursor != eCursorLoc.NoCursor)) {
+            foreach (MB_CursorEntry entry in (last ? list.ToArray() : list.AsEnumerable().Reverse().ToArray())) {
+                if (entry._this.isSelected && (entry._whichCursor != eCursorLoc.none)) {
                     retNode = entry._this;
                     retNode.WhichCursor = entry._whichCursor;
                 }
@@ -298,8 +299,8 @@ namespace FenvaTra
                     MyDebug.DPrint(Global.sprintf("{0}Adding attempt: {1}    to {2}", indent, NSC.namedPtr, namedPtr), false, "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1923);
                 }
                 MyDebug.DPrint_eyeCatcher(Global.sprintf("{0}Must not put the same NSC one the node's list: {1}", indent, NSC.namedPtr), "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1924);
-                foreach (NoteShape_corner NSC1 in NoteShapeCornerList.NewEnumerator()) {
-                    MyDebug.DPrint(Global.sprintf("{0}NoteShapeCornerList[ {1} ]: {2}     {3}", indent, NoteShapeCornerList.Enumerator_idx, NSC1.namedPtr, NSC1.ToString()), false, "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1926);
+                foreach (NoteShape_corner NSC1 in NoteShapeCornerList.ToArray()) {
+                    MyDebug.DPrint(Global.sprintf("{0}NoteShapeCornerList[ {1} ]: {2}     {3}", indent, NoteShapeCornerList.IndexOf(NSC1), NSC1.namedPtr, NSC1.ToString()), false, "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1926);
                 }
                 if (NSC_NotFoundList.Contains(NSC) == false) {
                     NSC_NotFoundList.Add(NSC);
@@ -314,7 +315,7 @@ namespace FenvaTra
         public string getAttr_noteShape(string indent) {
             string str = "";
             if (APP.isValid(NoteShapeCornerList)) {
-                foreach (NoteShape_corner NSC in NoteShapeCornerList.NewEnumerator()) {
+                foreach (NoteShape_corner NSC in NoteShapeCornerList.ToArray()) {
                     string NSC_str = NSC.getAttr();
                     if (str.Contains(NSC_str) == false) {
                         str = str + " " + NSC_str;
@@ -469,7 +470,7 @@ namespace FenvaTra
             eCursorLoc org_side = eCursorLoc.Left;
             if (activeNode != null) {
                 org_side = activeNode.WhichCursor;
-                MyBase field2 = (MyBase)activeNode.Get_myRowNote() ?? APP.Selected_TextField ?? activeNode.Get_myCell() ?? activeNode.Get_myComment();
+                MyBase field2 = (MyBase)activeNode.Get_myRowNote() ?? APP.Selected_TextField ?? (MyBase)activeNode.Get_myCell() ?? activeNode.Get_myComment();
                 if (field2 != null) {
                     if (APP.Debug_CursorNext) {
                         MyDebug.DPrint(Global.sprintf("{0}got selected field: {1} ", indent, NamedPtr(field2)), false, "Cell_Far", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 2380);
@@ -527,7 +528,7 @@ namespace FenvaTra
                 if (cursor_rt.WhichCursor == eCursorLoc.Left)
                     org_left_curNode = cursor_rt;
             }
-            foreach (MB_CursorEntry entry in flat_list.NewEnumerator()) {
+            foreach (MB_CursorEntry entry in flat_list.ToArray()) {
                 MyBase thisNode = entry._this;
 
                 if (insideSelection && !(thisNode is MyStack) && (thisNode != org_left_curNode)) {
@@ -674,7 +675,7 @@ namespace FenvaTra
                 var list = new MyArrayList<MB_CursorEntry>();
                 FlatListForCursor(indent, field, ref list);
                 int cur_idx = 0;
-                foreach (var entry in list.NewEnumerator()) {
+                foreach (var entry in list.ToArray()) {
                     if (entry._this == this) {
                         if (APP.Debug_CursorNext) {
                             MyDebug.DPrint(Global.sprintf("{0}{1}  found current cursor   cur_idx: {2}", indent, NamedPtr(this), cur_idx), false, "NextImmedSibling_Left", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 2612);
@@ -691,7 +692,7 @@ namespace FenvaTra
                         if (APP.Debug_CursorNext) {
                             MyDebug.DPrint(Global.sprintf("{0}list[{1}]  entry: {2}", indent, i, entry.ToString()), false, "NextImmedSibling_Left", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 2622);
                         }
-                        if (entry._whichCursor != eCursorLoc.NoCursor) {
+                        if (entry._whichCursor != eCursorLoc.none) {
                             retNode = entry._this;
                             APP.___Debug_CursorNext = org_Debug_CursorNext;
                             return (MyBase)retNode;
@@ -704,6 +705,77 @@ namespace FenvaTra
             }
             APP.___Debug_CursorNext = org_Debug_CursorNext;
             return (MyBase)retNode;
+        }
+
+        /// <summary>
+        /// The nearest entry on the right of this element, in the same field, that can hold a
+        /// cursor; null when there is none.
+        /// </summary>
+        public MyBase NextImmedSibling_Right(string indent) {
+            this.Get_Parents(indent, out MyEqRowCmt myEqRowCmt, out MyComment myComment, out MyEqRow myEqRow, out MyCell myEqCell, out MyDrawing myDrawing, out MyTextField myTextField, out MyPage myPage);
+            MyBase field = getNonNull(myEqRowCmt, this.Get_myRowNote(false), myComment, myEqCell, myTextField, myEqRow);
+            if (field == null) {
+                return null;
+            }
+            var list = new MyArrayList<MB_CursorEntry>();
+            FlatListForCursor(indent, field, ref list);
+            int cur_idx = 0;
+            foreach (var entry in list.ToArray()) {
+                if (entry._this == this) {
+                    break;
+                }
+                cur_idx++;
+            }
+            for (int i = cur_idx + 1; i < list.Count; i++) {
+                var entry = list.AtIndex(i);
+                if (entry._whichCursor != eCursorLoc.none) {
+                    return entry._this;
+                }
+            }
+            return null;
+        }
+
+        public MyBase NextCursor_Up(string indent) {
+            return NextCursor_Row(indent, -1);
+        }
+        public MyBase NextCursor_Down(string indent) {
+            return NextCursor_Row(indent, 1);
+        }
+        /// <summary>
+        /// The far-left cursor of the row step rows away on the page, or null past the first or
+        /// last row.
+        /// </summary>
+        MyBase NextCursor_Row(string indent, int step) {
+            MyBase row = Get_MyRow(indent);
+            MyPage page = Get_myPage(false);
+            if (row == null || page == null) {
+                return null;
+            }
+            MyLinkedList<MyBase> rows = page.getRowsAsList(indent);
+            int idx = rows.IndexOf(row) + step;
+            if (idx < 0 || idx >= rows.Count) {
+                return null;
+            }
+            return rows.AtIndex(idx).GetCursorFar(indent, eCursorLoc.Left);
+        }
+
+        /// <summary>
+        /// Moves the cursor of node to a side that allows one; a node that allows neither hands
+        /// on to the next cursor position.
+        /// </summary>
+        public static MyBase AdjustCursorForAllowedSide(string indent, MyBase node) {
+            if (node == null) {
+                return null;
+            }
+            if (node.noCursors) {
+                return node.NextCursor(indent, eCursorLoc.Right);
+            }
+            if (node.WhichCursor == eCursorLoc.Left && node.noCursor_Left) {
+                node.WhichCursor = eCursorLoc.Right;
+            } else if (node.WhichCursor == eCursorLoc.Right && node.noCursor_Right) {
+                node.WhichCursor = eCursorLoc.Left;
+            }
+            return node;
         }
         #endregion
     }

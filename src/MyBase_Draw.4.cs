@@ -16,6 +16,70 @@ namespace FenvaTra
     public abstract partial class MyBase : MyUniveralBase
     {
         /// <summary>
+        /// The offset that turns mb's own location into the coordinates of the view it is drawn
+        /// in: the sum of its ancestors' locations up to, not including, the nearest MyView_Stk.
+        /// </summary>
+        public static MyPoint CalcLogical_LocOffset(string indent, MyBase mb, bool debug_this = false)
+        {
+            bool reset;
+            return CalcLogical_LocOffset(indent, mb, out reset, debug_this);
+        }
+        /// <summary>
+        /// reset tells whether the walk stopped at a view, where the coordinates start over.
+        /// </summary>
+        public static MyPoint CalcLogical_LocOffset(string indent, MyBase mb, out bool reset, bool debug_this = false)
+        {
+            MyPoint pt = new MyPoint();
+            reset = false;
+            for (MyBase p = mb?._myParent; p != null; p = p._myParent)
+            {
+                if (p is MyView_Stk)
+                {
+                    reset = true;
+                    break;
+                }
+                pt += p.myLoc_Copy;
+                if (p == p._myParent) break;
+            }
+            if (debug_this)
+                MyDebug.DPrint(sprintf("{0}{1}   offset: {2}   reset: {3}", indent, Dynamics.NamedPtr_rect(mb), pt.ToString(), reset));
+            return pt;
+        }
+        /// <summary>
+        /// pt, given in mb's parent, moved into view coordinates. doClipRect is set when a parent
+        /// on the way clips its children (a drawing, a scrollable page or a dialog).
+        /// </summary>
+        public static MyPoint CalcLoc_Recurse(string indent, MyBase mb, MyPoint pt, ref bool doClipRect)
+        {
+            MyBase p = mb?._myParent;
+            if (p == null || p is MyView_Stk || p == mb)
+                return new MyPoint(pt);
+            if (p is MyDrawing || p is MyScrollablePage || p is MyLogicalDiagBase)
+                doClipRect = true;
+            return CalcLoc_Recurse(indent, p, pt + p.myLoc_Copy, ref doClipRect);
+        }
+        /// <summary>
+        /// Location of mb in the drawing that holds it.
+        /// </summary>
+        public static MyPoint CalcLoc_Drawing(string indent, MyBase mb)
+        {
+            MyPoint pt = mb.myLoc_Copy;
+            for (MyBase p = mb._myParent; p != null && !(p is MyDrawing); p = p._myParent)
+            {
+                pt += p.myLoc_Copy;
+                if (p == p._myParent) break;
+            }
+            return pt;
+        }
+        /// <summary>
+        /// Top-left of mb in view coordinates.
+        /// </summary>
+        public static MyPoint CalcLoc_nested(string indent, MyBase mb, bool debug_this = false)
+        {
+            return CalcLogical_LocOffset(indent, mb, debug_this) + mb.myLoc_Copy;
+        }
+
+        /// <summary>
         /// This wrapper check for the cursor state and paints the 'input cursor' in some App type components
         /// </summary>
         public void CheckDrawCursor(string indent, object g, MyLinkedList<DoLast> draw_LastList, bool force = false)

@@ -13,6 +13,69 @@ namespace FenvaTra {
 	public abstract partial class MyBase : MyUniveralBase {
 		#region  draw
 
+		// How far a note shape stands off the symbols it encloses.
+		public const int expand_W = 4;
+		public const int expand_H = 3;
+		public const int expand_WH_ellipse = 6;
+
+		/// <summary>
+		/// Draws the page's note shapes over its content, unless shapes are hidden.
+		/// </summary>
+		public static void DrawNoteShapes ( string indent, object g, MyPage page ) {
+			if ( page == null || APP.doHideShapes || !APP.isValid( page.NoteShape_List ) ) return;
+			foreach ( NoteShape ns in page.NoteShape_List.ToArray() ) {
+				DrawNoteShape( indent, g, ns, page );
+			}
+		}
+
+		/// <summary>
+		/// Draws the input cursor of mb.
+		/// </summary>
+		public static void DrawCursor ( string indent, object g, MyBase mb ) {
+			mb?.myDrawMe_Cursor( indent, g, false );
+		}
+
+		/// <summary>
+		/// A null item passes; an item shows only when it and all its parents are visible.
+		/// </summary>
+		public static bool isVisibleForNoteShape ( string indent, MyBase mb, bool debug_this = false ) {
+			for ( MyBase lb = mb; lb != null; lb = lb._myParent ) {
+				if ( !lb.Get_MyIsVisible() ) {
+					if ( debug_this ) MyDebug.DPrint( Global.sprintf( "{0}{1} not visible", indent, Dynamics.NamedPtr( lb ) ) );
+					return false;
+				}
+				if ( lb == lb._myParent ) break;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Distance from the centre of rect to its edge, along the line toward pt.
+		/// </summary>
+		public static int getCenterToEdge ( string indent, MyRectangle rect, MyPoint pt ) {
+			double dx = pt.X - rect.Center.X;
+			double dy = pt.Y - rect.Center.Y;
+			if ( dx == 0 && dy == 0 ) return 0;
+			double tx = dx != 0 ? ( rect.W / 2.0 ) / Math.Abs( dx ) : double.MaxValue;
+			double ty = dy != 0 ? ( rect.H / 2.0 ) / Math.Abs( dy ) : double.MaxValue;
+			double t = Math.Min( tx, ty );
+			return ( int )( t * Math.Sqrt( dx * dx + dy * dy ) );
+		}
+
+		/// <summary>
+		/// Moves from_pt toward to_pt by from_len and to_pt toward from_pt by to_len.
+		/// </summary>
+		public static void shortenLines ( string indent, ref MyPoint from_pt, ref MyPoint to_pt, int from_len, int to_len ) {
+			double dx = to_pt.X - from_pt.X;
+			double dy = to_pt.Y - from_pt.Y;
+			double len = Math.Sqrt( dx * dx + dy * dy );
+			if ( len == 0 ) return;
+			double ux = dx / len, uy = dy / len;
+			MyPoint from_org = from_pt;
+			from_pt = new MyPoint( from_org.X + ux * from_len, from_org.Y + uy * from_len );
+			to_pt = new MyPoint( to_pt.X - ux * to_len, to_pt.Y - uy * to_len );
+		}
+
 		/// <summary>
 		/// Draws one note shape from the items it references; returns without drawing if any
 		/// referenced item is hidden or deleted, or if required items are missing or off-page. The

@@ -594,14 +594,14 @@ namespace FenvaTra
 
             string numer = "";
             string denom = "";
-            if (MyBase.APP.isValid(new_numer_l, 1))
+            if (APP.isValid(new_numer_l, 1))
             {
                 foreach (MyBase t in new_numer_l)
                 {
                     numer += t.getXml(indent);
                 }
             }
-            if (MyBase.APP.isValid(new_denom_l, 1))
+            if (APP.isValid(new_denom_l, 1))
             {
                 foreach (MyBase t in new_denom_l)
                 {
@@ -615,7 +615,7 @@ namespace FenvaTra
             // 1*y ---->  y
 
             // we always want the number to be present.  But, we don't always want "1" to be present.
-            if (MyBase.APP.isValid(new_numer_l, 1) && new_numer == 1)
+            if (APP.isValid(new_numer_l, 1) && new_numer == 1)
             {
                 strip_one = false;
             }
@@ -624,9 +624,9 @@ namespace FenvaTra
             // 1/1 ---> 1
             // this time, denom might not be there - so, the above strip_one alone will not do anything for us
 
-            if (MyBase.APP.isValid(new_denom_l, 1) || new_denom != 1)
+            if (APP.isValid(new_denom_l, 1) || new_denom != 1)
             {
-                if (MyBase.APP.isValid(new_denom_l, 1) && new_numer == 1)
+                if (APP.isValid(new_denom_l, 1) && new_numer == 1)
                 {
                     strip_one_denom = false;
                 }
@@ -669,7 +669,7 @@ namespace FenvaTra
 
             // A bare denominator of 1 is cleared, so it does not switch on anythingHere_d and the
             // result is not turned into a fraction.
-            if (!MyBase.APP.isValid(new_denom_l, 1) && new_denom == 1)
+            if (!APP.isValid(new_denom_l, 1) && new_denom == 1)
             {
                 denom = "";
             }
@@ -725,11 +725,11 @@ namespace FenvaTra
             // Variables on either side put the result into the structured layout, where the
             // numerator goes into its own group. anythingHere_d alone decides whether a
             // denominator group is added and whether the result is marked as a fraction.
-            if (MyBase.APP.isValid(new_numer_l_v, 1) || MyBase.APP.isValid(new_denom_l_v, 1))
+            if (APP.isValid(new_numer_l_v, 1) || APP.isValid(new_denom_l_v, 1))
             {
                 anythingHere_n = true;
             }
-            if (MyBase.APP.isValid(denom) || MyBase.APP.isValid(new_denom_l_v, 1))
+            if (APP.isValid(denom) || APP.isValid(new_denom_l_v, 1))
             {
                 anythingHere_d = true;
             }
@@ -759,7 +759,7 @@ namespace FenvaTra
                 fp1 = new FencedToks(indent);
                 fp2 = new FencedToks(indent);
 
-                if (MyBase.APP.isValid(numer))
+                if (APP.isValid(numer))
                 {
 
                     numer = ML.mrow(numer);
@@ -769,7 +769,7 @@ namespace FenvaTra
                     fp1.Add(indent, t1);
                 }
 
-                if (MyBase.APP.isValid(new_numer_l_v, 1))
+                if (APP.isValid(new_numer_l_v, 1))
                 {
                     // A group that holds variable tokens is marked as fenced, so it is treated as
                     // a single unit inside the product.
@@ -785,7 +785,7 @@ namespace FenvaTra
 
                 if (anythingHere_d)
                 {
-                    if (MyBase.APP.isValid(denom))
+                    if (APP.isValid(denom))
                     {
 
                         denom = ML.mrow(denom);
@@ -795,7 +795,7 @@ namespace FenvaTra
                         fp2.Add(indent, t1);
                     }
 
-                    if (MyBase.APP.isValid(new_denom_l_v, 1))
+                    if (APP.isValid(new_denom_l_v, 1))
                     {
                         fp2.isFenced = true;
                         foreach (MyToken t in new_denom_l_v)
@@ -813,7 +813,7 @@ namespace FenvaTra
 
                 // 1 * y case
 
-                if (MyBase.APP.isValid(numer))
+                if (APP.isValid(numer))
                 {
 
                     numer = ML.mrow(numer);
@@ -829,7 +829,7 @@ namespace FenvaTra
 
                 }
 
-                if (MyBase.APP.isValid(new_numer_l_v, 1))
+                if (APP.isValid(new_numer_l_v, 1))
                 {
                     retVal.isFenced = true;
                     foreach (MyToken t in new_numer_l_v)

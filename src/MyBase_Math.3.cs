@@ -30,7 +30,7 @@ namespace FenvaTra
         }
       string eq_str = 
       DumpList_Fenced   ( indent, list1,   
-        true, C.fName ( ), C.srcFile ( ), C.srcLine ( ) );
+        true );
       if ( debug_this ) 
         MyDebug.DPrint ( DebugStuff.Global.sprintf ( "{0} after combine_MyTokens: ====================================================== after combine_MyTokens ======================================================" ,
             indent ) );
@@ -67,7 +67,7 @@ namespace FenvaTra
 
 
       string eq_str = DumpList_Fenced ( indent, fList,
-        true, C.fName ( ), C.srcFile ( ), C.srcLine ( ) );
+        true );
       if ( debug_this )
         MyDebug.DPrint ( DebugStuff.Global.sprintf ( "{0} Math_combineMult_recur:  ====================================================== Math_combineMult_recur ======================================================" ,
             indent ) );
@@ -228,7 +228,7 @@ namespace FenvaTra
         }
 
       eq_str = DumpList_Fenced ( indent, fList,
-        true, C.fName ( ), C.srcFile ( ), C.srcLine ( ) );
+        true );
 
       if ( debug_this )
         MyDebug.DPrint ( DebugStuff.Global.sprintf ( "{0} after somethingDone loop: ====================================================== after somethingDone loop ======================================================" ,
@@ -430,7 +430,7 @@ namespace FenvaTra
             indent ) );
       bool isFmt2 = true;
       string eq_str = DumpList_Fenced ( indent, fList,
-          isFmt2, C.fName ( ), C.srcFile ( ), C.srcLine ( ) );
+          isFmt2 );
       if ( debug_this )
         MyDebug.DPrint ( DebugStuff.Global.sprintf ( "{0} eq: {1}" ,
           indent, eq_str  ) );

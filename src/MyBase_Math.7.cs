@@ -248,7 +248,7 @@ namespace FenvaTra
                 MyDebug.DPrint($"{indent} ================== Math_RemovePlMnPairs =================================================================");
             }
             MyToken prev = null;
-            foreach (MyToken t in new MyForEach<MyToken>(list.ToArray()))
+            foreach (MyToken t in list.ToArray())
             {
                 if (debug_this)
                 {
@@ -285,7 +285,7 @@ namespace FenvaTra
             {
                 MyDebug.DPrint($"{indent} ================== Math_RemoveImpliedOnes =================================================================");
             }
-            foreach (MyToken t in new MyForEach<MyToken>(list.ToArray()))
+            foreach (MyToken t in list.ToArray())
             {
                 MyDebug.DoAssert(!(t is FencedToks), $"only process full token list here");
                 // Ones marked for distribution are kept, because the distribute step still needs

@@ -116,6 +116,109 @@ namespace FenvaTra
         MySize ____fixed_MinSize = new MySize();
         MySize ____fixed_MaxSize = new MySize();
 
+        public MySize _fixed_Size { get { return _____fixed_Size; } set { _____fixed_Size = value; } }
+        public MySize _fixed_MinSize { get { return ____fixed_MinSize; } set { ____fixed_MinSize = value; } }
+        public MySize _fixed_MaxSize { get { return ____fixed_MaxSize; } set { ____fixed_MaxSize = value; } }
+
+        /// <summary>
+        /// The size the layout must keep: the temporary size of the current layout pass when one
+        /// is set, else the element's own fixed size, else null.
+        /// </summary>
+        public MySize getfixed_Size()
+        {
+            return ____fixed_Size_Temp ?? _____fixed_Size;
+        }
+
+        /// <summary>
+        /// With no size given, the current size is frozen as the fixed size.
+        /// </summary>
+        public void Set_fixed_Size(string indent)
+        {
+            Set_fixed_Size(indent, mySize_RO);
+        }
+        /// <summary>
+        /// A null size clears the fixed size; a dimension of 0 or 1 leaves that dimension free.
+        /// </summary>
+        public void Set_fixed_Size(string indent, MySize sz)
+        {
+            _fixed_Size = sz == null ? null : new MySize(sz);
+            if (APP.Debug_FixedSizes)
+                MyDebug.DPrint_whereFrom(Global.sprintf("{0}{1}   set _fixed_Size:  {2}", indent, Dynamics.NamedPtr_rect(this), sz?.ToString()));
+            if (sz != null)
+                Set_mySize(indent, mySize_RO);
+        }
+        public void Set_fixed_Size(string indent, int w, int h)
+        {
+            Set_fixed_Size(indent, new MySize(w, h));
+        }
+        public void Set_fixed_Width(string indent, int w)
+        {
+            Set_fixed_Size(indent, new MySize(w, _fixed_Size != null ? _fixed_Size.Height : 0));
+        }
+        public void Set_fixed_Height(string indent, int def_h)
+        {
+            Set_fixed_Size(indent, new MySize(_fixed_Size != null ? _fixed_Size.Width : 0, def_h));
+        }
+        public void Clr_fixed_Size(string indent)
+        {
+            Set_fixed_Size(indent, null);
+        }
+        /// <summary>
+        /// The fixed size of one layout pass only; the layout clears it at the start of each pass.
+        /// </summary>
+        public void Set_fixed_Size_Temp(string indent, MySize sz)
+        {
+            ____fixed_Size_Temp = sz == null ? null : new MySize(sz);
+        }
+
+        /// <summary>
+        /// With no size given, the current size is frozen as the minimum; a null size clears it.
+        /// </summary>
+        public void Set_fixed_MinSize(string indent)
+        {
+            Set_fixed_MinSize(indent, mySize_RO);
+        }
+        public void Set_fixed_MinSize(string indent, MySize sz)
+        {
+            _fixed_MinSize = new MySize(sz);
+            if (APP.Debug_FixedSizes)
+                MyDebug.DPrint_whereFrom(Global.sprintf("{0}{1}   set _fixed_MinSize:  {2}", indent, Dynamics.NamedPtr_rect(this), _fixed_MinSize.ToString()));
+        }
+        public void ClearFixedMinSize(string indent)
+        {
+            Set_fixed_MinSize(indent, null);
+        }
+
+        /// <summary>
+        /// PushRect keeps the rect and the fixed size so that PopRect can put both back.
+        /// </summary>
+        public void PushRect(string indent)
+        {
+            Pushed_myRect = myRect_RO;
+            Pushed_FixedSize = _fixed_Size == null ? null : new MySize(_fixed_Size);
+        }
+        public void PopRect(string indent)
+        {
+            if (Pushed_myRect == null)
+                return;
+            _fixed_Size = Pushed_FixedSize;
+            myRect = Pushed_myRect;
+            Pushed_myRect = null;
+            Pushed_FixedSize = null;
+        }
+
+        public int ChildrenSize_W { get { return ____ChildrenSize == null ? 0 : ____ChildrenSize.Width; } }
+        public int ChildrenSize_H { get { return ____ChildrenSize == null ? 0 : ____ChildrenSize.Height; } }
+        public string ChildrenSize_str { get { return "ChildrenSize: " + (____ChildrenSize == null ? "-" : ____ChildrenSize.ToString()); } }
+        public void setChildrenSize_w(string indent, int w)
+        {
+            ____ChildrenSize = new MySize(w, ChildrenSize_H);
+        }
+        public void setChildrenSize_h(string indent, int h)
+        {
+            ____ChildrenSize = new MySize(ChildrenSize_W, h);
+        }
+
 
 
         #endregion // ----------------     End of Size Operators  ------------------------
@@ -124,9 +227,33 @@ namespace FenvaTra
         #region // ----------------  Private Fields  ------------------------
         //--------------- moved back for MyDebug readability
         MyColor ____myBackgroundColor = MyColors.Clear;
+        public MyColor _myBackgroundColor { get { return ____myBackgroundColor; } set { ____myBackgroundColor = value; } }
+        public MyColor _myBackgroundColor_2 { get { return ____myBackgroundColor_2; } set { ____myBackgroundColor_2 = value; } }
 
         public eGradientDir _myGradientDirection = eGradientDir.vert;
         public MyColor _myBorderColor = MyColors.Clear;
+        public int _myBorderLineWidth { get { return ____myBorderLineWidth; } set { ____myBorderLineWidth = value; } }
+        public eBorderType _myBorderType { get { return ____myBorderType; } }
+        /// <summary>
+        /// The edges, weight and drawLast flags given are or-ed into one border type.
+        /// </summary>
+        public void setBorderType(eBorderType t1, eBorderType t2 = eBorderType.none,
+                                  eBorderType t3 = eBorderType.none, eBorderType t4 = eBorderType.none)
+        {
+            ____myBorderType = t1 | t2 | t3 | t4;
+        }
+        public static bool _myBorder_Top(eBorderType b) { return (b & eBorderType.Top) != 0; }
+        public static bool _myBorder_Bottom(eBorderType b) { return (b & eBorderType.Bottom) != 0; }
+        public static bool _myBorder_Left(eBorderType b) { return (b & eBorderType.Left) != 0; }
+        public static bool _myBorder_Right(eBorderType b) { return (b & eBorderType.Right) != 0; }
+        public static bool _myBorder_TopBottom(eBorderType b) { return (b & eBorderType.TopBottom) == eBorderType.TopBottom; }
+        public static bool _myBorder_LeftRight(eBorderType b) { return (b & eBorderType.LeftRight) == eBorderType.LeftRight; }
+        public static bool _myBorder_All(eBorderType b) { return (b & eBorderType.All) == eBorderType.All; }
+        public static bool _myBorder_TopOnly(eBorderType b) { return (b & eBorderType.All) == eBorderType.Top; }
+        public static bool _myBorder_BottomOnly(eBorderType b) { return (b & eBorderType.All) == eBorderType.Bottom; }
+        public static bool _myBorder_LeftOnly(eBorderType b) { return (b & eBorderType.All) == eBorderType.Left; }
+        public static bool _myBorder_RightOnly(eBorderType b) { return (b & eBorderType.All) == eBorderType.Right; }
+        public static bool _myBorder_DrawLast(eBorderType b) { return (b & eBorderType.drawLast) != 0; }
 
         MySize _myMargins = new MySize();
 
@@ -331,6 +458,54 @@ namespace FenvaTra
                 return ChildRemove(ChildAt(which));
             }
             return 0;
+        }
+        /// <summary>
+        /// Takes every child off this element, as ChildClearAll does.
+        /// </summary>
+        public void ClearList(string indent, bool debug_this = false)
+        {
+            if (debug_this)
+                MyDebug.DPrint($"{indent}{namedPtr} clear {Count} children");
+            ChildClearAll(indent);
+        }
+        /// <summary>
+        /// True when n has as many children and each child isEqualTo the one at the same place.
+        /// </summary>
+        public bool isEqualTo_recurse(string indent, MyBase n)
+        {
+            if (n == null || Count != n.Count)
+                return false;
+            MyBase[] lhs = ChildListToArray();
+            MyBase[] rhs = n.ChildListToArray();
+            if (lhs == null)
+                return true;
+            for (int i = 0; i < lhs.Length; i++)
+            {
+                if (!lhs[i].isEqualTo(indent, rhs[i]))
+                    return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// The first element under mb, mb included, that shows the entity ent.
+        /// </summary>
+        public static MyBase Get_ChildWithEntity(MyBase mb, ML.EntityPair ent)
+        {
+            if (mb == null)
+                return null;
+            if (mb.isEntity(ent))
+                return mb;
+            MyBase[] kids = mb.ChildListToArray();
+            if (kids != null)
+            {
+                foreach (MyBase kid in kids)
+                {
+                    MyBase found = Get_ChildWithEntity(kid, ent);
+                    if (found != null)
+                        return found;
+                }
+            }
+            return null;
         }
         public void removeShapes(string indent)
         {

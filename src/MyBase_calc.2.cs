@@ -171,6 +171,98 @@ namespace FenvaTra
             }
         }
 
+        /// <summary>
+        /// Docks the children of this level on the right and bottom. They go last to first, so
+        /// each one can dock against the sibling after it.
+        /// </summary>
+        bool CalcDockedRight(string indent)
+        {
+            long time = APP.getFreeRunClkCurrent();
+            MyBase[] kids = ChildListToArray();
+            if (APP.isValid(kids))
+            {
+                for (int i = kids.Length - 1; i >= 0; i--)
+                    kids[i].Do_IsDockedRight(indent);
+            }
+            addCurTime(ref time, ref timeFor_CalcDockedRight);
+            return false;
+        }
+
+        /// <summary>
+        /// Docks the children of this level on the left, first to last, each one against the
+        /// sibling before it.
+        /// </summary>
+        bool CalcDockedLeft(string indent)
+        {
+            long time = APP.getFreeRunClkCurrent();
+            MyBase[] kids = ChildListToArray();
+            if (APP.isValid(kids))
+            {
+                foreach (MyBase kid in kids)
+                    kid.Do_IsDockedLeft(indent);
+            }
+            addCurTime(ref time, ref timeFor_CalcDockedLeft);
+            return false;
+        }
+
+        /// <summary>
+        /// Docks again, on the right and bottom, every element below this one.
+        /// </summary>
+        void DoDockedRight_recurse(string indent, bool top = true)
+        {
+            MyBase[] kids = ChildListToArray();
+            if (!APP.isValid(kids))
+                return;
+            for (int i = kids.Length - 1; i >= 0; i--)
+            {
+                kids[i].Do_IsDockedRight(indent);
+                kids[i].DoDockedRight_recurse(indent + Indent, false);
+            }
+        }
+
+        /// <summary>
+        /// Sizes the children of this level that take their size from this element: a matched
+        /// width fills the inner width in a column, a matched height fills the inner height in a
+        /// row, and a percentage width takes that share of the inner width. None is made smaller
+        /// than its own children need.
+        /// </summary>
+        bool CalcMatchedSizes(string indent)
+        {
+            long time = APP.getFreeRunClkCurrent();
+            bool changed = false;
+            MyBase[] kids = ChildListToArray();
+            if (APP.isValid(kids) && !(this is MyNode))
+            {
+                int inner_w = myWidth - 2 * myMargins.Width;
+                int inner_h = myHeight - 2 * myMargins.Height;
+                bool isRow = myOrientation == eStkDir.Horz_LeftRight;
+                foreach (MyBase kid in kids)
+                {
+                    if (kid is MyNode || kid.doNotAlign)
+                        continue;
+                    int new_w = 0;
+                    if (kid.percentage_Width > 0)
+                        new_w = inner_w * kid.percentage_Width / 100;
+                    else if (kid.isMatchedSib_Width && !isRow)
+                        new_w = inner_w;
+                    if (new_w > 0)
+                    {
+                        new_w = Math.Max(new_w, kid.ChildrenSize_W);
+                        if (new_w != kid.myWidth && kid.Set_Width(indent, new_w))
+                            changed = true;
+                    }
+                    if (kid.isMatchedSib_Height && isRow && inner_h > 0)
+                    {
+                        int new_h = Math.Max(inner_h, kid.ChildrenSize_H);
+                        if (new_h != kid.myHeight && kid.Set_Height(indent, new_h))
+                            changed = true;
+                    }
+                }
+            }
+            addCurTime(ref time, ref timeFor_CalcMatchedSizes);
+            return changed;
+        }
+
         bool CalcStretchedSizes(string indent)
         {
             return DoStretched_recurse(indent);
@@ -421,7 +513,7 @@ namespace FenvaTra
             if (HasChildren())
             {
                 // Children are walked from an array snapshot of the child list.
-                MyForEach<MyBase> pFE = new MyForEach<MyBase>(ChildListToArray(), needSafe: false);
+                MyForEach<MyBase> pFE = new MyForEach<MyBase>(ChildListToArray());
                 while (pFE.inRange)
                 {
                     MyBase child = pFE.current;
@@ -453,7 +545,7 @@ namespace FenvaTra
             {
                 // The first pass finds the rightmost start. The second pass moves each element to
                 // it, so the first pass must finish before any element moves.
-                MyForEach<MyBase> mySectionFE = new MyForEach<MyBase>(child_mySection.ChildListToArray(), needSafe: false);
+                MyForEach<MyBase> mySectionFE = new MyForEach<MyBase>(child_mySection.ChildListToArray());
                 while (mySectionFE.inRange)
                 {
                     MyBase section_pyBase = mySectionFE.current;
@@ -475,7 +567,7 @@ namespace FenvaTra
                     mySectionFE.next();
                 }
 
-                MyForEach<MyBase> myEqSectionChild = new MyForEach<MyBase>(child_mySection.ChildListToArray(), needSafe: false);
+                MyForEach<MyBase> myEqSectionChild = new MyForEach<MyBase>(child_mySection.ChildListToArray());
                 while(myEqSectionChild.inRange)
                 {
                     MyBase myEqRowChild = myEqSectionChild.current;
@@ -518,7 +610,7 @@ namespace FenvaTra
             // compare against a maximum that is not yet final.
             int max_w = 0;
 
-            MyForEach<MyBase> child_wFE = new MyForEach<MyBase>(ChildListToArray(), needSafe: false);
+            MyForEach<MyBase> child_wFE = new MyForEach<MyBase>(ChildListToArray());
             while (child_wFE.inRange)
             {
                 MyBase pyBase = child_wFE.current;
@@ -534,7 +626,7 @@ namespace FenvaTra
                 child_wFE.next();
             }
 
-            MyForEach<MyBase> child_w2FE = new MyForEach<MyBase>(ChildListToArray(), needSafe: false);
+            MyForEach<MyBase> child_w2FE = new MyForEach<MyBase>(ChildListToArray());
             while (child_w2FE.inRange)
             {
                 MyBase pyBase = child_w2FE.current;

@@ -12,6 +12,9 @@ namespace FenvaTra
 {
     public abstract partial class MyBase
     {
+        // One level of indent in the layout traces.
+        const string Indent = "    ";
+
         private void FixRowWidthsForMaxRow(string indent, bool debug_this)
         {
             // Only vertically stacked, non-node containers hold rows whose widths get equalized;

@@ -129,7 +129,7 @@ namespace FenvaTra {
                     if (_Af) DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}{1,-40} height: {2}  aligned_children_h: {3}", indent, Dynamics.NamedPtr_rect(this), height,aligned_children_h));
                 } else {
                     // The user space view is not column-aligned.
-                    if (this!=AP.APP.UserSpace_VS) {
+                    if (this!=APP.UserSpace_VS) {
                         indent += "|    ";
                         AlignChild_w(indent, _Af);
                         if (this is MySection) {
@@ -177,7 +177,7 @@ namespace FenvaTra {
 
             if (!top && (this.myType.isMyView_Stk && (this as MyView_Stk).drawOnTop)) { return ret; }
             if (_Af) DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}{1,-40}",indent, Dynamics.NamedPtr(this)));
-            if (this.HasChildren() && !(this is MyNode) && (this != AP.APP.UserSpace_VS)) {
+            if (this.HasChildren() && !(this is MyNode) && (this != APP.UserSpace_VS)) {
                 // Only non-vertical containers are shrunk, and only their heights.
                 if (myOrientation != eStkDir.Vert_TopDown && myOrientation != eStkDir.Vert_BotUp) {
                     if (ShrinkChild_h_horz(indent + "-   ", _Af)) { ret = true; }

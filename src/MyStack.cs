@@ -148,6 +148,8 @@ public class	RowNavigation {
 	}
 }
 public class MyRowStk : MyStack {
+	public int				myRow;
+	public int				myCol;
 	public MyDiagButton	buttonClicked;
 	public MyControl_ListView	myListView;
 	public string		MyHelpString = "TBD";
