@@ -403,7 +403,7 @@ namespace FenvaTra
                 wth = kVirtualMouseButton_WH;
                 hgt = kVirtualMouseButton_WH;
 
-                foreach (MyControl_Button item in MyForms.mySidePanelIconList)
+                foreach (MyControl_Button item in mySidePanelIconList)
                 {
                     // On phones odd-numbered icons go in the second column, one button width plus
                     // three margins in.

@@ -10,6 +10,7 @@ using Point = System.Drawing.Point;
 using Brush = System.Drawing.Brush;
 
 using static FenvaTra.APP;
+using static FenvaTra.SysConst;
 using DebugStuff;
 using TMA_Cloud;
 using static TMA_Cloud.CloudML;
@@ -837,8 +838,8 @@ namespace FenvaTra
             }
 
             /// <summary>
-            /// Clears the list and loads an empty row stack, so groups_list is only read for the
-            /// count in the log. The count prints blank when the list is null.
+            /// Clears the list and loads one row for each contact. The count prints blank when the
+            /// list is null.
             /// </summary>
             public static void LoadContactList(string indent, MyLinkedList<MyGroupContact> groups_list,
                 MyControl_ListView theListView, int sortOnCol = 2)
@@ -849,6 +850,10 @@ namespace FenvaTra
                 theListView.clrRowData(indent);
 
                 MyLinkedList<MyRowStk> rowStkList = new MyLinkedList<MyRowStk>("");
+                int rowNum = 0;
+                if (groups_list != null)
+                    foreach (MyGroupContact contact in groups_list)
+                        loadContact(indent, contact, rowStkList, theListView, rowNum++);
 
                 theListView.LoadListData(indent, "contactsList_", rowStkList, theListView.myForm);
 

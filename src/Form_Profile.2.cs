@@ -426,10 +426,10 @@ namespace FenvaTra
 				showPW = !showPW;
 				if( showPW )
 				{
-					setButton_icon( indent, _myShowPWBut, MyForms.FormEntity.Entity.EyeLine);
+					setButton_icon( indent, _myShowPWBut, Entity.EyeLine);
 				}else
 				{
-					setButton_icon( indent, _myShowPWBut, MyForms.FormEntity.Entity.Eye);
+					setButton_icon( indent, _myShowPWBut, Entity.Eye);
 				}
 				_myCurPassTB.setShowPW( showPW );
 				_myNewPassTB.setShowPW( showPW );

@@ -57,7 +57,7 @@ namespace FenvaTra
             /// </summary>
             public static void BT_Clk__keyboardBut(string indent)
             {
-                MyForms.MyKeyboard.ToggleKeyboard(indent, false);
+                MyKeyboard.ToggleKeyboard(indent, false);
             }
             public override void SetKeyboard(string indent, bool on_off)
             {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DebugStuff;
 using TMA_Cloud;
 using static TMA_Cloud.CloudML;
+using static FenvaTra.ML;
 
 namespace FenvaTra
 {
@@ -418,7 +419,7 @@ namespace FenvaTra
 					name = name.ToLower();
 				}
 
-				MyCntx.SaveOrCreate_Context(indent, arySrc: "");
+				MyCntx.SaveOrCreate_Context(indent, user: "");
 
 				if (!APP.isValid(name))
 				{
@@ -609,17 +610,205 @@ namespace FenvaTra
 				MyForms.SetKeyboard(indent, this, on_off);
 			}
 
+			/// <summary>
+			/// The add-user panel sits at the top: its title, the name box with its add button,
+			/// the row of tool buttons and the list's heading labels. The user list fills the
+			/// rest of the panel below it.
+			/// </summary>
 			public override void CalcFormSizes(string indent, int y_offset = 0)
 			{
+				SetupMsgAndHdrPnls(indent);
+
+				setup_BorderedPnl_In_Panel(indent, _myContentPnl.myW, _myContentPnl.myH, _myNonKeyboardPnlBrdr, _myNonKeyboardPnl, _myContentPnl.mySize);
+
+				int lbl_H = SysConst.kFormLabel_H;
+				int tb_H = SysConst.kFormTextBox_H;
+				// The tool buttons are square, one text box high.
+				int but_WH = tb_H;
+				int lbl_W = SysConst.kForms_LeftSideLabel_W;
+				int mX = SysConst.kPanelMargin_X;
+				int mY = SysConst.kPanelMargin_Y;
+				int pnl_W = _myNonKeyboardPnl.myW - mX * 2;
+				int x;
+				int y = 0;
+
+				//-------- add-user panel
+				User_TitleLbl().myRect = new MyRectangle(0, y, pnl_W, lbl_H);
+				y += lbl_H + mY;
+
+				_myUserLbl.setmyAlign(indent, eHorzAlign.Left);
+				_myUserLbl.myRect = new MyRectangle(0, y, lbl_W, tb_H);
+				_myUser_UserTB.myRect = new MyRectangle(lbl_W, y, pnl_W - lbl_W - but_WH, tb_H);
+				_myUser_SaveBut.myRect = new MyRectangle(pnl_W - but_WH, y, but_WH, tb_H);
+				_myUser_UserTB.myBackColor = SysConst.kDef_Form_Text_BackColor;
+				y += tb_H + mY;
+
+				x = 0;
+				foreach (MyControl_Button b in new MyControl_Button[] { _myRldBut, _myPasteClipboard, _mySyncUsersBut, _myUser_DelAllBut })
+				{
+					b.myRect = new MyRectangle(x, y, but_WH, but_WH);
+					x += but_WH;
+				}
+				// The editor toggle carries its label beside the checkbox, so it is wider.
+				_myEnableUserBut.myRect = new MyRectangle(x, y, but_WH * 4, but_WH);
+				y += but_WH + mY;
+
+				_myLabelPnl.myRect = new MyRectangle(0, y, pnl_W, lbl_H);
+				_myLabel_1.myRect = new MyRectangle(0, 0, pnl_W / 2, lbl_H);
+				_myLabel_2.myRect = new MyRectangle(pnl_W / 2, 0, pnl_W - pnl_W / 2, lbl_H);
+				_myLabel_1.setmyAlign(indent, eHorzAlign.Left);
+				_myLabel_2.setmyAlign(indent, eHorzAlign.Right);
+				y += lbl_H;
+
+				_myAddUserPnl.myRect = new MyRectangle(mX, mY, pnl_W, y);
+				_myAddUserPnl.myBackColor = SysConst.kContentPnl_BackColor;
+				_myLabelPnl.myBackColor = SysConst.kList_BackColor;
+
+				//-------- user list, down to the bottom of the panel
+				y = _myAddUserPnl.myBot + mY;
+				_myUser_ListPnl.myRect = new MyRectangle(mX, y, pnl_W, Math.Max(_myNonKeyboardPnl.myH - y - mY, lbl_H));
+
+				// The keyboard panel spans the content width and stays hidden until SetKeyboard
+				// opens it.
+				_myKeyboardPnl.myRect = new MyRectangle(0, 0, _myContentPnlBrdr.myW, _myKeyboardPnl.myH);
+				_myKeyboardPnl.setVisible(indent, false);
+
+				reCalc_ContentPnl(indent, _myContentPnl.myW, _myContentPnl.myH);
 			}
 
 			public override bool ProcessKey(string indent, APP.MyToDo td)
 			{
+				APP.eToDo toDo = td._myToDo;
+
+				MyDebug.DPrint($"{indent}{NamedPtr}      {toDo}");
+
+				// The shared handler takes the keys for the user name box first.
+				if (APP.HandleToDoTasks(indent, td, this, _myUser_UserTB))
+				{
+					return true;
+				}
+
+				switch (toDo)
+				{
+					case APP.eToDo.eButton_Up:
+					case APP.eToDo.eButton_Tab_Shifted:
+						Nav_selectPrev(indent);
+						refreshMe(indent);
+						break;
+
+					case APP.eToDo.eButton_Down:
+					case APP.eToDo.eButton_Tab:
+						Nav_selectNext(indent);
+						refreshMe(indent);
+						break;
+
+					// Enter adds the name(s) in the box, as the add button does.
+					case APP.eToDo.eButton_Enter:
+						BT_Clk__User_SaveBut(indent);
+						return true;
+
+					// The paste button queues this: the clipboard's user names go into the name
+					// box, ready to be added.
+					case APP.eToDo.eButton_Ctrl_V:
+						_myUser_UserTB.myText = Global.Get_SysClipboard(indent);
+						_myUser_UserTB.refreshMe_BM(indent);
+						return true;
+
+					case APP.eToDo.eButton_Escape:
+						clearListSelections(indent);
+						return true;
+
+					case APP.eToDo.eButton_Ctrl_M:
+						doHamburgerButton(indent, eForms.eForm_Editor);
+						return true;
+				}
 				return false;
 			}
 
+			/// <summary>
+			/// The connection, and so the users, may have changed while the form was hidden.
+			/// </summary>
 			public override void doReopenStuff(string indent, bool alternate)
 			{
+				doConnected(indent, xCloud.isConnected_User());
+				if (xCloud.isConnected_User())
+				{
+					cldReload_UserList(indent);
+				}
+			}
+
+			/// <summary>
+			/// Height of the row buttons (marked, can-edit): one contact list row.
+			/// </summary>
+			static int icon_WH { get { return SysConst.kContacts_ListRow_H; } }
+
+			/// <summary>
+			/// Fetches both contact lists; a list whose fetch failed is left null.
+			/// </summary>
+			static public void getContacts_Both(string indent)
+			{
+				string err;
+				MyContacts_ShareFiles = xCloud.Get_ShareFileUsers(indent, out err);
+				if (APP.isValid(err)) { MyContacts_ShareFiles = null; }
+
+				MyContacts_FilesGrp = xCloud.Get_AllContacts(indent, out err);
+				if (APP.isValid(err)) { MyContacts_FilesGrp = null; }
+			}
+
+			/// <summary>
+			/// Reloads the users of the selected list from the cloud: LiveShare contacts, the
+			/// files group's users, or else the accounts of this user. Rows keep the order of
+			/// myUserList_Data, which the row buttons index by.
+			/// </summary>
+			static public void cldReload_UserList(string indent)
+			{
+				string err;
+				string listName;
+				if (current_group_is_sharefile)
+				{
+					myUserList_Data = xCloud.Get_ShareFileUsers(indent, out err);
+					listName = "LiveShare";
+				}
+				else if (MyFile_Group != null)
+				{
+					myUserList_Data = xCloud.GetUsersInGroup(indent, MyFile_Group, out err);
+					listName = MyFile_Group.dirName;
+				}
+				else
+				{
+					myUserList_Data = xCloud.Get_Users(indent, eCloudCmd.Get_UsersOnAcct, out err);
+					MyContacts_myAccts = myUserList_Data;
+					listName = "My Accounts";
+				}
+				MyDebug.DPrint($"{indent}{listName}: {myUserList_Data.Count} users   err: {err}");
+
+				_myUser_List.clrRowData(indent);
+				MyLinkedList<MyRowStk> rowStkList = new MyLinkedList<MyRowStk>("");
+				int rowNum = 0;
+				foreach (MyGroupContact c in myUserList_Data)
+				{
+					MyRowStk rowStk = makeStackForRow(indent, "user_", rowNum, _myUser_List.myW, _myUser_List);
+					rowStk.myAddChild(indent, MakeMarkedButton(indent, false, icon_WH));
+
+					MyStack nameStk = makeStackfromString(indent, c._user_name + c.getDisplayNickname(), eHorzAlign.Left);
+					nameStk.SetChildren_FontSize(indent, SysConst.kDef_RegisterList_FontSize);
+					rowStk.myAddChild(indent, nameStk);
+
+					// Edit rights belong to a files group; LiveShare contacts have none.
+					if (!current_group_is_sharefile && MyFile_Group != null)
+					{
+						rowStk.myAddChild(indent, MakeCanEditButton(indent, c._can_edit, icon_WH));
+					}
+
+					setupListRowStkData(indent, rowStk, rowNum);
+					_myUser_List.setRowData_logical(indent, rowStk, rowNum++, c);
+					rowStkList.Add(rowStk);
+				}
+				_myUser_List.LoadListData(indent, "userList_", rowStkList, _this_);
+
+				_myLabel_1.myText = listName;
+				_myLabel_2.myText = $"{myUserList_Data.Count} users";
+				refreshMiddle_Panel(indent);
 			}
 
 			public override void doScrollWheel(string indent, int delta)

@@ -465,7 +465,7 @@ namespace FenvaTra
 			/// </summary>
 			public override void drdBackButtonPress(string indent)
 			{
-				this.BT_Clk__backBut(indent);
+				BT_Clk__backBut(indent);
 			}
 
 			/// <summary>
@@ -750,9 +750,9 @@ namespace FenvaTra
 				// Both help entries use the unchecked-checkbox entity as their marker, so they
 				// show next to checkbox-style items. They are appended after the standard help
 				// entries, which keeps that order in the help list.
-				ML.EntityPair dummy = this.Entity.ChkBoxUnChecked;
+				ML.EntityPair dummy = Entity.ChkBoxUnChecked;
 				MyForms.MyFormType.makeHelpItem(indent, help_list, dummy, "Keyboards can be enabled or hidden from the navigation via these checkboxes. ", false, null);
-				dummy = this.Entity.ChkBoxUnChecked;
+				dummy = Entity.ChkBoxUnChecked;
 				MyForms.MyFormType.makeHelpItem(indent, help_list, dummy, "Open Kbrd on Edit. When an open file is touched and a cursor placed, the keyboard will automatically open", false, null);
 			}
 		}

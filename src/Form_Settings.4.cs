@@ -147,5 +147,47 @@ namespace FenvaTra
                 return retn;
             }//..................... end Form_Settings::Click_Handler
         }//............................ end Form_Settings
+
+        //................. Form_Settings event names
+        // The members Form_Settings.Click_Handler keys its cases on (by nameof). Each one runs
+        // the handler its case runs, so a click can also be raised by name from code.
+        public static void Form_Settings_BT_Clk__keyboardBut(string indent) { Form_Settings.BT_Clk__keyboardBut(indent); }
+        public static void Form_Settings_BT_Clk__insertTipsCB(string indent) { Form_Settings.BT_Clk__insertTipsCB(indent); }
+        public static void Form_Settings_BT_Clk__audioTipsCB(string indent) { Form_Settings.BT_Clk__audioTipsCB(indent); }
+        public static void Form_Settings_BT_Clk__panStayOn(string indent) { Form_Settings.BT_Clk__panStayOnCB(indent); }
+        public static void Form_Settings_BT_Clk__backBut(string indent) { Form_Settings.BT_Clk__backBut(indent); }
+        public static void Form_Settings_BT_Clk__helpBut(string indent) { Form_Settings.BT_Clk__helpBut(indent); }
+        public static void Form_Settings_BT_Clk__forwardBut(string indent) { doForwardButton(indent); }
+        public static void Form_Settings_BT_Clk__connectedBut(string indent) { Form_Settings.BT_Clk__connectedBut(indent); }
+        public static void Form_Settings_BT_Clk__hamburgerBut(string indent) { Form_Settings.BT_Clk__hamburgerBut(indent); }
+        public static void Form_Settings_BT_Clk__homeBut(string indent) { Form_Settings.BT_Clk__homeBut(indent); }
+        public static void Form_Settings_BT_Clk__kybrdArrows(string indent) { Form_Settings.BT_Clk__kybrdArrows(indent); }
+        public static void Form_Settings_BT_Clk__kybrdCalc(string indent) { Form_Settings.BT_Clk__kybrdCalc(indent); }
+        public static void Form_Settings_BT_Clk__kybrdChem(string indent) { Form_Settings.BT_Clk__kybrdChem(indent); }
+        public static void Form_Settings_BT_Clk__kybrdConv_Dist(string indent) { Form_Settings.BT_Clk__kybrdConv_Dist(indent); }
+        public static void Form_Settings_BT_Clk__kybrdConv_Vol(string indent) { Form_Settings.BT_Clk__kybrdConv_Vol(indent); }
+        public static void Form_Settings_BT_Clk__kybrdPhys_1(string indent) { Form_Settings.BT_Clk__kybrdPhys_1(indent); }
+        public static void Form_Settings_BT_Clk__kybrdPhys_2(string indent) { Form_Settings.BT_Clk__kybrdPhys_2(indent); }
+        public static void Form_Settings_BT_Clk__kybrdGreek(string indent) { Form_Settings.BT_Clk__kybrdGreek(indent); }
+        public static void Form_Settings_BT_Clk__kybrdqwerty(string indent) { Form_Settings.BT_Clk__kybrdqwerty(indent); }
+        public static void Form_Settings_BT_Clk__kybrdSymbols(string indent) { Form_Settings.BT_Clk__kybrdSymbols(indent); }
+        public static void Form_Settings_BT_Clk__kybrdTrig(string indent) { Form_Settings.BT_Clk__kybrdTrig(indent); }
+        public static void Form_Settings_BT_Clk__kybrdUnits(string indent) { Form_Settings.BT_Clk__kybrdUnits(indent); }
+        public static void Form_Settings_BT_Clk__autoKeybCB(string indent) { Form_Settings.BT_Clk__autoKeybCB(indent); }
+        public static void Form_Settings_BT_Clk__disableToolTips(string indent) { Form_Settings.BT_Clk__disableToolTips(indent); }
+        public static void Form_Settings_BT_Clk__openPickerBut(string indent) { Form_Settings.BT_Clk__openPickerBut(indent); }
+        public static void Form_Settings_BT_Clk__resetBut(string indent) { Form_Settings.BT_Clk__resetBut(indent); }
+        public static void Form_Settings_BT_Clk__saveBut(string indent) { Form_Settings.BT_Clk__saveBut(indent); }
+        public static void Form_Settings_PN_Clk__buttonPnl(string indent) { Form_Settings.PN_Clk__buttonPnl(indent); }
+        public static void Form_Settings_PN_Clk__contentPnl(string indent) { Form_Settings.PN_Clk__contentPnl(indent); }
+        public static void Form_Settings_PN_Clk__generalPnl(string indent) { Form_Settings.PN_Clk__generalPnl(indent); }
+        public static void Form_Settings_PN_Clk__headerPnl(string indent) { Form_Settings.PN_Clk__headerPnl(indent); }
+        public static void Form_Settings_PN_Clk__iconPanel(string indent) { Form_Settings.PN_Clk__iconPanel(indent); }
+        public static void Form_Settings_PN_Clk__keyboardsPnl(string indent) { Form_Settings.PN_Clk__keyboardsPnl(indent); }
+        public static void Form_Settings_PN_Clk__mainPnl(string indent) { Form_Settings.PN_Clk__mainPnl(indent); }
+        public static void Form_Settings_LB_Clk__settingsLbl(string indent) { }
+        public static void Form_Settings_LB_Clk__generalLbl(string indent) { }
+        public static void Form_Settings_LB_Clk__kybrdLbl(string indent) { }
+        //................. end Form_Settings event names
     }//................................. end MyForms
 }//................................ end FenvaTra

@@ -47,7 +47,7 @@ namespace FenvaTra
         bool retval = false;
 
         if (td._myToDo == eToDo.eButton_Ctrl_V) {
-          MyControl_TextBox tb = Selected_MyTextBox;
+          MyTextBox tb = Selected_MyTextBox;
           string cb_text;
           if (tb == _myUserTB?.getMyVS().ChildFirst()) {
             cb_text = Global.Get_SysClipboard(indent);
@@ -151,7 +151,114 @@ namespace FenvaTra
         return retval;
       }
 
+      /// <summary>
+      /// Lays out the sign-in panel: the user and password boxes in one bordered panel, and below
+      /// it the action buttons, with the progress panel over the same place (only one of the two
+      /// shows at a time).
+      /// </summary>
       public override void CalcFormSizes(string indent, int msgWide = 0) {
+        SetupMsgAndHdrPnls(indent);
+
+        int W = _myContentPnl.myW;
+        // On larger devices the panel keeps the sign-in width instead of the full content width.
+        if (!APP.isSmallDevice())
+          W = SysConst.kSigninPnl_W;
+        setup_BorderedPnl_In_Panel(indent, W, _myContentPnl.myH, _myNonKeyboardPnlBrdr, _myNonKeyboardPnl, _myContentPnl.mySize);
+        _myNonKeyboardPnlBrdr.myBackColor = SysConst.kContentPnl_BorderColor;
+        _myNonKeyboardPnl.myBackColor = SysConst.kContentPnl_BackColor;
+
+        int lbl_H = SysConst.kFormLabel_H;
+        int tb_H = SysConst.kFormTextBox_H;
+        int but_W = SysConst.kFormButton_W;
+        int but_H = SysConst.kFormButton_H;
+        int mY = SysConst.kPanelMargin_Y;
+        // Each bordered panel is one margin in from the sides; its rows are one more margin in.
+        int pnl_W = _myNonKeyboardPnl.myW - SysConst.kPanelMargin_X * 2;
+        int row_W = pnl_W - SysConst.kForms_Border_W * 2 - SysConst.kPanelMargin_X * 2;
+        int x = SysConst.kPanelMargin_X;
+        int y;
+
+        //-------- user name, password and remember box
+        _myUserLbl.myText = "User name (email):";
+        _myUserLbl.setmyAlign(indent, eHorzAlign.Left);
+        _myPassLbl.setmyAlign(indent, eHorzAlign.Left);
+
+        y = mY;
+        _myUserPnl.myRect = new MyRectangle(x, y, row_W, lbl_H + tb_H);
+        _myUserLbl.myRect = new MyRectangle(0, 0, row_W, lbl_H);
+        _myUserTB.myRect = new MyRectangle(0, lbl_H, row_W, tb_H);
+        y = _myUserPnl.myBot + mY;
+
+        // The show-password button is square, the box's height, at the right end of the box.
+        _myPassPnl.myRect = new MyRectangle(x, y, row_W, lbl_H + tb_H);
+        _myPassLbl.myRect = new MyRectangle(0, 0, row_W, lbl_H);
+        _myPassTB.myRect = new MyRectangle(0, lbl_H, row_W - tb_H, tb_H);
+        _myShowPWBut.myRect = new MyRectangle(row_W - tb_H, lbl_H, tb_H, tb_H);
+        y = _myPassPnl.myBot + mY;
+
+        _myRememberCB.myRect = new MyRectangle(x, y, Math.Min(but_W, row_W), but_H);
+        y = _myRememberCB.myBot + mY;
+
+        _myTextBoxPnlBdr.myRect = centerControl_W(indent, new MySize(pnl_W, y + SysConst.kForms_Border_W * 2), _myNonKeyboardPnl.mySize, mY);
+        setup_Pnl_In_BorderedPnl(indent, _myTextBoxPnlBdr, _myTextBoxPnl);
+        _myTextBoxPnlBdr.myBackColor = MyColors.Black;
+        _myTextBoxPnl.myBackColor = SysConst.kContentPnl_BackColor;
+        _myUserTB.myBackColor = SysConst.kDef_Form_Text_BackColor;
+        _myPassTB.myBackColor = SysConst.kDef_Form_Text_BackColor;
+
+        //-------- action buttons, then the sign-up hint, admin buttons and rev lines
+        _myLbl_1.myText = "No account yet?";
+        _myLbl_2.myText = "Enter your email as the user name";
+        _myLbl_3.myText = $"and press [{kCreateAcctBut}]";
+
+        MySize inner = new MySize(pnl_W - SysConst.kForms_Border_W * 2, 0);
+        MySize butSz = new MySize(Math.Min(but_W, row_W), but_H);
+        MySize lblSz = new MySize(row_W, lbl_H);
+        y = mY;
+        foreach (MyControl_Button b in new MyControl_Button[] { _myLoginBut, _myOfflineBut, _myResetPassBut, _myCreateAcctBut }) {
+          b.myRect = centerControl_W(indent, butSz, inner, y);
+          y += but_H + mY;
+        }
+        foreach (MyControl_Label l in new MyControl_Label[] { _myLbl_1, _myLbl_2, _myLbl_3 }) {
+          l.myRect = centerControl_W(indent, lblSz, inner, y);
+          y += lbl_H;
+        }
+        y += mY;
+        foreach (MyControl_Button b in new MyControl_Button[] { _myAdminBut1, _myAdminBut2, _myAdminBut3 }) {
+          b.myRect = centerControl_W(indent, butSz, inner, y);
+          y += but_H + mY;
+        }
+        _myRevLbl.myRect = centerControl_W(indent, lblSz, inner, y);
+        y += lbl_H;
+        _myTimeLeftLbl.myRect = centerControl_W(indent, lblSz, inner, y);
+        y += lbl_H + mY;
+
+        int top = _myTextBoxPnlBdr.myBot + mY;
+        _myButtonPnlBdr.myRect = centerControl_W(indent, new MySize(pnl_W, y + SysConst.kForms_Border_W * 2), _myNonKeyboardPnl.mySize, top);
+        setup_Pnl_In_BorderedPnl(indent, _myButtonPnlBdr, _myButtonPnl);
+        _myButtonPnlBdr.myBackColor = MyColors.Black;
+        _myButtonPnl.myBackColor = SysConst.kContentPnl_BackColor;
+
+        //-------- progress panel, over the button panel
+        y = mY;
+        foreach (MyControl_Label l in new MyControl_Label[] { _myProgLbl_1, _myProgLbl_2, _myProgLbl_3 }) {
+          l.myRect = centerControl_W(indent, lblSz, inner, y);
+          y += lbl_H + mY;
+        }
+        _myProgressPnlBdr.myRect = centerControl_W(indent, new MySize(pnl_W, y + SysConst.kForms_Border_W * 2), _myNonKeyboardPnl.mySize, top);
+        setup_Pnl_In_BorderedPnl(indent, _myProgressPnlBdr, _myProgressPnl);
+        _myProgressPnlBdr.myBackColor = MyColors.Black;
+        _myProgressPnl.myBackColor = SysConst.kContentPnl_BackColor;
+
+        // The keyboard panel spans the content width and stays hidden until SetKeyboard opens it.
+        _myKeyboardPnl.myRect = new MyRectangle(0, 0, _myContentPnlBrdr.myW, _myKeyboardPnl.myH);
+        _myKeyboardPnl.setVisible(indent, false);
+
+        int pnl_H = Math.Max(_myButtonPnlBdr.myBot, _myProgressPnlBdr.myBot) + mY;
+        _myNonKeyboardPnlBrdr.set_H(pnl_H);
+        _myNonKeyboardPnl.set_H(pnl_H - (SysConst.kForms_Border_W * 2));
+
+        reCalc_ContentPnl(indent, _myContentPnl.myW, _myContentPnl.myH);
       }
 
       public override void SetKeyboard(string indent, bool on_off) {
@@ -181,6 +288,46 @@ namespace FenvaTra
         return;
       }
 
+      /// <summary>
+      /// File name handed to the queue and trace calls below as their caller file.
+      /// </summary>
+      private const string sourceFileName = "Form_Signin.2.cs";
+
+      private static void ClrFocus_UserTB(string indent) {
+        _myUserTB.clrFocus(indent);
+      }
+      private static void ClrFocus_PassTB(string indent) {
+        _myPassTB.clrFocus(indent);
+      }
+
+      /// <summary>
+      /// The progress panel takes the button panel's place while signing in.
+      /// </summary>
+      public static void TurnOn_ProgressPanel(string indent) {
+        _myButtonPnlBdr.setVisible(indent, false);
+        _myButtonPnl.setVisible(indent, false);
+        _myProgressPnlBdr.setVisible(indent, true);
+        _myProgressPnl.setVisible(indent, true);
+        _this_?.refreshMe(indent);
+      }
+      public static void TurnOff_ProgressPanel(string indent) {
+        _myProgressPnlBdr.setVisible(indent, false);
+        _myProgressPnl.setVisible(indent, false);
+        _myButtonPnlBdr.setVisible(indent, true);
+        _myButtonPnl.setVisible(indent, true);
+        _this_?.refreshMe(indent);
+      }
+      /// <summary>
+      /// Shows the three progress lines, turning the progress panel on.
+      /// </summary>
+      public static void addProgressMsg(string indent, string msg1, string msg2, string msg3) {
+        MyDebug.DPrint(sprintf("{0} {1} {2} {3}", indent, msg1, msg2, msg3));
+        _myProgLbl_1.myText = msg1;
+        _myProgLbl_2.myText = msg2;
+        _myProgLbl_3.myText = msg3;
+        TurnOn_ProgressPanel(indent);
+      }
+
       public void TB_EnterKey(MyControl_TextBox whichTB) {
 
         BT_Clk__loginBut("");
@@ -195,6 +342,9 @@ namespace FenvaTra
       }
       public static void BT_Clk__hamburgerBut(string indent) {
         doHamburgerButton(indent, _this_.theType);
+      }
+      public static void BT_Clk__keyboardBut(string indent) {
+        MyKeyboard.ToggleKeyboard(indent, false);
       }
       public static void BT_Clk__helpBut(string indent) {
         doHelpButton(indent, _this_.theType);
@@ -271,7 +421,7 @@ namespace FenvaTra
       }
       public static void BT_Clk__betaBut(string indent) {
         _this_.TurnMsg_Off(indent);
-        APP.m_Subscription();
+        APP.m_Subscription(null);
       }
       public static bool onOK_doDeleteUser(string indent) {
         string user = _myUserTB.myText?.ToLower();

@@ -195,6 +195,12 @@ namespace FenvaTra
 				MyForms.DumpForm(indent, this, false);
 			}
 
+			// Captions of the sign-in buttons, as the layout writes them.
+			private const string kLoginBut = "Login";
+			private const string kOfflineBut = "Offline Signin";
+			private const string kResetPassBut = "Reset Password";
+			private const string kCreateAcctBut = "Create Account";
+
 			/// <summary>
 			/// The standard help comes first, then one entry for each sign-in action, keyed by the
 			/// button caption constants.
@@ -238,7 +244,7 @@ namespace FenvaTra
 				_myAdminBut3.setVisible(indent, false);
 
 				_myButtonPnlBdr = buttonPnlBdr();
-				_myButtonPnl = buttonPnl(); _myButtonPnl.setNamedPtr_extra(TMA_ML.ML.Type__Button);
+				_myButtonPnl = buttonPnl(); _myButtonPnl.setNamedPtr_extra(Type__Button);
 				_myOfflineBut = offlineBut();
 				_myOfflineBut.setVisible(indent, false);
 				_myResetPassBut.setVisible(indent, false);
@@ -255,8 +261,8 @@ namespace FenvaTra
 				// On this platform the keyboard panel and its bitmap are given fixed large
 				// rectangles at the origin, with the bitmap larger than the panel.
 				if (APP.isDrd) {
-					_myKeyboardPnl.myRect = new MyRectangle(x: 0, y: 0, wide: 2500, tall: 2500);
-					_myKeyboardPB.myRect = new MyRectangle(x: 0, y: 0, wide: 3500, tall: 3500);
+					_myKeyboardPnl.myRect = new MyRectangle(x: 0, y: 0, w: 2500, h: 2500);
+					_myKeyboardPB.myRect = new MyRectangle(x: 0, y: 0, w: 3500, h: 3500);
 				}
 
 				// The order of additions sets the navigation order between controls: user,

@@ -30,7 +30,7 @@ namespace FenvaTra
 
         public partial class MyControl_Panel : MyControl_BitMap
         {
-            public MyControl_ListView putList_etc_InPanel(string indent, MyControl_Panel label_pnl)
+            public MyControl_ListView putList_etc_InPanel(string indent, MyControl_Panel label_pnl = null)
             {
                 DebugStuff.MyDebug.DPrint_whereFrom(Global.sprintf("{0} {1}   {2}",
                     indent,
@@ -87,13 +87,13 @@ namespace FenvaTra
 
             public void calcLabelAndKeypad(string indent,
                 int lbl_H,
-                MyControl_Panel _ListLblPnl,
-                MyControl_Label _ListLbl,
-                MyControl_Panel _KeypadPnl,
-                MyControl_Button _UpBut,
-                MyControl_Button _DownBut,
-                MyControl_Button _BackspaceBut,
-                MyControl_Button _EnterBut)
+                MyControl_Panel _ListLblPnl = null,
+                MyControl_Label _ListLbl = null,
+                MyControl_Panel _KeypadPnl = null,
+                MyControl_Button _UpBut = null,
+                MyControl_Button _DownBut = null,
+                MyControl_Button _BackspaceBut = null,
+                MyControl_Button _EnterBut = null)
             {
                 if (_ListLblPnl != null)
                 {

@@ -36,7 +36,7 @@ namespace FenvaTra
 					MyDebug.DPrint(sprintf("{0}have selection xml: {1}", indent, xml));
 					// The wrapped copy is built from the selection's xml before the selected items
 					// are removed below. The originals must still exist when it is built.
-					MyStack parent = (MyStack)APP.MakeFromXml(indent, APP.mrow(APP.mo(ent) + xml + APP.mo(ent_r)));
+					MyStack parent = (MyStack)ML.MakeFromXml(indent, ML.mrow(ML.mo(ent) + xml + ML.mo(ent_r)));
 					if (APP.ActiveNode == null)
 					{
 						MyDebug.DPrint(sprintf("{0}No active node", indent));
@@ -107,9 +107,9 @@ namespace FenvaTra
 					if (idx == end - 1)
 					{
 						//last node - change the insert logic
-						MyNode lpar = MyNode.FromXml_Node(indent, new MyXml(APP.mo(ent)));
-						MyNode emptyBox = MyNode.FromXml_Node(indent, new MyXml(APP.mo(Entity.EmptyBox)));
-						MyNode rpar = MyNode.FromXml_Node(indent, new MyXml(APP.mo(ent_r)));
+						MyNode lpar = MyNode.FromXml_Node(indent, new MyXml(ML.mo(ent)));
+						MyNode emptyBox = MyNode.FromXml_Node(indent, new MyXml(ML.mo(Entity.EmptyBox)));
+						MyNode rpar = MyNode.FromXml_Node(indent, new MyXml(ML.mo(ent_r)));
 
 						MyDebug.DPrint(sprintf("{0}Insert the lpar/rpar", indent));
 						APP.HandleKeystroke(indent, lpar, true);
@@ -140,7 +140,7 @@ namespace FenvaTra
 					}
 					else
 					{
-						MyNode lpar = MyNode.FromXml_Node(indent, new MyXml(APP.mo(ent)));
+						MyNode lpar = MyNode.FromXml_Node(indent, new MyXml(ML.mo(ent)));
 						MyDebug.DPrint(sprintf("{0}Insert the lpar", indent));
 						// This is not the last node, so only the left bracket is inserted, with
 						// the cursor left just to its right.
@@ -265,7 +265,7 @@ namespace FenvaTra
 								// an mrow before it is turned into text for the name check.
 								token_xml += parent_list.AtIndex(i).getXml(indent);
 							}
-							token_str = EqParser.xml2Str(indent, APP.mrow(token_xml));
+							token_str = EqParser.xml2Str(indent, ML.mrow(token_xml));
 
 							if (APP.isValid(token_str) && token_str.Equals("+")) prev_is_plus = true;
 
@@ -285,7 +285,7 @@ namespace FenvaTra
 
 				// The empty box lets callers still build an msup with a placeholder base.
 				if (!retVal)
-					token_xml = APP.mo(Entity.EmptyBox);
+					token_xml = ML.mo(Entity.EmptyBox);
 
 				return retVal;
 			}
@@ -304,7 +304,7 @@ namespace FenvaTra
 				{
 					MyDebug.DoAssert(APP.isValid(sel_list, 1), "Must have a valid list of mybase items to go with the selection");
 					MyDebug.DPrint(sprintf("{0}have selection xml: {1}", indent, xml));
-					MyBase parent = APP.MakeFromXml(indent, APP.msup(xml, APP.mo(Entity.EmptyBox)));
+					MyBase parent = ML.MakeFromXml(indent, ML.msup(xml, ML.mo(Entity.EmptyBox)));
 					if (APP.ActiveNode == null)
 					{
 						MyDebug.DPrint(sprintf("{0}No active node", indent));
@@ -354,7 +354,7 @@ namespace FenvaTra
 					//so here we will just insert the paren pair without an embedded copy
 					MyLL_MyBase list = null;
 					bool force_extra_parens = false;
-					string empty_base = APP.mo(Entity.EmptyBox);
+					string empty_base = ML.mo(Entity.EmptyBox);
 
 
 					if (APP.ActiveNode != null)
@@ -401,7 +401,7 @@ namespace FenvaTra
 							case "ln":
 								// The -1 is placed as the exponent, for example sin then becomes
 								// sin^-1( ).
-								empty_base = APP.mi("-1");//yep that's a -1 wrapped in mi
+								empty_base = ML.mi("-1");//yep that's a -1 wrapped in mi
 								force_extra_parens = true;
 								break;
 							default:
@@ -427,8 +427,8 @@ namespace FenvaTra
 					MyBase the_empty_box = null;
 					if (force_extra_parens)
 					{
-						parent = APP.MakeFromXml(indent,
-							APP.mrow_wrapper(APP.msup(prev_xml, empty_base) + APP.mo(Entity.lpar) + APP.mo(Entity.rpar)));
+						parent = ML.MakeFromXml(indent,
+							APP.mrow_wrapper(ML.msup(prev_xml, empty_base) + ML.mo(Entity.lpar) + ML.mo(Entity.rpar)));
 
 						//when get the emptyBox from the wrapper, it isn't the "active" one, so have to create it from xml
 						the_empty_box = parent.ChildLast();
@@ -440,7 +440,7 @@ namespace FenvaTra
 					}
 					else
 					{
-						parent = APP.MakeFromXml(indent, APP.msup(prev_xml, empty_base));
+						parent = ML.MakeFromXml(indent, ML.msup(prev_xml, empty_base));
 						//Save to undo/redo list
 						//We should do this before we remove the msup which is
 						//is why this code is rearranged to have parent be first etc.
@@ -475,7 +475,7 @@ namespace FenvaTra
 					if (force_extra_parens)
 					{
 						//put cursor into empty box
-						MyBase pls_minus_1 = APP.MakeFromXml(indent, APP.mo(Entity.EmptyBox));
+						MyBase pls_minus_1 = ML.MakeFromXml(indent, ML.mo(Entity.EmptyBox));
 						// The box goes just before the right bracket, so the cursor lands between
 						// the brackets.
 						the_empty_box.List_Im_On.InsertBefore(pls_minus_1, the_empty_box);
@@ -511,7 +511,7 @@ namespace FenvaTra
 				{
 					MyDebug.DoAssert(APP.isValid(sel_list, 1), "Must have a valid list of mybase items to go with the selection");
 					MyDebug.DPrint(sprintf("{0}have selection xml: {1}", indent, xml));
-					MyBase parent = APP.MakeFromXml(indent, APP.msub(xml, APP.mo(Entity.EmptyBox)));
+					MyBase parent = ML.MakeFromXml(indent, ML.msub(xml, ML.mo(Entity.EmptyBox)));
 					if (APP.ActiveNode == null)
 					{
 						MyDebug.DPrint(sprintf("{0}No active node", indent));
@@ -561,7 +561,7 @@ namespace FenvaTra
 
 					//valid selecction does not exist tone the editor
 					//so here we will just insert the paren pair without an embedded copy
-					MyBase parent = APP.MakeFromXml(indent, APP.msub(APP.mo(Entity.EmptyBox), APP.mo(Entity.EmptyBox)));
+					MyBase parent = ML.MakeFromXml(indent, ML.msub(ML.mo(Entity.EmptyBox), ML.mo(Entity.EmptyBox)));
 					MyDebug.DPrint(sprintf("{0}Insert the msup", indent));
 					APP.HandleKeystroke(indent, parent, replace: true);
 					parent.WhichCursor = eCursorLoc.Left;

@@ -675,7 +675,7 @@ namespace FenvaTra
             /// </summary>
             public void setup_BorderedPnl_In_Panel(string indent, int _W, int _H, MyForms.MyControl_Panel pnlBrdr, MyForms.MyControl_Panel pnl, MySize mySize)
             {
-                pnlBrdr.myRect = centerControl_W(indent: indent, newSz: new MySize(width: _W, height: _H), maximumSz: mySize);
+                pnlBrdr.myRect = centerControl_W(indent: indent, newSz: new MySize(w: _W, h: _H), maximumSz: mySize);
 
                 int _X = SysConst.kForms_Border_W;
                 int _Y = SysConst.kForms_Border_W;
