@@ -132,15 +132,15 @@ namespace FenvaTra
                     case APP.eToDo.eButton_PgUp: break;
                     case APP.eToDo.eButton_PgDn: break;
 
-                    case SysConst.kBT_Delete: break;
-                    case SysConst.kBT_Backspace: break;
+                    case APP.eToDo.eButton_Delete: break;
+                    case APP.eToDo.eButton_BackSpace: break;
                     case APP.eToDo.eButton_Tab: break;
                     case APP.eToDo.eButton_ParAdd: break;
                     case APP.eToDo.eButton_ParDelete: break;
 
                     case APP.eToDo.eButton_Ctrl_C: break;
                     case APP.eToDo.eButton_Ctrl_M: break;
-                    case APP.eToDo.BackButtonPressed:
+                    case APP.eToDo.eMouseBackBut:
                         BT_Clk__backBut(indent);
                         break;
                 }
@@ -220,8 +220,8 @@ namespace FenvaTra
                 DPrint("Got OK, delete CalriZa dir for reseting device");
                 // User data is cleared before app data. The reset runs only from the OK callback
                 // of the confirmation box, never directly from the button.
-                APP.m_ClearUserData();
-                APP.m_ClearAppData();
+                APP.m_ClearUserData(null);
+                APP.m_ClearAppData(null);
             }
 
 

@@ -220,7 +220,7 @@ namespace FenvaTra
                     // button.
                     if( !APP.isIOS)
                     {
-                        MyControl_Button _myPosSpceBut = base.addButtonToSidePanel( indent, BT_Clk__doNothing, Entity.Space, null);
+                        MyControl_Button _myPosSpceBut = base.addButtonToSidePanel( indent, BT_Clk__doNothing, Entity.Space);
                     }
 
                     _myGroupBut      = addButtonToSidePanel( indent, BT_Clk__groupBut,      Entity.But_Group,  kTT_GrpSections, onToolTip_state);

@@ -7,6 +7,11 @@ namespace FenvaTra
 		public partial class Form_Editor : MyFormType
 		{
 			/// <summary>
+			/// Turns on the traces of the editor page and keyboard panel sizing.
+			/// </summary>
+			public static bool Debug_EditorPB = false;
+
+			/// <summary>
 			/// Debug helper that maps a keyboard index to its constant name. Any index not listed
 			/// yields "unknown-" followed by the number, so it never returns null.
 			/// </summary>

@@ -57,7 +57,7 @@ namespace FenvaTra
                 // Only the first panel of the re-read project receives the pages. The target is
                 // rebuilt from disk rather than taken from memory, so the appended pages go onto
                 // the file's current content.
-                MyPanelDiag fileToAppendTo_panelDiag = fileToAppendTo_projRead.PanelList.First();
+                MyPageDiag fileToAppendTo_panelDiag = fileToAppendTo_projRead.PanelList.First();
 
 
                 MyDebug.DPrint(Global.sprintf("{0} page count: {1}", indent + "Before append: ", fileToAppendTo_panelDiag._myPageList.Count));
@@ -557,7 +557,7 @@ namespace FenvaTra
                     }
                 }
 
-                do_ColorClear();
+                do_ColorClear(indent);
 
                 // The colour clear is saved locally straight away, with no undo entry taken.
                 APP.DoAutoSave_Local(indent, null);
@@ -624,7 +624,7 @@ namespace FenvaTra
                 MyBase mb = APP.getSelected_Row_Cmt_Or_Drawing();
                 if (mb != null)
                 {
-                    MyRow mr = mb as MyRow;
+                    MyEqRow mr = mb as MyEqRow;
                     MySection ms = mb.Get_mySection(false);
 
                     if (mr != null || ms != null)
@@ -705,7 +705,7 @@ namespace FenvaTra
                 MyBase mb = APP.getSelected_Row_Cmt_Or_Drawing();
                 if (mb != null)
                 {
-                    MyRow mr = mb as MyRow;
+                    MyEqRow mr = mb as MyEqRow;
                     MySection ms = mb.Get_mySection(false);
                     if (mr != null || ms != null)
                     {

@@ -42,7 +42,7 @@ namespace FenvaTra {
         // The escape is queued with the selected cell rather than run at once, so it is processed
         // in order with other pending to-dos.
         APP.addMyToDo(indent, APP.eToDo.eButton_Escape, 
-        modifyList_mb: APP.Selected_Cell);
+        APP.Selected_Cell);
       }
       public static void Button_Degree(string indent) {
         DebugStuff.MyDebug.DPrint_whereFrom("{0}", false, indent);

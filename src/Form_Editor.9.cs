@@ -15,7 +15,7 @@ namespace FenvaTra
             // **************** Methods for DiagWin: Button Actions
 
             // *********************************************
-            public static void ColorRow(string indent, MyBase selectedCell, int color, bool skipSave, bool from_recolor)
+            public static void ColorRow(string indent, MyBase selectedCell, int color, bool skipSave = false, bool from_recolor = false)
             {
                 // find the row corresponding to the left button
 

@@ -27,7 +27,7 @@ namespace FenvaTra
 			{
 				bool isSmallDevicePortrait = APP.isSmallDevicePortrait();
 
-				SetupMsgAndHdrPnls(indent, portraitStyle_addContentPnl: false);
+				SetupMsgAndHdrPnls(indent);
 				int W, H;
 				//---------
 				W = SysConst.kSigninPnl_W;
@@ -145,7 +145,7 @@ namespace FenvaTra
 				// The button is placed from the bottom of the last label, not from the running y.
 				_myVerifyBut.myRect = MyFormType.centerControl_W(indent, new MySize(W, H), _myVerifyPnl.mySize, _myVerifyLbl4.myRect.Bottom + SysConst.kMargin_Y + 14);
 
-				_myVerifyBut.setBorder_All(border_type: eBorderType.Mid);
+				_myVerifyBut.setBorder_All(type: eBorderType.Mid);
 
 				non_keyboard_panel_height = Math.Max(
 					non_keyboard_panel_height,
@@ -375,7 +375,7 @@ namespace FenvaTra
 				_myNonKeyboardPnl.set_H(non_keyboard_panel_height - (SysConst.kForms_Border_W * 2));
 
 				// Runs last, once every panel's height is final.
-				reCalc_ContentPnl(indent, _myContentPnl.myW, _myContentPnl.myH, null_send_file_list: false);
+				reCalc_ContentPnl(indent, _myContentPnl.myW, _myContentPnl.myH);
 			}
 
 			public override void doScrollWheel(string indent, int delta)
@@ -446,7 +446,7 @@ namespace FenvaTra
 
 			public override void doReopenStuff(string indent, bool alternate)
 			{
-				doConnected(indent, status: TMA_Cloud.xCloud.isConnected_User());
+				doConnected(indent, TMA_Cloud.xCloud.isConnected_User());
 			}
 
 			public static bool my_OKwithPop(string indent)
@@ -711,7 +711,7 @@ namespace FenvaTra
 				// An empty selection or one with more than one mark falls through to an offer to
 				// use the top cloud folder. The create runs only when exactly one folder is
 				// checked.
-				if (!isValid(mfil, must_be_1: true) || mfil.Count == 0)
+				if (!isValid(mfil, 1) || mfil.Count != 1)
 				{
 					MyForms.getTopInstance(indent)
 					       .TurnMsg_On(indent, "Nothing checked: ", "Use top Cloud folder?", useTopCloudFolder_File, MyFormType.myDoNothing_Cancel);
@@ -772,7 +772,7 @@ namespace FenvaTra
                     // The partial path is cleared so the folder-create step does not pick up a
                     // value left over from an earlier new-file request.
                     Form_Picker._myFilePicker.write_xml_after_DevicePicked = "";
-                    doOpenFilePicker(indent:MyForms.getTop(indent), whereFrom: Form_Picker.eDoing.eNewDir);
+                    doOpenFilePicker(MyForms.getTop(indent), Form_Picker.eDoing.eNewDir);
                 }
 			}
 
@@ -794,7 +794,7 @@ namespace FenvaTra
 				{
 					MyLinkedList<MyFileInfo> mfil = file_picker.getMarked_fileInfo(indent);
 
-					if (!isValid(mfil, must_be_1: true) || mfil.Count == 0)
+					if (!isValid(mfil, 1) || mfil.Count != 1)
 					{
 						MyForms.getTopInstance(indent)
 						       .TurnMsg_On(indent, "Nothing checked: ", "Use top Cloud folder?", useTopCloudFolder_Folder, MyFormType.myDoNothing_Cancel);

@@ -108,7 +108,7 @@ using TMA_Cloud;
      /// Records which kind of entry the dialog is doing now. The dialog holds one set of panels and
      /// switches between them.
      /// </summary>
-     public static enterForm whichEnterForm = enterForm.NONE;
+     public static enterForm whichEnterForm = enterForm.none;
 
      public static MyFormType callingForm;
 

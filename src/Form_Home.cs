@@ -170,7 +170,7 @@ namespace FenvaTra
 
             public override void SetKeyboard(string indent, bool on_off)
             {
-                SetKeyboard(indent, this, on_off);
+                MyForms.SetKeyboard(indent, this, on_off);
             }//....................... end Form_Home::SetKeyboard
 
 

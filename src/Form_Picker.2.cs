@@ -257,7 +257,7 @@ namespace FenvaTra {
 				if (APP.isDrd)
 					_this_.TurnMsg_On(indent, $"Please Wait", $"Opening ", $"{fn}", false);
 				_this_.refreshMe(indent);
-				DPrint($"{indent}{fn}    {NamedPtr(theList.myForm)}     {NamedPtr(_this_)}      {NamedPtr(this)}");
+				DPrint($"{indent}{fn}    {Dynamics.NamedPtr(theList.myForm)}     {Dynamics.NamedPtr(_this_)}      {Dynamics.NamedPtr(this)}");
 				// The queued item does the actual open after this handler returns. Calling it
 				// directly would block before the message appears.
 				APP.addMyToDo(indent, APP.eToDo.eOpenFile);

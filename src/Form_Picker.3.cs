@@ -15,6 +15,19 @@ namespace FenvaTra
 
         public partial class Form_Picker : MyFormType
         {
+            /// <summary>
+            /// Layout traces: _Dprint always prints, _Dprint_ only for a level up to
+            /// Debug_PickerLevel.
+            /// </summary>
+            public static int Debug_PickerLevel = 0;
+            private static void _Dprint(string msg, [CallerMemberName] string m = "", [CallerFilePath] string p = "", [CallerLineNumber] int l = 0)
+            {
+                MyDebug.DPrint(msg, true, m, p, l);
+            }
+            private static void _Dprint_(int level, string msg, [CallerMemberName] string m = "", [CallerFilePath] string p = "", [CallerLineNumber] int l = 0)
+            {
+                MyDebug.DPrint(msg, level <= Debug_PickerLevel, m, p, l);
+            }
             //------------------------------------------------------------------------
             public override bool HasForcedLayout(out bool forceToPortrait, out bool forceToLandscape)
             {
@@ -626,10 +639,9 @@ namespace FenvaTra
                 string fileName = fi.FileName;
                 eFileLoc loc = fi.FileLoc;
 
-                // The first two tests are covered by the third, so every location except
+                // The first test is covered by the second, so every location except
                 // cloud_only takes this branch and is written locally first.
-                if (loc == eFileLoc.localOpen
-                 || loc == eFileLoc.localSave
+                if (loc == eFileLoc.local
                  || loc != eFileLoc.cloud_only)
                 {
                     MyFileSystem.PutLocalFile(indent, fi, xml);

@@ -328,6 +328,14 @@ namespace FenvaTra
         TurnOn_ProgressPanel(indent);
       }
 
+      /// <summary>
+      /// A failed cloud call ends the sign-in in progress and shows its message.
+      /// </summary>
+      public void addMessage(string indent, string msg1, string msg2, string msg3) {
+        TurnOff_ProgressPanel(indent);
+        TurnMsg_On(indent, new MyErrorMsgs(msg1, msg2, msg3), defaultOnOK, null);
+      }
+
       public void TB_EnterKey(MyControl_TextBox whichTB) {
 
         BT_Clk__loginBut("");

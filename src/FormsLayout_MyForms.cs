@@ -332,15 +332,7 @@ public void reCalc_ContentPnl_Default(string indent)
    but.setmyAlign(indent, eHorzAlign.Center);
    but.myBackColor = null;
 
-   but.set_Text_Icon(
-       indent,
-       text: msg,
-       icon_bm: null,
-       icon_ent: null,
-       backColor: null,
-       fontColor: null,
-       overColor: null,
-       outline: null);
+   but.set_Text_Icon(indent, msg);
    // The font colour is set on the view stack and on its children so every text node draws black.
    but.myVS.fontColor = MyColors.Black;
    but.myVS.SetChildren_FontColor(indent, MyColors.Black);

@@ -316,7 +316,7 @@ namespace FenvaTra
 				{
 				// The node is parsed again from its outer XML so the attributes can be read from
 				// an element.
-				XmlElement el = ML.Get_XmlDocElement (indent, N.OuterXml, false, false, false);
+				XmlElement el = ML.Get_XmlDocElement (indent, N.OuterXml);
 
 				if (attrib == null)
 					{

@@ -197,7 +197,7 @@ namespace FenvaTra {
 						MyDebug.DPrint_Output(Global.sprintf("{0} this: {1}   this.myVS.scrollBy: {2}", indent, NamedPtr, myVS.myScrollBy));
 
 						APP.DD__Clear(indent);
-						myListView?.LV_doMouseUp(indent, usePt, pt, timeDownDelta: timeDownDelta, rightButton: rightButton, myVS.myScrollBy);
+						myListView?.LV_doMouseUp(indent, usePt, pt, deltaTM: timeDownDelta, rightButton: rightButton, myVS.myScrollBy);
 					}
                     else if (this.isFormsButton) {
                         lastHoverControl = null;

@@ -608,12 +608,12 @@ namespace FenvaTra
                     return this;
                 }
             }
-            public void bringToFront(string indent, bool debug_this = true)
+            public void bringToFront(string indent = "", bool turnOn = true)
             {
-                this.setVisible(indent, true);
+                this.setVisible(indent, turnOn);
                 this.BringToFront();
             }
-            public void setVisible(string indent, bool t_or_f)
+            public void setVisible(string indent, bool t_or_f = true)
             {
                 if (APP.Debug_Visibles)
                 {

@@ -354,7 +354,7 @@ namespace FenvaTra
                 InstanceName.Add_InstanceName(attr.name, this, which, theForm);
             }
 
-            public bool setVisible(string indent, bool visible,
+            public bool setVisible(string indent, bool visible = true,
                 string msg = "",
                 [CallerMemberName] string m = "",
                 [CallerFilePath] string s = "",
@@ -385,7 +385,7 @@ namespace FenvaTra
                 return old;
             }
 
-            public void bringToFront(string indent, string msg = "")
+            public void bringToFront(string indent = "", string msg = "")
             {
                 // Raising a panel also makes it visible.
                 setVisible(indent, true, msg);
@@ -611,7 +611,7 @@ namespace FenvaTra
 
                     if (debug)
                     {
-                        myVS?.DumpAll(indent, 0, traceOn: true);
+                        myVS?.DumpAll(indent, 0);
                     }
 
                     MyForms.InstanceName.Add_InstanceName(attr.name, this, which, theForm);

@@ -395,7 +395,7 @@ public partial class MyForms
          label = (label_or_button as MyControl_Label);
       }
 
-      but?.setMyText();
+      but?.setMyText("");
       MyView_Stk myVS = but?.getMyVS();
       but?.getMyVS()?.ClearList(indent, false);
       but?.getMyVS()?.SetOrientation(eStkDir.Vert_TopDown);
@@ -616,7 +616,7 @@ public partial class MyForms
 
       // The icon is stretched horizontally, in the markup and again on the field.
       MyXml xml = new MyXml(ML.mo(icon, MyForms.stretch_h));
-      MyTextField txt = new MyTextField(indent, "form_icon", xml);
+      MyTextField txt = new MyTextField(indent, "form_icon", xml, null, true, null);
       txt.setIsStretched_h();
       return txt;
    }
@@ -629,7 +629,7 @@ public partial class MyForms
 
       // Builds a right-aligned space entity, used as a filler element in a stack.
       MyXml xml = new MyXml(ML.mrow(ML.mrow(ML.mo(Entity.Space, MyForms.match), MyForms.right), MyForms.right));
-      MyTextField txt = new MyTextField(indent, "space", xml);
+      MyTextField txt = new MyTextField(indent, "space", xml, null, true, null);
       ret_stk.myAddChild(indent, txt);
       return ret_stk;
    }
@@ -656,7 +656,7 @@ public partial class MyForms
                str = " "; // Zero lined strings are not allowed
             }
             xml = new MyXml(ML.mrow(ML.mstring(str, MyForms.match), MyForms.right));
-            txt = new MyTextField(indent, "txt", xml);
+            txt = new MyTextField(indent, "txt", xml, null, true, null);
             txt.myMargins = new MySize(SysConst.kDef_Mrg_Msg_X, SysConst.kDef_Mrg_Msg_Y);
             txt.myInnerMargins = new MySize(0, 0);
             txt.myHorzAlign = eHorzAlign.Right;
@@ -675,7 +675,7 @@ public partial class MyForms
                str = " "; // Zero lined strings are not allowed
             }
             xml = new MyXml(ML.mrow(ML.mstring(str, MyForms.match), MyForms.center));
-            txt = new MyTextField(indent, "txt", xml);
+            txt = new MyTextField(indent, "txt", xml, null, true, null);
             txt.myHorzAlign = eHorzAlign.Center;
             txt.myVertAlign = eVertAlign.Center;
             MyNode mc = txt.GetChild_myNode();  // set for child
@@ -692,7 +692,7 @@ public partial class MyForms
             }
             xml = new MyXml(ML.mrow(ML.mstring(str, 
              MyForms.match + MyForms.left), MyForms.left));
-            txt = new MyTextField(indent, "txt", xml);
+            txt = new MyTextField(indent, "txt", xml, null, true, null);
             txt.myMargins = new MySize(SysConst.kDef_Mrg_Msg_X, SysConst.kDef_Mrg_Msg_Y);
             txt.myInnerMargins = new MySize(0, 0);
             txt.myHorzAlign = eHorzAlign.Left;

@@ -42,7 +42,7 @@ namespace FenvaTra
 
               APP.CurrentKeyHighlighted = null;
               APP.CurrentKeyHighlighted_1 = null;
-              APP.RefreshMe(indent, APP.CurrentKeyboard, turnOff_Stack_Refresh: false);
+              APP.RefreshMe(indent, APP.CurrentKeyboard);
               formType.TurnHelp_Off(indent);
               APP.clearStickyButtons(indent);
 
@@ -62,7 +62,7 @@ namespace FenvaTra
               // Callers pass leaveClipBoard or leaveKB to keep the clipboards or the on-screen
               // keyboard through an Escape; by default both are cleared.
               if (!leaveClipBoard)
-                { APP.Clr_AllClipBoards_xml(indent, nullRows: true); }
+                { APP.Clr_AllClipBoards_xml(indent); }
               if (!leaveKB)
                 { APP.Keyboard_Off(indent); }
               MyOp.OpMenus_MultiRow_List?.Clear("");

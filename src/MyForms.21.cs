@@ -700,7 +700,7 @@ namespace FenvaTra
             //-------------------------------------------------------------------------------
             public static void InsertFraction(string indent)
             {
-                EqE_TextBox tb = APP.Selected_Cell;
+                MyCell tb = APP.Selected_Cell;
                 string xml = APP.getXmlForSelection(indent, tb, out var list);
                 if (APP.isValid(xml))
                 {
@@ -740,7 +740,7 @@ namespace FenvaTra
                     obj_list.InsertAt(fraction, _delete_on_right); // fix: at far scale this is the click location
                     MyDebug.DPrint($"{indent}clear selections");
                     APP.Selected_Cell.ForceClrIsSelected_recur(indent);
-                    MyBase denom = fraction._denom.GetChild_myNode();
+                    MyBase denom1 = fraction._denom.GetChild_myNode();
                     MyDebug.DPrint($"{indent}CalcSizeLayout");
                     //-------------------------------------------
                     // somehow this isn't happening?
@@ -751,7 +751,7 @@ namespace FenvaTra
                     APP.UserSpace_VS?.CalcSizeLayout(indent);
                     // The cursor moves to the denominator's node, so the user can type the
                     // denominator next.
-                    APP.Set_NewActiveNode(indent, denom);
+                    APP.Set_NewActiveNode(indent, denom1);
                     APP.RefreshMe(indent, APP.UserSpace_VS);
                     MyDebug.DPrint($"{indent}Done");
                     return;

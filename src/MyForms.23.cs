@@ -467,7 +467,7 @@ namespace FenvaTra
                     {
                         if (child is MyDrawnShape && (child as MyDrawnShape).myShape == MyBase.eDrawMode_Shape.eTextBox && color == 6)
                         {
-                            MyNode textSel = child.ChildFirst();
+                            MyNode textSel = child.ChildFirst() as MyNode;
                             if (textSel != null)
                             {
                                 textSel.ChgSelectArray_recur(indent);                                
@@ -586,7 +586,7 @@ namespace FenvaTra
                 }
             }
 
-            public static void ColorCell(string indent, MyBase selectedCell, int color, bool skipSave, bool from_recolor)
+            public static void ColorCell(string indent, MyBase selectedCell, int color, bool skipSave = false, bool from_recolor = false)
             {
                 if (selectedCell == null)
                     return;

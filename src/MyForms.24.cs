@@ -609,7 +609,7 @@ namespace FenvaTra
                     if (h > 4)
                         h -= 2;
 
-                    for (MyForEach<MyPageDiag> fe = new MyForEach<MyPageDiag>(pageDiags.ToArray(), false, eDirection.eForeward); fe.inRange; fe.next())
+                    for (MyForEach<MyPageDiag> fe = new MyForEach<MyPageDiag>(pageDiags.ToArray(), false); fe.inRange; fe.next())
                     {
                         MyPageDiag curpd = fe.current;
                         MyLogicalDiagBase lg = curpd.Get_myLogWin(false);
@@ -686,7 +686,7 @@ namespace FenvaTra
 
                 // Refreshes are queued for every diagram, not drawn at once. This loop sits
                 // outside the count check, so it runs even when there are none.
-                for (MyForEach<MyPageDiag> fe = new MyForEach<MyPageDiag>(pageDiags.ToArray(), false, eDirection.eForeward); fe.inRange; fe.next())
+                for (MyForEach<MyPageDiag> fe = new MyForEach<MyPageDiag>(pageDiags.ToArray(), false); fe.inRange; fe.next())
                 {
                     APP.addMyToDo(indent, APP.eToDo.eRefreshMB, fe.current);
                 }
@@ -745,7 +745,7 @@ namespace FenvaTra
 
                 if (APP.isValid(pageDiags, 1))
                 {
-                    for (MyForEach<MyPageDiag> fe = new MyForEach<MyPageDiag>(pageDiags.ToArray(), false, eDirection.eForeward); fe.inRange; fe.next())
+                    for (MyForEach<MyPageDiag> fe = new MyForEach<MyPageDiag>(pageDiags.ToArray(), false); fe.inRange; fe.next())
                     {
                         APP.Dialog_Off(indent, fe.current);
                     }                    

@@ -309,7 +309,7 @@ namespace FenvaTra
             }
 
          // MOVE CURSOR ========================================================================================
-         public static void Cell_Far (string indent, eKeyDirection dir, bool shifted)
+         public static void Cell_Far (string indent, eKeyDirection dir, bool shifted = false)
             {
             MyBase.Cell_Far (indent, dir, shifted);
             }

@@ -205,7 +205,7 @@ namespace FenvaTra {
 
                     }
                     var animate = true;
-                    OpenForm(indent, theForm, pageNumInForm, fromNavButton, doAnimate: animate, alternate_form);
+                    OpenForm(indent, theForm, pageNumInForm, fromNavButton, alternate_form: alternate_form);
                 }
             } catch (Exception ex) {
                 Global.DumpException(ex);

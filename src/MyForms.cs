@@ -270,7 +270,7 @@ namespace FenvaTra {
     public static void OpenMsgBox_OKBut(string indent,
       string[] txts,
       Func<string, bool> onOk,
-      MyFormType onForm) {
+      MyFormType onForm = null) {
       if (onOk == null) {
         onOk = defaultOnOK;
       }

@@ -43,7 +43,7 @@ namespace FenvaTra
                                 eStkDir.Horz_LeftRight, eHorzAlign.Center, eVertAlign.Center
                                 );
 
-                            _myHelpContentsBut.setMyVS(indent, myStk, this, eDebug.Turn_Off, show_EntireList: true); // assigns myVS to the entity
+                            _myHelpContentsBut.setMyVS(indent, myStk, this, eDebug.Turn_Off); // assigns myVS to the entity
 
                             // The help panel is sized once, on first use, to half the main panel's
                             // width and height at offset (100,100); e.g. a 1000x600 main panel
@@ -79,7 +79,7 @@ namespace FenvaTra
                             _myHelpPnl.bringToFront(indent);
                             _myHelpBorderPnl.bringToFront(indent);
                             _myHelpInnerPnl.bringToFront(indent);
-                            _myHelpContentsBut.bringToFront(indent, ignore_notAChild: true);
+                            _myHelpContentsBut.bringToFront(indent);
 
                             myStk.myRect = new MyRectangle(0, 0, _W, _H);
                         }
@@ -335,8 +335,7 @@ namespace FenvaTra
                 my_calc_attr.name = col_name;
 
                 MyControl_Button button = new MyControl_Button(
-                    indent, MyForms.eForms.eForm_Editor, my_calc_attr, this,
-                    theVS_hasPressedEffect: false);
+                    indent, MyForms.eForms.eForm_Editor, my_calc_attr, this);
 
                 button.onClk = _onClk;
 
@@ -373,8 +372,7 @@ namespace FenvaTra
                 my_calc_attr.name = col_name;
 
                 MyControl_Button button = new MyControl_Button(
-                    indent, theType, my_calc_attr, this,
-                    theVS_hasPressedEffect: false);
+                    indent, theType, my_calc_attr, this);
 
                 button.onClk = _onClk;
                 myHeaderIconList.Add(button);
