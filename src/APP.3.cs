@@ -34,6 +34,7 @@ using static System.Random;
 using Microsoft.VisualBasic.Logging;
 using static FenvaTra.MyForms.MyFormType;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
+using static DebugStuff.MyDebug;
 
 
 namespace FenvaTra

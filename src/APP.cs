@@ -8,6 +8,7 @@ using static System.Net.Mime.MediaTypeNames;
 
 using static DebugStuff.Global;
 using static DebugStuff.MyDebug;
+using DebugStuff;
 
 namespace FenvaTra
 {

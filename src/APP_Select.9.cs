@@ -62,7 +62,7 @@ namespace FenvaTra
                 // Wrapper rows must never be spliced in directly; this logs and asserts, but the
                 // insert still goes ahead.
                 if (lb._myXmlElement == "mrow_wrapper") {
-                    DPrint($"{indent} lb: {lb.namedPtr} ", calling_method: "myInsertInner_Before");
+                    DPrint($"{indent} lb: {lb.namedPtr} ", memberName: "myInsertInner_Before");
                     DoAssert(lb._myXmlElement != "mrow_wrapper", $"can't have wrapper here: {lb.namedPtr}");
                 }
                 insert_to_list.InsertBefore(lb, use_active);
@@ -79,7 +79,7 @@ namespace FenvaTra
                 lb.List_Im_On.Remove(lb);
 
                 if (lb._myXmlElement == "mrow_wrapper") {
-                    DPrint($"{indent} lb: {lb.namedPtr} ", calling_method: "myInsertInner_After");
+                    DPrint($"{indent} lb: {lb.namedPtr} ", memberName: "myInsertInner_After");
                     DoAssert(lb._myXmlElement != "mrow_wrapper", $"can't have wrapper here: {lb.namedPtr}");
                 }
                 insert_to_list.InsertAfter(lb, use_active);

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using DebugStuff;
 using System.Numerics;
+using static DebugStuff.MyDebug;
 
 namespace FenvaTra
 {

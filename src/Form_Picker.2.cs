@@ -3,6 +3,7 @@ using System.Linq;
 using DebugStuff;
 using static FenvaTra.APP;
 using static FenvaTra.ML;
+using static DebugStuff.MyDebug;
 
 namespace FenvaTra {
 	using static FenvaTra.MyForms;

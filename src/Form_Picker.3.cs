@@ -6,6 +6,7 @@ using Microsoft.VisualBasic.FileIO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using static FenvaTra.MyForms.Form_Enter;
+using static DebugStuff.MyDebug;
 
 
 namespace FenvaTra

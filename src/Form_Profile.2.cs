@@ -4,6 +4,7 @@ using System;
 
 using DebugStuff;
 using static FenvaTra.MyDrawing;
+using static DebugStuff.MyDebug;
 
 
 namespace FenvaTra

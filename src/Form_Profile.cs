@@ -240,7 +240,7 @@ namespace FenvaTra
 
             public override void OnFormOpen(string indent)
             {
-                MyDebug.DPrint($"{indent}{NamedPtr}", predicate: false);
+                MyDebug.DPrint($"{indent}{NamedPtr}", debugPrint: false);
             }
 
             public override void DumpMe(string indent) => DumpForm(indent, this);

@@ -32,6 +32,7 @@ using System.Security.Cryptography.Xml;
 using System.Net.Sockets;
 using static FenvaTra.APP;
 using Microsoft.Win32;
+using DebugStuff;
 
 namespace FenvaTra 
 {

@@ -13,6 +13,7 @@ using static FenvaTra.ML;
 using DebugStuff;
 using static FenvaTra.ML;
 using static DebugStuff.Global;
+using static DebugStuff.MyDebug;
 
 namespace FenvaTra
 {

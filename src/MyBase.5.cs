@@ -774,15 +774,15 @@ namespace FenvaTra
         {
             if (APP.PerformanceMetrics)
             {
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for              CalcMatchedSizes {1}", indent, MyClk.myFormatedTime(timeFor_CalcMatchedSizes)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for              ChildList_Expand {1}", indent, MyClk.myFormatedTime(timeFor_ChildList_Expand)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for            CalcStretchedSizes {1}", indent, MyClk.myFormatedTime(timeFor_CalcStretchedSizes)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for               CalcDockedRight {1}", indent, MyClk.myFormatedTime(timeFor_CalcDockedRight)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for                CalcDockedLeft {1}", indent, MyClk.myFormatedTime(timeFor_CalcDockedLeft)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for              ChildList_Shrink {1}", indent, MyClk.myFormatedTime(timeFor_ChildList_Shrink)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for                       Calc_Xs {1}", indent, MyClk.myFormatedTime(timeFor_Calc_Xs)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for                       Calc_Ys {1}", indent, MyClk.myFormatedTime(timeFor_Calc_Ys)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
-                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for         ChildList_DoMultiLine {1}", indent, MyClk.myFormatedTime(timeFor_ChildList_DoMultiLine)), displayDebugDialog: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for              CalcMatchedSizes {1}", indent, MyClk.myFormatedTime(timeFor_CalcMatchedSizes)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for              ChildList_Expand {1}", indent, MyClk.myFormatedTime(timeFor_ChildList_Expand)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for            CalcStretchedSizes {1}", indent, MyClk.myFormatedTime(timeFor_CalcStretchedSizes)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for               CalcDockedRight {1}", indent, MyClk.myFormatedTime(timeFor_CalcDockedRight)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for                CalcDockedLeft {1}", indent, MyClk.myFormatedTime(timeFor_CalcDockedLeft)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for              ChildList_Shrink {1}", indent, MyClk.myFormatedTime(timeFor_ChildList_Shrink)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for                       Calc_Xs {1}", indent, MyClk.myFormatedTime(timeFor_Calc_Xs)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for                       Calc_Ys {1}", indent, MyClk.myFormatedTime(timeFor_Calc_Ys)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
+                DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}time for         ChildList_DoMultiLine {1}", indent, MyClk.myFormatedTime(timeFor_ChildList_DoMultiLine)), debugPrint: false, memberName, sourceFilePath, sourceLineNumber);
             }
         }
 

@@ -10,6 +10,7 @@ using System.Runtime.Remoting.Services;
 using System.Management;
 using System.Numerics;
 using System.Runtime.Remoting.Contexts;
+using static DebugStuff.Global;
 
 namespace FenvaTra {
 	// Purpose: This is the "MyCtrl_XYZ" base class of all the graphical elements.

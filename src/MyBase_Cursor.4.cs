@@ -9,6 +9,7 @@ using System.Timers;
 using DebugStuff;
 using static FenvaTra.MyBase.DoLast;
 using static FenvaTra.APP;
+using static DebugStuff.Global;
 
 namespace FenvaTra 
 {

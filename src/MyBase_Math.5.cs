@@ -294,17 +294,17 @@ namespace FenvaTra
                     list_string.AppendFormat("{0}", ftok.ToString(label));
                     forEach.next();
                 }
-                MyDebug.DPrint(Global.sprintf("{0}   {1}", indent, list_string.ToString()), memberName: memberName, sourceFilePath: sourceFilePath, sourcelLineNumber: sourceLineNumber, debugPrint: false);
+                MyDebug.DPrint(Global.sprintf("{0}   {1}", indent, list_string.ToString()), memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber, debugPrint: false);
                 {
                     MyForEach<FencedToks> forEach2 = new MyForEach<FencedToks>(list.ToArray(), false, -1);
                     while (forEach2.inRange)
                     {
                         FencedToks ftok = forEach2.current;
-                        MyDebug.DPrint(Global.sprintf("{0}{1}         {2}       {3}", indent, ftok.namedPtr, ftok.ToString(), ftok.ToString_long()), memberName: memberName, sourceFilePath: sourceFilePath, sourcelLineNumber: sourceLineNumber, debugPrint: false);
+                        MyDebug.DPrint(Global.sprintf("{0}{1}         {2}       {3}", indent, ftok.namedPtr, ftok.ToString(), ftok.ToString_long()), memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber, debugPrint: false);
                         forEach2.next();
                     }
                 }
-                MyDebug.DPrint(Global.sprintf("{0}`````````````````````````````````````````````````````````````````````````````````````````````", indent), memberName: memberName, sourceFilePath: sourceFilePath, sourcelLineNumber: sourceLineNumber, debugPrint: false);
+                MyDebug.DPrint(Global.sprintf("{0}`````````````````````````````````````````````````````````````````````````````````````````````", indent), memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber, debugPrint: false);
             }
         }
 
@@ -334,7 +334,7 @@ namespace FenvaTra
             if (Current_ftok != null)
             {
                 fenceStack.Push(Current_ftok);
-                if (debug_this) MyDebug.DPrint(Global.sprintf("{0} push: {1}         Count: {2}", indent, Current_ftok.namedPtr, fenceStack.Count), memberName: m, sourceFilePath: f, sourcelLineNumber: l, debugPrint: false);
+                if (debug_this) MyDebug.DPrint(Global.sprintf("{0} push: {1}         Count: {2}", indent, Current_ftok.namedPtr, fenceStack.Count), memberName: m, sourceFilePath: f, sourceLineNumber: l, debugPrint: false);
             }
 
             return nested_ftok;
@@ -349,7 +349,7 @@ namespace FenvaTra
             // empty stack.
             FencedToks fenceIn = fenceStack.Pop();
 
-            if (debug_this) MyDebug.DPrint(Global.sprintf("{0}                     pop: {1}         Count: {2}", indent, fenceIn?.namedPtr, fenceStack.Count), memberName: m, sourceFilePath: f, sourcelLineNumber: l, debugPrint: false);
+            if (debug_this) MyDebug.DPrint(Global.sprintf("{0}                     pop: {1}         Count: {2}", indent, fenceIn?.namedPtr, fenceStack.Count), memberName: m, sourceFilePath: f, sourceLineNumber: l, debugPrint: false);
 
             return fenceIn;
         }

@@ -7,6 +7,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
 using TMA_Cloud;
+using MyD = DebugStuff.MyDebug;
 
 namespace FenvaTra
 {

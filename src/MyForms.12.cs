@@ -8,6 +8,7 @@ using static FenvaTra.SysConst;
 
 using FenvaTra;
 using System.Windows;
+using DebugStuff;
 
 namespace FenvaTra {
     using static DebugStuff.Global;

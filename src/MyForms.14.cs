@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.Eventing.Reader;
 using static FenvaTra.MyForms;
+using DebugStuff;
 
 
 

@@ -10,6 +10,7 @@ using static FenvaTra.MyPage.eMathType;
 using static FenvaTra.MyString;
 using Brushes = System.Drawing.Brushes;
 using Pens = System.Drawing.Pens;
+using static DebugStuff.Global;
 
 namespace FenvaTra
 	{

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using DebugStuff;
+using zzz = DebugStuff.MyDebug;
 
 
 namespace FenvaTra

@@ -20,6 +20,7 @@ using static FenvaTra.MyNode;
 
 using static DebugStuff.Global;
 using static DebugStuff.MyDebug;
+using DebugStuff;
 
 namespace FenvaTra
 {

@@ -3,7 +3,7 @@ using System;
 
 namespace DebugStuff
 {
-    public class Global
+    public partial class Global
     {
         /// <summary>
         /// Fixed absolute path to the braille font file, so it only resolves where that exact

@@ -17,6 +17,7 @@ using static FenvaTra.MyForms;
 
 using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.Filters;
+using static DebugStuff.Global;
 
 namespace TMA_Cloud {
   // Public class
