@@ -146,7 +146,7 @@ namespace FenvaTra
                         
                         MyColor fontColor;
                         MyColor backColor;
-                        Icon = MyForms.getIcon(value, NickName, out backColor, out fontColor);
+                        Icon = MyForms.getIcon(value, NickName, out backColor, out fontColor, false);
                         userIcon_backColor = backColor;
                         userIcon_fontColor = fontColor;
                     }
@@ -398,7 +398,7 @@ namespace FenvaTra
                 if ( MyFileSystem.VerifyOrCreate_TMA_Dir(indent, out _))
                 {
                     xml =  buildXml_global(indent, DateTime.UtcNow);
-                    Tuple<List<IndirectFile>, List<string>> dirties = null;
+                    MyFileInfo dirties = null;
                     xCloud.writeCompressedFile(indent, dir_path, xml, dirties); 
                 }
                 else
@@ -735,7 +735,7 @@ namespace FenvaTra
                     MyDebug.DPrint( Global.sprintf("{0}Context: {1}   {2}", indent,  _date.ToLocalTime(), xml));
                     MyDebug.DoAssert( xml.StartsWith("<file"), "all files must start with the 'file' element");
 
-                    Tuple<List<IndirectFile>, List<string>> dirties = null;
+                    MyFileInfo dirties = null;
                     xCloud.writeCompressedFile(indent, dir_path, xml, dirties); 
                     string acct_xml = CloudML.file(@"Fixme: add account info");
                     MyDebug.DPrint( Global.sprintf("{0}AcctStatus: {1}   ", indent,  acct_xml));
@@ -768,7 +768,7 @@ namespace FenvaTra
 
                     if (APP.isValid(_xml))
                     {
-                        Tuple<List<IndirectFile>, List<string>> dirties = null;
+                        MyFileInfo dirties = null;
                         xCloud.writeCompressedFile(indent, dir_path, _xml, dirties); 
                     }
                 }

@@ -5,6 +5,7 @@ using System.Xml;
 
 using static DebugStuff.MyDebug;
 using static DebugStuff.Global;
+using static FenvaTra.MyFilePicker;
 
 using TMA_Cloud;
 using DebugStuff;
@@ -198,7 +199,7 @@ namespace FenvaTra {
                     APP.Sync_Cloud_Cntr++;
                     // Files are synced only after the directories match, so every file has a
                     // matching parent directory on both sides.
-                    if (!SyncFiles_recur(indent, loc, cld)) {
+                    if (!SyncFiles_recur(indent, loc, cld, null)) {
                         if (APP.Debug_fileSync) MyDebug.DPrint(sprintf("{0}SycnFiles_recur failed, likely cloud disconnected", indent));
                         APP.SendMsgBox_OK(indent, "Unable to Sync A.3", "Please check", "internet connection.", MyForms.MyFormType.myDoNothing_OK);
                         return false;

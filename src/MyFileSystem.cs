@@ -825,7 +825,7 @@ namespace FenvaTra {
                 return;
             }
 
-            if (APP.isValid( fileList, minCount: 1 )) {
+            if (APP.isValid( fileList, 1 )) {
                 if (MyForms.Form_Picker.top_MyDocs_Directory == null) {
                     APP.m_Signin( null );
                     return;
@@ -886,7 +886,7 @@ namespace FenvaTra {
                                                                             bool initial_fs_stuff = false )
         {
             MyDebug.DPrint_whereFrom( Global.sprintf( "{0} dir_name: '{1}'   initial_FS: {2}", indent, dir_name, initial_fs_stuff ) );
-            var fakeList = MyFileSystem.GetLocalDirLists( indent, fake: false );
+            var fakeList = MyFileSystem.GetLocalDirLists( indent, false );
 
             MyFileInfo new_fi = null;
             err_msg = null;
@@ -904,7 +904,7 @@ namespace FenvaTra {
             }
 
             string user = base_dir_fi.Owner;
-            new_fi = MyFileInfo.createInfoForDir( user, base_dir_fi.Owner_id, base_dir_fi.myGroup, Guid.NewGuid(), dir_name, base_dir_fi, eFileLoc.local );
+            new_fi = MyFileInfo.createInfoForDir( user, base_dir_fi.Owner_id, base_dir_fi.myGroup, Guid.NewGuid(), dir_name, base_dir_fi, eFileLoc.local, false );
             new_fi.Modified = create_time;
 
             // The new folder is added to the parent's list before the cloud call, so it stays

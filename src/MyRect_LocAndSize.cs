@@ -29,7 +29,7 @@ namespace FenvaTra
 
         public MyRectangle GetCopyOf_myRect()
         {
-            return new MyRectangle(myLoc, mySize, myRadius);
+            return new MyRectangle(myLoc, mySize, myRadius, (int)MyRectangle.eWhichCorners.All);
         }
 
         public int Width
@@ -40,7 +40,7 @@ namespace FenvaTra
             }
             set
             {
-                mySize.SetWidth(value);
+                mySize.SetWidth(value, "");
             }
         }
         public int Height
@@ -51,7 +51,7 @@ namespace FenvaTra
             }
             set
             {
-                mySize.SetHeight(value);
+                mySize.SetHeight(value, "");
             }
         }
         public int X

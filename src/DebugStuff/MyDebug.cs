@@ -46,7 +46,7 @@ namespace DebugStuff
         public static string kDebugFileRootDir = "";
         public static string DebugTraceFullPathname = "";
         // Lines printed before the trace file is open; GetDebugTraceFile copies them in.
-        public static MyLinkedList<string> bootPrintList = new MyLinkedList<string>();
+        public static MyArrayList<string> bootPrintList = new MyArrayList<string>();
         // Set once the trace file has been asked for, so it is opened only once.
         static bool debugFileInit = false;
 
@@ -106,7 +106,7 @@ namespace DebugStuff
                 MyDebugFile = null;
                 debugFileInit = false;
                 if (bootPrintList == null)
-                    bootPrintList = new MyLinkedList<string>();
+                    bootPrintList = new MyArrayList<string>();
             }
         }
         public static void FlushDebugTrace(string indent)
