@@ -263,7 +263,7 @@ namespace FenvaTra {
                 bool incLayout = true;
                 string xml = ML.getXml(indent, tf.ChildFirst(), incLayout, false, false, false, false);
                 bool isMMLXmlLayout = false;
-                MyBase mb = ML.MakeFromXml(indent, xml, mergeResults: false, _namedChildren: null, ref isMMLXmlLayout);
+                MyBase mb = ML.MakeFromXml(indent, xml, false, null, ref isMMLXmlLayout);
                 if (dbg) { MyDebug.DPrint(Global.sprintf("{0}{1}     xml: '{2}'", indent, tf.NamedPtr(), xml.ToString())); }
                 if (dbg) { MyDebug.DPrint(Global.sprintf("{0}{1}    new", indent, mb.NamedPtr())); }
 
