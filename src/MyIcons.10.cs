@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_contacts_256 => new MyIcon(256, 256, lines_contacts_256_new, "contacts_256");
+
         /// <summary>
         /// Run table for a 256-pixel contacts glyph. Each entry is {start column, end column, row}.
         /// Entries are in ascending row order, and runs on the same row go left to right without

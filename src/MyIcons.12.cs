@@ -1,6 +1,8 @@
 using System.Windows.Forms.VisualStyles;
 namespace FenvaTra {
     public partial class MyIcons {
+        public static MyIcon myIco_ctrl_r => new MyIcon(256, 256, lines_ctrl_r_new, "ctrl_r");
+
         /// <summary>
         /// Each entry is {start column, end column, row} on the 256 by 256 canvas. Every value in
         /// this table lies between 20 and 240, so the drawing keeps a margin of at least 15 pixels

@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_D => new MyIcon(256, 256, lines_D_new, "D");
+
         /// <summary>
         /// Run table for the D glyph on the 256×256 grid. Each inner triple is {start column, end
         /// column, row}. Rows go from 72 to 183 and columns from 75 to 185, so every value stays

@@ -3,6 +3,8 @@ using System.CodeDom;
 namespace FenvaTra {
     public partial class MyIcons
     {
+        public static MyIcon myIco_delete => new MyIcon(256, 256, lines_delete_new, "delete");
+
         /// <summary>
         /// Run table for one diagonal stroke on the 256 by 256 grid, with one run per row.
         /// </summary>

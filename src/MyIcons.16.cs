@@ -201,6 +201,8 @@ namespace FenvaTra
             }
         }
         
+        public static MyIcon myIco_delpage => new MyIcon(256, 256, lines_delpage_new, "delpage");
+
         /// <summary>
         /// Uses the same {start column, end column, row} layout as lines_directory_new. Here a
         /// single row may hold several runs. Every run that shares a row value belongs to the same

@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_dir_win_cld => new MyIcon(256, 256, lines_dir_win_cld_new, "dir_win_cld");
+
         /// <summary>
         /// Private to MyIcons, since no access modifier is given, so only code in this class
         /// (including its other partial files) can read it. The getter evaluates an array creation

@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_Eq => new MyIcon(256, 256, lines_Eq_new, "Eq");
+
         /// <summary>
         /// Declared static with no access modifier, so it is private and can be reached only from
         /// the parts of MyIcons. Every value must stay within 0..255 to lie on the 256 by 256 grid.

@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_file_2 => new MyIcon(256, 256, lines_file_2_new, "file_2");
+
         /// <summary>
         /// Outline of a page with a folded top-right corner. Each entry is {start column, end
         /// column, row}; the row comes last, so the array is laid out x, x, y rather than y first.

@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_file_open_256 => new MyIcon(256, 256, lines_file_open_256_new, "file_open_256");
+
         /// <summary>
         /// Pixel runs for the open-file icon. Each row is { x start, x end, y }, a horizontal
         /// stretch of columns on one scan row. Rows go by ascending y and, within one y, by

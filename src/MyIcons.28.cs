@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_hide_notes => new MyIcon(256, 256, lines_hide_notes_new, "hide_notes");
+
         /// <summary>
         /// Each entry is one horizontal run written as {first column, last column, row}. Rows rise
         /// from 53 to 196, and the runs in a row go left to right without overlapping. For example,

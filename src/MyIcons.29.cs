@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_info_border => new MyIcon(256, 256, lines_info_border_new, "info_border");
+
         /// <summary>
         /// Run table for a ring outline. Each entry is { start column, end column, row }. The ring
         /// spans rows 89 to 244 and columns 18 to 180. Inside it are a blob at rows 124 to 142 and

@@ -8,6 +8,8 @@ namespace FenvaTra
 {
  public partial class MyIcons
 	{
+        public static MyIcon myIco_axis_y => new MyIcon(256, 256, lines_axis_y_new, "axis_y");
+
         /// <summary>
         /// Each entry is { start x, end x, y }, one horizontal run of pixels on row y. Entries are
         /// sorted by y, then by start x within a row, and one row can hold several runs. A new run

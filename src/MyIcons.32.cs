@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_mouse => new MyIcon(256, 256, lines_mouse_new, "mouse");
+
         /// <summary>
         /// Each entry is {start x, end x, row y} on a 256 by 256 grid, and every value lies in
         /// 0..255. Rows run in ascending order from 31 to 214, so nothing is drawn above row 31 or

@@ -7,6 +7,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_move => new MyIcon(256, 256, lines_move_new, "move");
+
         /// <summary>
         /// Outline of the move icon as horizontal pixel runs, one per array row, each holding
         /// {first column, last column, grid row}. All values sit inside the 256×256 grid that the

@@ -13,6 +13,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+	 public static MyIcon myIco_nav_right_256 => new MyIcon(256, 256, lines_nav_right_256_new, "nav_right_256");
+
 	 /// <summary>
 	 /// Runs for the plain right arrow, one run per y from 53 to 215, each as {start x, end x, y}.
 	 /// Because the property uses "=&gt;", a new array is built on every read, so no two readers

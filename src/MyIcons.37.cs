@@ -4,6 +4,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_palm => new MyIcon(256, 256, lines_palm_new, "palm");
+
         /// <summary>
         /// Outlined hand stored as horizontal pixel runs in a 256×256 frame, one {start column, end
         /// column, row} triple per entry. One row can hold several runs; row 33 has three:

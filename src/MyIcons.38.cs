@@ -7,6 +7,8 @@ namespace FenvaTra
         //"*********************************************
         //"         new par_add_matrix icon
         //"***********************************************
+        public static MyIcon myIco_par_add_matrix => new MyIcon(256, 256, lines_par_add_matrix_new, "par_add_matrix");
+
         private static int[,] lines_par_add_matrix_new => new int[,]{
             {68, 68, 37},
             {187, 187, 37},

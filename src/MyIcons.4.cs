@@ -7,6 +7,8 @@ namespace FenvaTra
     public partial class MyIcons
     {
         #region lines_i
+        public static MyIcon myIco_beta => new MyIcon(256, 256, lines_beta_new, "beta");
+
         /// <summary>
         /// Shape of the beta badge as horizontal pixel runs on a 256×256 grid. The result is a
         /// rank-2 array with 1132 runs and three values each, so GetLength(0) is 1132 and

@@ -2,6 +2,8 @@ namespace FenvaTra
 { 
     public partial class MyIcons
     {
+        public static MyIcon myIco_playback_pause => new MyIcon(256, 256, lines_playback_pause_new, "playback_pause");
+
         /// <summary>
         /// Runs for the pause glyph, one entry {start column, end column, row} per horizontal span.
         /// Runs in a row are listed left to right without overlap, and rows only ascend. The table

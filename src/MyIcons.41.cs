@@ -5,6 +5,8 @@ namespace FenvaTra
     public partial class MyIcons
     {
         //lines_scroll_horz -->
+        public static MyIcon myIco_scroll_horz => new MyIcon(256, 256, lines_scroll_horz_new, "scroll_horz");
+
         private static int[,] lines_scroll_horz_new
         {
             // Horizontal scroll icon as pixel runs, each {start column, end column, row}. Rows run

@@ -7,6 +7,8 @@ namespace FenvaTra
 
         #region Ikony MSO
 
+        public static MyIcon myIco_settings => new MyIcon(256, 256, lines_settings_new, "settings");
+
         /// <summary>
         /// Settings gear stored as fill spans for a 256×256 icon. The getter is private and static,
         /// so only members of MyIcons can read it.

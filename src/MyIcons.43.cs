@@ -3,6 +3,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_shape_hex => new MyIcon(256, 256, lines_shape_hex_new, "shape_hex");
+
         /// <summary>
         /// Outline of the hexagon as a table of three-number entries. In every entry the first
         /// number is not greater than the second. The third number rises through the table from 48

@@ -12,6 +12,8 @@ namespace FenvaTra
 
         #region shift
 
+        public static MyIcon myIco_shift => new MyIcon(256, 256, lines_shift_new, "shift");
+
         /// <summary>
         /// Run table for the shift picture, covering rows 23 to 217 and columns 46 to 213. All
         /// values sit inside the 256 by 256 grid that the other icons in this class are built with.

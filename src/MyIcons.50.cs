@@ -15,6 +15,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_symbols => new MyIcon(256, 256, lines_symbols_new, "symbols");
+
         /// <summary>
         /// Shape data for the symbols pattern, one row per horizontal run. Each row is {start x,
         /// end x, line y}. For example {62, 71, 69} covers x 62 to 71 on line 69. The rows are

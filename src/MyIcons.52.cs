@@ -20,6 +20,8 @@ namespace FenvaTra
             }
         }
 
+        public static MyIcon myIco_tool_tip => new MyIcon(256, 256, lines_tool_tip_new, "tool_tip");
+
         /// <summary>
         /// Row table for the tooltip picture on a 256 by 256 canvas. Each entry is {start column,
         /// end column, line number}. It is a rectangular int[,], so any entry with two or four

@@ -10,6 +10,8 @@ namespace FenvaTra
         /// covers every run in lines_user_new, whose largest column is 190 and largest row is 191.
         /// </summary>
         public static MyIcon myIco_user => new MyIcon(256, 256, lines_user_new, "user");
+        public static MyIcon myIco_upload => new MyIcon(256, 256, lines_upload_new, "upload");
+
         /// <summary>
         /// Upload arrow, stored as {start column, end column, row}. Rows run from 32 to 181, listed
         /// top to bottom and left to right within a row. A row may hold several runs, and the

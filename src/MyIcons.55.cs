@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_Y => new MyIcon(256, 256, lines_Y_new, "Y");
+
         /// <summary>
         /// Letter Y drawn as horizontal runs. Each entry is {start column, end column, row}, with
         /// the row last, so a swapped entry moves the run instead of failing. Entries go in

@@ -27,6 +27,8 @@ namespace FenvaTra
 
 
 
+        public static MyIcon myIco_chat => new MyIcon(256, 256, lines_chat_256_new, "chat");
+
         /// <summary>
         /// Line data for the chat icon, as triples of {x from, x to, row}. One-pixel runs such as
         /// {126,126,94} have equal ends, so a run's two x values may be the same but the first is

@@ -5,6 +5,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_circle_filled => new MyIcon(256, 256, lines_circle_filled_new, "circle_filled");
+
         /// <summary>
         /// Run table for a filled disc. Each entry is {first x, last x, y}. Both x ends are
         /// inclusive, since single-pixel runs in this class such as {27, 27, 6} only make sense

@@ -5,6 +5,8 @@ namespace FenvaTra
     /// </summary>
     public partial class MyIcons
     {
+        public static MyIcon myIco_close => new MyIcon(256, 256, lines_close_new, "close");
+
         /// <summary>
         /// Each row holds three values: two column positions, where the first is never larger than
         /// the second, and then the pixel row they sit on. Rows run in row order from 34 to 218.

@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_add_sm => new MyIcon(256, 256, lines_add_sm_new, "add_sm");
+
         /// <summary>
         /// Pixel runs for the small add icon: a ring with a plus inside, spanning rows 71–193 and
         /// columns 56–191. Each entry is {start column, end column, row}. Rows are listed in

@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_editable => new MyIcon(48, 48, lines_editable_new, "editable");
+
         /// <summary>
         /// Kept as a property rather than a field, so each read runs the getter and allocates a new
         /// array. A caller can therefore change what it receives without affecting later reads, at

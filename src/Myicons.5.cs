@@ -2,6 +2,8 @@ namespace FenvaTra
 {
     public partial class MyIcons
     {
+        public static MyIcon myIco_brush => new MyIcon(256, 256, lines_brush_new, "brush");
+
         /// <summary>
         /// Every read builds the whole array again. A caller that edits the returned table
         /// therefore changes only its own copy, and the table is never shared between reads. The
