@@ -84,6 +84,7 @@ namespace FenvaTra
         // --------------------------------------------------
         #region Touch and Key ------------------------------
         // ==================================
+        private static MyQueue<TouchInfo> ___Touch_FIFO;
         public static MyQueue<TouchInfo> Touch_FIFO
         {
             get
@@ -111,33 +112,39 @@ namespace FenvaTra
             bool didSomething = false;
             MyBase NODE = ML.MakeFromXml(indent, xml, false, null, ref didSomething);
             if (NODE != null)
-            {
-                // With an active node the character is queued to combine into it; with none, an
-                // op-menu is opened carrying the node's XML.
-                if (ActiveNode != null)
-                    addMyToDo_combine_char(indent, APP.eToDo.eButton_Char, NODE);
-
-                else
-                {
-                    string s1 = NODE.getXml();
-
-                    //----------------------------
-                    DD__OpMenu_setReason(indent, null, getTopmostMyPage(), new MyPoint(), s1);
-                    // The drag state is changed only when the op-menu actually opens.
-                    if (DD__OpMenu_Open(indent, null))
-                    {
-                        DD__setState(indent, eDD__State.NeedTarget);
-                        DD__setStateDraggable(indent, eDD__StateDraggable.op_menu);
-                    }
-                    //----------------------------
-                }
-            }
+                myKeyPress(indent, NODE);
             else
             {
                 MyDebug.DPrint(Global.sprintf("{0} invalid character: '{1}'", indent, c));
                 // Repeats the same parse only so it can be stepped through in the debugger; its
                 // result is discarded.
                 MyBase NODE2 = ML.MakeFromXml(indent, xml, false, null, ref didSomething);     // turn off debugging to see failure
+            }
+        }
+        //--------------------------------------------------
+        /// <summary>
+        /// The typed node, from a key of the physical keyboard or of the on-screen one.
+        /// </summary>
+        public static void myKeyPress(string indent, MyBase NODE)
+        {
+            // With an active node the character is queued to combine into it; with none, an
+            // op-menu is opened carrying the node's XML.
+            if (ActiveNode != null)
+                addMyToDo_combine_char(indent, APP.eToDo.eButton_Char, NODE);
+
+            else
+            {
+                string s1 = NODE.getXml();
+
+                //----------------------------
+                DD__OpMenu_setReason(indent, null, getTopmostMyPage(), new MyPoint(), s1);
+                // The drag state is changed only when the op-menu actually opens.
+                if (DD__OpMenu_Open(indent, null))
+                {
+                    DD__setState(indent, eDD__State.NeedTarget);
+                    DD__setStateDraggable(indent, eDD__StateDraggable.op_menu);
+                }
+                //----------------------------
             }
         }
         //--------------------------------------------------        
@@ -149,6 +156,7 @@ namespace FenvaTra
         // ==================================================
         #region Speak
         // ----------------------------------------------------
+        private static System.Speech.Synthesis.SpeechSynthesizer ___synthesizer;
         public static System.Speech.Synthesis.SpeechSynthesizer synthesizer
         {
             get
@@ -734,7 +742,7 @@ namespace FenvaTra
                 if (str != null && str != "" && !str.Contains("<mi></mi>") && !str.Contains("&"))
                 {
                     // Only whether parsing throws matters; the parsed element is discarded.
-                    System.Xml.XmlElement qq = Get_XmlDocElement(indent: "", xml: new MyXml(str));
+                    System.Xml.XmlElement qq = Get_XmlDocElement(indent: "", my_xml: new MyXml(str));
                     rtn = true;
                 }
             }

@@ -79,7 +79,7 @@ namespace FenvaTra
     public static void get_stk_of_strs (string indent, string[] strs, MyStack addToStk)
     { if (APP.isValid (strs) && APP.isValid(strs[0]))
       {
-        var aMyStack_Z_Array = new M4.MyArrayList<M4.MyStack>();
+        var aMyStack_Z_Array = new MyArrayList<MyStack>();
 
         var strs_Stk = new MyStack (indent, "",
         null, true, eStkDir.Vert_TopDown, eHorzAlign.Center, eVertAlign.Center);
@@ -182,7 +182,7 @@ namespace FenvaTra
     /// </summary>
     public static MyStack make_stkOfstrs (string indent, MyArrayList <MyStack> stks_in)
     {
-      var aMyStack_Z_Array = new M4.MyArrayList<M4.MyStack>();
+      var aMyStack_Z_Array = new MyArrayList<MyStack>();
 
       var horzCenter_Stk = new MyStack (indent, "",
         null, true, eStkDir.Vert_TopDown, eHorzAlign.Center, eVertAlign.Center);

@@ -425,8 +425,8 @@ namespace FenvaTra {
 
       public static void addNavKeyStack_qwerty(string indent,
          MyRectangle sz, MyKeyboard kbrd, int fontSize,
-         bool need_more_button = false,
-         bool need_less_button = false) {
+         bool isCalcEntry = false,
+         bool isForTB = false) {
 
          int nRows;
          nRows = kbrd.numRows;

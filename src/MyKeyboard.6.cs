@@ -18,6 +18,7 @@ using static DebugStuff.Global;
 using static DebugStuff.MyDebug;
 using static FenvaTra.MyAttrs;
 using static FenvaTra.MyButton;
+using static FenvaTra.MyKey;
 using static FenvaTra.MyView_Stk;
 using static FenvaTra.SysConst;
 using static FenvaTra.ML;

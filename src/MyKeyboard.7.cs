@@ -758,7 +758,7 @@ namespace FenvaTra
       /// debug output shows.
       /// </summary>
       public MyKeyboardRow( string indent, int row, MyRectangle _size ) :
-        base( indent, "_KBRow_" + row.ToString(), _size )
+        base( indent, "_KBRow_" + row.ToString(), _size, true )
       {
       }
     }

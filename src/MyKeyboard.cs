@@ -202,7 +202,7 @@ namespace FenvaTra
                 string getUCode = DebugStuff.Global.getUcode_str(ch.ToString());
 
                 ML.EntityPair entity;
-                MyBase ret_mo = null;
+                string ret_mo = null;
 
                 if ((entity = ML.getEntityPair_UCode(ch.ToString())) != null)
                 {
@@ -214,7 +214,7 @@ namespace FenvaTra
 
                     ML.EntityPair entity2 = null;
                     bool bEntityFound;
-                    // Only entity2 is used from this lookup. The returned node and the found flag
+                    // Only entity2 is used from this lookup. The returned code and the flag
                     // are not read.
                     ret_mo = MyNode.getUCode("@@" + ch.ToString() + ";", out entity2, out bEntityFound);
 

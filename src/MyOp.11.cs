@@ -7,6 +7,8 @@ using static FenvaTra.APP;
 using System.Windows.Forms;
 using static DebugStuff.Global;
 
+using DD = DebugStuff.MyDebug;
+
 
 namespace FenvaTra {
 	public partial class MyOp : MyToolTip {
@@ -251,6 +253,8 @@ namespace FenvaTra {
 			DeleteDrawing,
 			CopyDrawing,
 			CopySelection,
+			Copy,
+			Cut,
 			Delete,
 
 			ExtPaste,

@@ -343,7 +343,7 @@ namespace FenvaTra {
                         // A Frac_ones touch first runs the equation-row click handler on the
                         // Equation_row row, then selects the touched row.
                         case MyOp.eOp.Frac_ones:
-                            this.onClk_eq_row(indent, getRowStk_for(indent, eOp.Equation_row), this);
+                            onClk_eq_row(indent, getRowStk_for(indent, eOp.Equation_row), this);
                             buttonClicked_debug(indent, eOp.Equation_row);
                             buttonClicked_debug(indent, tt_row);
                             Do_setCurrentRS(indent, rowStk);
@@ -351,7 +351,7 @@ namespace FenvaTra {
                         case eOp.Scientific:
                         case eOp.SigFigs_plus:
                         case eOp.SigFigs_minus:
-                            this.onClk_calculator(indent, getRowStk_for(indent, eOp.Equation_calc), this);
+                            onClk_calculator(indent, getRowStk_for(indent, eOp.Equation_calc), this);
                             Do_setCurrentRS(indent, rowStk);
                             break;
                         case eOp.Cursor:
@@ -376,7 +376,7 @@ namespace FenvaTra {
                         case MyOp.eOp.Copy:
                         case MyOp.eOp.Cut:  
                         case MyOp.eOp.Delete:
-                            this.onClk_calculator(indent, getRowStk_for(indent, eOp.Equation_calc), this);
+                            onClk_calculator(indent, getRowStk_for(indent, eOp.Equation_calc), this);
                             buttonClicked_debug(indent, eOp.Equation_calc);
                             buttonClicked_debug(indent, tt_row);
                             Do_setCurrentRS(indent, rowStk);

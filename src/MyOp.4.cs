@@ -363,7 +363,6 @@ namespace FenvaTra
                         APP.RefreshMe(indent, APP.getTopmostMyPage());
                     }
                     break;
-                case APP.eToDo.eButton_Arrow:
                 default:
                     break;
             }
@@ -381,27 +380,27 @@ namespace FenvaTra
             if (APP.DD__Debug)
             {
                 MyDebug.DPrint(Global.sprintf("{0}{1} touchType {2}     this.CurrentRS_Row_0: {3}   ctrlDown: {4}", indent,
-                    theEvent.ToString(), touchType.ToString(), this.Get_eOp_for(this.CurrentRS), ctrlDown));
+                    theEvent.ToString(), touchType.ToString(), Get_eOp_for(this.CurrentRS), ctrlDown));
             }
 
             if (isTT_DeleteRow) 
             {
                 APP.setSelected_EqRow(indent, APP.DD__Source.EqRow, kNotShifted);
-                APP.m_DeleteRow();
+                APP.m_DeleteRow(null);
             }
             else if (isTT_DeleteCmt)
             {
                 APP.setSelected_EqRowCmt(indent, APP.DD__Source.RowCmt, kNotShifted);
-                APP.m_DeleteRow();
+                APP.m_DeleteRow(null);
             }
             else if (isTT_DeleteShapes)
             {
-                MyForms.Form_Editor.BackSpace(indent, 1, shiftDown: false);
+                MyForms.Form_Editor.BackSpace(indent, 1, shifted: false);
             }
             else if (isTT_DeleteDrawing)
             {
                 APP.setSelected_EqRowDrw(indent, APP.DD__Source.Drawing.Get_myEqRowDrw(), kNotShifted);
-                APP.m_DeleteRow();
+                APP.m_DeleteRow(null);
             }
             else if (isTT(eOp.shape_Line))
             {
@@ -588,8 +587,8 @@ namespace FenvaTra
                         MyBase target = MyBase.getNonNull(APP.Selected_EqRow, APP.Selected_EqRowCmt, APP.Selected_EqRowDrw);
                         APP.DD__Target_Row = target;
 
-                        APP.DD__haveTargetDoPaste(indent, target, null, doRefresh: true, doReplaceSel, doReplaceSelRL,
-                            out var autoPasteOn, shiftDown: shiftDown, ctrlDown: ctrlDown);
+                        APP.DD__haveTargetDoPaste(indent, target, null, fromPasteMenu: true, doReplaceSel, doReplaceSelRL,
+                            out var autoPasteOn, shifted: shiftDown, ctrlDown: ctrlDown);
                     }
                     else if (theCursor != null)
                     {
@@ -605,10 +604,10 @@ namespace FenvaTra
                         // cell, then the plain cell, then the comment.
                         APP.DD__haveTargetDoPaste(indent, MyBase.getNonNull(theCursor.Get_myEqRow(), theCursor.Get_myEqRowCmt()),
                             MyBase.getNonNull(theCursor.Get_MatrixCell(), theCursor.Get_myCell(), theCursor.Get_myComment()),
-                            doRefresh: true, isTT_ReplaceSel, isTT_ReplaceSelRL,
-                            out var autoPasteOn, shiftDown: shiftDown, ctrlDown: ctrlDown);
+                            fromPasteMenu: true, isTT_ReplaceSel, isTT_ReplaceSelRL,
+                            out var autoPasteOn, shifted: shiftDown, ctrlDown: ctrlDown);
                     }
-                    else if (!doingRowCmt && APP.DD__haveSelections(indent, out var selectionsList, out var selectee_MB))
+                    else if (!doingRowCmt && APP.DD__haveSelections(indent, out var selectionsList, out var selectee_MB, APP.getTopmostMyPage()))
                     {
                         if (APP.DD__Debug)
                         {
@@ -617,8 +616,8 @@ namespace FenvaTra
                         APP.DD__setTarget_SelList(indent, selectionsList, selectee_MB);
                         APP.ClearSelections(indent);
 
-                        APP.DD__haveTargetDoPaste(indent, selectee_MB, null, doRefresh: true, isTT_ReplaceSel, isTT_ReplaceSelRL,
-                            out var autoPasteOn, shiftDown: shiftDown, ctrlDown: ctrlDown);
+                        APP.DD__haveTargetDoPaste(indent, selectee_MB, null, fromPasteMenu: true, isTT_ReplaceSel, isTT_ReplaceSelRL,
+                            out var autoPasteOn, shifted: shiftDown, ctrlDown: ctrlDown);
                     }
                     else if (APP.Selected_Drawing != null)
                     {
@@ -629,8 +628,8 @@ namespace FenvaTra
                         }
                         APP.DD__setTarget_MB(indent, APP.Selected_Drawing);
 
-                        APP.DD__haveTargetDoPaste(indent, APP.Selected_Drawing.Get_myDrawing(), null, doRefresh: true,
-                            doReplaceSel: false, doReplaceSelRL: false, out var autoPasteOn, shiftDown: shiftDown, ctrlDown: ctrlDown);
+                        APP.DD__haveTargetDoPaste(indent, APP.Selected_Drawing.Get_myDrawing(), null, fromPasteMenu: true,
+                            deleteSource: false, redLineSource: false, out var autoPasteOn, shifted: shiftDown, ctrlDown: ctrlDown);
                     }
                 }
             }

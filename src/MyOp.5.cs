@@ -35,7 +35,7 @@ namespace FenvaTra
             this___DD__OpMenuReason = t;
             MyDebug.DPrint_eyeCatcher($"{indent} setting: {t.ToString()}");
             if (t != eOMReason.selection)
-                APP.DD__setTarget_SelList(indent, null);
+                APP.DD__setTarget_SelList(indent, null, null);
         }
 
         #endregion

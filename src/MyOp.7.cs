@@ -201,8 +201,8 @@ namespace FenvaTra
                         // For a selection, only the picked items and their children are marked,
                         // not the whole cell. The loop assumes the selection list exists whenever
                         // the selection op is handled.
-                        foreach (MyLinkedList<MyBase> ll in DD__Source_SelList) {
-                            foreach (MyBase b in ll) {
+                        foreach (MyLinkedList<MyBase> sel_ll in DD__Source_SelList) {
+                            foreach (MyBase b in sel_ll) {
                                 b.setIsCopied_recur(indent, true);
                             }
                         }

@@ -16,7 +16,7 @@ namespace FenvaTra
     MyStack buttonRow;
 
     public MyTip_KeyPred (string indent)
-      : base (indent, "KeyPred")
+      : base (indent, "KeyPred", null)
     {
       skipCalc_XY = true;
       skipMultiLine = true;

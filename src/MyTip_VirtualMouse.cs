@@ -26,7 +26,7 @@ namespace FenvaTra
     MyStack arrowRow, buttonRow, col_stk;
 
     public MyTip_VirtualMouse (string indent)
-      : base (indent, "virtMouse")
+      : base (indent, "virtMouse", null)
     {
       // Positions are set by hand in setPointerDirection, so the base must not recompute X/Y or
       // wrap lines.

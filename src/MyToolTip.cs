@@ -120,8 +120,8 @@ namespace FenvaTra {
         public MyBase               GetContainerForTT (string indent, MyBase mb, MyTouches act = null) {
             MyRectangle             rect = null;
             MyStack                 tf = new MyStack(indent, "_TF", rect,
-                                                    fromTopLeft: true,
-                                                    dirn: eStkDir.Horz_LeftRight, hAlign: eHorzAlign.Left, vAlign: eVertAlign.Center);
+                                                    true,
+                                                    eStkDir.Horz_LeftRight, eHorzAlign.Left, eVertAlign.Center);
             tf.myAddChild       (indent, mb);
             tf._myBackgroundColor    = SysConst.kDef_TTDiag_BackColor;
             tf.isSelectable              = true;
@@ -207,8 +207,8 @@ namespace FenvaTra {
             }
             MyRectangle             rect = new MyRectangle(0, 0, this.mySize_RO);
             MyStack                 horzStk = new MyStack(indent, "myHorzStk", rect,
-                                                    fromTopLeft:false,
-                                                    dirn: eStkDir.Horz_LeftRight, hAlign: eHorzAlign.Left, vAlign: eVertAlign.Center);
+                                                    false,
+                                                    eStkDir.Horz_LeftRight, eHorzAlign.Left, eVertAlign.Center);
             horzStk._myBackgroundColor = MyColors.Black;
             horzStk.setMatchedSib_Width();
             horzStk.SetChildren_Font          (indent, eFontType.Default);
@@ -216,8 +216,8 @@ namespace FenvaTra {
             myAddChild                  (indent, horzStk);
             for (int col = 0; col < numCols; col++) {
                 MyStack            curr_stk = new MyStack (indent, "col_stk", rect,
-                                                    fromTopLeft:false,
-                                        dirn: eStkDir.Vert_TopDown, hAlign: eHorzAlign.Left, vAlign: eVertAlign.Center);
+                                                    false,
+                                        eStkDir.Vert_TopDown, eHorzAlign.Left, eVertAlign.Center);
                 curr_stk.setMatchedSib_Height();
                 curr_stk.SetChildren_Font        (indent, eFontType.Default);
                 curr_stk.SetChildren_FontSize    (indent, SysConst.kDef_Generic_FontSize);

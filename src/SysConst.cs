@@ -61,6 +61,9 @@ namespace FenvaTra
         public const int kDefLayout_Windows_MainPage_Width = 2500;
         public const int kDefLayout_Windows_MainPage_Height = 1200;
         public const int kDefLayout_KeyRows = 3;
+        // 0 rows and 0 columns: no matrix size given yet (the op menu then makes a 2x2).
+        public const int kDefDefaultMatrix_Rows = 0;
+        public const int kDefDefaultMatrix_Cols = 0;
         public const string kTMA_FileExtension = ".tma";
 
         public static eBorderType MenuDividerLine
