@@ -209,6 +209,7 @@ namespace FenvaTra
         //===========================================================================================
         // ********************************************************************
         #region 6.1 isCursorEnabled
+        static get_set<bool> this___isCursorEnabled;
         private static get_set<bool> ___isCursorEnabled
         {
             get
@@ -238,6 +239,7 @@ namespace FenvaTra
         #endregion
 
         #region 6.2 isCursorOn
+        static get_set<bool> this___isCursorOn;
         private static get_set<bool> ___isCursorOn
         {
             get
@@ -265,6 +267,7 @@ namespace FenvaTra
         #endregion
 
         #region Initialized
+        static get_set<bool> this___Initialized;
         /// 
         /// <summary>
         /// Initialized has only been through something within Application->OnCreate. Do not use All Frames.
@@ -296,6 +299,7 @@ namespace FenvaTra
         #endregion
 
         #region AfterDoneWithInitialization
+        static get_set<bool> this___AfterDoneWithInitialization;
         /// <summary>
         /// Completely Initialized. Can be used with both single and MainFrame.
         /// Is only set

@@ -162,6 +162,7 @@ namespace FenvaTra {
          * PULLED from: DD__getState or Dragging.                                *
          *                                                                       *
          *************************************************************************/
+        static get_set<MyBase> this___DD__Target_MB;
         private static get_set<MyBase> ___DD__Target_MB {
             get {
                 if (APP.this___DD__Target_MB == null) {
@@ -190,6 +191,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyLinkedList<MyLinkedList<MyBase>>> this___DD__Target_SelList;
         private static get_set<MyLinkedList<MyLinkedList<MyBase>>> ___DD__Target_SelList {
             get {
                 if (APP.this___DD__Target_SelList == null) {
@@ -241,6 +243,7 @@ namespace FenvaTra {
             }
         }
 
+        static get_set<MyEqRow> this___DD__Target_EqRow;
         private static get_set<MyEqRow> ___DD__Target_EqRow {
             get {
                 if (APP.this___DD__Target_EqRow == null) {
@@ -263,6 +266,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyDrawnShape> this___DD__Target_DrwTextBox;
         private static get_set<MyDrawnShape> ___DD__Target_DrwTextBox {
             get {
                 if (APP.this___DD__Target_DrwTextBox == null) {
@@ -285,6 +289,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyDrawnShape> this___DD__Target_GraphGrid;
         private static get_set<MyDrawnShape> ___DD__Target_GraphGrid {
             get {
                 if (APP.this___DD__Target_GraphGrid == null) {
@@ -307,6 +312,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyEqRowDrw> this___DD__Target_EqRowDrw;
         private static get_set<MyEqRowDrw> ___DD__Target_EqRowDrw {
             get {
                 if (APP.this___DD__Target_EqRowDrw == null) {
@@ -329,6 +335,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyEqRowCmt> this___DD__Target_EqRowCmt;
         private static get_set<MyEqRowCmt> ___DD__Target_EqRowCmt {
             get {
                 if (APP.this___DD__Target_EqRowCmt == null) {
@@ -617,6 +624,7 @@ namespace FenvaTra {
                 }
             }
         }
+        static get_set<bool> this___DD__IgnoreTouchUp;
         private static get_set<bool> ___DD__IgnoreTouchUp {
             get {
                 if (APP.this___DD__IgnoreTouchUp == null) {
@@ -700,6 +708,7 @@ namespace FenvaTra {
         /**************************/
 
 
+        static get_set<eDD__VirtualMouse> this___DD__VM_State;
         private static get_set<eDD__VirtualMouse> ___DD__VM_State {
             get {
                 if (APP.this___DD__VM_State == null) {
@@ -717,6 +726,7 @@ namespace FenvaTra {
             return APP.___DD__VM_State.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__VM_OrigVirtualDownPt;
         private static get_set<MyPoint> ___DD__VM_OrigVirtualDownPt {
             get {
                 if (APP.this___DD__VM_OrigVirtualDownPt == null) {
@@ -734,6 +744,7 @@ namespace FenvaTra {
             return APP.___DD__VM_OrigVirtualDownPt.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__VM_OrigDown_rawPt;
         private static get_set<MyPoint> ___DD__VM_OrigDown_rawPt {
             get {
                 if (APP.this___DD__VM_OrigDown_rawPt == null) {
@@ -752,6 +763,7 @@ namespace FenvaTra {
             return APP.___DD__VM_OrigDown_rawPt.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__VM_OrigTopLeft_raw;
         private static get_set<MyPoint> ___DD__VM_OrigTopLeft_raw {
             get {
                 if (APP.this___DD__VM_OrigTopLeft_raw == null) {
@@ -775,6 +787,7 @@ namespace FenvaTra {
         /// </summary>
         public static bool isDoing_VirtualMouse => APP.DD__VM_Diag != null;
 
+        static get_set<MyTip_VirtualMouse> this___DD__VM_Diag;
         private static get_set<MyTip_VirtualMouse> ___DD__VM_Diag {
             get {
                 if (APP.this___DD__VM_Diag == null) {
@@ -804,6 +817,7 @@ namespace FenvaTra {
             return APP.___DD__VM_Diag.set(indent, t);
         }
 
+        static get_set<eDD_VM_whichPoint> this___DD__VM_whichPoint;
         private static get_set<eDD_VM_whichPoint> ___DD__VM_whichPoint {
             get {
                 if (APP.this___DD__VM_whichPoint == null) {
@@ -871,6 +885,7 @@ namespace FenvaTra {
             }
         }
 
+        static get_set<eDD__KeyPred> this___DD__KeyPred_State;
         private static get_set<eDD__KeyPred> ___DD__KeyPred_State {
             get {
                 if (APP.this___DD__KeyPred_State == null) {
@@ -888,6 +903,7 @@ namespace FenvaTra {
             return APP.___DD__KeyPred_State.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__KeyPred_OrigDownPt;
         private static get_set<MyPoint> ___DD__KeyPred_OrigDownPt {
             get {
                 if (APP.this___DD__KeyPred_OrigDownPt == null) {
@@ -905,6 +921,7 @@ namespace FenvaTra {
             return APP.___DD__KeyPred_OrigDownPt.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__KeyPred_OrigTopLeft;
         private static get_set<MyPoint> ___DD__KeyPred_OrigTopLeft {
             get {
                 if (APP.this___DD__KeyPred_OrigTopLeft == null) {
@@ -922,6 +939,7 @@ namespace FenvaTra {
             return APP.___DD__KeyPred_OrigTopLeft.set(indent, t);
         }
 
+        static get_set<MyTip_KeyPred> this___DD__KeyPred_Diag;
         private static get_set<MyTip_KeyPred> ___DD__KeyPred_Diag {
             get {
                 if (APP.this___DD__KeyPred_Diag == null) {

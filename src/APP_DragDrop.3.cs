@@ -368,6 +368,7 @@ namespace FenvaTra
 
   // PURE HACK - to keep long press from happening 
 
+  static get_set<long> this___DD__TouchHoldDownOccurred_at;
   /// <summary>
   /// Is -1 if it has never occurred, thus, any code that checks for a specific millisec ms count can NEVER
   /// find a match.  Holddown situation will clear/reset to -1 on Diag/Menu other than this type of Holddown 

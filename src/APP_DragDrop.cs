@@ -15,6 +15,7 @@ namespace FenvaTra
 		public static MyCell Orig_RightClk_cell { get { return APP.Selected_Cell; } }       // cell that was most recently moused down
 		public static MyEqRow Orig_RightClk_row { get { return APP.Selected_EqRow; } }
 
+		static get_set<MyPoint> this___DD__SavedRelativePt;
 		public static get_set<MyPoint> ___DD__SavedRelativePt { get { if (this___DD__SavedRelativePt == null) this___DD__SavedRelativePt = new get_set<MyPoint>(); return this___DD__SavedRelativePt; } }
 		public static MyPoint DD__SavedRelativePt => ___DD__SavedRelativePt.get;
 		public static MyPoint DD__setSavedRelativePt(string indent, MyPoint t) { return ___DD__SavedRelativePt.set(indent, t); }
@@ -51,6 +52,7 @@ namespace FenvaTra
 				}
 		}
 
+		static get_set<MyLinkedList<MyLinkedList<MyBase>>> this___DD__Source_ReplaceList_lt;
 		static get_set<MyLinkedList<MyLinkedList<MyBase>>> ___DD__Source_ReplaceList_lt { get { if (this___DD__Source_ReplaceList_lt == null) this___DD__Source_ReplaceList_lt = new get_set<MyLinkedList<MyLinkedList<MyBase>>>(get_set<bool>.kDontDebugThis); return this___DD__Source_ReplaceList_lt; } }
 		public static MyLinkedList<MyLinkedList<MyBase>> DD__Source_ReplaceList_lt => ___DD__Source_ReplaceList_lt.get;
 		/// <summary>
@@ -69,6 +71,7 @@ namespace FenvaTra
 		}
 
 
+		static get_set<MyLinkedList<MyLinkedList<MyBase>>> this___DD__Source_ReplaceList_rt;
 		static get_set<MyLinkedList<MyLinkedList<MyBase>>> ___DD__Source_ReplaceList_rt { get { if (this___DD__Source_ReplaceList_rt == null) this___DD__Source_ReplaceList_rt = new get_set<MyLinkedList<MyLinkedList<MyBase>>>(get_set<bool>.kDontDebugThis); return this___DD__Source_ReplaceList_rt; } }
 		public static MyLinkedList<MyLinkedList<MyBase>> DD__Source_ReplaceList_rt => ___DD__Source_ReplaceList_rt.get;
 		public static MyLinkedList<MyLinkedList<MyBase>> DD__setSource_ReplaceList_rt(string indent, MyLinkedList<MyLinkedList<MyBase>> t)
@@ -83,6 +86,7 @@ namespace FenvaTra
 		}
 
 		// do NOT put in MyLinkedList<MyLinkedList<MyBase>>._SourceLists
+		static get_set<MyLinkedList<MyLinkedList<MyBase>>> this___DD__Source_SelList;
 		static get_set<MyLinkedList<MyLinkedList<MyBase>>> ___DD__Source_SelList { get { if (this___DD__Source_SelList == null) this___DD__Source_SelList = new get_set<MyLinkedList<MyLinkedList<MyBase>>>(get_set<bool>.kDontDebugThis); return this___DD__Source_SelList; } }
 		public static MyLinkedList<MyLinkedList<MyBase>> DD__Source_SelList => ___DD__Source_SelList.get;
 		public static MyLinkedList<MyLinkedList<MyBase>> DD__setSource_SelList(string indent, MyLinkedList<MyLinkedList<MyBase>> t)
@@ -95,49 +99,61 @@ namespace FenvaTra
 			return t;
 		}
 
+		static get_set<string> this___DD__SelXml;
 		static get_set<string> ___DD__SelXml { get { if (this___DD__SelXml == null) this___DD__SelXml = new get_set<string>(false); return this___DD__SelXml; } }
 		public static string DD__SelXml => ___DD__SelXml.get;
 		public static string DD__setSelXml(string indent, string t) { return ___DD__SelXml.set(indent, t); }
 
+		static get_set<string> this___DD__PrevSelXml;
 		static get_set<string> ___DD__PrevSelXml { get { if (this___DD__PrevSelXml == null) this___DD__PrevSelXml = new get_set<string>(false); return this___DD__PrevSelXml; } }
 		public static string DD__PrevSelXml => ___DD__PrevSelXml.get;
 		public static string DD__setPrevSelXml(string indent, string t) { return ___DD__PrevSelXml.set(indent, t); }
 
+		static get_set<string> this___DD__CellXml_lt;
 		static get_set<string> ___DD__CellXml_lt { get { if (this___DD__CellXml_lt == null) this___DD__CellXml_lt = new get_set<string>(false); return this___DD__CellXml_lt; } }
 		public static string DD__CellXml_lt => ___DD__CellXml_lt.get;
 		/// <summary>
 		/// isValid runs on the left cell XML before storing; its result is ignored.
 		/// </summary>
 		public static string DD__setCellXml_lt(string indent, string t) { isValid(t); return ___DD__CellXml_lt.set(indent, t); }
+		static get_set<string> this___DD__CellXml_rt;
 		static get_set<string> ___DD__CellXml_rt { get { if (this___DD__CellXml_rt == null) this___DD__CellXml_rt = new get_set<string>(false); return this___DD__CellXml_rt; } }
 		public static string DD__CellXml_rt => ___DD__CellXml_rt.get;
 		public static string DD__setCellXml_rt(string indent, string t) { return ___DD__CellXml_rt.set(indent, t); }
 
+		static get_set<MyCell> this___DD__Cell_lt;
 		static get_set<MyCell> ___DD__Cell_lt { get { if (this___DD__Cell_lt == null) this___DD__Cell_lt = new get_set<MyCell>(false); return this___DD__Cell_lt; } }
 		public static MyCell DD__Cell_lt => ___DD__Cell_lt.get;
 		public static MyCell DD__setCell_lt(string indent, MyCell t) { return ___DD__Cell_lt.set(indent, t); }
+		static get_set<MyCell> this___DD__Cell_rt;
 		static get_set<MyCell> ___DD__Cell_rt { get { if (this___DD__Cell_rt == null) this___DD__Cell_rt = new get_set<MyCell>(false); return this___DD__Cell_rt; } }
 		public static MyCell DD__Cell_rt => ___DD__Cell_rt.get;
 		public static MyCell DD__setCell_rt(string indent, MyCell t) { return ___DD__Cell_rt.set(indent, t); }
 
+		static get_set<string> this___DD__RowXml;
 		static get_set<string> ___DD__RowXml { get { if (this___DD__RowXml == null) this___DD__RowXml = new get_set<string>(false); return this___DD__RowXml; } }
 		public static string DD__RowXml => ___DD__RowXml.get;
 		public static string DD__setRowXml(string indent, string t) { return ___DD__RowXml.set(indent, t); }
+		static get_set<string> this___DD__WholeRowXml;
 		static get_set<string> ___DD__WholeRowXml { get { if (this___DD__WholeRowXml == null) this___DD__WholeRowXml = new get_set<string>(false); return this___DD__WholeRowXml; } }
 		public static string DD__WholeRowXml => ___DD__WholeRowXml.get;
 		public static string DD__setWholeRowXml(string indent, string t) { return ___DD__WholeRowXml.set(indent, t); }
+		static get_set<string> this___DD__RowCalcXml;
 		static get_set<string> ___DD__RowCalcXml { get { if (this___DD__RowCalcXml == null) this___DD__RowCalcXml = new get_set<string>(false); return this___DD__RowCalcXml; } }
 		public static string DD__RowCalcXml => ___DD__RowCalcXml.get;
 		public static string DD__setRowCalcXml(string indent, string t) { return ___DD__RowCalcXml.set(indent, t); }
+		static get_set<MyEqRow> this___DD__Row;
 		static get_set<MyEqRow> ___DD__Row { get { if (this___DD__Row == null) this___DD__Row = new get_set<MyEqRow>(false); return this___DD__Row; } }
 		public static MyEqRow DD__Row => ___DD__Row.get;
 		public static MyEqRow DD__setRow(string indent, MyEqRow t) { return ___DD__Row.set(indent, t); }
 
+		static get_set<string> this___DD__CmtXml;
 		static get_set<string> ___DD__CmtXml { get { if (this___DD__CmtXml == null) this___DD__CmtXml = new get_set<string>(false); return this___DD__CmtXml; } }
 		public static string DD__CmtXml => ___DD__CmtXml.get;
 		public static string DD__setCmtXml(string indent, string t) { return ___DD__CmtXml.set(indent, t); }
 
 		// this is used by AddMenu_DoReplace_wpi when doing a rt click substitution
+		static get_set<List<MyRowStk>> this___OpMenu_List;
 		static get_set<List<MyRowStk>> ___OpMenu_List { get { if (this___OpMenu_List == null) this___OpMenu_List = new get_set<List<MyRowStk>>(false); return this___OpMenu_List; } }
 		public static List<MyRowStk> OpMenu_List { get { return ___OpMenu_List.get; } }
 		public static List<MyRowStk> DD__setOpMenu_List(string indent, List<MyRowStk> t) { return ___OpMenu_List.set(indent, t); }

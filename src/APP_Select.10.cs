@@ -449,6 +449,7 @@ namespace FenvaTra
         }
 
 
+        static get_set<MyRectangle> this___Rect_MouseMove;
         public static get_set<MyRectangle> ___Rect_MouseMove { get { if (this___Rect_MouseMove == null) this___Rect_MouseMove = new get_set<MyRectangle>(false); return this___Rect_MouseMove; } }
         public static MyRectangle Rect_MouseMove { get { return ___Rect_MouseMove.get; } }
         public static MyRectangle setRect_MouseMove(string indent, MyRectangle t = null)
@@ -467,10 +468,12 @@ namespace FenvaTra
         }
 
 
+        static get_set<eShowTouchType> this___ShowTouchPt_mod;
         public static get_set<eShowTouchType> ___ShowTouchPt_mod { get { if (this___ShowTouchPt_mod == null) this___ShowTouchPt_mod = new get_set<eShowTouchType>(); return this___ShowTouchPt_mod; } }
         public static eShowTouchType ShowTouchPt_mod { get { return ___ShowTouchPt_mod.get; } }
         public static eShowTouchType setShowTouchPt_mod(string indent, eShowTouchType t = eShowTouchType.eNormal) { return ___ShowTouchPt_mod.set(indent, t); }
 
+        static get_set<MyPoint> this___ShowTouchPt;
         public static get_set<MyPoint> ___ShowTouchPt { get { if (this___ShowTouchPt == null) this___ShowTouchPt = new get_set<MyPoint>(); return this___ShowTouchPt; } }
         public static MyPoint ShowTouchPt { get { return ___ShowTouchPt.get; } }
         public static MyPoint setShowTouchPt(string indent, MyPoint t = null) { return ___ShowTouchPt.set(indent, t); }
@@ -483,9 +486,11 @@ namespace FenvaTra
         public static bool SelectionRect_visible { get { return ((selectionRect_TopLt != null) && (selectionRect_BotRt != null)); } }  // draw it
 
 
+        static get_set<MyPoint> this___selectionRect_TopLt;
         public static get_set<MyPoint> ___selectionRect_TopLt { get { if (this___selectionRect_TopLt == null) this___selectionRect_TopLt = new get_set<MyPoint>(false); return this___selectionRect_TopLt; } }
         public static MyPoint selectionRect_TopLt { get { return ___selectionRect_TopLt.get; } }
         public static MyPoint setselectionRect_TopLt(string indent, MyPoint t = null) { return ___selectionRect_TopLt.set(indent, t); }
+        static get_set<MyPoint> this___selectionRect_BotRt;
         public static get_set<MyPoint> ___selectionRect_BotRt { get { if (this___selectionRect_BotRt == null) this___selectionRect_BotRt = new get_set<MyPoint>(false); return this___selectionRect_BotRt; } }
         public static MyPoint selectionRect_BotRt { get { return ___selectionRect_BotRt.get; } }
         public static MyPoint setselectionRect_BotRt(string indent, MyPoint t = null) { return ___selectionRect_BotRt.set(indent, t); }
@@ -500,21 +505,25 @@ namespace FenvaTra
         }
 
 
+        static get_set<MyRectangle> this___Rect_TL_Button;
         public static get_set<MyRectangle> ___Rect_TL_Button { get { if (this___Rect_TL_Button == null) this___Rect_TL_Button = new get_set<MyRectangle>(); return this___Rect_TL_Button; } }
         public static MyRectangle Rect_TL_Button { get { return ___Rect_TL_Button.get; } }
         public static MyRectangle setRect_TL_Button(string indent, MyRectangle t = null) { return ___Rect_TL_Button.set(indent, t, false); }
+        static get_set<MyRectangle> this___Rect_BR_Button;
         public static get_set<MyRectangle> ___Rect_BR_Button { get { if (this___Rect_BR_Button == null) this___Rect_BR_Button = new get_set<MyRectangle>(); return this___Rect_BR_Button; } }
         public static MyRectangle Rect_BR_Button { get { return ___Rect_BR_Button.get; } }
         public static MyRectangle setRect_BR_Button(string indent, MyRectangle t = null) { return ___Rect_BR_Button.set(indent, t, false); }
 
 
 
+        static get_set<MyRectangle> this___lastRect_MouseMove;
         public static get_set<MyRectangle> ___lastRect_MouseMove { get { if (this___lastRect_MouseMove == null) this___lastRect_MouseMove = new get_set<MyRectangle>(); return this___lastRect_MouseMove; } }
         public static MyRectangle lastRect_MouseMove { get { return ___lastRect_MouseMove.get; } }
         public static MyRectangle setlastRect_MouseMove(string indent, MyRectangle t = null) { return ___lastRect_MouseMove.set(indent, t, false); }
 
 
 
+        static get_set<MyPoint> this___LastPanTouch_Pt;
         public static get_set<MyPoint> ___LastPanTouch_Pt { get { if (this___LastPanTouch_Pt == null) this___LastPanTouch_Pt = new get_set<MyPoint>(); return this___LastPanTouch_Pt; } }
         public static MyPoint LastPanTouch_Pt { get { return ___LastPanTouch_Pt.get; } }
         public static MyPoint setLastPanTouch_Pt(string indent, MyPoint t = null) { return ___LastPanTouch_Pt.set(indent, t, printResult: true); }

@@ -712,6 +712,7 @@ namespace FenvaTra
         #region .    Cursor and marker stuff
 
         //         =========================================================
+        static get_set<bool> this___BlinkCursor_On;
         private static get_set<bool>    ___BlinkCursor_On       { get
                                             {
                                             if (this___BlinkCursor_On == null)
@@ -736,6 +737,7 @@ namespace FenvaTra
                                             bool was = ___BlinkCursor_On.set(indent, t);
                                             return was;
                                             }
+        static get_set<bool> this___PauseCursorBlink;
         /// <summary>
         /// Pause flag for the blink, created lazily and untraced like the blink flag.
         /// </summary>
@@ -759,6 +761,7 @@ namespace FenvaTra
                                             bool was        = ___PauseCursorBlink.set(indent, t);
                                             return was;
                                             }
+        static get_set<bool> this___StartupPauseCursorBlink;
         /// <summary>
         /// Separate pause flag for startup, kept apart from the normal pause so the two do not
         /// overwrite each other.

@@ -10,6 +10,7 @@ public static partial class APP
 		{
 		}
 
+	static get_set<MyView_Stk> this___Selected_Button;
 	static get_set<MyView_Stk> ___Selected_Button
 		{ get { if (this___Selected_Button == null) this___Selected_Button = new get_set<MyView_Stk>(false); return this___Selected_Button; } }
 	public static MyView_Stk Selected_Button { get { return ___Selected_Button.get; } }
@@ -101,6 +102,7 @@ public static partial class APP
 		clrSelRect_TopBottom(indent);
 		}
 
+	static get_set<MyStack> this___Selected_Stack;
 	static get_set<MyStack> ___Selected_Stack
 		{ get { if (this___Selected_Stack == null) this___Selected_Stack = new get_set<MyStack>(); return this___Selected_Stack; } }
 	public static MyStack Selected_Stack { get { return ___Selected_Stack.get; } }
@@ -110,6 +112,7 @@ public static partial class APP
 		return p;
 		}
 
+	static get_set<MyTextField> this___Selected_TextField;
 	static get_set<MyTextField> ___Selected_TextField
 		{ get { if (this___Selected_TextField == null) this___Selected_TextField = new get_set<MyTextField>(); return this___Selected_TextField; } }
 	public static MyTextField Selected_TextField { get { return ___Selected_TextField.get; } }
@@ -128,6 +131,7 @@ public static partial class APP
 		return c;
 		}
 
+	static get_set<MyCell> this___Selected_Cell;
 	static get_set<MyCell> ___Selected_Cell
 		{ get { if (this___Selected_Cell == null) this___Selected_Cell = new get_set<MyCell>(false); return this___Selected_Cell; } }
 	public static MyCell Selected_Cell { get { return ___Selected_Cell.get; } }
@@ -178,6 +182,7 @@ public static partial class APP
 		return c;
 		}
 
+	static get_set<MyDrawing> this___Selected_Drawing;
 	public static get_set<MyDrawing> ___Selected_Drawing
 		{ get { if (this___Selected_Drawing == null) this___Selected_Drawing = new get_set<MyDrawing>(); return this___Selected_Drawing; } }
 	public static MyDrawing Selected_Drawing { get { return ___Selected_Drawing.get; } }
@@ -262,6 +267,7 @@ public static partial class APP
 			setSelected_EqRowDrw(indent, row as MyEqRowDrw, false);
 		}
 	//
+	static get_set<MyEqRow> this___Selected_EqRow;
 	static get_set<MyEqRow> ___Selected_EqRow
 		{ get { if (this___Selected_EqRow == null) this___Selected_EqRow = new get_set<MyEqRow>(false); return this___Selected_EqRow; } }
 	public static MyEqRow Selected_EqRow { get { return ___Selected_EqRow.get; } }
@@ -378,6 +384,7 @@ public static partial class APP
 		return origRow;
 		}
 	//
+	static get_set<MyEqRowCmt> this___Selected_EqRowCmt;
 	static get_set<MyEqRowCmt> ___Selected_EqRowCmt
 		{ get { if (this___Selected_EqRowCmt == null) this___Selected_EqRowCmt = new get_set<MyEqRowCmt>(); return this___Selected_EqRowCmt; } }
 	public static MyEqRowCmt Selected_EqRowCmt { get { return ___Selected_EqRowCmt.get; } }
@@ -499,6 +506,7 @@ public static partial class APP
 		}
 
 	//
+	static get_set<MyComment> this___Selected_MyComment;
 	static get_set<MyComment> ___Selected_MyComment
 		{ get { if (this___Selected_MyComment == null) this___Selected_MyComment = new get_set<MyComment>(); return this___Selected_MyComment; } }
 	public static MyComment Selected_MyComment { get { return ___Selected_MyComment.get; } }

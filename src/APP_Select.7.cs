@@ -57,6 +57,7 @@ namespace FenvaTra {
             return rval;
         }
 
+        static get_set<MyTextBox> this___Selected_MyTextBox;
         private static get_set<MyTextBox> ___Selected_MyTextBox
             { get { if (this___Selected_MyTextBox == null) { this___Selected_MyTextBox = new get_set<MyTextBox>(); }  return this___Selected_MyTextBox; } }
         public static MyTextBox Selected_MyTextBox { get { return ___Selected_MyTextBox.get; } }
@@ -112,6 +113,7 @@ namespace FenvaTra {
         }
 
 
+        static get_set<MyBase> this___ActiveNode;
         private static get_set<MyBase> ___ActiveNode { get { if (this___ActiveNode == null) { this___ActiveNode = new get_set<MyBase>(Debug_Cursor); } return this___ActiveNode; } }
         public static MyBase ActiveNode { get { return ___ActiveNode?.get; } }
         public static MyBase setActiveNode_wRefresh(string indent, MyBase t = null, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)

@@ -122,6 +122,7 @@ namespace FenvaTra
         }
 
 
+        static get_set<long> this___Forms_Hover_atTicks;
         /// <summary>
         /// Each get_set holder is created lazily on first read, so the public getters never see a
         /// null holder.
@@ -150,6 +151,7 @@ namespace FenvaTra
             return ___Forms_Hover_atTicks.set_w_this(indent, t, null);
         }
 
+        static get_set<object> this___Forms_Hover_Control;
         private static get_set<object> ___Forms_Hover_Control {
 
             get {
@@ -167,6 +169,7 @@ namespace FenvaTra
             return (___Forms_Hover_Control.set_w_this(indent, t, null));
         }
 
+        static get_set<MyPoint> this___MouseTT_atPt;
         private static get_set<MyPoint> ___MouseTT_atPt {
 
             get {
@@ -184,6 +187,7 @@ namespace FenvaTra
             return (___MouseTT_atPt.set_w_this(indent, t, null));
         }
 
+        static get_set<bool> this___Forms_MouseHover_IgnoreNextHoverToolTip;
         private static get_set<bool> ___Forms_MouseHover_IgnoreNextHoverToolTip {
 
             get {
@@ -320,6 +324,7 @@ namespace FenvaTra
 
         // !!! Background __AutoSave stuff
         // -------------------------------------------------------------------
+        static get_set<bool> this___didSomething_inTimer;
         private static get_set<bool> ___didSomething_inTimer {
 
             get {
