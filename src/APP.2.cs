@@ -229,6 +229,10 @@ namespace FenvaTra
         /// </summary>
         static public MyRectangle kSz { get { return new MyRectangle(getMenuButtonSize(null), 0, null); } }
 
+        public static MenuStruct TopMenu = null, TopMenu_BugReport = null, TopMenu_Editor = null, TopMenu_Enter = null, TopMenu_Home = null,
+                                 TopMenu_NewAcct = null, TopMenu_Picker = null, TopMenu_PickerRecents = null, TopMenu_Profile = null,
+                                 TopMenu_Register = null, TopMenu_Settings = null, TopMenu_Signin = null, TopToolTip = null, TopSave = null,
+                                 TopPDF_multiPage = null, RowColors = null, CellColors = null, FontColors = null, NoteShapes = null, Keyboard = null;
         public static void Build_MainMenu(string indent)
         {
             // Every MenuStruct must exist before any makeTheMenu call, because makeTheMenu picks
@@ -284,6 +288,9 @@ namespace FenvaTra
             }
         }
 
+        public static string recents_path_1 = "", recents_path_2 = "", recents_path_3 = "", recents_path_4 = "", recents_path_5 = "", recents_path_6 = "";
+        public static MyMenuItem RecentFile_1 = null, RecentFile_2 = null, RecentFile_3 = null, RecentFile_4 = null, RecentFile_5 = null, RecentFile_6 = null;
+        public static MyMenuItem Pkr_RecentFile_1 = null, Pkr_RecentFile_2 = null, Pkr_RecentFile_3 = null, Pkr_RecentFile_4 = null, Pkr_RecentFile_5 = null, Pkr_RecentFile_6 = null;
         public static void loadRecentFiles(string indent, string pathname1, string pathname2, string pathname3, string pathname4,
                                             string pathname5 = "", string pathname6 = "")
         {
@@ -348,6 +355,7 @@ namespace FenvaTra
 
 
 
+        public static MyMenuItem BugReportBut = null;
         public static void makeTheMenu(string indent, MenuStruct menu)
         {
             MyMenuItem aitem;
@@ -528,8 +536,8 @@ namespace FenvaTra
         #region Menu functions
         public static eKeyBehavior Menu_CheckBox(object o)
         {
-            // The argument must be a MyBase.MyBase. Any other type throws on the cast.
-            MyMenuItem mysender = ((MyBase.MyBase)o).Get_myMenuItem();
+            // The argument must be a MyBase. Any other type throws on the cast.
+            MyMenuItem mysender = ((MyBase)o).Get_myMenuItem();
             var zz = sprintf("{0} clicked:  ", Dynamics.NamedPtr(mysender));
 
             MyDebug.DPrint(sprintf("{0}      ----------------------------------------------------------------", zz));
@@ -612,6 +620,7 @@ namespace FenvaTra
 
         #endregion callbacks ===================================================
 
+        private static MyLinkedList<MyDiagWinBase> __myOpenDiagWin = null;
         public static MyLinkedList<MyDiagWinBase> myOpenDiagWin
         {
             get

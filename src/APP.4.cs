@@ -1,5 +1,6 @@
 using FenvaTra;
 using System;
+using Plugin.DeviceInfo;
 using System.Diagnostics;
 
 #region Namespace_EqE
@@ -832,6 +833,7 @@ namespace FenvaTra
 
         #region Touch system stuff
 
+        private static MyArrayList<MyBase> ___Pressed_List = null;
         /// <summary>
         /// Created lazily on first access, so callers never get null. The lazy creation has no
         /// locking, so it expects single-threaded first use.
@@ -853,6 +855,7 @@ namespace FenvaTra
 
         #region Page List stuff
 
+        private static MyLinkedList<MyView_Stk_Page> ___MainPageList = null;
         /// <summary>
         /// Lazily created and named "Page-List"; the same instance is shared for the life of the
         /// process.
@@ -874,6 +877,7 @@ namespace FenvaTra
 
         #region Page Globals
 
+        private static MyMainWindow ___myMainWindow = null;
         public static MyMainWindow _myMainWindow
         {
             get
@@ -886,6 +890,7 @@ namespace FenvaTra
             }
         }
 
+        private static MyView_Stk ___UserSpace_VS = null;
         /// <summary>
         /// Lazily built as a top-down vertical stack with left and top alignment, sized from the
         /// default dialog layout constants. It is created only once.
@@ -1337,6 +1342,7 @@ namespace FenvaTra
             return ret;
         }
 
+        private static int _saved_Width = 0, _saved_Height = 0, _saved_Monitor_Width = 0, _saved_Monitor_Height = 0;
         public static bool Orientation_isPortrait_update(out int width, out int height, out int monitor_width, out int monitor_height, out float scaledDensity)
         {
             bool doUpdate = false;

@@ -1,9 +1,11 @@
 using System;
+using Plugin.DeviceInfo;
 
 namespace FenvaTra
 {
     public static partial class APP
     {
+        public static int Monitor_Width = 0, Monitor_Height = 0;
         public static void GetDeviceAndBuildData()
         {
             // Debug printing is switched on for the whole dump. The old state is restored at the
@@ -165,6 +167,7 @@ namespace FenvaTra
         #region GoToPage
         #region 3 Pages
         #region 3.1 GetPage
+        public static int CurrentLoaded_PageIdx = 0;
         /// <summary>
         /// A value of -1 selects CurrentLoaded_PageIdx, which is a different field from
         /// CurrentPageIdx. Other values are checked only against the upper bound.
@@ -331,6 +334,7 @@ namespace FenvaTra
         }
         #endregion
         #region MyCurrentWindowSize
+        private static MySize ___MyCurrentWindowSize = null;
         public static MySize MyCurrentWindowSize
         {
             get
@@ -384,6 +388,7 @@ namespace FenvaTra
 
         #region 6.2 Page Control
         #region CurrentPageIdx
+        private static int ___CurrentPageIdx = 0;
         public static int CurrentPageIdx
         {
             get
@@ -413,6 +418,7 @@ namespace FenvaTra
         //==========================================================================================
         //==========================================================================================
         #region 6.3 SetMainPage
+        public static MyView_Stk TopLevel_VS = null;
         public static void SetMainPage(MyView_Stk_Page page, int where_from)
         {
             // TopLevel_VS changes, but the control added to the window is always the single shared
@@ -503,6 +509,7 @@ namespace FenvaTra
             // The context is saved after the form opens. Monitor_On does not do this.
             MyCntx.SaveOrCreate_LastCntx(indent);
         }
+        public static MyForms.Form_Monitor Current_MonitorPage = null;
         public static void Monitor_On(string indent)
         {
             DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0} going to Monitor page", indent));

@@ -110,6 +110,7 @@ namespace FenvaTra
 			}
 		}
 
+		private static MyRectangle ___ScreenSize_Rect = null;
 		/// <summary>
 		/// Created lazily once as 1024 x 800 at origin 0,0 and the same instance is returned
 		/// afterwards.

@@ -556,6 +556,8 @@ public static partial class APP
         }
 
     //----------------------------------
+    private static bool ___ColorFontLocked = false, ___ColorCellLocked = false;
+    public static int ColorFontOnTouch = 0, ColorCellOnTouch = 0;
     public static bool ColorFontLocked
         {
         get { return ___ColorFontLocked; }
@@ -586,6 +588,7 @@ public static partial class APP
                 }
             }
         }
+    private static MyView_Stk ___locked_LockButton = null;
     public static MyView_Stk locked_LockButton
         {
         get { return ___locked_LockButton; }
@@ -600,6 +603,7 @@ public static partial class APP
             }
         }
 
+    private static MyView_Stk ___locked_ColorButton = null;
     public static MyView_Stk locked_ColorButton
         {
         get { return ___locked_ColorButton; }
@@ -613,6 +617,7 @@ public static partial class APP
         }
 
     //----------------------------------
+    public static bool Skip_DD_Clear = false;
     public static eKeyBehavior do_ColorFont_button(object o, int c)
         {
         // While locked, a color button only records the color for later touches. It keeps the

@@ -12,6 +12,7 @@ namespace FenvaTra
 	public static partial class APP
 	{
 
+		private static Form_Home __Current_myHomePage = null;
 		public static Form_Home Current_myHomePage
 		{
 			get
@@ -25,6 +26,7 @@ namespace FenvaTra
 			}
 		}
 
+		static get_set<MyToolTip> this__Current_Menu;
 		/// <summary>
 		/// Created on first access; the menu is read through Current_Menu and changed only through
 		/// setCurrent_Menu.
@@ -63,8 +65,10 @@ namespace FenvaTra
 		/// </summary>
 		public static int HoverTime_ms { get { int ret_val = 12000; return ret_val; } }
 
+		static MyArrayList<MyDialogBase> ___DiagOpen_List;
 		static MyArrayList<MyDialogBase> DiagOpen_List { get { if (___DiagOpen_List == null) ___DiagOpen_List = new MyArrayList<MyDialogBase>(); return ___DiagOpen_List; } }
 
+		public static MyTip_VirtualMouse Current_myVM_Diag = null;
 		/// <summary>
 		/// Only one virtual-mouse tip and one tool-tip menu can be open at once; opening another
 		/// closes the previous one first.
@@ -224,8 +228,8 @@ namespace FenvaTra
 				DD__Clear(indent);
 			}
 
-			MyForms.MyForms.TurnDiags_Off_allForms(indent);
-			MyForms.MyForms.TurnMsgs_Off_allForms(indent);
+			MyForms.TurnDiags_Off_allForms(indent);
+			MyForms.TurnMsgs_Off_allForms(indent);
 
 			return did_Close_a_Dialog;
 		}

@@ -423,6 +423,7 @@ namespace FenvaTra {
             }
         }
 
+        public static MyBase.eNoteType doLine_type = MyBase.eNoteType.eLine;
         public static bool doLine {
             get {
                 return ___doLine;
