@@ -39,41 +39,42 @@ using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 namespace FenvaTra
 {
     using static APP.Modes;
+    using static APP.eToDo;
 
     public static partial class APP
     {
         public static eKeyBehavior m_ZoomReset(Object o)
         {
-            DPrint($"{indent("m_ZoomReset")} clicked ");
-            addMyToDo(indent("m_ZoomReset"), eZoomDef);
+            DPrint($"{MyDebug.GetIndent("m_ZoomReset")} clicked ");
+            addMyToDo(MyDebug.GetIndent("m_ZoomReset"), eZoomDef);
             return eKeyBehavior.Menus_Off;
         }
 
         public static eKeyBehavior m_Cascade(Object o)
         {
-            DPrint($"{indent("m_Cascade")} clicked ");
-            addMyToDo(indent("m_Cascade"), eCascade);
+            DPrint($"{MyDebug.GetIndent("m_Cascade")} clicked ");
+            addMyToDo(MyDebug.GetIndent("m_Cascade"), eCascade);
             return eKeyBehavior.Menus_Off;
         }
 
         public static eKeyBehavior m_OpenSections(Object o)
         {
-            DPrint($"{indent("m_OpenSections")} clicked ");
-            addMyToDo(indent("m_OpenSections"), eOpenSections);
+            DPrint($"{MyDebug.GetIndent("m_OpenSections")} clicked ");
+            addMyToDo(MyDebug.GetIndent("m_OpenSections"), eOpenSections);
             return eKeyBehavior.Menus_Off;
         }
 
         public static eKeyBehavior m_CloseSections(Object o)
         {
-            DPrint($"{indent("m_CloseSections")} clicked ");
-            addMyToDo(indent("m_CloseSections"), eCloseSections);
+            DPrint($"{MyDebug.GetIndent("m_CloseSections")} clicked ");
+            addMyToDo(MyDebug.GetIndent("m_CloseSections"), eCloseSections);
             return eKeyBehavior.Menus_Off;
         }
 
        public static eKeyBehavior m_ToggleRowNotes(Object o)
         {
-            DPrint($"{indent("m_ToggleRowNotes")} clicked ");
-            addMyToDo(indent("m_ToggleRowNotes"), eToggleRowNotes);
+            DPrint($"{MyDebug.GetIndent("m_ToggleRowNotes")} clicked ");
+            addMyToDo(MyDebug.GetIndent("m_ToggleRowNotes"), eToggleRowNotes);
             return eKeyBehavior.Menus_Off;
         }
 

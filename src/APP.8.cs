@@ -126,6 +126,7 @@ namespace FenvaTra
         /// </summary>
         public static int CurRotDegrees = 0;  //0 or 180, set in MyPage drawing routine and ???which is right or "upside down
 
+        public static int DD__TimeStopped_delta = 0;
         /// <summary>
         /// -1 means no stop time has been recorded yet.
         /// </summary>
@@ -315,7 +316,7 @@ namespace FenvaTra
             /// Walks up from mb to find its page, section, row, comment, cell and drawing, then
             /// stores each one. A missing parent is stored as null.
             /// </summary>
-            public void setAll(string indent, MyBase mb)
+            public void setAll(string indent, MyBase mb = null)
             {
                 if (mb != null)
                 {

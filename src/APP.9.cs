@@ -138,6 +138,7 @@ namespace FenvaTra
             eMakeEditable, eMakeReadOnly,
             eAddParens, eRemoveParens,
             eSquareSelection, eSqRootSelection,
+            eButton_Arrow, BackButtonPressed,
 
 
         };
@@ -246,6 +247,11 @@ namespace FenvaTra
 
         //######################################################################################
 
+        /// <summary>
+        /// Child positions in an equation row: label, left cell, balance, right cell.
+        /// </summary>
+        public static class eRowChild { public const int rt_cell = 3; }
+
         public enum eDD__Event { none, TouchDown, TouchUp, TouchUpRightClk, Panning, Hover,  Timer, DblClk }
 
         /// <summary>
@@ -254,7 +260,7 @@ namespace FenvaTra
         /// </summary>
         public enum eDD__State { Idle, NeedTarget, Dragging, Dragging_TL, Dragging_BR,
             DownOn_EqLabel, DownOn_EqRowCmt, DownOn_EqCell, DownOn_RN_Resize, DownOn_Page, DownOn_Node,
-            DownOn_SelectRect_TL, DownOn_SelectRect_BR, DownOn_Drawing, DownOn_Shape, ShapesSelected  }
+            DownOn_SelectRect_TL, DownOn_SelectRect_BR, DownOn_Drawing, DownOn_Shape, ShapesSelected, DownOn_List  }
 
         public enum eDD_VM_whichPoint { none, topLeft, topRight, bottomLeft, bottomRight }
 
@@ -264,7 +270,7 @@ namespace FenvaTra
         /// </summary>
         public enum eDD__StateDraggable { Idle, grabBar, pan, scroll, scroll_2D, scrollHorz, resizeBut,   shapeResize, shapeMove, freeDraw,
                 freeDraw_erase, equityCell, rn_resize,  selectRect,
-            drawingNoteLine, drawingLeaderLine, selectRect_TL, selectRect_BR, drawingBorder, drawingCell, op_menu }
+            drawingNoteLine, drawingLeaderLine, selectRect_TL, selectRect_BR, drawingBorder, drawingCell, op_menu, drawingShape }
 
         public enum eDD__VirtualMouse { none, MovingMouse, DraggingMouse, TouchDown, TouchUp, DblClk }
 

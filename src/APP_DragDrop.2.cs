@@ -177,6 +177,7 @@ namespace FenvaTra {
                 return APP.___DD__Target_MB.get;
             }
         }
+        public static MyPage DD__lastTarget_Page = null;
         /// <summary>
         /// The target setters share one rule: a non-null value refreshes DD__Target_Info from it
         /// and records its page in DD__lastTarget_Page; null clears only the slot, so the last page
@@ -530,6 +531,7 @@ namespace FenvaTra {
          * so you can ALWAYS get "whatever"                                      *
          * *************************************************************************/
 
+        private static DD__EquationInfo ____DD__Source = null;
         public static DD__EquationInfo DD__Source {
             get {
                 if (APP.____DD__Source == null) {
@@ -538,6 +540,7 @@ namespace FenvaTra {
                 return APP.____DD__Source;
             }
         }
+        private static DD__EquationInfo ____DD__Target_Info = null;
         public static DD__EquationInfo DD__Target_Info {
             get {
                 if (APP.____DD__Target_Info == null) {
@@ -556,6 +559,7 @@ namespace FenvaTra {
             }
         }
 
+        private static MyBase ___DD__DownOnThisNode = null;
         public static MyBase DD__DownOnThisNode {
             get {
                 return APP.___DD__DownOnThisNode;
@@ -581,6 +585,8 @@ namespace FenvaTra {
 
         #region state-machine
 
+        private static eDD__StateDraggable ___DD__StateDraggable = eDD__StateDraggable.Idle;
+        public static bool draggable_FirstTimeInState = false;
         public static bool DD__isStateDraggable (eDD__StateDraggable state) {
             return ___DD__StateDraggable == state;
         }
@@ -603,8 +609,9 @@ namespace FenvaTra {
                 var prevState = APP.DD__getStateDraggableStr;
                 APP.___DD__StateDraggable = state;
                 switch (state) {
-                    case eDD__StateDraggable.rectSelecting:
-                    case eDD__StateDraggable.lassoSelecting:
+                    case eDD__StateDraggable.shapeMove:
+                    case eDD__StateDraggable.shapeResize:
+                    case eDD__StateDraggable.freeDraw_erase:
                     case eDD__StateDraggable.drawingCell:
                         // The first-time flag lets the gesture handler do its one-off setup on the
                         // first event after the state changes.
@@ -642,6 +649,8 @@ namespace FenvaTra {
             return APP.___DD__IgnoreTouchUp.set(indent, t);
         }
 
+        private static eDD__State ___DD__State = eDD__State.Idle;
+        public static eDD__State DD__PreviousState = eDD__State.Idle;
         public static bool DD__isState (eDD__State state) {
             return ___DD__State == state;
         }
@@ -676,7 +685,7 @@ namespace FenvaTra {
                 if (state == eDD__State.DownOn_EqCell || state == eDD__State.DownOn_Node
                         || state == eDD__State.DownOn_EqLabel || state == eDD__State.DownOn_RN_Resize
                         || state == eDD__State.DownOn_SelectRect_TL || state == eDD__State.DownOn_SelectRect_BR
-                        || state == eDD__State.DownOn_List || state == eDD__State.DownOn_DrwShape
+                        || state == eDD__State.DownOn_List || state == eDD__State.DownOn_Shape
                         ) {
                     if (APP.useTouchHold_ToolTips) {
                         // The hold start is stamped from the free-running clock at the moment of

@@ -376,6 +376,7 @@ namespace FenvaTra
   private static get_set<long> ___DD__TouchHoldDownOccurred_at => this___DD__TouchHoldDownOccurred_at ?? (this___DD__TouchHoldDownOccurred_at = new get_set<long>(false));
   public static long DD__TouchHoldDownOccurred_at=>___DD__TouchHoldDownOccurred_at.get;
 
+  public static MyForms.MyControl_Button MouseDown_OnButton = null;
   public static long DD__setTouchHoldDownAt(string indent, long t)
   {
    // A time of zero also clears the button under the press and the mouse tooltip; any other value

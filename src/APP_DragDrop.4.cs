@@ -19,6 +19,12 @@ namespace FenvaTra
 {
     public static partial class APP
     {
+        public static MyDrawnShape Dragging_Shape = null, DD__shapeDragging = null, DD__DownOnThisShape = null;
+        public static MyBase DD__DownOnThisMB = null;
+        public static bool DD__OverDrawing = false;
+        public static MyPoint LB_Down_ForRepeatHandling_pt = null;
+        public static MyOp DD__OpMenu_Diag = null;
+
         /// <summary>
         /// Central dispatcher for one gesture event (touch down/up, right-click up, panning, hover,
         /// timer, double-click). It hit-tests the point, resolves the touched object's parents,

@@ -294,6 +294,9 @@ namespace FenvaTra
             DD__DoPaste(indent, fromPasteMenu, deleteSource, redLineSource, out pasted_textBox, shifted, ctrlDown);
         }
 
+        public static MyBase DD__LastHightlight = null, DD__Row_Left_lastNode = null, DD__Row_Right_lastNode = null;
+        public static bool DD__Row_ActiveHighlight = false, DD__Row_Add = false;
+
         /// <summary>
         /// Clears target highlighting and every target reference. With skipClearTarget set,
         /// DD__Target_Info is kept and only the highlights and target pointers are dropped.

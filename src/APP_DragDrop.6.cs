@@ -8,6 +8,8 @@ namespace FenvaTra
 {
     public static partial class APP
     {
+        private static MyKeyboard ___CurrentKeyboard = null;
+
         /// <summary>
         /// Setter logs where each assignment comes from; the getter is a plain read of the backing
         /// field.

@@ -102,7 +102,7 @@ namespace FenvaTra
 		static get_set<string> this___DD__SelXml;
 		static get_set<string> ___DD__SelXml { get { if (this___DD__SelXml == null) this___DD__SelXml = new get_set<string>(false); return this___DD__SelXml; } }
 		public static string DD__SelXml => ___DD__SelXml.get;
-		public static string DD__setSelXml(string indent, string t) { return ___DD__SelXml.set(indent, t); }
+		public static string DD__setSelXml(string indent, string t = null) { return ___DD__SelXml.set(indent, t); }
 
 		static get_set<string> this___DD__PrevSelXml;
 		static get_set<string> ___DD__PrevSelXml { get { if (this___DD__PrevSelXml == null) this___DD__PrevSelXml = new get_set<string>(false); return this___DD__PrevSelXml; } }
@@ -133,7 +133,7 @@ namespace FenvaTra
 		static get_set<string> this___DD__RowXml;
 		static get_set<string> ___DD__RowXml { get { if (this___DD__RowXml == null) this___DD__RowXml = new get_set<string>(false); return this___DD__RowXml; } }
 		public static string DD__RowXml => ___DD__RowXml.get;
-		public static string DD__setRowXml(string indent, string t) { return ___DD__RowXml.set(indent, t); }
+		public static string DD__setRowXml(string indent, string t = null) { return ___DD__RowXml.set(indent, t); }
 		static get_set<string> this___DD__WholeRowXml;
 		static get_set<string> ___DD__WholeRowXml { get { if (this___DD__WholeRowXml == null) this___DD__WholeRowXml = new get_set<string>(false); return this___DD__WholeRowXml; } }
 		public static string DD__WholeRowXml => ___DD__WholeRowXml.get;
@@ -145,18 +145,18 @@ namespace FenvaTra
 		static get_set<MyEqRow> this___DD__Row;
 		static get_set<MyEqRow> ___DD__Row { get { if (this___DD__Row == null) this___DD__Row = new get_set<MyEqRow>(false); return this___DD__Row; } }
 		public static MyEqRow DD__Row => ___DD__Row.get;
-		public static MyEqRow DD__setRow(string indent, MyEqRow t) { return ___DD__Row.set(indent, t); }
+		public static MyEqRow DD__setRow(string indent, MyEqRow t = null) { return ___DD__Row.set(indent, t); }
 
 		static get_set<string> this___DD__CmtXml;
 		static get_set<string> ___DD__CmtXml { get { if (this___DD__CmtXml == null) this___DD__CmtXml = new get_set<string>(false); return this___DD__CmtXml; } }
 		public static string DD__CmtXml => ___DD__CmtXml.get;
-		public static string DD__setCmtXml(string indent, string t) { return ___DD__CmtXml.set(indent, t); }
+		public static string DD__setCmtXml(string indent, string t = null) { return ___DD__CmtXml.set(indent, t); }
 
 		// this is used by AddMenu_DoReplace_wpi when doing a rt click substitution
 		static get_set<List<MyRowStk>> this___OpMenu_List;
 		static get_set<List<MyRowStk>> ___OpMenu_List { get { if (this___OpMenu_List == null) this___OpMenu_List = new get_set<List<MyRowStk>>(false); return this___OpMenu_List; } }
 		public static List<MyRowStk> OpMenu_List { get { return ___OpMenu_List.get; } }
-		public static List<MyRowStk> DD__setOpMenu_List(string indent, List<MyRowStk> t) { return ___OpMenu_List.set(indent, t); }
+		public static List<MyRowStk> DD__setOpMenu_List(string indent, List<MyRowStk> t = null) { return ___OpMenu_List.set(indent, t); }
 
 		/// <summary>
 		/// True only when a MyOp menu is open and reports its row as closed.

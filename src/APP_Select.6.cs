@@ -271,7 +271,7 @@ public static partial class APP
 	static get_set<MyEqRow> ___Selected_EqRow
 		{ get { if (this___Selected_EqRow == null) this___Selected_EqRow = new get_set<MyEqRow>(false); return this___Selected_EqRow; } }
 	public static MyEqRow Selected_EqRow { get { return ___Selected_EqRow.get; } }
-	public static MyEqRow setSelected_EqRow(string indent, MyEqRow t, bool shifted, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
+	public static MyEqRow setSelected_EqRow(string indent, MyEqRow t, bool shifted = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
 		{
 		// The old row's bitmap is cleared first so it redraws without its highlight whatever the
 		// outcome below.
@@ -323,13 +323,14 @@ public static partial class APP
 		return origRow;
 		}
 
+	static MyEqRowDrw __this___Selected_EqRowDrw = null;
 	static MyEqRowDrw this___Selected_EqRowDrw { get => __this___Selected_EqRowDrw; set => __this___Selected_EqRowDrw = value; }
 	/// <summary>
 	/// Backing property kept separate from the get_set wrappers, so it can be assigned directly;
 	/// the sibling setters clear it with a plain "= null" rather than do_set.
 	/// </summary>
 	public static MyEqRowDrw Selected_EqRowDrw { get => this___Selected_EqRowDrw; }
-	public static MyEqRowDrw setSelected_EqRowDrw(string indent, MyEqRowDrw t, bool shifted, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
+	public static MyEqRowDrw setSelected_EqRowDrw(string indent, MyEqRowDrw t, bool shifted = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
 		{
 		// The return value is the new row t, not the previous one, unlike setSelected_EqRow and
 		// setSelected_EqRowCmt, which return what the get_set wrapper hands back.
@@ -388,7 +389,7 @@ public static partial class APP
 	static get_set<MyEqRowCmt> ___Selected_EqRowCmt
 		{ get { if (this___Selected_EqRowCmt == null) this___Selected_EqRowCmt = new get_set<MyEqRowCmt>(); return this___Selected_EqRowCmt; } }
 	public static MyEqRowCmt Selected_EqRowCmt { get { return ___Selected_EqRowCmt.get; } }
-	public static MyEqRowCmt setSelected_EqRowCmt(string indent, MyEqRowCmt t, bool shifted, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
+	public static MyEqRowCmt setSelected_EqRowCmt(string indent, MyEqRowCmt t, bool shifted = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
 		{
 		if (Selected_EqRowCmt != null && Selected_EqRowCmt != t)
 			Selected_EqRowCmt.myBmpCache.clrMyGraphicsBM(indent);

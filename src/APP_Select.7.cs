@@ -14,7 +14,7 @@ namespace FenvaTra {
     public static partial class APP
     {
 
-        public static MyComment setSelected_MyComment(string indent, MyComment t, bool shifted, [CallerMemberName] string m="", [CallerFilePath] string s = "", [CallerLineNumber] int n=0)
+        public static MyComment setSelected_MyComment(string indent, MyComment t, bool shifted = false, [CallerMemberName] string m="", [CallerFilePath] string s = "", [CallerLineNumber] int n=0)
         {
             // Phones are read-only in the editor form: nothing is selected, and null is returned
             // so callers can tell the request was refused.

@@ -327,8 +327,8 @@ namespace FenvaTra
                     {
                         case APP.eToDo.eButton_Up:
                         case APP.eToDo.eButton_Down:
-                        case APP.eToDo.eButton_PageUp:
-                        case APP.eToDo.eButton_PageDown:
+                        case APP.eToDo.eButton_PgUp:
+                        case APP.eToDo.eButton_PgDn:
                             {
                                 // Arrow and page keys move the list touched most recently, and
                                 // only when it belongs to this form. They are consumed either way,
