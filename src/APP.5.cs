@@ -530,7 +530,7 @@ namespace FenvaTra
         }
 
 
-        public static void RefreshMe(string indent, MyBase lb, bool cursorBlink = false)
+        public static void RefreshMe(string indent, MyBase lb, bool cursorBlink = false, bool fforce = false, bool background = false)
         {
             // Nothing happens for a null item or an item without a view stack.
             if (lb != null)

@@ -680,7 +680,7 @@ namespace FenvaTra
 
                     Form_Picker._myTitleLbl.myText = user;
 
-                    addMyToDo("Connected: ", eToDo.eSetButton_Connected, value: value);
+                    addMyToDo("Connected: ", eToDo.eSetButton_Connected, b: value);
                 }
             }
 
@@ -797,6 +797,7 @@ namespace FenvaTra
         public static MyBase LineMode_FirstCell = null, LineMode_SecondCell = null;  //MyMatrixRow | MyEqBox | */ MyCell/*inside a rowNote*/
 
         public static int Sync_Cloud_Cntr = 0;
+        public static bool Sync_Cloud_Complete = false;
         private static MyView_Stk CurrentActiveView = null;
 
         //////////////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -921,7 +922,7 @@ namespace FenvaTra
             }
 
 
-            public MyToDo(string indent, eToDo td, bool noTaskTrigger = false)
+            public MyToDo(string indent, eToDo td, bool Is_MyToDo_combine__self = false)
             {
 
                 _myIndent = indent;

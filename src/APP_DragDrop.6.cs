@@ -382,7 +382,7 @@ namespace FenvaTra
 
             if (DD__Debug) MyDebug.DPrint_whereFrom($"{indent}here   fromRightClk: {fromRightClk}       source_row: '{source_row?.namedPtr}'");
             setClipBoard_eqRow_xml(indent, false, "");
-            setClipBoard_Cmt_xml(indent, false, "");
+            setClipBoard_Cmt_xml(indent, false, "", "");
             set_ClipBoard_multiRow_xml(indent, "");
             ClipBoard_Drawing_xml = "";
             clrSelRect_TopBottom(indent);
@@ -417,7 +417,7 @@ namespace FenvaTra
                 {
                     if (source_row is MyDrawing)
                     {
-                        setSelected_Drawing(indent, source_row as MyDrawing, fOnOff: false);
+                        setSelected_Drawing(indent, source_row as MyDrawing, shifted: false);
                     }
                     if (source_row is MyEqRow)
                     {
@@ -437,7 +437,7 @@ namespace FenvaTra
                     case MyOp.eOMReason.selection:
                     case MyOp.eOMReason.selection_key:
                         fromtext2 = "Cell/Row ";
-                        MyOp.MakeOpMenu_cell_or_row(indent, fullmenu: false);
+                        MyOp.MakeOpMenu_cell_or_row(indent, full: false);
                         break;
 
                     case MyOp.eOMReason.cell_lt_full:
@@ -446,7 +446,7 @@ namespace FenvaTra
                         fromtext2 = "Cell/Row ";
                         // The full variants build the same short menu as the plain cell and row
                         // cases.
-                        MyOp.MakeOpMenu_cell_or_row(indent, fullmenu: false);
+                        MyOp.MakeOpMenu_cell_or_row(indent, full: false);
                         break;
 
                     case MyOp.eOMReason.comment:

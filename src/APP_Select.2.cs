@@ -16,6 +16,7 @@ namespace FenvaTra
     {
     public static partial class APP
         {
+        private static MyQueue<MyToDo> ___ToDoSync_FIFO = null;
         /// <summary>
         /// Main-thread to-do queue, created on first access. The merge helpers in this file inspect
         /// and edit its last entry in place.
@@ -591,6 +592,7 @@ namespace FenvaTra
             ToDoSync_FIFO.Add(_todo_);
             }
 
+        private static MyQueue<MyToDo> ___BG__ToDoSync_FIFO = null;
         /// <summary>
         /// Separate background queue, created on first access, kept apart from the main queue.
         /// </summary>
@@ -659,7 +661,7 @@ namespace FenvaTra
                     {
                     case TouchInfo.eAct.Up:
                         _ti.stk_view.TouchUp_Event(kMainThreadPrefix + "TchUp: ", _ti.pt, 
-                                    flushPending: donothingFirst);
+                                    fromTouch: donothingFirst);
                         break;
 
                     case TouchInfo.eAct.Down:

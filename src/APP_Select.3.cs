@@ -53,6 +53,7 @@ namespace FenvaTra
         }
 
         #region refreshTimer
+        static MyLinkedList<MyDialogBase> ___RefreshList = null;
         /// <summary>
         /// Created on first access, so add and remove work even before any dialog has registered
         /// for refresh.
@@ -74,6 +75,7 @@ namespace FenvaTra
         #endregion
 
         #region myProgTimer
+        private static System.Timers.Timer ___myProgTimer = null;
         /// <summary>
         /// Lazily created with a 1000 ms interval, so Elapsed fires about once a second once
         /// started.

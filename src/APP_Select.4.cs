@@ -24,6 +24,9 @@ namespace FenvaTra
 {
     public static partial class APP
     {
+        private static int BackgroundInit_State = 0;
+        public static MyBase SelectionRect_SavedStartRow = null;
+
         static public bool HandleToDoTasks(string indent)
         {
             bool result = false;

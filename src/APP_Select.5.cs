@@ -341,6 +341,7 @@ namespace FenvaTra
         }
 
         public static string ClipBoard_Cmt_xml { get { return ___ClipBoard_Cmt_xml; } }
+        private static bool ___InsertRowIntoComment = false;
         public static bool InsertRowIntoComment
         {
             // Returns true if the flag was set directly. Otherwise it follows the open op menu,
@@ -486,6 +487,8 @@ namespace FenvaTra
             }
             return ret;
         }
+        public static MyKey CurrentChosenKey = null;
+
         public static bool isChosenKey(string indent, MyBase mb)
         {
             bool ret = false;

@@ -4,6 +4,7 @@ namespace FenvaTra;
 
 public static partial class APP
 	{
+	static long ___Button_DownAt = 0;
 	public static long Button_DownAt { get => ___Button_DownAt; set => ___Button_DownAt = value; }
 
 	public static void setButtonForFlash(string indent, MyView_Stk vs)
@@ -432,9 +433,11 @@ public static partial class APP
 		return origRow;
 		}
 	//
+	static MyLinkedList<MyBase> ___Selected_Row_List_forHighlight = null;
 	public static MyLinkedList<MyBase> Selected_Row_List_forHighlight
 		{ get { if (___Selected_Row_List_forHighlight == null) ___Selected_Row_List_forHighlight = new MyLinkedList<MyBase>("Selected_Row_List_forHighlight"); return ___Selected_Row_List_forHighlight; } }
 	//
+	static MyLinkedList<MyBase> ___Selected_Row_List = null;
 	public static MyLinkedList<MyBase> Selected_Row_List
 		{ get { if (___Selected_Row_List == null) ___Selected_Row_List = new MyLinkedList<MyBase>("Selected_Row_List"); return ___Selected_Row_List; } }
 	/// <summary>

@@ -668,6 +668,7 @@ namespace FenvaTra {
                 addMyToDo(indent, eToDo.eRefreshMB, mb, m, p, l);
             }
         }
+        private static long ToDoTimer = 0;
         public static void addMyToDo(string indent, eToDo td, MyBase mbase, [System.Runtime.CompilerServices.CallerMemberName] string m = "", [System.Runtime.CompilerServices.CallerFilePath] string p = "", [System.Runtime.CompilerServices.CallerLineNumber] int l = 0) {
 
             // Dedup for eRefreshMB removes every earlier matching entry anywhere in the queue, so

@@ -24,6 +24,8 @@ namespace FenvaTra
 	public static partial class APP
 	{
 
+		public static bool crashIt = false;
+
 		public static void TimerTick(string indent)
 		{
 			InMainThread = true;
@@ -253,6 +255,10 @@ namespace FenvaTra
 			return didSomething;
 		}
 
+
+		public static MyPageDiag PageChanged = null;
+		private static long autoSave_lastTime_sec = 0;
+		private static long autoSave_timeSinceLast_sec { get => MyClk.CurrentRunTime_sec() - autoSave_lastTime_sec; set => autoSave_lastTime_sec = value; }
 
 		public static bool MiscTasks_background()
 		{
@@ -510,6 +516,8 @@ namespace FenvaTra
 
 
 
+
+		private static MyTimerTasks myProgressTimer = null, myStartupTimer = null, myBG_Timer = null, myCursorTimer = null;
 
 		public static void InitTimerAsync(string indent)
 		{

@@ -267,6 +267,9 @@ namespace FenvaTra
             __myAppRelativePt = new MyPoint(x, y);
         }
 
+        public static string Forms_Hover_atTime = "";
+        public static MyPoint Forms_MouseHover_TT_Pt = null;
+
         public static void Forms_MouseHoverTimer_Start(string indent, object control, MyPoint lastHoverPt)
         {
             // In touch-hold mode, mouse hover does not start the tooltip timer at all.
@@ -282,6 +285,10 @@ namespace FenvaTra
         }
 
         // /////////////////////////////////////////////////////////////////////////////////////////////////////
+
+        private static MyBase ___LB_down = null;
+        private static object ___KeyStuff_Presses = null;
+        private static long keyDownTime_ms = 0;
 
         public static
         MyBase LB_Down_ForRepeat
