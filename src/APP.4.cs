@@ -1012,6 +1012,8 @@ namespace FenvaTra
             }
         }
 
+        public static bool __Drd__hasMouse = false;
+
         public static bool hasMouse
         {
             get

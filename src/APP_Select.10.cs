@@ -238,7 +238,7 @@ namespace FenvaTra
 
                 // to get the target Entry or Stack info if it is needed.
                 var x = DD__Target_Info.Page;
-                x?.setMathType(indent, isForMarshalling: false);
+                x?.setMathType(indent, false);
             }
             catch (Exception ex)
             {
@@ -526,7 +526,7 @@ namespace FenvaTra
         static get_set<MyPoint> this___LastPanTouch_Pt;
         public static get_set<MyPoint> ___LastPanTouch_Pt { get { if (this___LastPanTouch_Pt == null) this___LastPanTouch_Pt = new get_set<MyPoint>(); return this___LastPanTouch_Pt; } }
         public static MyPoint LastPanTouch_Pt { get { return ___LastPanTouch_Pt.get; } }
-        public static MyPoint setLastPanTouch_Pt(string indent, MyPoint t = null) { return ___LastPanTouch_Pt.set(indent, t, printResult: true); }
+        public static MyPoint setLastPanTouch_Pt(string indent, MyPoint t = null) { return ___LastPanTouch_Pt.set(indent, t); }
 
 
 

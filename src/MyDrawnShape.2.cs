@@ -480,6 +480,250 @@ namespace FenvaTra
             }
             return retList;
         }
+        #region Free-draw and grid buttons
+
+        /// <summary>
+        /// Shows this shape's pencil, eraser, brush and format buttons and its line format button,
+        /// as they stand for the shape when it is selected.
+        /// </summary>
+        public  void        shapeBut_FreeDraw_state(string indent)
+        {
+            foreach (MyShapeButton b in FD_ButtonList)
+                b.MySetIsVisible(indent, true);
+            myBut_Line_Format?.MySetIsVisible(indent, true);
+        }
+        /// <summary>
+        /// Hides those buttons; a free draw or erase going on in this shape ends with them.
+        /// </summary>
+        public  void        shapeBut_FreeDraw_All_off(string indent)
+        {
+            foreach (MyShapeButton b in FD_ButtonList)
+                b.MySetIsVisible(indent, false);
+            myBut_Line_Format?.MySetIsVisible(indent, false);
+            if (currentFreeDrawShape == this)
+                FreeDraw_Off(indent);
+        }
+        static void         FreeDraw_Off(string indent)
+        {
+            if (APP.DD__isStateDraggable(APP.eDD__StateDraggable.freeDraw) || APP.DD__isStateDraggable(APP.eDD__StateDraggable.freeDraw_erase))
+            {
+                APP.DD__setState(indent, APP.eDD__State.Idle);
+            }
+            currentFreeDrawShape = null;
+        }
+        /// <summary>
+        /// The pencil and the eraser put the shape in free draw (or erase) until the pen is lifted
+        /// off the shape; pressing the same button again ends it at once.
+        /// </summary>
+        static eKeyBehavior do_FreeDraw_mode(string indent, object o, APP.eDD__StateDraggable mode)
+        {
+            MyDrawnShape    p = (MyDrawnShape)((MyShapeButton)o)._myParent;
+            if (currentFreeDrawShape == p && APP.DD__isStateDraggable(mode))
+            {
+                FreeDraw_Off(indent);
+            }
+            else
+            {
+                // The state is set first: entering free draw clears currentFreeDrawShape.
+                APP.DD__setState(indent, APP.eDD__State.Dragging);
+                APP.DD__setStateDraggable(indent, mode);
+                currentFreeDrawShape = p;
+            }
+            APP.addToDo_RedrawRow(indent, p);
+            return eKeyBehavior.DoNothing;
+        }
+        public static eKeyBehavior  myBut_FreeDraw(object o)       { return do_FreeDraw_mode(MyDebug.GetIndent("myBut_FreeDraw"), o, APP.eDD__StateDraggable.freeDraw); }
+        public static eKeyBehavior  myBut_FreeDraw_erase(object o) { return do_FreeDraw_mode(MyDebug.GetIndent("myBut_FreeDraw_erase"), o, APP.eDD__StateDraggable.freeDraw_erase); }
+        /// <summary>
+        /// The brush wipes every free-draw stroke off the shape.
+        /// </summary>
+        public static eKeyBehavior  myBut_FreeDraw_Clr(object o)
+        {
+            String indent = MyDebug.GetIndent("myBut_FreeDraw_Clr");
+            MyDrawnShape    p = (MyDrawnShape)((MyShapeButton)o)._myParent;
+            p.Get_myPage(false)?.Page_UndoXmlList_Append(indent);
+            p.gridPoint_FreeDraw_List = new MyArrayList<MyPoint_Rel>();
+            if (currentFreeDrawShape == p)
+                FreeDraw_Off(indent);
+            APP.addToDo_RedrawRow(indent, p);
+            APP.DoAutoSave_Local(indent);
+            return eKeyBehavior.DoNothing;
+        }
+
+        /// <summary>
+        /// Each grid setting is recorded for undo, applied, and the grid's borders, lines, labels and
+        /// graphs are rebuilt from it before the row is redrawn and saved.
+        /// </summary>
+        static eKeyBehavior do_gridSetting(string indent, object o, Action<MyDrawnShape> change)
+        {
+            MyDrawnShape    g = (MyDrawnShape)((MyShapeButton)o)._myParent;
+            g.Get_myPage(false)?.Page_UndoXmlList_Append(indent);
+            change(g);
+            int gph = MyDrawing._getGridsPerHash(g.majorHashSizeScaler);
+            g.setGrid_X(g.getGrid_fixed_X - g.getGrid_hashes_left * gph);
+            g.setGrid_Y(g.getGrid_fixed_Y);
+            g.setGrid_end_X(g.getGrid_fixed_X + g.getGrid_hashes_right * gph);
+            g.setGrid_end_Y(g.getGrid_fixed_Y);
+            g.reAddLinesAndLabels(indent);
+            g.reCalcGraph(indent);
+            g.Get_myDrawing(false)?.Get_myView_Stk(false)?.CalcSizeLayout(indent);
+            APP.addToDo_RedrawRow(indent, g);
+            APP.DoAutoSave_Local(indent);
+            return eKeyBehavior.DoNothing;
+        }
+        /// <summary>
+        /// Zoom halves or doubles the units a hash stands for; the hash size halves or doubles the
+        /// cells in a hash, down to one cell.
+        /// </summary>
+        public static eKeyBehavior  gridBut_ZoomIn(object o)      { return do_gridSetting(MyDebug.GetIndent("gridBut_ZoomIn"), o, g => g.gridZoomScaler = g.gridZoomScaler / 2); }
+        public static eKeyBehavior  gridBut_ZoomOut(object o)     { return do_gridSetting(MyDebug.GetIndent("gridBut_ZoomOut"), o, g => g.gridZoomScaler = g.gridZoomScaler * 2); }
+        public static eKeyBehavior  gridBut_HashZoomIn(object o)  { return do_gridSetting(MyDebug.GetIndent("gridBut_HashZoomIn"), o, g => g.majorHashSizeScaler = g.majorHashSizeScaler * 2); }
+        public static eKeyBehavior  gridBut_HashZoomOut(object o)
+        {
+            return do_gridSetting(MyDebug.GetIndent("gridBut_HashZoomOut"), o, g =>
+            {
+                if (MyDrawing._getGridsPerHash(g.majorHashSizeScaler / 2) >= 1)
+                    g.majorHashSizeScaler = g.majorHashSizeScaler / 2;
+            });
+        }
+        public static eKeyBehavior  gridBut_MinorGrid(object o)   { return do_gridSetting(MyDebug.GetIndent("gridBut_MinorGrid"), o, g => g.setMinor_HashLines(!g.hideMinor_HashLines)); }
+        public static eKeyBehavior  gridBut_MajorGrid(object o)   { return do_gridSetting(MyDebug.GetIndent("gridBut_MajorGrid"), o, g => g.setMajor_HashLines(!g.hideMajor_HashLines)); }
+        public static eKeyBehavior  gridBut_AxisX(object o)       { return do_gridSetting(MyDebug.GetIndent("gridBut_AxisX"), o, g => g.setAxis_X(!g.hideAxis_X)); }
+        public static eKeyBehavior  gridBut_AxisY(object o)       { return do_gridSetting(MyDebug.GetIndent("gridBut_AxisY"), o, g => g.setAxis_Y(!g.hideAxis_Y)); }
+        public static eKeyBehavior  gridBut_Labels(object o)      { return do_gridSetting(MyDebug.GetIndent("gridBut_Labels"), o, g => g.setHashLabels(!g.hideHashLabels)); }
+        /// <summary>
+        /// The arrows move the axes one hash inside the grid, which keeps its borders.
+        /// </summary>
+        public static eKeyBehavior  gridBut_Center_up(object o)
+        {
+            return do_gridSetting(MyDebug.GetIndent("gridBut_Center_up"), o, g =>
+            {
+                if (g.getGrid_hashes_up <= 0) return;
+                g.setGrid_fixed_Y(g.getGrid_fixed_Y - MyDrawing._getGridsPerHash(g.majorHashSizeScaler));
+                g.setGrid_hashes_up(g.getGrid_hashes_up - 1);
+                g.setGrid_hashes_down(g.getGrid_hashes_down + 1);
+            });
+        }
+        public static eKeyBehavior  gridBut_Center_down(object o)
+        {
+            return do_gridSetting(MyDebug.GetIndent("gridBut_Center_down"), o, g =>
+            {
+                if (g.getGrid_hashes_down <= 0) return;
+                g.setGrid_fixed_Y(g.getGrid_fixed_Y + MyDrawing._getGridsPerHash(g.majorHashSizeScaler));
+                g.setGrid_hashes_down(g.getGrid_hashes_down - 1);
+                g.setGrid_hashes_up(g.getGrid_hashes_up + 1);
+            });
+        }
+        public static eKeyBehavior  gridBut_Center_left(object o)
+        {
+            return do_gridSetting(MyDebug.GetIndent("gridBut_Center_left"), o, g =>
+            {
+                if (g.getGrid_hashes_left <= 0) return;
+                g.setGrid_fixed_X(g.getGrid_fixed_X - MyDrawing._getGridsPerHash(g.majorHashSizeScaler));
+                g.setGrid_hashes_left(g.getGrid_hashes_left - 1);
+                g.setGrid_hashes_right(g.getGrid_hashes_right + 1);
+            });
+        }
+        public static eKeyBehavior  gridBut_Center_right(object o)
+        {
+            return do_gridSetting(MyDebug.GetIndent("gridBut_Center_right"), o, g =>
+            {
+                if (g.getGrid_hashes_right <= 0) return;
+                g.setGrid_fixed_X(g.getGrid_fixed_X + MyDrawing._getGridsPerHash(g.majorHashSizeScaler));
+                g.setGrid_hashes_right(g.getGrid_hashes_right - 1);
+                g.setGrid_hashes_left(g.getGrid_hashes_left + 1);
+            });
+        }
+        /// <summary>
+        /// Back to unit zoom and hash size with every line, axis and label shown.
+        /// </summary>
+        public static eKeyBehavior  gridBut_Reset(object o)
+        {
+            return do_gridSetting(MyDebug.GetIndent("gridBut_Reset"), o, g =>
+            {
+                g.gridZoomScaler = 1;
+                g.majorHashSizeScaler = 1;
+                g.setMinor_HashLines(false);
+                g.setMajor_HashLines(false);
+                g.setAxis_X(false);
+                g.setAxis_Y(false);
+                g.setHashLabels(false);
+            });
+        }
+
+        /// <summary>
+        /// The first colour number (1 up) no equation of the grid uses; when all are taken they are
+        /// handed out again in turn.
+        /// </summary>
+        public static int   getNexGridEqColorNum(string indent, MyDrawnShape grid)
+        {
+            int count = (grid != null && grid.graphEq_List != null) ? grid.graphEq_List.Count : 0;
+            for (int c = 1; c < ShapeColorList.Length; c++)
+            {
+                bool used = false;
+                if (grid != null && grid.graphEq_List != null)
+                {
+                    foreach (MyGraphEq eq in grid.graphEq_List)
+                        if (eq.color == c) used = true;
+                }
+                if (!used)
+                    return c;
+            }
+            return 1 + count % (ShapeColorList.Length - 1);
+        }
+        /// <summary>
+        /// Adds an empty equation box to the grid, in the grid's next colour.
+        /// </summary>
+        public static MyGraphEq do_gridBut_Add(MyDrawnShape grid)
+        {
+            if (grid == null)
+                return null;
+            String indent = MyDebug.GetIndent("do_gridBut_Add");
+            grid.Get_myPage(false)?.Page_UndoXmlList_Append(indent);
+            MyGraphEq   r = grid.graphEq_List__Add(indent, "", getNexGridEqColorNum(indent, grid), 2);
+            APP.addToDo_RedrawRow(indent, grid);
+            return r;
+        }
+        /// <summary>
+        /// The add button of an equation box adds another equation to its grid.
+        /// </summary>
+        public static eKeyBehavior  gridBut_Add(object o)
+        {
+            MyDrawnShape    eq_box = (MyDrawnShape)((MyShapeButton)o)._myParent;
+            do_gridBut_Add(eq_box.myGrid);
+            return eKeyBehavior.DoNothing;
+        }
+        /// <summary>
+        /// The delete button of an equation box takes the box and its graph off the grid.
+        /// </summary>
+        public static eKeyBehavior  do_eqBoxBut_del(object o)
+        {
+            String indent = MyDebug.GetIndent("do_eqBoxBut_del");
+            MyDrawnShape    eq_box = (MyDrawnShape)((MyShapeButton)o)._myParent;
+            MyDrawnShape    grid = eq_box.myGrid;
+            if (grid == null)
+                return eKeyBehavior.DoNothing;
+            grid.Get_myPage(false)?.Page_UndoXmlList_Append(indent);
+            if (eq_box.myGraphEq != null)
+                grid.graphEq_List.Remove(eq_box.myGraphEq);
+            eq_box.RemoveMe(indent);
+            APP.addToDo_RedrawRow(indent, grid);
+            APP.DoAutoSave_Local(indent);
+            return eKeyBehavior.DoNothing;
+        }
+
+        /// <summary>
+        /// Recomputes the curves of every equation on this grid.
+        /// </summary>
+        public  void        reCalcGraph(string indent)
+        {
+            if (graphEq_List == null)
+                return;
+            foreach (MyGraphEq eq in graphEq_List.ToArray())
+                eq.CalcGraph(indent);
+        }
+        #endregion Free-draw and grid buttons
+
         /// <summary>
         /// Reads only "1" to "7"; anything else, including null or empty text, gives 1.
         /// </summary>

@@ -30,6 +30,146 @@ namespace FenvaTra
     
         public static MyLinkedList<MyLinkedList<MyShapeButton>> OpenFormatButtons = new MyLinkedList<MyLinkedList<MyShapeButton>>("");
 
+        #region Move and free draw
+
+        /// <summary>
+        /// Moves the dragged shapes by the pan since the press: the given shape only, else every
+        /// selected shape of the drawing plus the one under the press. Each shape moves from the
+        /// location it had at the press (MyMove_delta), and only where canMove allows it. doMove is
+        /// the release: the shapes then forget their start location, so the next drag starts afresh.
+        /// </summary>
+        public static void HandleShapeMove(string indent, MyPoint pt, MyDrawing drawing, bool doMove, MyDrawnShape onlyShape = null, bool debug_this = false)
+        {
+            if (drawing == null)
+            {
+                return;
+            }
+            MyArrayList<MyDrawnShape> shapes = new MyArrayList<MyDrawnShape>();
+            if (onlyShape != null)
+            {
+                shapes.Add(onlyShape);
+            }
+            else
+            {
+                foreach (MyBase mb in drawing.Selected_Shapes.ToArray())
+                {
+                    if (mb is MyDrawnShape && !shapes.Contains((MyDrawnShape)mb))
+                        shapes.Add((MyDrawnShape)mb);
+                }
+                if (APP.DD__shapeDragging != null && !shapes.Contains(APP.DD__shapeDragging))
+                {
+                    shapes.Add(APP.DD__shapeDragging);
+                }
+            }
+            if (debug_this)
+            {
+                MyDebug.DPrint(sprintf("{0}{1} shapes: {2}   pt: {3}   doMove: {4}", indent, Dynamics.NamedPtr(drawing), shapes.Count, pt?.ToString(), doMove));
+            }
+
+            foreach (MyDrawnShape shape in shapes)
+            {
+                // A shape with no start location yet takes its current one in MyMove_delta, so it
+                // has nothing to check against.
+                if (shape.myOriginalLoc != null && !shape.canMove(indent, pt, drawing, shape, debug_this))
+                {
+                    continue;
+                }
+                shape.MyMove_delta(indent, drawing, false, true);
+            }
+            if (doMove)
+            {
+                foreach (MyDrawnShape shape in shapes)
+                {
+                    shape.setmyOriginalLoc(indent, null);
+                }
+            }
+            APP.RefreshMe(indent, drawing);
+        }
+
+        /// <summary>
+        /// Appends one free-draw point, in percent of the shape. A stroke break (-1,-1) is never
+        /// stored twice in a row, nor as the first point.
+        /// </summary>
+        public void gridPt_FreeDrawListAdd(string indent, MyPoint_Rel pt)
+        {
+            if (gridPoint_FreeDraw_List == null)
+                gridPoint_FreeDraw_List = new MyArrayList<MyPoint_Rel>();
+            bool is_NL = pt.X == -1 || pt.Y == -1;
+            if (is_NL)
+            {
+                MyPoint_Rel last = gridPoint_FreeDraw_List.Last();
+                if (last == null || last.X == -1 || last.Y == -1)
+                    return;
+            }
+            gridPoint_FreeDraw_List.Add(pt);
+        }
+
+        /// <summary>
+        /// Free-draw point pt (drawing coordinates) relative to this shape, and whether it lies on it.
+        /// </summary>
+        bool FreeDraw_LocalPt(MyPoint pt, out MyPoint local)
+        {
+            local = pt - myLoc_Copy;
+            return local.X >= 0 && local.Y >= 0 && local.X <= myRect.W && local.Y <= myRect.H && myRect.W > 0 && myRect.H > 0;
+        }
+
+        /// <summary>
+        /// Adds pt to the stroke being drawn on this shape; add is the release, which closes the
+        /// stroke with a break. Returns true when pt is off the shape: lifting there ends free draw.
+        /// </summary>
+        public bool FreeDraw(string indent, MyPoint pt, bool add)
+        {
+            if (pt == null)
+                return false;
+            bool on_shape = FreeDraw_LocalPt(pt, out MyPoint local);
+            if (on_shape)
+            {
+                gridPt_FreeDrawListAdd(indent, new MyPoint_Rel(local, myRect));
+            }
+            else
+            {
+                // Leaving the shape ends the stroke, so re-entering starts a new one.
+                gridPt_FreeDrawListAdd(indent, new MyPoint_Rel(-1, -1));
+            }
+            if (add)
+            {
+                gridPt_FreeDrawListAdd(indent, new MyPoint_Rel(-1, -1));
+            }
+            APP.RefreshMe(indent, this);
+            return !on_shape;
+        }
+
+        /// <summary>
+        /// Rubs out the free-draw points within a cursor size of pt; all is the release. A rubbed
+        /// out point becomes a break, so the strokes on either side stay apart. Returns true when pt is
+        /// off the shape: lifting there ends erasing.
+        /// </summary>
+        public bool FreeDrawErase(string indent, MyPoint pt, bool all)
+        {
+            if (pt == null)
+                return false;
+            bool on_shape = FreeDraw_LocalPt(pt, out MyPoint local);
+            if (on_shape && gridPoint_FreeDraw_List != null)
+            {
+                int reach = SysConst.kDef_DrawingCursorSize / 2;
+                MyArrayList<MyPoint_Rel> kept = new MyArrayList<MyPoint_Rel>();
+                MyArrayList<MyPoint_Rel> old = gridPoint_FreeDraw_List;
+                gridPoint_FreeDraw_List = kept;
+                foreach (MyPoint_Rel p in old)
+                {
+                    bool is_NL = p.X == -1 || p.Y == -1;
+                    MyPoint at = p.myPt(myRect.W, myRect.H);
+                    if (!is_NL && Math.Abs(at.X - local.X) <= reach && Math.Abs(at.Y - local.Y) <= reach)
+                        gridPt_FreeDrawListAdd(indent, new MyPoint_Rel(-1, -1));
+                    else
+                        gridPt_FreeDrawListAdd(indent, p);
+                }
+                APP.RefreshMe(indent, this);
+            }
+            return !on_shape;
+        }
+        #endregion Move and free draw
+
 
         /// <summary>
         /// Applies a handle drag to the shape, in the drawing's coordinates. The shape kind picks

@@ -43,6 +43,10 @@ namespace FenvaTra
             return ___myOwner.@set(indent, t, false, "setmyOwner", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreDraw\\MyDrawnStuff.cs", 471);
         }
         //-------------------
+        /// <summary>
+        /// -1 means no override, so StrokeWidth follows the line thickness choice.
+        /// </summary>
+        public int StrokeWidth_override = -1;
         public MyColor StrokeColor_override = null;
 
         public bool isVisible = false;
@@ -106,6 +110,28 @@ namespace FenvaTra
         public MyLinkedList<MyGraphEq> graphEq_List = new MyLinkedList<MyGraphEq>();
 
         public MyArrayList<MyPoint_Rel> gridPoint_AdjCorners_List = new MyArrayList<MyPoint_Rel>();
+
+        /// <summary>
+        /// Handles drawn around the shape, built by addCursorPts.
+        /// </summary>
+        public MyArrayList<ShapeCursor> cursorPts = new MyArrayList<ShapeCursor>();
+
+        /// <summary>
+        /// Side-menu button rows. The builders replace these lists; shapes without such a row keep
+        /// the empty list, so the layout and visibility loops can always walk them.
+        /// </summary>
+        public MyLinkedList<MyShapeButton> FD_ButtonList = new MyLinkedList<MyShapeButton>(""), FD_ThickList = new MyLinkedList<MyShapeButton>(""),
+                                           FD_DashList = new MyLinkedList<MyShapeButton>(""), FD_ColorList = new MyLinkedList<MyShapeButton>("");
+        public MyLinkedList<MyShapeButton> Line_ThickList = new MyLinkedList<MyShapeButton>(""), Line_DashList = new MyLinkedList<MyShapeButton>(""),
+                                           Line_ColorList = new MyLinkedList<MyShapeButton>("");
+        public MyLinkedList<MyShapeButton> GridSettingsButtonList = new MyLinkedList<MyShapeButton>("");
+
+        /// <summary>
+        /// A grid's hash-mark labels (children of the grid) and its hash lines (owned by the grid, drawn
+        /// with it), rebuilt by reAddLinesAndLabels.
+        /// </summary>
+        public MyLinkedList<MyDrawnShape> myLabels_horz = new MyLinkedList<MyDrawnShape>(""), myLabels_vert = new MyLinkedList<MyDrawnShape>("");
+        public MyLinkedList<MyDrawnShape> myLines_horz = new MyLinkedList<MyDrawnShape>(""), myLines_vert = new MyLinkedList<MyDrawnShape>("");
 
         //============================================
         public int StrokeWidth
@@ -737,6 +763,140 @@ namespace FenvaTra
         }
 
         //========================================
+        /// <summary>
+        /// Rebuilds a grid's hash lines and labels from its fixed point, hash counts and settings: a
+        /// major line at every hash and a minor line at every other grid cell, across the whole grid,
+        /// and a label at every hash of each axis giving its value (hash number times the zoom).
+        /// Hidden kinds are left out. Other shapes just lose any they had.
+        /// </summary>
+        public void reAddLinesAndLabels(string indent)
+        {
+            clearLabelsLinesFor(indent);
+            int gph = MyDrawing._getGridsPerHash(majorHashSizeScaler);
+            if (myShape != MyBase.eDrawMode_Shape.eGrid || gph <= 0)
+            {
+                return;
+            }
+            int fx = getGrid_fixed_X, fy = getGrid_fixed_Y;
+            int x0 = fx - getGrid_hashes_left * gph, x1 = fx + getGrid_hashes_right * gph;
+            int y0 = fy - getGrid_hashes_up * gph, y1 = fy + getGrid_hashes_down * gph;
+
+            // The axes themselves are drawn by the grid, so no line goes on them.
+            for (int gx = x0; gx <= x1; gx++)
+            {
+                bool major = (gx - fx) % gph == 0;
+                if (gx != fx && !(major ? hideMajor_HashLines : hideMinor_HashLines))
+                    myLines_vert.Add(makeHashLine(indent, gx, y0, gx, y1, major, true));
+            }
+            for (int gy = y0; gy <= y1; gy++)
+            {
+                bool major = (gy - fy) % gph == 0;
+                if (gy != fy && !(major ? hideMajor_HashLines : hideMinor_HashLines))
+                    myLines_horz.Add(makeHashLine(indent, x0, gy, x1, gy, major, false));
+            }
+
+            if (!hideHashLabels)
+            {
+                for (int i = -getGrid_hashes_left; i <= getGrid_hashes_right; i++)
+                {
+                    MyDrawnShape lab = (i != 0) ? makeHashLabel(indent, fx + i * gph, fy, i * gridZoomScaler, false) : null;
+                    if (lab != null) myLabels_horz.Add(lab);
+                }
+                // Screen y grows downward, so the hashes above the x axis are the positive ones.
+                for (int j = -getGrid_hashes_up; j <= getGrid_hashes_down; j++)
+                {
+                    MyDrawnShape lab = (j != 0) ? makeHashLabel(indent, fx, fy + j * gph, -j * gridZoomScaler, true) : null;
+                    if (lab != null) myLabels_vert.Add(lab);
+                }
+            }
+        }
+
+        /// <summary>
+        /// One hash line of this grid, in drawing grid cells. It is owned by the grid but not its
+        /// child: the grid draws its line lists itself.
+        /// </summary>
+        MyDrawnShape makeHashLine(string indent, int gx, int gy, int gx_end, int gy_end, bool major, bool vert)
+        {
+            MyDrawnShape line = new MyDrawnShape(indent, this, new MyPoint_Rel(0, 0), new MyPoint_Rel(0, 0),
+                major ? SysConst.kDef_MajorHash_LineWidth : SysConst.kDef_MinorHash_LineWidth,
+                major ? SysConst.kDef_MajorHash_Color : SysConst.kDef_MinorHash_Color);
+            line.myGrid = this;
+            line.isHashMark_Minor = !major;
+            line.isHashMark = major && !vert;
+            line.isHashMarkVert = major && vert;
+            line.setGrid_X(gx);
+            line.setGrid_Y(gy);
+            line.setGrid_end_X(gx_end);
+            line.setGrid_end_Y(gy_end);
+            return line;
+        }
+
+        /// <summary>
+        /// One value label of this grid, a text box child placed at its hash (drawing grid cells).
+        /// </summary>
+        MyDrawnShape makeHashLabel(string indent, int gx, int gy, float value, bool vert)
+        {
+            bool isNew = false;
+            string txt = value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+            MyDrawnShape lab = ML.MakeFromXml(indent, ML.makeShape_textField(ML.my_textfield(ML.mrow(ML.mn(txt, ""), "")), false), false, null, ref isNew) as MyDrawnShape;
+            if (lab == null)
+                return null;
+            lab.myGrid = this;
+            lab.isHashMark = !vert;
+            lab.isHashMarkVert = vert;
+            lab.setGrid_X(gx);
+            lab.setGrid_Y(gy);
+            lab.setGrid_end_X(gx);
+            lab.setGrid_end_Y(gy);
+            myAddChild(indent, lab);
+            return lab;
+        }
+
+        /// <summary>
+        /// Refits the shape's rectangle to what it holds, the way the drawing lays shapes out: a text
+        /// box to its text (and its grid size to match), a grid to its hashes, any other shape to its
+        /// grid size. pt, when given, is where it is put; the drawing's next layout places it on its
+        /// grid cells again. The handles follow the new rectangle.
+        /// </summary>
+        public void adjustShape_SizeLoc(string indent, MyPoint pt = null)
+        {
+            MyDrawing drawing = Get_myDrawing(false) ?? myGrid?.Get_myDrawing(false) ?? APP.Selected_Drawing;
+            int spacing = drawing != null ? drawing.grid_Spacing : default_grid_spacing;
+            int w, h;
+            switch (myShape)
+            {
+                case MyBase.eDrawMode_Shape.eTextBox:
+                    w = getGrid_W * spacing;
+                    h = 35;
+                    if (ChildFirst() != null)
+                    {
+                        w = ChildFirst().myW;
+                        h = ChildFirst().myH;
+                        if (spacing > 0)
+                        {
+                            setGrid_W((w + spacing - 1) / spacing);
+                            setGrid_H((h + spacing - 1) / spacing);
+                        }
+                    }
+                    break;
+                case MyBase.eDrawMode_Shape.eGrid:
+                    {
+                        int gph = MyDrawing._getGridsPerHash(majorHashSizeScaler);
+                        w = (getGrid_hashes_left + getGrid_hashes_right) * spacing * gph;
+                        h = (getGrid_hashes_up + getGrid_hashes_down) * spacing * gph;
+                    }
+                    break;
+                default:
+                    w = getGrid_W * spacing;
+                    h = getGrid_H * spacing;
+                    break;
+            }
+            if (w == 0) w = 13;
+            if (h == 0) h = 13;
+            myRect = new MyRectangle(pt ?? myLoc_Copy, w, h);
+            moveCursorPts_Resize(indent, drawing);
+        }
+
         public void clearLabelsLinesFor(string indent)
         {
             foreach (var lab in myLabels_horz)
@@ -786,6 +946,21 @@ namespace FenvaTra
 
 
         //-------------------
+        /// <summary>
+        /// A grid's zoom (units per hash on its labels and graphs) and major hash size, kept in the
+        /// ZoomScaler and HashScaler attributes. An unset attribute (0) reads as 1.
+        /// </summary>
+        public float gridZoomScaler
+        {
+            get { return (_myAttr == null || _myAttr.ZoomScaler == 0) ? 1.0f : _myAttr.ZoomScaler; }
+            set { if (_myAttr != null) _myAttr.ZoomScaler = value; }
+        }
+        public float majorHashSizeScaler
+        {
+            get { return (_myAttr == null || _myAttr.HashScaler == 0) ? 1.0f : _myAttr.HashScaler; }
+            set { if (_myAttr != null) _myAttr.HashScaler = value; }
+        }
+
         public int Grid_Spacing
         {
             get
