@@ -1,6 +1,5 @@
 using FenvaTra;
 using System;
-using Plugin.DeviceInfo;
 using System.Diagnostics;
 
 #region Namespace_EqE

@@ -1,5 +1,4 @@
 using System;
-using Plugin.DeviceInfo;
 
 namespace FenvaTra
 {
@@ -418,7 +417,7 @@ namespace FenvaTra
         //==========================================================================================
         //==========================================================================================
         #region 6.3 SetMainPage
-        public static MyView_Stk TopLevel_VS = null;
+        public static MyView_Stk_Page TopLevel_VS = null;
         public static void SetMainPage(MyView_Stk_Page page, int where_from)
         {
             // TopLevel_VS changes, but the control added to the window is always the single shared

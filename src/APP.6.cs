@@ -101,7 +101,7 @@ namespace FenvaTra
 			MyColor tmp_clr = null;
 			// tmp_clr starts null and is passed by ref so the recursive draw can carry a color
 			// through the child list.
-			MyBase.DrawChildList_recurse(indent, gfx, top_lb, ref tmp_clr);
+			MyBase.DrawChildList(indent, gfx, top_lb, ref tmp_clr);
 			if (top_lb is MyPage)
 			{
 				// Note shapes are drawn after the child list, so they appear on top; only a MyPage

@@ -2843,7 +2843,7 @@ namespace FenvaTra
                                                     if (((topMostBase is MyNode) || (topMostBase is MyDrawnShape)) &&
                                                         (downOn != null) && ((object)downOn != (object)topMostBase))
                                                     {
-                                                        page.AddNoteShape(indent, downOn, topMostBase);
+                                                        page.AddNoteShape(indent, downOn, topMostBase, null, null);
                                                     }
                                                     else if (page.temp_NoteShape__last != null)
                                                     {

@@ -72,13 +72,13 @@ public static partial class APP
 					 ) {
 					pg_rect = new MyRectangle(w, attr.my_height);
 					}
-				// A proportional justify value is stored back into attr as Center, so pg_just
-				// never carries _None_Proportional.
-				if(attr.justify == eHorzAlign._None_Proportional) {
+				// An unset (invalid) justify value is stored back into attr as Center, so pg_just
+				// never carries invalid.
+				if(attr.justify == eHorzAlign.invalid) {
 					attr.justify = eHorzAlign.Center;
 					}
 				pg_just = attr.justify;
-				stkDir = (attr.stk_vert ? eStkDir.Vert_TopBot : eStkDir.Horz_LeftRight);
+				stkDir = (attr.stk_vert ? eStkDir.Vert_TopDown : eStkDir.Horz_LeftRight);
 				}
 
 			if(xEDoc.LocalName != "my_project") {

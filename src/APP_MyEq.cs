@@ -146,7 +146,7 @@ namespace FenvaTra
 
 		public static MyStack getIconFromGroupsUser(string indent, string user_name)
 		{
-			ML.EntityPair initials = MyForms.getUserInitials(user_name, user_name, out MyColor backColor, out MyColor fontColor);
+			ML.EntityPair initials = MyForms.getUserInitials(user_name, user_name, out MyColor backColor, out MyColor fontColor, false);
 			MyStack userIcon = MyForms.MyFormType.getUserIcon_Stk(indent, "contact_initials", initials, null, backColor, fontColor);
 			return userIcon;
 		}
@@ -281,7 +281,7 @@ namespace FenvaTra
 
 		public static MyStack getIconFor(string indent, string user_name, object image)
 		{
-			ML.EntityPair initials = MyForms.getUserInitials(user_name, user_name, out MyColor backColor, out MyColor fontColor);
+			ML.EntityPair initials = MyForms.getUserInitials(user_name, user_name, out MyColor backColor, out MyColor fontColor, false);
 			MyStack userIcon = MyForms.MyFormType.getUserIcon_Stk(indent, "user_initials", initials, image, backColor, fontColor);
 			return userIcon;
 		}
@@ -312,7 +312,7 @@ namespace FenvaTra
 		{
 			MyStack userIcon = null;
 			MyGroupContact gct = MyFilePicker.get_ShGrpContact(group_id, user_name);
-			ML.EntityPair initials = MyForms.getUserInitials(user_name, user_name, out MyColor backColor, out MyColor fontColor);
+			ML.EntityPair initials = MyForms.getUserInitials(user_name, user_name, out MyColor backColor, out MyColor fontColor, false);
 			if (gct == null)
 			{
 				userIcon = getIconFromShareFileUsers(indent, user_name, false);               

@@ -97,7 +97,7 @@ namespace FenvaTra
 							if (ActiveNode != null) {
 								mb = ActiveNode;
 							} else if (New_ActiveNode != null) {
-								mb = New_ActiveNode;
+								mb = New_ActiveNode as MyBase;
 							}
 							if (mb == null) {
 								if (DD__Target_DrwTextBox != null) {
@@ -109,7 +109,7 @@ namespace FenvaTra
 
 								// A node whose cursor is on neither side gets a side before
 								// inserting: the box itself when empty, otherwise the right side.
-								if (mb.WhichCursor == eCursorLoc.Neither) {
+								if (mb.WhichCursor == eCursorLoc.none) {
 									if (mb.isEmptyBox) {
 										mb.WhichCursor = eCursorLoc.Box;
 									} else {

@@ -28,13 +28,13 @@ namespace FenvaTra
         #region  page stack Stuff
 
         public static MyPageDiag getTopmostPageDiag()
-        { return MyForms.Form_Picker.getTopmostPageDiag(); }
+        { return MyForms.Form_Picker.getTopmostPageDiag(""); }
         public static MyPageDiag getNextPageDiag(string indent)
         {
             // Returns the page window after the topmost one in UserSpace_VS's child order. If the
             // topmost is not one of UserSpace_VS's children, it is returned unchanged, which may
             // be null.
-            MyPageDiag pageDiag = MyForms.Form_Picker.getTopmostPageDiag();
+            MyPageDiag pageDiag = MyForms.Form_Picker.getTopmostPageDiag(indent);
 
             if (pageDiag != null && UserSpace_VS.ChildList().Contains(pageDiag))
             {
@@ -478,7 +478,7 @@ namespace FenvaTra
                 ret = mb == CurrentKeyHighlighted || mb == CurrentKeyHighlighted_1;
                 if (ret && Debug_Highlights)
                 {
-                    MyKey myMyKey;
+                    MyBase myMyKey;
                     myMyKey = CurrentKeyHighlighted;
                     if (myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
                     myMyKey = CurrentKeyHighlighted_1;
@@ -497,7 +497,7 @@ namespace FenvaTra
                 ret = mb == CurrentChosenKey;
                 if (ret && Debug_Highlights)
                 {
-                    MyKey myMyKey;
+                    MyBase myMyKey;
                     myMyKey = CurrentKeyHighlighted;
                     if (myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
                 }
@@ -699,7 +699,7 @@ namespace FenvaTra
                             if (debug) MyBase.DPrint(sprintf("{0}HighLight  Selected_Stack             : {1}", indent, myMyStack.namedPtr));
                         }
                     }
-                    MyKey myMyKey;
+                    MyBase myMyKey;
                     myMyKey = CurrentKeyHighlighted;
                     if (debug && myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
                     myMyKey = CurrentKeyHighlighted_1;

@@ -45,8 +45,8 @@ namespace FenvaTra {
                 // Clearing the text box here goes straight to the setter and raises no unfocus
                 // event, unlike setSelected_MyTextBox.
                 clrSelected_MyTextBox(indent);        // unSelect TextBox - so we get back to Row/Cell/Table/Drawing
-                this___Selected_EqRow?.do_set(indent, null);
-                this___Selected_Cell?.do_set(indent, null);
+                this___Selected_EqRow?.do_set(indent, null, "", null);
+                this___Selected_Cell?.do_set(indent, null, "", null);
                 // The drawing is read before it is deselected; after do_set the getter would no
                 // longer return it, and its buttons still need hiding.
                 MyDrawing selectedDrawing = Selected_Drawing;
@@ -100,11 +100,11 @@ namespace FenvaTra {
 
                 // A text box selection is exclusive with row comments, rows, cells and drawings,
                 // and drawn-shape selection is cleared as well.
-                this___Selected_EqRowCmt?.do_set(indent, null);
-                this___Selected_EqRow?.do_set(indent, null);
-                this___Selected_Cell?.do_set(indent, null);
+                this___Selected_EqRowCmt?.do_set(indent, null, "", null);
+                this___Selected_EqRow?.do_set(indent, null, "", null);
+                this___Selected_Cell?.do_set(indent, null, "", null);
                 MyDrawing selectedDrawing = Selected_Drawing;
-                this___Selected_Drawing?.do_set(indent, null);
+                this___Selected_Drawing?.do_set(indent, null, "", null);
                 if (selectedDrawing != null) selectedDrawing.setButtonsVisible(indent, false);
                 selectedDrawing?.Sel_DrawnShapes__Clr(indent);
                 RowsCopiedFrom_page = null;

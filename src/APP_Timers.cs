@@ -44,7 +44,7 @@ namespace FenvaTra
                 if (( p != null) && ( getTopmostMyPage() != p)) {
                     return;
                 }
-                if ( ActiveNode.WhichCursor == eCursorLoc.Neither) {
+                if ( ActiveNode.WhichCursor == eCursorLoc.none) {
                     MyDebug.DPrint_eyeCatcher(DebugStuff.Global.sprintf("{0}  {1}    CURSOR has no SIDE HERE:  {2}",
                         indent, ActiveNode.WhichCursor, ActiveNode.NamedPtr()), "BlinkCursor");
                 }
@@ -381,7 +381,7 @@ namespace FenvaTra
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}      Entity.init_Entity", indent));
                             Entity.init_Entity(indent);
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}      Entity.init_Entity          done", indent));
-                            MyThread.doInBackground(indent, DoInitializationStuff);
+                            MyThread.doInBackground(indent, DoInitializationStuff, null);
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}      DoInitializationStuff started", indent));
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}Initialized: {1}    AfterDoneWithInitialization: {2}    doThisOnce: {3}        ", indent,
                                 Initialized, AfterDoneWithInitialization, doThisOnce));

@@ -100,7 +100,7 @@ namespace FenvaTra
             {
               myAddChild(indent, b);
               b.MySetIsVisible(indent, false);
-              b.Set_myBorder(indent, MyColors.DarkBlue);
+              b.Set_myBorder(indent, MyColors.DarkBlue, 1);
             }
           }
           break;

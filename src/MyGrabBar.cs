@@ -1069,31 +1069,31 @@ namespace FenvaTra
             MyPoint offset = use_pt - myLoc_Copy;
             MyPoint offset_child = new MyPoint();
 
-            UI_Widget found_button = null;
+            MyBase found_button = null;
 
             // check Close button
             if (found_button == null && _myCloseButton != null && _myCloseButton.Get_MyIsVisible())
-                found_button = _myCloseButton?.Is_InChild(indent + "chk-cls: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myCloseButton?.Is_InChild(indent + "chk-cls: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check PREV Navigation button
             if (found_button == null && _myPrevButton != null && _myPrevButton.Get_MyIsVisible())
-                found_button = _myPrevButton?.Is_InChild(indent + "chk-prv: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myPrevButton?.Is_InChild(indent + "chk-prv: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check SendBack button
             if (found_button == null && _mySendToBackBut != null && _mySendToBackBut.Get_MyIsVisible())
-                found_button = _mySendToBackBut?.Is_InChild(indent + "chk-bk1: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _mySendToBackBut?.Is_InChild(indent + "chk-bk1: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check NEXT Navigation button
             if (found_button == null && _myNextButton != null && _myNextButton.Get_MyIsVisible())
-                found_button = _myNextButton?.Is_InChild(indent + "chk-nxt: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myNextButton?.Is_InChild(indent + "chk-nxt: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check Max button
             if (found_button == null && _myMaxButton != null && _myMaxButton.Get_MyIsVisible())
-                found_button = _myMaxButton?.Is_InChild(indent + "chk-max: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myMaxButton?.Is_InChild(indent + "chk-max: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check Min button
             if (found_button == null && _myMinButton != null && _myMinButton.Get_MyIsVisible())
-                found_button = _myMinButton?.Is_InChild(indent + "chk-min: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myMinButton?.Is_InChild(indent + "chk-min: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
            //
            // for multi-pages
@@ -1101,36 +1101,36 @@ namespace FenvaTra
 
             // check NEW Navigation button
             if (found_button == null && _myNewButton != null && _myNewButton.Get_MyIsVisible())
-                found_button = _myNewButton?.Is_InChild(indent + "chk-new: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myNewButton?.Is_InChild(indent + "chk-new: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
 
             // check DEL Navigation button
             if (found_button == null && _myDelButton != null && _myDelButton.Get_MyIsVisible())
-                found_button = _myDelButton?.Is_InChild(indent + "chk-del: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myDelButton?.Is_InChild(indent + "chk-del: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check CPY Navigation button
             if (found_button == null && _myCopyButton != null && _myCopyButton.Get_MyIsVisible())
-                found_button = _myCopyButton?.Is_InChild(indent + "chk-cpy: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myCopyButton?.Is_InChild(indent + "chk-cpy: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check ShareFile button
             if (found_button == null && _myShareFileButton != null && _myShareFileButton.Get_MyIsVisible())
-                found_button = _myShareFileButton?.Is_InChild(indent + "chk-shr: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myShareFileButton?.Is_InChild(indent + "chk-shr: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
             // check HelpFlag button
 
             if (found_button == null && _myHelpFlagButton != null && _myHelpFlagButton.Get_MyIsVisible())
-                found_button = _myHelpFlagButton?.Is_InChild(indent + "chk-hfg: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myHelpFlagButton?.Is_InChild(indent + "chk-hfg: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
                 // check EditReq button
             if (found_button == null && _myEditReqButton != null && _myEditReqButton.Get_MyIsVisible())
-                found_button = _myEditReqButton?.Is_InChild(indent + "chk-edr: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myEditReqButton?.Is_InChild(indent + "chk-edr: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check EditOff button
             if (found_button == null && _myEditOffButton != null && _myEditOffButton.Get_MyIsVisible())
-                found_button = _myEditOffButton?.Is_InChild(indent + "chk-off: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myEditOffButton?.Is_InChild(indent + "chk-off: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // check Icon button
             if (found_button == null && _myIconButton != null && _myIconButton.Get_MyIsVisible())
-                found_button = _myIconButton?.Is_InChild(indent + "chk-icn: ", offset, ref offset_child, false, false, false, debug_this);
+                found_button = _myIconButton?.Is_InChild(indent + "chk-icn: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;
 
             // when a title is added to the file's header bar,, it can be expected to be clicked..
             // and should do nothing,, here... so not logging the message
@@ -1139,7 +1139,7 @@ namespace FenvaTra
             if (found_button == null && _myTitle != null && _myTitle.Get_MyIsVisible())
             {
                 // The title is a do-nothing control; it is hit-tested only to show the path.
-                found_button = _myTitle?.Is_InChild(indent + "title: ", offset, ref offset_child, false, false, false, debug_this);  // do nothing Button....
+                found_button = _myTitle?.Is_InChild(indent + "title: ", offset, ref offset_child, false, false, false, debug_this) as MyBase;  // do nothing Button....
 
                 // A click on the title shows the file's path in an OK box, but it is never handled
                 // as a button press.

@@ -1,13 +1,9 @@
-// Stand-in for the Plugin.DeviceInfo device plug-in: describes the desktop machine the program runs on.
+// Stand-in for the CrossDeviceInfo device plug-in (no registry here serves it): describes the desktop machine the program runs on.
 using System;
 using System.Reflection;
 
-namespace Plugin.DeviceInfo
+namespace FenvaTra
 {
-    public enum Idiom { Unknown, Phone, Tablet, Desktop }
-
-    public enum Platform { Unknown, WPF, GTK }
-
     public interface IDeviceInfo
     {
         string Id { get; }
@@ -18,7 +14,7 @@ namespace Plugin.DeviceInfo
         System.Version VersionNumber { get; }
         string AppVersion { get; }
         string AppBuild { get; }
-        Platform Platform { get; }
+        PlatformID Platform { get; }
         Idiom Idiom { get; }
         bool IsDevice { get; }
         bool HasNotch { get; }
@@ -42,7 +38,7 @@ namespace Plugin.DeviceInfo
         public System.Version VersionNumber => Environment.OSVersion.Version;
         public string AppVersion => App.Version?.ToString(3);
         public string AppBuild => App.Version?.Revision.ToString();
-        public Platform Platform => Environment.OSVersion.Platform == PlatformID.Unix ? Platform.GTK : Platform.WPF;
+        public PlatformID Platform => Environment.OSVersion.Platform;
         public Idiom Idiom => Idiom.Desktop;
         public bool IsDevice => true;
         public bool HasNotch => false;
