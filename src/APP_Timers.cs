@@ -44,7 +44,7 @@ namespace FenvaTra
                 if (( p != null) && ( getTopmostMyPage() != p)) {
                     return;
                 }
-                if ( ActiveNode.WhichCursor == eCursorLoc.Neither) {
+                if ( ActiveNode.WhichCursor == eCursorLoc.none) {
                     MyDebug.DPrint_eyeCatcher(DebugStuff.Global.sprintf("{0}  {1}    CURSOR has no SIDE HERE:  {2}",
                         indent, ActiveNode.WhichCursor, ActiveNode.NamedPtr()), "BlinkCursor");
                 }
@@ -122,6 +122,7 @@ namespace FenvaTra
         }
 
 
+        static get_set<long> this___Forms_Hover_atTicks;
         /// <summary>
         /// Each get_set holder is created lazily on first read, so the public getters never see a
         /// null holder.
@@ -150,6 +151,7 @@ namespace FenvaTra
             return ___Forms_Hover_atTicks.set_w_this(indent, t, null);
         }
 
+        static get_set<object> this___Forms_Hover_Control;
         private static get_set<object> ___Forms_Hover_Control {
 
             get {
@@ -167,6 +169,7 @@ namespace FenvaTra
             return (___Forms_Hover_Control.set_w_this(indent, t, null));
         }
 
+        static get_set<MyPoint> this___MouseTT_atPt;
         private static get_set<MyPoint> ___MouseTT_atPt {
 
             get {
@@ -184,6 +187,7 @@ namespace FenvaTra
             return (___MouseTT_atPt.set_w_this(indent, t, null));
         }
 
+        static get_set<bool> this___Forms_MouseHover_IgnoreNextHoverToolTip;
         private static get_set<bool> ___Forms_MouseHover_IgnoreNextHoverToolTip {
 
             get {
@@ -263,6 +267,9 @@ namespace FenvaTra
             __myAppRelativePt = new MyPoint(x, y);
         }
 
+        public static string Forms_Hover_atTime = "";
+        public static MyPoint Forms_MouseHover_TT_Pt = null;
+
         public static void Forms_MouseHoverTimer_Start(string indent, object control, MyPoint lastHoverPt)
         {
             // In touch-hold mode, mouse hover does not start the tooltip timer at all.
@@ -278,6 +285,10 @@ namespace FenvaTra
         }
 
         // /////////////////////////////////////////////////////////////////////////////////////////////////////
+
+        private static MyBase ___LB_down = null;
+        private static object ___KeyStuff_Presses = null;
+        private static long keyDownTime_ms = 0;
 
         public static
         MyBase LB_Down_ForRepeat
@@ -320,6 +331,7 @@ namespace FenvaTra
 
         // !!! Background __AutoSave stuff
         // -------------------------------------------------------------------
+        static get_set<bool> this___didSomething_inTimer;
         private static get_set<bool> ___didSomething_inTimer {
 
             get {
@@ -369,7 +381,7 @@ namespace FenvaTra
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}      Entity.init_Entity", indent));
                             Entity.init_Entity(indent);
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}      Entity.init_Entity          done", indent));
-                            MyThread.doInBackground(indent, DoInitializationStuff);
+                            MyThread.doInBackground(indent, DoInitializationStuff, null);
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}      DoInitializationStuff started", indent));
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}Initialized: {1}    AfterDoneWithInitialization: {2}    doThisOnce: {3}        ", indent,
                                 Initialized, AfterDoneWithInitialization, doThisOnce));
