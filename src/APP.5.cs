@@ -4,6 +4,7 @@ namespace FenvaTra
 {
     public static partial class APP
     {
+        public static int Monitor_Width = 0, Monitor_Height = 0;
         public static void GetDeviceAndBuildData()
         {
             // Debug printing is switched on for the whole dump. The old state is restored at the
@@ -165,6 +166,7 @@ namespace FenvaTra
         #region GoToPage
         #region 3 Pages
         #region 3.1 GetPage
+        public static int CurrentLoaded_PageIdx = 0;
         /// <summary>
         /// A value of -1 selects CurrentLoaded_PageIdx, which is a different field from
         /// CurrentPageIdx. Other values are checked only against the upper bound.
@@ -209,6 +211,7 @@ namespace FenvaTra
         //===========================================================================================
         // ********************************************************************
         #region 6.1 isCursorEnabled
+        static get_set<bool> this___isCursorEnabled;
         private static get_set<bool> ___isCursorEnabled
         {
             get
@@ -238,6 +241,7 @@ namespace FenvaTra
         #endregion
 
         #region 6.2 isCursorOn
+        static get_set<bool> this___isCursorOn;
         private static get_set<bool> ___isCursorOn
         {
             get
@@ -265,6 +269,7 @@ namespace FenvaTra
         #endregion
 
         #region Initialized
+        static get_set<bool> this___Initialized;
         /// 
         /// <summary>
         /// Initialized has only been through something within Application->OnCreate. Do not use All Frames.
@@ -296,6 +301,7 @@ namespace FenvaTra
         #endregion
 
         #region AfterDoneWithInitialization
+        static get_set<bool> this___AfterDoneWithInitialization;
         /// <summary>
         /// Completely Initialized. Can be used with both single and MainFrame.
         /// Is only set
@@ -327,6 +333,7 @@ namespace FenvaTra
         }
         #endregion
         #region MyCurrentWindowSize
+        private static MySize ___MyCurrentWindowSize = null;
         public static MySize MyCurrentWindowSize
         {
             get
@@ -380,6 +387,7 @@ namespace FenvaTra
 
         #region 6.2 Page Control
         #region CurrentPageIdx
+        private static int ___CurrentPageIdx = 0;
         public static int CurrentPageIdx
         {
             get
@@ -409,6 +417,7 @@ namespace FenvaTra
         //==========================================================================================
         //==========================================================================================
         #region 6.3 SetMainPage
+        public static MyView_Stk_Page TopLevel_VS = null;
         public static void SetMainPage(MyView_Stk_Page page, int where_from)
         {
             // TopLevel_VS changes, but the control added to the window is always the single shared
@@ -499,6 +508,7 @@ namespace FenvaTra
             // The context is saved after the form opens. Monitor_On does not do this.
             MyCntx.SaveOrCreate_LastCntx(indent);
         }
+        public static MyForms.Form_Monitor Current_MonitorPage = null;
         public static void Monitor_On(string indent)
         {
             DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0} going to Monitor page", indent));
@@ -519,7 +529,7 @@ namespace FenvaTra
         }
 
 
-        public static void RefreshMe(string indent, MyBase lb, bool cursorBlink = false)
+        public static void RefreshMe(string indent, MyBase lb, bool cursorBlink = false, bool fforce = false, bool background = false)
         {
             // Nothing happens for a null item or an item without a view stack.
             if (lb != null)

@@ -126,6 +126,7 @@ namespace FenvaTra
         /// </summary>
         public static int CurRotDegrees = 0;  //0 or 180, set in MyPage drawing routine and ???which is right or "upside down
 
+        public static int DD__TimeStopped_delta = 0;
         /// <summary>
         /// -1 means no stop time has been recorded yet.
         /// </summary>
@@ -315,7 +316,7 @@ namespace FenvaTra
             /// Walks up from mb to find its page, section, row, comment, cell and drawing, then
             /// stores each one. A missing parent is stored as null.
             /// </summary>
-            public void setAll(string indent, MyBase mb)
+            public void setAll(string indent, MyBase mb = null)
             {
                 if (mb != null)
                 {
@@ -679,7 +680,7 @@ namespace FenvaTra
 
                     Form_Picker._myTitleLbl.myText = user;
 
-                    addMyToDo("Connected: ", eToDo.eSetButton_Connected, value: value);
+                    addMyToDo("Connected: ", eToDo.eSetButton_Connected, b: value);
                 }
             }
 
@@ -796,6 +797,7 @@ namespace FenvaTra
         public static MyBase LineMode_FirstCell = null, LineMode_SecondCell = null;  //MyMatrixRow | MyEqBox | */ MyCell/*inside a rowNote*/
 
         public static int Sync_Cloud_Cntr = 0;
+        public static bool Sync_Cloud_Complete = false;
         private static MyView_Stk CurrentActiveView = null;
 
         //////////////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -920,7 +922,7 @@ namespace FenvaTra
             }
 
 
-            public MyToDo(string indent, eToDo td, bool noTaskTrigger = false)
+            public MyToDo(string indent, eToDo td, bool Is_MyToDo_combine__self = false)
             {
 
                 _myIndent = indent;

@@ -4,12 +4,14 @@ namespace FenvaTra;
 
 public static partial class APP
 	{
+	static long ___Button_DownAt = 0;
 	public static long Button_DownAt { get => ___Button_DownAt; set => ___Button_DownAt = value; }
 
 	public static void setButtonForFlash(string indent, MyView_Stk vs)
 		{
 		}
 
+	static get_set<MyView_Stk> this___Selected_Button;
 	static get_set<MyView_Stk> ___Selected_Button
 		{ get { if (this___Selected_Button == null) this___Selected_Button = new get_set<MyView_Stk>(false); return this___Selected_Button; } }
 	public static MyView_Stk Selected_Button { get { return ___Selected_Button.get; } }
@@ -101,6 +103,7 @@ public static partial class APP
 		clrSelRect_TopBottom(indent);
 		}
 
+	static get_set<MyStack> this___Selected_Stack;
 	static get_set<MyStack> ___Selected_Stack
 		{ get { if (this___Selected_Stack == null) this___Selected_Stack = new get_set<MyStack>(); return this___Selected_Stack; } }
 	public static MyStack Selected_Stack { get { return ___Selected_Stack.get; } }
@@ -110,6 +113,7 @@ public static partial class APP
 		return p;
 		}
 
+	static get_set<MyTextField> this___Selected_TextField;
 	static get_set<MyTextField> ___Selected_TextField
 		{ get { if (this___Selected_TextField == null) this___Selected_TextField = new get_set<MyTextField>(); return this___Selected_TextField; } }
 	public static MyTextField Selected_TextField { get { return ___Selected_TextField.get; } }
@@ -128,6 +132,7 @@ public static partial class APP
 		return c;
 		}
 
+	static get_set<MyCell> this___Selected_Cell;
 	static get_set<MyCell> ___Selected_Cell
 		{ get { if (this___Selected_Cell == null) this___Selected_Cell = new get_set<MyCell>(false); return this___Selected_Cell; } }
 	public static MyCell Selected_Cell { get { return ___Selected_Cell.get; } }
@@ -178,6 +183,7 @@ public static partial class APP
 		return c;
 		}
 
+	static get_set<MyDrawing> this___Selected_Drawing;
 	public static get_set<MyDrawing> ___Selected_Drawing
 		{ get { if (this___Selected_Drawing == null) this___Selected_Drawing = new get_set<MyDrawing>(); return this___Selected_Drawing; } }
 	public static MyDrawing Selected_Drawing { get { return ___Selected_Drawing.get; } }
@@ -262,10 +268,11 @@ public static partial class APP
 			setSelected_EqRowDrw(indent, row as MyEqRowDrw, false);
 		}
 	//
+	static get_set<MyEqRow> this___Selected_EqRow;
 	static get_set<MyEqRow> ___Selected_EqRow
 		{ get { if (this___Selected_EqRow == null) this___Selected_EqRow = new get_set<MyEqRow>(false); return this___Selected_EqRow; } }
 	public static MyEqRow Selected_EqRow { get { return ___Selected_EqRow.get; } }
-	public static MyEqRow setSelected_EqRow(string indent, MyEqRow t, bool shifted, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
+	public static MyEqRow setSelected_EqRow(string indent, MyEqRow t, bool shifted = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
 		{
 		// The old row's bitmap is cleared first so it redraws without its highlight whatever the
 		// outcome below.
@@ -317,13 +324,14 @@ public static partial class APP
 		return origRow;
 		}
 
+	static MyEqRowDrw __this___Selected_EqRowDrw = null;
 	static MyEqRowDrw this___Selected_EqRowDrw { get => __this___Selected_EqRowDrw; set => __this___Selected_EqRowDrw = value; }
 	/// <summary>
 	/// Backing property kept separate from the get_set wrappers, so it can be assigned directly;
 	/// the sibling setters clear it with a plain "= null" rather than do_set.
 	/// </summary>
 	public static MyEqRowDrw Selected_EqRowDrw { get => this___Selected_EqRowDrw; }
-	public static MyEqRowDrw setSelected_EqRowDrw(string indent, MyEqRowDrw t, bool shifted, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
+	public static MyEqRowDrw setSelected_EqRowDrw(string indent, MyEqRowDrw t, bool shifted = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
 		{
 		// The return value is the new row t, not the previous one, unlike setSelected_EqRow and
 		// setSelected_EqRowCmt, which return what the get_set wrapper hands back.
@@ -378,10 +386,11 @@ public static partial class APP
 		return origRow;
 		}
 	//
+	static get_set<MyEqRowCmt> this___Selected_EqRowCmt;
 	static get_set<MyEqRowCmt> ___Selected_EqRowCmt
 		{ get { if (this___Selected_EqRowCmt == null) this___Selected_EqRowCmt = new get_set<MyEqRowCmt>(); return this___Selected_EqRowCmt; } }
 	public static MyEqRowCmt Selected_EqRowCmt { get { return ___Selected_EqRowCmt.get; } }
-	public static MyEqRowCmt setSelected_EqRowCmt(string indent, MyEqRowCmt t, bool shifted, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
+	public static MyEqRowCmt setSelected_EqRowCmt(string indent, MyEqRowCmt t, bool shifted = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
 		{
 		if (Selected_EqRowCmt != null && Selected_EqRowCmt != t)
 			Selected_EqRowCmt.myBmpCache.clrMyGraphicsBM(indent);
@@ -424,9 +433,11 @@ public static partial class APP
 		return origRow;
 		}
 	//
+	static MyLinkedList<MyBase> ___Selected_Row_List_forHighlight = null;
 	public static MyLinkedList<MyBase> Selected_Row_List_forHighlight
 		{ get { if (___Selected_Row_List_forHighlight == null) ___Selected_Row_List_forHighlight = new MyLinkedList<MyBase>("Selected_Row_List_forHighlight"); return ___Selected_Row_List_forHighlight; } }
 	//
+	static MyLinkedList<MyBase> ___Selected_Row_List = null;
 	public static MyLinkedList<MyBase> Selected_Row_List
 		{ get { if (___Selected_Row_List == null) ___Selected_Row_List = new MyLinkedList<MyBase>("Selected_Row_List"); return ___Selected_Row_List; } }
 	/// <summary>
@@ -499,6 +510,7 @@ public static partial class APP
 		}
 
 	//
+	static get_set<MyComment> this___Selected_MyComment;
 	static get_set<MyComment> ___Selected_MyComment
 		{ get { if (this___Selected_MyComment == null) this___Selected_MyComment = new get_set<MyComment>(); return this___Selected_MyComment; } }
 	public static MyComment Selected_MyComment { get { return ___Selected_MyComment.get; } }
