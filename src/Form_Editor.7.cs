@@ -154,12 +154,12 @@ namespace FenvaTra {
             if (APP.Debug_Undo) {
               DebugStuff.MyDebug.DPrint_whereFrom("{0} {1}  ", false, indent, myPage.namedPtr);
               MyPageDiag panel = myPage.Get_myPageDiag(false);
-              DebugStuff.MyDebug.DPrint("{0}Panel current Page {1}", false, indent, panel.curPageIdx);
+              DebugStuff.MyDebug.DPrint(Global.sprintf("{0}Panel current Page {1}", indent, panel.curPageIdx));
               // Lists every page in the panel with its index, for the undo debug trace only.
               // Nothing here changes state.
               int pageIdx = 0;
               foreach (MyPage page in panel._myPageList) {
-                DebugStuff.MyDebug.DPrint("{0}Panel[{1}]:   {2}  ", false, indent, pageIdx, page.namedPtr);
+                DebugStuff.MyDebug.DPrint(Global.sprintf("{0}Panel[{1}]:   {2}  ", indent, pageIdx, page.namedPtr));
                 pageIdx++;
               }
               myPage.DumpAll(indent + "Doing Undo: ", 0, true);

@@ -1,6 +1,7 @@
 using System;
 using static FenvaTra.ML;
 using DebugStuff;
+using static DebugStuff.MyDebug;
 using TMA_Cloud;
 using Microsoft.VisualBasic.FileIO;
 using System.Linq;
@@ -16,19 +17,6 @@ namespace FenvaTra
 
         public partial class Form_Picker : MyFormType
         {
-            /// <summary>
-            /// Layout traces: _Dprint always prints, _Dprint_ only for a level up to
-            /// Debug_PickerLevel.
-            /// </summary>
-            public static int Debug_PickerLevel = 0;
-            private static void _Dprint(string msg, [CallerMemberName] string m = "", [CallerFilePath] string p = "", [CallerLineNumber] int l = 0)
-            {
-                MyDebug.DPrint(msg, true, m, p, l);
-            }
-            private static void _Dprint_(int level, string msg, [CallerMemberName] string m = "", [CallerFilePath] string p = "", [CallerLineNumber] int l = 0)
-            {
-                MyDebug.DPrint(msg, level <= Debug_PickerLevel, m, p, l);
-            }
             //------------------------------------------------------------------------
             public override bool HasForcedLayout(out bool forceToPortrait, out bool forceToLandscape)
             {

@@ -1,0 +1,86 @@
+using FenvaTra;
+using Xunit;
+
+namespace CalriZa.Tests
+{
+    public class FormsTests
+    {
+        static void drainToDo()
+        {
+            while (APP.ToDoSync_FIFO.Count > 0)
+                APP.ToDoSync_FIFO.Dequeue();
+        }
+
+        static APP.MyToDo lastToDo()
+        {
+            return APP.ToDoSync_FIFO.Last(out int _);
+        }
+
+        static MyForms.MyFormType open(MyForms.MyFormType form)
+        {
+            MyForms.OpenForm("", form);
+            return form;
+        }
+
+        [Fact]
+        public void SettingsSaveButton_QueuesTheSave_AndTheQueueStoresTheKeyboardsTurnedOff()
+        {
+            // The settings form is not built, so no keyboard box reads as checked.
+            MyCntx.clrKeyboardsList("");
+            drainToDo();
+
+            MyForms.Form_Settings_BT_Clk__saveBut("");
+            Assert.Equal(APP.eToDo.eSaveSettings, lastToDo()._myToDo);
+
+            APP.HandleToDoTasks("");
+            Assert.True(MyCntx.getKeyboardsList_fromXml("").Contains(MyForms.Form_Settings.Ele__Kybrdqwerty));
+        }
+
+        [Fact]
+        public void SettingsResetButton_DropsTheStoredList_BeforeSavingTheBoxes()
+        {
+            MyCntx.clrKeyboardsList("");
+            MyCntx.addEntryToSettings("", "not-a-keyboard");
+            drainToDo();
+
+            MyForms.Form_Settings_BT_Clk__resetBut("");
+            Assert.Equal(APP.eToDo.eResetSettings, lastToDo()._myToDo);
+
+            APP.HandleToDoTasks("");
+            MyLinkedList<string> list = MyCntx.getKeyboardsList_fromXml("");
+            Assert.False(list.Contains("not-a-keyboard"));
+            Assert.True(list.Contains(MyForms.Form_Settings.Ele__Kybrdqwerty));
+        }
+
+        [Fact]
+        public void SigninWithoutUserName_IsRefusedWithTheFormsMessage()
+        {
+            MyForms.Form_Signin.makeInstance("");
+            MyForms.MyFormType signin = open(MyForms.Form_Signin._this_);
+            MyForms.Form_Signin.loginPage = true;
+            MyForms.Form_Signin._myUserTB.myText = "";
+            drainToDo();
+
+            Assert.True(signin.Click_Handler("", "Form_Signin_BT_Clk__loginBut"));
+
+            APP.MyToDo td = lastToDo();
+            Assert.Equal(APP.eToDo.eSendErrMsg, td._myToDo);
+            Assert.Equal("Invalid or missing User name", td._myStrList.AtIndex(0));
+        }
+
+        [Fact]
+        public void NewFileWithoutName_IsRefusedWithTheFormsMessage()
+        {
+            MyForms.Form_Enter.makeInstance("");
+            MyForms.MyFormType enter = open(MyForms.Form_Enter._this_);
+            MyForms.Form_Enter._this_.setupFileName("");
+            drainToDo();
+
+            Assert.True(enter.Click_Handler("", "Form_Enter_BT_Clk__newFileBut"));
+
+            Assert.Equal("Invalid filename", MyForms.getTopInstance("")._myMsgLbl_2.myText);
+            // The name is not handed on to the folder pick.
+            Assert.True(APP.ToDoSync_FIFO.Count == 0 || lastToDo()._myToDo != APP.eToDo.ePickFolder);
+        }
+    }
+}
