@@ -488,7 +488,7 @@ namespace FenvaTra
                 } 
 
                 while (MyFileSystem.MyFileExists(indent, full_path_name));
-                MyDebug.DebugTraceFullPathname = full_path_name;
+                MyDebug.MyDebug_FullPathName = full_path_name;
                 result = null;
                 if (APP.isValid(full_path_name))
                 {

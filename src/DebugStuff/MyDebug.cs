@@ -44,7 +44,7 @@ namespace DebugStuff
         // Trace file: FileIO.GetDebugTraceFile sets these when it opens it.
         public static StreamWriter MyDebugFile = null;
         public static string kDebugFileRootDir = "";
-        public static string DebugTraceFullPathname = "";
+        public static string MyDebug_FullPathName = "";
         // Lines printed before the trace file is open; GetDebugTraceFile copies them in.
         public static MyArrayList<string> bootPrintList = new MyArrayList<string>();
         // Set once the trace file has been asked for, so it is opened only once.
