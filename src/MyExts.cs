@@ -17,6 +17,15 @@ namespace FenvaTra
         {
             return APP.isValid(list, cnt);
         }
+        /// <summary>At least cnt entries, as APP.isValid counts them.</summary>
+        public static bool isValid<T>(this MyLinkedList<T> list, int cnt = 1)
+        {
+            return list != null && !(list.Count < cnt);
+        }
+        public static bool isValid(this MyBase[] ary)
+        {
+            return APP.isValid(ary);
+        }
         public static bool isNotEqual(this float x, float y)
         {
             return APP.isNotEqual(x, y);
