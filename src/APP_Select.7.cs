@@ -80,7 +80,7 @@ namespace FenvaTra {
             if (Selected_MyTextBox != null && isNewTb) {
                 MyControl_TextBox myControl_TextBox = Selected_MyTextBox.myControl_TextBox;
                 if (MyForms.getTop(indent) != MyForms.eForms.eForm_Waiting) {
-                    MyForms.MyEvent.callEventMethod(indent, MyEvent.makeEventName(MyForms.getTop(indent), MyForms.kTextBox_Name, MyForms.kUnfocussed_Name, Selected_MyTextBox.myControl_TextBox.Name), myControl_TextBox, 
+                    MyForms.MyEvent.callEventMethod(indent, MyForms.MyEvent.makeEventName(MyForms.getTop(indent), MyForms.kTextBox_Name, MyForms.kUnfocussed_Name, Selected_MyTextBox.myControl_TextBox.Name), myControl_TextBox, 
                          new MyForms.MyEventArgs(MyForms.MyEventArgs.eEventType.eListView_Row) , MyForms.getTopInstance(indent));
                 }
             }
@@ -93,7 +93,7 @@ namespace FenvaTra {
                     // newly selected one.
                     MyForms.MyControl_TextBox myControl_TextBox = Selected_MyTextBox.myControl_TextBox;
                     if (myControl_TextBox != null) {
-                        MyForms.MyEvent.callEventMethod(indent, MyEvent.makeEventName(MyForms.getTop(indent), MyForms.kTextBox_Name, MyForms.kFocussed_Name,
+                        MyForms.MyEvent.callEventMethod(indent, MyForms.MyEvent.makeEventName(MyForms.getTop(indent), MyForms.kTextBox_Name, MyForms.kFocussed_Name,
                                 Selected_MyTextBox.myControl_TextBox.Name), myControl_TextBox, new MyForms.MyEventArgs(MyForms.MyEventArgs.eEventType.eListView_Row), MyForms.getTopInstance(indent));
                     }
                 }

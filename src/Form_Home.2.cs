@@ -365,11 +365,11 @@ namespace FenvaTra
 
                         if ( !MyFilePicker.Do_FileOpen(indent, fi, out errMsg, SkipRefresh, isCascaded, out currDiag) ) {
                             MyDebug.DPrint(Global.sprintf("{0}open failed. eErr: '{1}'   likely doesn't exist locally ", indent, errMsg));
-                            apology_1 = MyFileSystem.kMIVATIX_MyDocs_remove_Base(fi.FileName);
+                            apology_1 = MyFileSystem.kTMA_MyDocs_remove_Base(fi.FileName);
                             apology_2 = errMsg;
                             if ( APP.isIOS ) {
                                 apology_3 = "This App may not have permission";
-                                apology_4 = "Please copy the file to App's directory " + MyFileSystem.kMIVATIX_OnMy_Device;
+                                apology_4 = "Please copy the file to App's directory " + MyFileSystem.kTMA_OnMy_Device;
                             }
                             fileOpened = false;
                         }

@@ -15,6 +15,24 @@ namespace FenvaTra
         public MyArrayList(string name) : base() { Name = name; }
 
         //--------------------------------------------------------------------------
+        // Index of the item the current NewEnumerator walk is on.
+        public int Enumerator_idx = -1;
+
+        /// <summary>
+        /// Walks a copy of the list, front to back or, with reverse, back to front, so the list may
+        /// change during the walk. Enumerator_idx holds the index of the item handed out.
+        /// </summary>
+        public IEnumerable<T> NewEnumerator(bool reverse = false)
+        {
+            T[] tarr = this.ToArray();
+            for (int i = 0; i < tarr.Length; i++)
+            {
+                Enumerator_idx = reverse ? tarr.Length - 1 - i : i;
+                yield return tarr[Enumerator_idx];
+            }
+        }
+
+        //--------------------------------------------------------------------------
         public void ClearList()
         {
             this.Clear();

@@ -151,6 +151,8 @@ namespace FenvaTra {
 
 		public enum eWhichCorners {All=0, TopLeft=1, TopRight=2, BottomLeft=4,
 									BottomRight=8, Mask=0x0f}
+		// Which side keeps its round corners while a corner mask is in place.
+		public enum eCorners {TOP, RIGHT, LEFT}
 		public MyRectangle(MyRectangle rect, bool no_debug, object _this_=null) {
 			if (no_debug) {
 				if (rect!=null) {

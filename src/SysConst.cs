@@ -30,6 +30,9 @@ namespace FenvaTra
         public const bool kInsertChild = true;
         public const bool kHasCancelButton = true;
         public const string kNotDefinedUser = "not-defined";
+        // The delete and backspace keys as to-do entries.
+        public const APP.eToDo kBT_Delete = APP.eToDo.eButton_Delete;
+        public const APP.eToDo kBT_Backspace = APP.eToDo.eButton_BackSpace;
         public const bool kStripWrapper = true;
         public const bool kReplaceCursor = true;
         public const bool kLeaveCursor = false;
@@ -660,6 +663,7 @@ namespace FenvaTra
         public static MyRectangle kDefLayout_DialogSize { get { return new MyRectangle(0.0, 0.0, (double)kDefLayout_Dialog_Width, (double)kDefLayout_Dialog_Height); } }
 
         public static MyColor kDef_StackView_BackColor { get { return MyColors.Blue; } }
+        public static MyColor kDef_red_color { get { return MyColors.Red; } }
         public static MyColor kHighlight_Border_Color { get { return MyColors.Black; } }
         public static MyColor kDefUserSpaceColor { get { return MyColors.LightGrey_1; } }
         public static MyColor kDef_NavBar_Color { get { return MyColors.NavBarBack; } }
