@@ -119,6 +119,7 @@ namespace FenvaTra
         Left,
         Right,
         Box,
+        TouchedPoint,
     }
 
     public enum eDebug

@@ -707,7 +707,7 @@ namespace FenvaTra
           eHorzAlign justify =
             eHorzAlign.Center;
           if (attr != null &&
-            attr.justify != eHorzAlign.None)
+            attr.justify != eHorzAlign.invalid)
           {
             justify = attr.justify;
           }
@@ -776,7 +776,7 @@ namespace FenvaTra
           eHorzAlign justify2 =
             eHorzAlign.Center;
           if (attr != null &&
-            attr.justify != eHorzAlign.None)
+            attr.justify != eHorzAlign.invalid)
           {
             justify2 = attr.justify;
           }

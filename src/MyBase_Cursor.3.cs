@@ -197,7 +197,7 @@ namespace FenvaTra
                     }
                     // An entry with NoCursor, or one whose setCursor refuses, is skipped and the
                     // walk goes on to the next index.
-                    if ((entry._whichCursor != eCursorLoc.NoCursor) && entry._this.setCursor(indent, entry._whichCursor, shifted)) {
+                    if ((entry._whichCursor != eCursorLoc.none) && entry._this.setCursor(indent, entry._whichCursor, shifted)) {
                         if (APP.Debug_CursorNext) {
                             MyDebug.DPrint(Global.sprintf("{0} cur_idx {1} ", indent, cur_idx), false, "NextCursor", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1813);
                         }
@@ -258,7 +258,7 @@ namespace FenvaTra
             FlatListForCursor(indent, this, ref list);
             MyBase retNode = null;
             foreach (MB_CursorEntry entry in list.NewEnumerator(!last)) {
-                if (entry._this.isSelected && (entry._whichCursor != eCursorLoc.NoCursor)) {
+                if (entry._this.isSelected && (entry._whichCursor != eCursorLoc.none)) {
                     retNode = entry._this;
                     retNode.WhichCursor = entry._whichCursor;
                 }
@@ -691,7 +691,7 @@ namespace FenvaTra
                         if (APP.Debug_CursorNext) {
                             MyDebug.DPrint(Global.sprintf("{0}list[{1}]  entry: {2}", indent, i, entry.ToString()), false, "NextImmedSibling_Left", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 2622);
                         }
-                        if (entry._whichCursor != eCursorLoc.NoCursor) {
+                        if (entry._whichCursor != eCursorLoc.none) {
                             retNode = entry._this;
                             APP.___Debug_CursorNext = org_Debug_CursorNext;
                             return (MyBase)retNode;

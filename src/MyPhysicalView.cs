@@ -956,7 +956,7 @@ namespace FenvaTra
             Dynamics.NamedPtr_rect(indent, mb), loc_rect.ToLoc().ToString(), namedPointer, lineWidth, lineColor.ToString(), loc_rect.ToString()));
         }
 
-        if (borderType != eBorderType.None)
+        if (borderType != eBorderType.none)
         {
           if ((borderType & eBorderType.Thick) != 0)
           {
