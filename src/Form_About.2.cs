@@ -132,8 +132,8 @@ namespace FenvaTra
                     case APP.eToDo.eButton_PgUp: break;
                     case APP.eToDo.eButton_PgDn: break;
 
-                    case APP.eToDo.eButton_Delete: break;
-                    case APP.eToDo.eButton_BackSpace: break;
+                    case SysConst.kBT_Delete: break;
+                    case SysConst.kBT_Backspace: break;
                     case APP.eToDo.eButton_Tab: break;
                     case APP.eToDo.eButton_ParAdd: break;
                     case APP.eToDo.eButton_ParDelete: break;

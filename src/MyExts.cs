@@ -26,6 +26,10 @@ namespace FenvaTra
         {
             return APP.isValid(ary);
         }
+        public static string sprintf(this string format, params object[] args)
+        {
+            return Global.sprintf(format, args);
+        }
         public static bool isNotEqual(this float x, float y)
         {
             return APP.isNotEqual(x, y);

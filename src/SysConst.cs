@@ -751,7 +751,6 @@ namespace FenvaTra
         public static MyColor kDef_ShapeSelected_Color { get { return MyColors.White; } }
         public static MyColor kDef_SelectedRect_Color { get { return MyColors.DarkBlue; } }
         public static MyColor kDef_AdjShapeSelected_Color { get { return MyColors.Red; } }
-        public static MyColor kDef_red_color { get { return MyColors.Red; } }
         public static MyColor kDef_MsgBox_BackColor { get { return MyColors.MsgBoxBackground; } }
         public static MyColor kDef_Button_Radial_Center { get { return MyColors.ButtonRadialCenter; } }
         public static MyColor kDef_Button_Radial_Outside { get { return MyColors.ButtonRadialOutside; } }
