@@ -162,6 +162,7 @@ namespace FenvaTra {
          * PULLED from: DD__getState or Dragging.                                *
          *                                                                       *
          *************************************************************************/
+        static get_set<MyBase> this___DD__Target_MB;
         private static get_set<MyBase> ___DD__Target_MB {
             get {
                 if (APP.this___DD__Target_MB == null) {
@@ -176,6 +177,7 @@ namespace FenvaTra {
                 return APP.___DD__Target_MB.get;
             }
         }
+        public static MyPage DD__lastTarget_Page = null;
         /// <summary>
         /// The target setters share one rule: a non-null value refreshes DD__Target_Info from it
         /// and records its page in DD__lastTarget_Page; null clears only the slot, so the last page
@@ -190,6 +192,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyLinkedList<MyLinkedList<MyBase>>> this___DD__Target_SelList;
         private static get_set<MyLinkedList<MyLinkedList<MyBase>>> ___DD__Target_SelList {
             get {
                 if (APP.this___DD__Target_SelList == null) {
@@ -241,6 +244,7 @@ namespace FenvaTra {
             }
         }
 
+        static get_set<MyEqRow> this___DD__Target_EqRow;
         private static get_set<MyEqRow> ___DD__Target_EqRow {
             get {
                 if (APP.this___DD__Target_EqRow == null) {
@@ -263,6 +267,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyDrawnShape> this___DD__Target_DrwTextBox;
         private static get_set<MyDrawnShape> ___DD__Target_DrwTextBox {
             get {
                 if (APP.this___DD__Target_DrwTextBox == null) {
@@ -285,6 +290,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyDrawnShape> this___DD__Target_GraphGrid;
         private static get_set<MyDrawnShape> ___DD__Target_GraphGrid {
             get {
                 if (APP.this___DD__Target_GraphGrid == null) {
@@ -307,6 +313,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyEqRowDrw> this___DD__Target_EqRowDrw;
         private static get_set<MyEqRowDrw> ___DD__Target_EqRowDrw {
             get {
                 if (APP.this___DD__Target_EqRowDrw == null) {
@@ -329,6 +336,7 @@ namespace FenvaTra {
             return (retval);
         }
 
+        static get_set<MyEqRowCmt> this___DD__Target_EqRowCmt;
         private static get_set<MyEqRowCmt> ___DD__Target_EqRowCmt {
             get {
                 if (APP.this___DD__Target_EqRowCmt == null) {
@@ -523,6 +531,7 @@ namespace FenvaTra {
          * so you can ALWAYS get "whatever"                                      *
          * *************************************************************************/
 
+        private static DD__EquationInfo ____DD__Source = null;
         public static DD__EquationInfo DD__Source {
             get {
                 if (APP.____DD__Source == null) {
@@ -531,6 +540,7 @@ namespace FenvaTra {
                 return APP.____DD__Source;
             }
         }
+        private static DD__EquationInfo ____DD__Target_Info = null;
         public static DD__EquationInfo DD__Target_Info {
             get {
                 if (APP.____DD__Target_Info == null) {
@@ -549,6 +559,7 @@ namespace FenvaTra {
             }
         }
 
+        private static MyBase ___DD__DownOnThisNode = null;
         public static MyBase DD__DownOnThisNode {
             get {
                 return APP.___DD__DownOnThisNode;
@@ -574,6 +585,8 @@ namespace FenvaTra {
 
         #region state-machine
 
+        private static eDD__StateDraggable ___DD__StateDraggable = eDD__StateDraggable.Idle;
+        public static bool draggable_FirstTimeInState = false;
         public static bool DD__isStateDraggable (eDD__StateDraggable state) {
             return ___DD__StateDraggable == state;
         }
@@ -596,8 +609,9 @@ namespace FenvaTra {
                 var prevState = APP.DD__getStateDraggableStr;
                 APP.___DD__StateDraggable = state;
                 switch (state) {
-                    case eDD__StateDraggable.rectSelecting:
-                    case eDD__StateDraggable.lassoSelecting:
+                    case eDD__StateDraggable.shapeMove:
+                    case eDD__StateDraggable.shapeResize:
+                    case eDD__StateDraggable.freeDraw_erase:
                     case eDD__StateDraggable.drawingCell:
                         // The first-time flag lets the gesture handler do its one-off setup on the
                         // first event after the state changes.
@@ -617,6 +631,7 @@ namespace FenvaTra {
                 }
             }
         }
+        static get_set<bool> this___DD__IgnoreTouchUp;
         private static get_set<bool> ___DD__IgnoreTouchUp {
             get {
                 if (APP.this___DD__IgnoreTouchUp == null) {
@@ -634,6 +649,8 @@ namespace FenvaTra {
             return APP.___DD__IgnoreTouchUp.set(indent, t);
         }
 
+        private static eDD__State ___DD__State = eDD__State.Idle;
+        public static eDD__State DD__PreviousState = eDD__State.Idle;
         public static bool DD__isState (eDD__State state) {
             return ___DD__State == state;
         }
@@ -668,7 +685,7 @@ namespace FenvaTra {
                 if (state == eDD__State.DownOn_EqCell || state == eDD__State.DownOn_Node
                         || state == eDD__State.DownOn_EqLabel || state == eDD__State.DownOn_RN_Resize
                         || state == eDD__State.DownOn_SelectRect_TL || state == eDD__State.DownOn_SelectRect_BR
-                        || state == eDD__State.DownOn_List || state == eDD__State.DownOn_DrwShape
+                        || state == eDD__State.DownOn_List || state == eDD__State.DownOn_Shape
                         ) {
                     if (APP.useTouchHold_ToolTips) {
                         // The hold start is stamped from the free-running clock at the moment of
@@ -700,6 +717,7 @@ namespace FenvaTra {
         /**************************/
 
 
+        static get_set<eDD__VirtualMouse> this___DD__VM_State;
         private static get_set<eDD__VirtualMouse> ___DD__VM_State {
             get {
                 if (APP.this___DD__VM_State == null) {
@@ -717,6 +735,7 @@ namespace FenvaTra {
             return APP.___DD__VM_State.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__VM_OrigVirtualDownPt;
         private static get_set<MyPoint> ___DD__VM_OrigVirtualDownPt {
             get {
                 if (APP.this___DD__VM_OrigVirtualDownPt == null) {
@@ -734,6 +753,7 @@ namespace FenvaTra {
             return APP.___DD__VM_OrigVirtualDownPt.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__VM_OrigDown_rawPt;
         private static get_set<MyPoint> ___DD__VM_OrigDown_rawPt {
             get {
                 if (APP.this___DD__VM_OrigDown_rawPt == null) {
@@ -752,6 +772,7 @@ namespace FenvaTra {
             return APP.___DD__VM_OrigDown_rawPt.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__VM_OrigTopLeft_raw;
         private static get_set<MyPoint> ___DD__VM_OrigTopLeft_raw {
             get {
                 if (APP.this___DD__VM_OrigTopLeft_raw == null) {
@@ -775,6 +796,7 @@ namespace FenvaTra {
         /// </summary>
         public static bool isDoing_VirtualMouse => APP.DD__VM_Diag != null;
 
+        static get_set<MyTip_VirtualMouse> this___DD__VM_Diag;
         private static get_set<MyTip_VirtualMouse> ___DD__VM_Diag {
             get {
                 if (APP.this___DD__VM_Diag == null) {
@@ -804,6 +826,7 @@ namespace FenvaTra {
             return APP.___DD__VM_Diag.set(indent, t);
         }
 
+        static get_set<eDD_VM_whichPoint> this___DD__VM_whichPoint;
         private static get_set<eDD_VM_whichPoint> ___DD__VM_whichPoint {
             get {
                 if (APP.this___DD__VM_whichPoint == null) {
@@ -871,6 +894,7 @@ namespace FenvaTra {
             }
         }
 
+        static get_set<eDD__KeyPred> this___DD__KeyPred_State;
         private static get_set<eDD__KeyPred> ___DD__KeyPred_State {
             get {
                 if (APP.this___DD__KeyPred_State == null) {
@@ -888,6 +912,7 @@ namespace FenvaTra {
             return APP.___DD__KeyPred_State.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__KeyPred_OrigDownPt;
         private static get_set<MyPoint> ___DD__KeyPred_OrigDownPt {
             get {
                 if (APP.this___DD__KeyPred_OrigDownPt == null) {
@@ -905,6 +930,7 @@ namespace FenvaTra {
             return APP.___DD__KeyPred_OrigDownPt.set(indent, t);
         }
 
+        static get_set<MyPoint> this___DD__KeyPred_OrigTopLeft;
         private static get_set<MyPoint> ___DD__KeyPred_OrigTopLeft {
             get {
                 if (APP.this___DD__KeyPred_OrigTopLeft == null) {
@@ -922,6 +948,7 @@ namespace FenvaTra {
             return APP.___DD__KeyPred_OrigTopLeft.set(indent, t);
         }
 
+        static get_set<MyTip_KeyPred> this___DD__KeyPred_Diag;
         private static get_set<MyTip_KeyPred> ___DD__KeyPred_Diag {
             get {
                 if (APP.this___DD__KeyPred_Diag == null) {

@@ -140,7 +140,7 @@ namespace FenvaTra
 
                     case APP.eToDo.eButton_Ctrl_C: break;
                     case APP.eToDo.eButton_Ctrl_M: break;
-                    case APP.eToDo.BackButtonPressed:
+                    case APP.eToDo.eMouseBackBut:
                         BT_Clk__backBut(indent);
                         break;
                 }
@@ -220,8 +220,8 @@ namespace FenvaTra
                 DPrint("Got OK, delete CalriZa dir for reseting device");
                 // User data is cleared before app data. The reset runs only from the OK callback
                 // of the confirmation box, never directly from the button.
-                APP.m_ClearUserData();
-                APP.m_ClearAppData();
+                APP.m_ClearUserData(null);
+                APP.m_ClearAppData(null);
             }
 
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using DebugStuff;
 
@@ -258,7 +257,7 @@ namespace FenvaTra
             MyArrayList<MB_CursorEntry> list = new MyArrayList<MB_CursorEntry>();
             FlatListForCursor(indent, this, ref list);
             MyBase retNode = null;
-            foreach (MB_CursorEntry entry in (last ? list.ToArray() : list.AsEnumerable().Reverse().ToArray())) {
+            foreach (MB_CursorEntry entry in list.NewEnumerator(!last)) {
                 if (entry._this.isSelected && (entry._whichCursor != eCursorLoc.none)) {
                     retNode = entry._this;
                     retNode.WhichCursor = entry._whichCursor;
@@ -299,8 +298,8 @@ namespace FenvaTra
                     MyDebug.DPrint(Global.sprintf("{0}Adding attempt: {1}    to {2}", indent, NSC.namedPtr, namedPtr), false, "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1923);
                 }
                 MyDebug.DPrint_eyeCatcher(Global.sprintf("{0}Must not put the same NSC one the node's list: {1}", indent, NSC.namedPtr), "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1924);
-                foreach (NoteShape_corner NSC1 in NoteShapeCornerList.ToArray()) {
-                    MyDebug.DPrint(Global.sprintf("{0}NoteShapeCornerList[ {1} ]: {2}     {3}", indent, NoteShapeCornerList.IndexOf(NSC1), NSC1.namedPtr, NSC1.ToString()), false, "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1926);
+                foreach (NoteShape_corner NSC1 in NoteShapeCornerList.NewEnumerator()) {
+                    MyDebug.DPrint(Global.sprintf("{0}NoteShapeCornerList[ {1} ]: {2}     {3}", indent, NoteShapeCornerList.Enumerator_idx, NSC1.namedPtr, NSC1.ToString()), false, "NoteShapeCornerListAdd", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1926);
                 }
                 if (NSC_NotFoundList.Contains(NSC) == false) {
                     NSC_NotFoundList.Add(NSC);
@@ -315,7 +314,7 @@ namespace FenvaTra
         public string getAttr_noteShape(string indent) {
             string str = "";
             if (APP.isValid(NoteShapeCornerList)) {
-                foreach (NoteShape_corner NSC in NoteShapeCornerList.ToArray()) {
+                foreach (NoteShape_corner NSC in NoteShapeCornerList.NewEnumerator()) {
                     string NSC_str = NSC.getAttr();
                     if (str.Contains(NSC_str) == false) {
                         str = str + " " + NSC_str;
@@ -528,7 +527,7 @@ namespace FenvaTra
                 if (cursor_rt.WhichCursor == eCursorLoc.Left)
                     org_left_curNode = cursor_rt;
             }
-            foreach (MB_CursorEntry entry in flat_list.ToArray()) {
+            foreach (MB_CursorEntry entry in flat_list.NewEnumerator()) {
                 MyBase thisNode = entry._this;
 
                 if (insideSelection && !(thisNode is MyStack) && (thisNode != org_left_curNode)) {
@@ -675,7 +674,7 @@ namespace FenvaTra
                 var list = new MyArrayList<MB_CursorEntry>();
                 FlatListForCursor(indent, field, ref list);
                 int cur_idx = 0;
-                foreach (var entry in list.ToArray()) {
+                foreach (var entry in list.NewEnumerator()) {
                     if (entry._this == this) {
                         if (APP.Debug_CursorNext) {
                             MyDebug.DPrint(Global.sprintf("{0}{1}  found current cursor   cur_idx: {2}", indent, NamedPtr(this), cur_idx), false, "NextImmedSibling_Left", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 2612);
@@ -720,7 +719,7 @@ namespace FenvaTra
             var list = new MyArrayList<MB_CursorEntry>();
             FlatListForCursor(indent, field, ref list);
             int cur_idx = 0;
-            foreach (var entry in list.ToArray()) {
+            foreach (var entry in list.NewEnumerator()) {
                 if (entry._this == this) {
                     break;
                 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.Eventing.Reader;
 using static FenvaTra.MyForms;
+using DebugStuff;
 
 
 
@@ -30,7 +31,7 @@ namespace FenvaTra
 
         public partial class MyControl_Panel : MyControl_BitMap
         {
-            public MyControl_ListView putList_etc_InPanel(string indent, MyControl_Panel label_pnl)
+            public MyControl_ListView putList_etc_InPanel(string indent, MyControl_Panel label_pnl = null)
             {
                 DebugStuff.MyDebug.DPrint_whereFrom(Global.sprintf("{0} {1}   {2}",
                     indent,
@@ -87,13 +88,13 @@ namespace FenvaTra
 
             public void calcLabelAndKeypad(string indent,
                 int lbl_H,
-                MyControl_Panel _ListLblPnl,
-                MyControl_Label _ListLbl,
-                MyControl_Panel _KeypadPnl,
-                MyControl_Button _UpBut,
-                MyControl_Button _DownBut,
-                MyControl_Button _BackspaceBut,
-                MyControl_Button _EnterBut)
+                MyControl_Panel _ListLblPnl = null,
+                MyControl_Label _ListLbl = null,
+                MyControl_Panel _KeypadPnl = null,
+                MyControl_Button _UpBut = null,
+                MyControl_Button _DownBut = null,
+                MyControl_Button _BackspaceBut = null,
+                MyControl_Button _EnterBut = null)
             {
                 if (_ListLblPnl != null)
                 {
@@ -354,7 +355,7 @@ namespace FenvaTra
                 InstanceName.Add_InstanceName(attr.name, this, which, theForm);
             }
 
-            public bool setVisible(string indent, bool visible,
+            public bool setVisible(string indent, bool visible = true,
                 string msg = "",
                 [CallerMemberName] string m = "",
                 [CallerFilePath] string s = "",
@@ -385,7 +386,7 @@ namespace FenvaTra
                 return old;
             }
 
-            public void bringToFront(string indent, string msg = "")
+            public void bringToFront(string indent = "", string msg = "")
             {
                 // Raising a panel also makes it visible.
                 setVisible(indent, true, msg);
@@ -611,7 +612,7 @@ namespace FenvaTra
 
                     if (debug)
                     {
-                        myVS?.DumpAll(indent, 0, traceOn: true);
+                        myVS?.DumpAll(indent, 0);
                     }
 
                     MyForms.InstanceName.Add_InstanceName(attr.name, this, which, theForm);
