@@ -523,10 +523,10 @@ namespace FenvaTra
         {
             get
             {
-                // The copy is marked read only, so changes to it do not reach this element's
+                // The copy is made without tracing; changes to it do not reach this element's
                 // rectangle.
                 myRect.owner = this;
-                MyRectangle r = new MyRectangle(myRect, isRO: true);
+                MyRectangle r = new MyRectangle(myRect, true);
                 r.owner = this;
                 return r;
             }

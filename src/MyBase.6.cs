@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using DebugStuff;
-using static DebugStuff.Global;
 using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Forms;

@@ -204,8 +204,8 @@ namespace FenvaTra
                 }
                 else
                 {
-                    Get_myLogDiagWin(disableChecksForSelectionList: false)?.clrIsSelected_recur(indent);
-                    Get_myLogDiagWin(disableChecksForSelectionList: false)?.SelectNodesInRect(indent, firstShiftTouchNode, firstShiftTouchNode_Cursor, this, addTouched: false);
+                    Get_myLogDiagWin(false)?.clrIsSelected_recur(indent);
+                    Get_myLogDiagWin(false)?.SelectNodesInRect(indent, firstShiftTouchNode, firstShiftTouchNode_Cursor, this, false, false);
                 }
             }
             else
@@ -523,8 +523,8 @@ namespace FenvaTra
 
             if (retVal == false)
             {
-                MyMultiLineTF ml1 = mb1.Get_myMultiLineTF(disableChecksForSelectionList: false);
-                MyMultiLineTF ml2 = mb2.Get_myMultiLineTF(disableChecksForSelectionList: false);
+                MyMultiLineTF ml1 = mb1.Get_myMultiLineTF(false);
+                MyMultiLineTF ml2 = mb2.Get_myMultiLineTF(false);
 
                 if (ml1 != null)
                 {
@@ -535,8 +535,8 @@ namespace FenvaTra
 
             if (retVal == false)
             {
-                MyTextBox tb1 = mb1.Get_myTextBox(disableChecksForSelectionList: false);
-                MyTextBox tb2 = mb2.Get_myTextBox(disableChecksForSelectionList: false);
+                MyTextBox tb1 = mb1.Get_myTextBox(false);
+                MyTextBox tb2 = mb2.Get_myTextBox(false);
 
                 if (tb1 != null)
                 {
@@ -626,32 +626,32 @@ namespace FenvaTra
 
                 if (_this == null)
                 {
-                    MyMultiLineTF temp = APP.ActiveNode.Get_myMultiLineTF(disableChecksForSelectionList: false);
+                    MyMultiLineTF temp = APP.ActiveNode.Get_myMultiLineTF(false);
                     if (temp != null) _this = temp;
                 }
 
                 if (_this == null)
                 {
-                    MyRowNote temp = APP.ActiveNode.Get_myRowNote(disableChecksForSelectionList: false);
+                    MyRowNote temp = APP.ActiveNode.Get_myRowNote(false);
                     if (temp != null) _this = temp;
                 }
 
                 if (_this == null)
                 {
-                    MyCell temp = APP.ActiveNode.Get_myCell(disableChecksForSelectionList: false);
+                    MyCell temp = APP.ActiveNode.Get_myCell(false);
                     if (temp != null) _this = temp;
                 }
 
                 if (_this == null)
                 {
-                    MyTextBox temp = APP.ActiveNode.Get_myTextBox(disableChecksForSelectionList: false);
+                    MyTextBox temp = APP.ActiveNode.Get_myTextBox(false);
                     if (temp != null) _this = temp;
                 }
             }
             else if (APP.ActiveNode != null && this is MyMultiLineTF)
             {
                 // get a container for this node and use it
-                _this = APP.ActiveNode.Get_myMultiLineTF(disableChecksForSelectionList: false);
+                _this = APP.ActiveNode.Get_myMultiLineTF(false);
             }
 
             if (_this == null)

@@ -187,7 +187,7 @@ namespace FenvaTra
 		public class MyForEach_FToks : MyForEach<FencedToks>
 		{
 			public MyForEach_FToks(FencedToks[] ary)
-				: base(ary, debag: false)
+				: base(ary)
 			{ }
 		}
 

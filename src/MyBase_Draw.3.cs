@@ -490,7 +490,7 @@ namespace FenvaTra
 
                             // While free drawing, the shape being dragged gets no cursors.
                             if (!APP.DD__isStateDraggable(APP.eDD__StateDraggable.freeDraw))
-                                shape.DrawShapeCursors(indent, shape.myRect_RO, draw_offset, g, isCntrPnt_Dragable: false);
+                                shape.DrawShapeCursors(indent, shape.myRect_RO, draw_offset, g);
                         }
                     }
                 }

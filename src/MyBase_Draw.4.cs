@@ -449,7 +449,7 @@ namespace FenvaTra
             MyRectangle glassRect = new MyRectangle(startXGlass, startYGlass, glassW, glassW);  // draw in the little inner rect
 
             // draw a rect behind the magnifying glass
-            if (doFld) { MyPhysicalView.Renderer_DrawRect(indent, g, new MyRectangle(glassRect.X - 100, glassRect.Y - 100, glassRect.W + 200, glassRect.H + 200), MyColors.White, null, eGradientDir.vert, es_BckGrnd); }
+            if (doFld) { MyPhysicalView.Renderer_DrawRect(indent, g, new MyRectangle(glassRect.X - 100, glassRect.Y - 100, glassRect.W + 200, glassRect.H + 200), MyColors.White, null, eGradientDir.vert, es_BckGrnd, new MyPoint()); }
 
             // Draw a border for the icon
             // why can't I use right bottom?

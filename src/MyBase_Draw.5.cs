@@ -63,9 +63,9 @@ namespace FenvaTra
             // These per-draw timing counters are cleared before anything is drawn, so the
             // performance output at the end only covers this call. drawDelta_phys_3 and
             // drawDelta_dprint are not cleared and keep adding up across calls.
-            this.drawDelta_phys_1 = 0; this.drawDelta_phys_2 = 0; this.drawDelta_rect_border = 0; this.drawDelta_rect_fill = 0;
-            this.drawDelta_line = 0; this.drawDelta_glyph = 0; this.drawDelta_bitmap1 = 0; this.drawDelta_bitmap2 = 0; this.drawDelta_bitmap3 = 0;
-            this.drawDelta_border = 0;
+            drawDelta_phys_1 = 0; drawDelta_phys_2 = 0; drawDelta_rect_border = 0; drawDelta_rect_fill = 0;
+            drawDelta_line = 0; drawDelta_glyph = 0; drawDelta_bitmap1 = 0; drawDelta_bitmap2 = 0; drawDelta_bitmap3 = 0;
+            drawDelta_border = 0;
             long originalStart = MyClk.CurrentRunTime();
 
             bool start_debug_print = false;
@@ -570,7 +570,7 @@ namespace FenvaTra
                             new MyPoint(offset_pt));
                     }
 
-                    this.drawDelta_rect_fill = MyClk.CurrentRunTime() - fillDebugStart;
+                    drawDelta_rect_fill = MyClk.CurrentRunTime() - fillDebugStart;
                 }
             }
 
@@ -882,7 +882,7 @@ namespace FenvaTra
                                     useRect_i.TopRight,
                                     false, false, "");
                             }
-                            this.drawDelta_glyph = MyClk.CurrentRunTime() - glyphDebugStart;
+                            drawDelta_glyph = MyClk.CurrentRunTime() - glyphDebugStart;
                         }
 
                     }
@@ -939,7 +939,7 @@ namespace FenvaTra
                             eBorderType.All,
                             this, offset_pt
                             );
-                        this.drawDelta_border = MyClk.CurrentRunTime() - borderDebugStart;
+                        drawDelta_border = MyClk.CurrentRunTime() - borderDebugStart;
                     }
                 }
             }
@@ -958,7 +958,7 @@ namespace FenvaTra
                             eBorderType.All,
                             this, offset_pt
                             );
-                        this.drawDelta_border = MyClk.CurrentRunTime() - borderDebugStart;
+                        drawDelta_border = MyClk.CurrentRunTime() - borderDebugStart;
                     }
                 }
             }
@@ -975,18 +975,18 @@ namespace FenvaTra
                 MyDebug.DPrint(Global.sprintf("{0,-90} total: {1}    fill: {2}   glyph: {3}   bitmap1: {4}   bitmap2: {5}       phys_1: {6}    phys_2: {7}     method execution time",
                     indent_named,
                     MyClk.calcDeltaTime_ticks(originalStart),
-                    MyClk.myFormatedTime_ticks(this.drawDelta_rect_fill),
-                    MyClk.myFormatedTime_ticks(this.drawDelta_glyph),
-                    MyClk.myFormatedTime_ticks(this.drawDelta_bitmap1),
-                    MyClk.myFormatedTime_ticks(this.drawDelta_bitmap2),
-                    MyClk.myFormatedTime_ticks(this.drawDelta_phys_1),
-                    MyClk.myFormatedTime_ticks(this.drawDelta_phys_2)
+                    MyClk.myFormatedTime_ticks(drawDelta_rect_fill),
+                    MyClk.myFormatedTime_ticks(drawDelta_glyph),
+                    MyClk.myFormatedTime_ticks(drawDelta_bitmap1),
+                    MyClk.myFormatedTime_ticks(drawDelta_bitmap2),
+                    MyClk.myFormatedTime_ticks(drawDelta_phys_1),
+                    MyClk.myFormatedTime_ticks(drawDelta_phys_2)
                     ));
 
                 // The physical-draw times are added to running totals that build up across
                 // elements.
-                drawDelta_phys_3 += this.drawDelta_phys_1;
-                drawDelta_phys_3 += this.drawDelta_phys_2;
+                drawDelta_phys_3 += drawDelta_phys_1;
+                drawDelta_phys_3 += drawDelta_phys_2;
 
                 // Time spent printing is tracked on its own, so it can be subtracted from the
                 // overall measurements.

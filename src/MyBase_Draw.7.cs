@@ -31,7 +31,7 @@ namespace FenvaTra {
    
       bool isTextBox = (shape.myShape == eDrawMode_Shape.eTextBox);
       
-      if (shape.myShape != eDrawMode_Shape.eNone) {
+      if (shape.myShape != eDrawMode_Shape.none) {
 			#region .
 			if (hafFD) {
 				shape.myBut_FD_Format?.setMyLoc(indent, new MyPoint(x, y0));

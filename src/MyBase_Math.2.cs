@@ -306,7 +306,7 @@ namespace FenvaTra
                 {
                     number_wasNeg = true;
                     MyBase t1 = ML.MakeFromXml(indent, ML.mo(Entity.minus, ""), debug: false);
-                    t1.setMathType(indent, debug_this, newMatchedPars: false);
+                    t1.setMathType(indent, debug_this);
                     newTerm.Add(indent, t1);  // prepend a minus sign
                     // The sign is already emitted as a separate minus token, so only the magnitude
                     // is broken into digits. A total of -12 becomes minus, 1, 2, and is later
@@ -325,7 +325,7 @@ namespace FenvaTra
                     int t = new_number % 10;
                     new_number /= 10;
                     MyBase t1 = ML.MakeFromXml(indent, ML.mn(t), debug: false);
-                    t1.setMathType(indent, debug_this, newMatchedPars: false);
+                    t1.setMathType(indent, debug_this);
                     mystack.Push(t1);
                 }
 
@@ -343,7 +343,7 @@ namespace FenvaTra
                 {
                     foreach (MyBase t2 in variableClone.list)
                     {
-                        t2.setMathType(indent, debug_this, newMatchedPars: false);
+                        t2.setMathType(indent, debug_this);
                         newTerm.Add(indent, t2);
                     }
                 }
@@ -365,7 +365,7 @@ namespace FenvaTra
                     MyToken p1 = new MyToken();
 
                     MyBase p2 = ML.MakeFromXml(indent, ML.mo(Entity.lpar, MyAttrs.attr___my_matched_h_r(true)), debug: false);
-                    p2.setMathType(indent, debug_this, newMatchedPars: false);
+                    p2.setMathType(indent, debug_this);
 
                     p1.Add(indent, p2);
                     // The new term must already be in the list before this call, because both
@@ -375,7 +375,7 @@ namespace FenvaTra
                     p1 = new MyToken();
 
                     p2 = ML.MakeFromXml(indent, ML.mo(Entity.rpar, MyAttrs.attr___my_matched_h_l(true)), debug: false);
-                    p2.setMathType(indent, debug_this, newMatchedPars: false);
+                    p2.setMathType(indent, debug_this);
 
                     p1.Add(indent, p2);
                     insert_afterGroup(indent + "lpar:      ", newTerm, p1, debug_this);
@@ -406,7 +406,7 @@ namespace FenvaTra
                 int t = num % 10;
                 num /= 10;
                 MyBase t1 = ML.MakeFromXml(indent, ML.mn(t), debug: false);
-                t1.setMathType(indent, debug_this, newMatchedPars: false);
+                t1.setMathType(indent, debug_this);
                 number_stack.Push(t1);
             }
             return number_stack;
@@ -489,11 +489,11 @@ namespace FenvaTra
             // Get the values from the MyTokens, either from FencedToks or just MyToken
             if (ftok1 != null)
             {
-                FencedToks.extractComponents(indent, ftok1, out tok1_num, out tok1_den, out tok1_num_l, out tok1_den_l, out tok1_num_l_v, out tok1_den_l_v);
+                FencedToks.extractComponents(indent, ftok1, out tok1_num, out tok1_den, out tok1_num_l, out tok1_den_l, out tok1_num_l_v, out tok1_den_l_v, debug_this);
             }
             else
             {
-                tok1.getComponents(indent, ref tok1_num, out tok1_num_l, out tok1_num_l_v);
+                tok1.getComponents(indent, ref tok1_num, out tok1_num_l, out tok1_num_l_v, debug_this);
             }
             if (debug_this)
             {
@@ -503,11 +503,11 @@ namespace FenvaTra
 
             if (ftok2 != null)
             {
-                FencedToks.extractComponents(indent, ftok2, out tok2_num, out tok2_den, out tok2_num_l, out tok2_den_l, out tok2_num_l_v, out tok2_den_l_v);
+                FencedToks.extractComponents(indent, ftok2, out tok2_num, out tok2_den, out tok2_num_l, out tok2_den_l, out tok2_num_l_v, out tok2_den_l_v, debug_this);
             }
             else
             {
-                tok2.getComponents(indent, ref tok2_num, out tok2_num_l, out tok2_num_l_v);
+                tok2.getComponents(indent, ref tok2_num, out tok2_num_l, out tok2_num_l_v, debug_this);
             }
             if (debug_this)
             {
@@ -764,7 +764,7 @@ namespace FenvaTra
 
                     numer = ML.mrow(numer);
                     MyBase mybase = ML.MakeFromXml(indent, numer, debug: false);
-                    mybase?.setMathType(indent, debug: true, newMatchedPars: false);
+                    mybase?.setMathType(indent, true);
                     MyToken t1 = new MyToken(indent, mybase, null);
                     fp1.Add(indent, t1);
                 }
@@ -790,7 +790,7 @@ namespace FenvaTra
 
                         denom = ML.mrow(denom);
                         MyBase mybase = ML.MakeFromXml(indent, denom, debug: false);
-                        mybase?.setMathType(indent, debug: true, newMatchedPars: false);
+                        mybase?.setMathType(indent, true);
                         MyToken t1 = new MyToken(indent, mybase, null);
                         fp2.Add(indent, t1);
                     }
@@ -818,7 +818,7 @@ namespace FenvaTra
 
                     numer = ML.mrow(numer);
                     MyBase mybase = ML.MakeFromXml(indent, numer, debug: false);
-                    mybase?.setMathType(indent, debug: true, newMatchedPars: false);
+                    mybase?.setMathType(indent, true);
                     // Unlike the calls above, this call does not check for null, so here numer has
                     // to build into a valid element.
                     mybase.DumpAll(indent);

@@ -283,7 +283,7 @@ namespace FenvaTra
             MyForEach_FToks fe_left = new MyForEach_FToks(fenced_left.ToArray());
             while( fe_left.inRange )
             {
-                MyToken left = fe_left.current;
+                FencedToks left = fe_left.current;
                 DebugStuff.MyDebug.DPrint( sprintf("{0}    Left[{1}]:   {2}  [{3}]  {4}", indent, fe_left.currentIdx, left.namedPtr, left.myOperator(), left.ToString_long() ) );
                 fe_left.next();
             }
@@ -295,7 +295,7 @@ namespace FenvaTra
             MyForEach_FToks fe_right = new MyForEach_FToks(fenced_right.ToArray());
             while ( fe_right.inRange )
             {
-                MyToken right = fe_right.current;
+                FencedToks right = fe_right.current;
                 DebugStuff.MyDebug.DPrint( sprintf("{0}    Right[{1}]:   {2}  [{3}]  {4}", indent, fe_right.currentIdx, right.namedPtr, right.myOperator(), right.ToString_long() ));
                 fe_right.next();
             }

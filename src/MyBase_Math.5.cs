@@ -321,7 +321,7 @@ namespace FenvaTra
             FencedToks fenceIn = Current_ftok;
 
             // add nested fence
-            FencedToks nested_ftok = new FencedToks(indent, _tokenList: null);
+            FencedToks nested_ftok = new FencedToks(indent, list: null);
             if (lastTokisMultiply == true)
             {
                 nested_ftok.__isInvisibleTimes = true;
@@ -329,7 +329,7 @@ namespace FenvaTra
 
             // With no current group the new one is made without a parent and nothing is pushed; it
             // is still returned as the new current group.
-            fenceIn?.Add(indent, nested_ftok, verbose: MyToken.debug_verbose);
+            fenceIn?.Add(indent, nested_ftok, debug_this: MyToken.debug_verbose);
 
             if (Current_ftok != null)
             {
@@ -363,7 +363,7 @@ namespace FenvaTra
             top.setMathType(indent, debug_this);
             if (debug_this) top.DumpAll(indent, 0, true);
 
-            top_ftok = new FencedToks(indent, _tokenList: null);
+            top_ftok = new FencedToks(indent, list: null);
             // The outer group is marked as not having an implied plus, since it has no term before
             // it.
             top_ftok.setisImpliedPlus(indent, false);

@@ -315,7 +315,7 @@ namespace FenvaTra
                 }
                 if (t is FencedToks)
                 {
-                    (t as FencedToks).setisImpliedPlus(indent);
+                    (t as FencedToks).setisImpliedPlus(indent, true);
                 }
             }
 

@@ -315,7 +315,7 @@ namespace FenvaTra
                                 // After a wrap changes a row, the parent's vertical positions and
                                 // centering are redone right away, before the next sibling is
                                 // handled.
-                                stk._myParent.DoCalc_Ys_Small_Recurse(indent, ck17_isIwco: true);
+                                stk._myParent.DoCalc_Ys_Small_Recurse(indent, true);
 
                                 stk._myParent.CenterChild_v_recur(indent,
                                     debug_this: APP.Debug_Allow_DebugCalcs);

@@ -23,7 +23,7 @@ namespace FenvaTra
         public bool checkAnySelected;       // set to true to specifically look for ANY selection of a stack before enabling SG
 
         public string theImage_str = "";
-        object __theImage = null;
+        protected object __theImage = null;
         public string[] myToolTips;
 
         // ======================================================================================
