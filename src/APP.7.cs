@@ -39,7 +39,7 @@ namespace FenvaTra
 
                 // When no container is passed it is looked up from the chosen node.
                 if (tf == null)
-                    tf = chosen_node.Get_TextField(indent);
+                    tf = chosen_node.Get_myTextField(false);
 
                 MyEqRowCmt eqRowCmt = tf?.Get_myEqRowCmt(false);
                 MyRowNote   rowNote = tf?.Get_myRowNote(false);

@@ -168,11 +168,10 @@ namespace FenvaTra
                 int final_width = width;
                 if (_fixed_MinSize != null && _fixed_MinSize.Width > 1)
                     final_width = Math.Max(_fixed_MinSize.Width, width);
-                // The maximum check starts from the requested width, not from the result of the
-                // minimum check, so when both apply the minimum is lost, e.g. min 50, max 80,
-                // request 30 gives 30.
+                // The maximum applies to the result of the minimum check, e.g. min 50, max 80,
+                // request 30 gives 50.
                 if (_fixed_MaxSize != null && _fixed_MaxSize.Width > 1)
-                    final_width = Math.Min(_fixed_MaxSize.Width, width);
+                    final_width = Math.Min(_fixed_MaxSize.Width, final_width);
                 return Set_mySize(indent, new MySize(final_width, tmp_thisHt));
             }
             else
@@ -315,9 +314,8 @@ namespace FenvaTra
                 }
                 if (_fixed_MaxSize != null && _fixed_MaxSize.Height > 1)
                 {
-                    // As in Set_Width, the maximum is taken against the requested height, so it
-                    // replaces any minimum result applied above.
-                    final_height = Math.Min(_fixed_MaxSize.Height, height);
+                    // As in Set_Width, the maximum applies to the result of the minimum check.
+                    final_height = Math.Min(_fixed_MaxSize.Height, final_height);
                     mypattern_override = true;
                 }
                 if (APP.Debug_ShowSetSize_h(this) && mypattern_override)

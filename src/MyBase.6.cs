@@ -396,7 +396,7 @@ namespace FenvaTra {
 			int my_h = (stkMax_H > 0) ? Math.Min(stkMax_H, children_h) : children_h;
 			if (dbg) DebugStuff.MyDebug.DPrint(sprintf("{0}{1,-40}  children_h: {2}   my_h: {3}", indent, this.NamedPtr_rect(), children_h, my_h), false);
 
-			if (!(this is MyDrawnShape) && HasChildren()) {
+			if (!(this is MyDrawnShape)) {
 				this.setChildrenSize_h(indent, children_h);
 				if (!this.isStretched_Bottom) {
 					this.Set_Height_aspectChk(indent, my_h);

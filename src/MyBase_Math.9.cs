@@ -165,10 +165,13 @@ namespace FenvaTra
         }
         /// <summary>
         /// The fixed size of one layout pass only; the layout clears it at the start of each pass.
+        /// Like Set_fixed_Size, a size given is applied at once.
         /// </summary>
         public void Set_fixed_Size_Temp(string indent, MySize sz)
         {
             ____fixed_Size_Temp = sz == null ? null : new MySize(sz);
+            if (sz != null)
+                Set_mySize(indent, mySize_RO);
         }
 
         /// <summary>

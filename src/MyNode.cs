@@ -454,7 +454,7 @@ namespace FenvaTra
         {
             DPrint($"{indent}{Dynamics.NamedPtr_rect(this)}      {pt.ToString()}    {myType.ToString()}");
 
-            MyBase tf = Get_TextField(indent);
+            MyBase tf = Get_myTextField(false);
 
             if (ButtonClick_Action != null && ButtonClick_Action.onDown != null)
             {
@@ -486,7 +486,7 @@ namespace FenvaTra
                 DPrint_whereFrom($"{indent}{Dynamics.NamedPtr_rect(this)}      {myType.ToString()}");
             }
 
-            MyBase tf = Get_TextField(indent);
+            MyBase tf = Get_myTextField(false);
 
             MyBase diag = MyBase.Get_Parent_ClassType<MyBase>(this);
 
