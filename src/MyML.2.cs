@@ -303,7 +303,7 @@ namespace FenvaTra
             MyMultiLineStk multi = mb as MyMultiLineStk;
             MyArrayList<MyBase> content = multi != null ? new MyArrayList<MyBase>() : null;
             buildChildren(indent, xE, mb, content, read_only, act, ref fixedXml, debug_this, ref cursor);
-            if (multi != null && content.Count > 0)
+            if (multi != null)
             {
                 multi.loadContent(indent, content);
             }
@@ -374,7 +374,7 @@ namespace FenvaTra
                 case "matrix_cell": mb = new MatrixCell(indent, null); break;
                 case "my_textfield": mb = new MyTextField(indent, ""); break;
                 case "my_multiline": mb = new MyMultiLineTF(indent, "", eHorzAlign.Left); break;
-                case "my_textbox": mb = new MyTextBox(indent, null); break;
+                case "my_textbox": mb = new MyTextBox(indent, new MyRectangle(1, 1)); break;
                 case "my_flt_cmt": mb = new MyFloatCmt(indent, null); break;
                 case "my_eq_cmt": mb = new MyComment(indent, ""); break;
                 case "my_message": mb = new MyMessage(indent, null, new MySize(0, 0), new MySize(0, 0), null, MyColors.Clear, eHorzAlign.Left); break;

@@ -45,7 +45,10 @@ namespace FenvaTra
             }
             if (!(ep2 == null))
             {
-                element = "mo";
+                if (element != "mn")
+                {
+                    element = "mo";
+                }
                 inner = ep2.getEntity();
 
                 return;
