@@ -16,6 +16,7 @@ namespace FenvaTra
     {
     public static partial class APP
         {
+        private static MyQueue<MyToDo> ___ToDoSync_FIFO = null;
         /// <summary>
         /// Main-thread to-do queue, created on first access. The merge helpers in this file inspect
         /// and edit its last entry in place.
@@ -591,6 +592,7 @@ namespace FenvaTra
             ToDoSync_FIFO.Add(_todo_);
             }
 
+        private static MyQueue<MyToDo> ___BG__ToDoSync_FIFO = null;
         /// <summary>
         /// Separate background queue, created on first access, kept apart from the main queue.
         /// </summary>
@@ -659,7 +661,7 @@ namespace FenvaTra
                     {
                     case TouchInfo.eAct.Up:
                         _ti.stk_view.TouchUp_Event(kMainThreadPrefix + "TchUp: ", _ti.pt, 
-                                    flushPending: donothingFirst);
+                                    fromTouch: donothingFirst);
                         break;
 
                     case TouchInfo.eAct.Down:
@@ -712,6 +714,7 @@ namespace FenvaTra
         #region .    Cursor and marker stuff
 
         //         =========================================================
+        static get_set<bool> this___BlinkCursor_On;
         private static get_set<bool>    ___BlinkCursor_On       { get
                                             {
                                             if (this___BlinkCursor_On == null)
@@ -736,6 +739,7 @@ namespace FenvaTra
                                             bool was = ___BlinkCursor_On.set(indent, t);
                                             return was;
                                             }
+        static get_set<bool> this___PauseCursorBlink;
         /// <summary>
         /// Pause flag for the blink, created lazily and untraced like the blink flag.
         /// </summary>
@@ -759,6 +763,7 @@ namespace FenvaTra
                                             bool was        = ___PauseCursorBlink.set(indent, t);
                                             return was;
                                             }
+        static get_set<bool> this___StartupPauseCursorBlink;
         /// <summary>
         /// Separate pause flag for startup, kept apart from the normal pause so the two do not
         /// overwrite each other.

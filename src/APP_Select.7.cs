@@ -14,7 +14,7 @@ namespace FenvaTra {
     public static partial class APP
     {
 
-        public static MyComment setSelected_MyComment(string indent, MyComment t, bool shifted, [CallerMemberName] string m="", [CallerFilePath] string s = "", [CallerLineNumber] int n=0)
+        public static MyComment setSelected_MyComment(string indent, MyComment t, bool shifted = false, [CallerMemberName] string m="", [CallerFilePath] string s = "", [CallerLineNumber] int n=0)
         {
             // Phones are read-only in the editor form: nothing is selected, and null is returned
             // so callers can tell the request was refused.
@@ -45,8 +45,8 @@ namespace FenvaTra {
                 // Clearing the text box here goes straight to the setter and raises no unfocus
                 // event, unlike setSelected_MyTextBox.
                 clrSelected_MyTextBox(indent);        // unSelect TextBox - so we get back to Row/Cell/Table/Drawing
-                this___Selected_EqRow?.do_set(indent, null);
-                this___Selected_Cell?.do_set(indent, null);
+                this___Selected_EqRow?.do_set(indent, null, "", null);
+                this___Selected_Cell?.do_set(indent, null, "", null);
                 // The drawing is read before it is deselected; after do_set the getter would no
                 // longer return it, and its buttons still need hiding.
                 MyDrawing selectedDrawing = Selected_Drawing;
@@ -57,6 +57,7 @@ namespace FenvaTra {
             return rval;
         }
 
+        static get_set<MyTextBox> this___Selected_MyTextBox;
         private static get_set<MyTextBox> ___Selected_MyTextBox
             { get { if (this___Selected_MyTextBox == null) { this___Selected_MyTextBox = new get_set<MyTextBox>(); }  return this___Selected_MyTextBox; } }
         public static MyTextBox Selected_MyTextBox { get { return ___Selected_MyTextBox.get; } }
@@ -99,11 +100,11 @@ namespace FenvaTra {
 
                 // A text box selection is exclusive with row comments, rows, cells and drawings,
                 // and drawn-shape selection is cleared as well.
-                this___Selected_EqRowCmt?.do_set(indent, null);
-                this___Selected_EqRow?.do_set(indent, null);
-                this___Selected_Cell?.do_set(indent, null);
+                this___Selected_EqRowCmt?.do_set(indent, null, "", null);
+                this___Selected_EqRow?.do_set(indent, null, "", null);
+                this___Selected_Cell?.do_set(indent, null, "", null);
                 MyDrawing selectedDrawing = Selected_Drawing;
-                this___Selected_Drawing?.do_set(indent, null);
+                this___Selected_Drawing?.do_set(indent, null, "", null);
                 if (selectedDrawing != null) selectedDrawing.setButtonsVisible(indent, false);
                 selectedDrawing?.Sel_DrawnShapes__Clr(indent);
                 RowsCopiedFrom_page = null;
@@ -112,6 +113,7 @@ namespace FenvaTra {
         }
 
 
+        static get_set<MyBase> this___ActiveNode;
         private static get_set<MyBase> ___ActiveNode { get { if (this___ActiveNode == null) { this___ActiveNode = new get_set<MyBase>(Debug_Cursor); } return this___ActiveNode; } }
         public static MyBase ActiveNode { get { return ___ActiveNode?.get; } }
         public static MyBase setActiveNode_wRefresh(string indent, MyBase t = null, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
