@@ -779,7 +779,41 @@ namespace FenvaTra
             {
                 return null;
             }
-            return findEntity(x => bareEntityName(x._name) == n);
+            EntityPair ep = findEntity(x => bareEntityName(x._name) == n);
+            if (ep == null && loadIconEntities())
+            {
+                ep = findEntity(x => bareEntityName(x._name) == n);
+            }
+            return ep;
+        }
+
+        static bool iconEntitiesLoaded = false;
+        /// <summary>
+        /// An icon entity is registered when its Entity getter first builds it; a document may name
+        /// one before that, so on the first miss every getter is run once. False when done already.
+        /// </summary>
+        static bool loadIconEntities()
+        {
+            if (iconEntitiesLoaded)
+            {
+                return false;
+            }
+            iconEntitiesLoaded = true;
+            foreach (System.Reflection.PropertyInfo pi in typeof(Entity).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+            {
+                if (pi.PropertyType == typeof(EntityPair))
+                {
+                    try
+                    {
+                        pi.GetValue(null);
+                    }
+                    catch (Exception ex)
+                    {
+                        MyDebug.DPrint(DebugStuff.Global.sprintf("entity {0} not built: {1}", pi.Name, ex.Message), false);
+                    }
+                }
+            }
+            return true;
         }
 
         /// <summary>The entity whose code is ucode.</summary>
