@@ -121,6 +121,17 @@ namespace FenvaTra
         public static bool Restarting = false;
         public static bool GotWindowSize = false;
         public static bool isHomePageOn = false;
+        public static bool isCascaded = false, isTiled = false, isSideBySide = false;   // how the page windows were last laid out
+        public static string arg_str = "";                     // file named on the command line
+        public static TMA_Cloud.MyFileInfo lastOpenFile = null, Current_myFileLoad = null;
+        public static MyBase lastNewRow = null;                 // row last inserted by a copy, for the like-terms tasks
+        public static bool SkipRefreshOnBuild = false;          // set while the forms are built
+        public static bool doWaitingIcon = false;               // the picker shows the waiting icon
+        public static bool skipShapeCursorDrawing = false;      // while shapes are moved in bulk
+        public static MyForms.MyControl_Button MatrixMenuBut = null;  // a button that opens the matrix menu keeps the drag state
+        public static MyForms.MyFormType Form_WithOpenTTDiag = null;
+        public static object Forms_LastTip = null;
+        public static bool MouseDownHold_ToolTip = false;
         /// <summary>
         /// Only 0 or 180.
         /// </summary>
@@ -753,9 +764,15 @@ namespace FenvaTra
         public static DateTime nextShareFileCheckTime = new DateTime();
 
         public static DateTime nextPingToSendTime = new DateTime();
+        /// <summary>
+        /// Set when a chat message goes out, so the next background pass pings at once for the reply.
+        /// </summary>
+        public static bool DoChatPingNow = false;
         public static DateTime nextRefreshTime = new DateTime();
 
         public static bool InMainThread = false;
+        public static System.Threading.Thread myMainThread = null;
+        public static long ChromeTimer = 0;
         /// <summary>
         /// Prefix for prints from the main thread, to tell them apart from background ones.
         /// </summary>
@@ -785,6 +802,10 @@ namespace FenvaTra
         public static string ___ClipBoard_multiRow_xml = "";
         public static string ___ClipBoard_Drawing_xml = "";
         public static string ___ClipBoard_Shapes_xml = "";
+        /// <summary>
+        /// The copy-paste sequence being built for the op-menu arrows; handed to MyOp.SeqList once pasted.
+        /// </summary>
+        public static OpMenuSequence ClipBoard_xml__Seq = null;
 
         private static object _______New_ActiveNode = null;
         ///////////////////////

@@ -276,11 +276,13 @@ namespace FenvaTra
 
 			if (TMA_Cloud.xCloud.isConnected_User(null))
 			{
-				// A non-negative span means the scheduled ping time has been reached. A ping is
-				// skipped while the TCP client is busy and is tried again on a later pass.
+				// A non-negative span means the scheduled ping time has been reached; a chat message
+				// just sent asks for one at once. A ping is skipped while the TCP client is busy and
+				// is tried again on a later pass.
 				TimeSpan sincePing = DateTime.UtcNow - nextPingToSendTime;
-				if (!TMA_Cloud.MyTcpClient.isBusy && sincePing.TotalSeconds >= 0)
+				if (!TMA_Cloud.MyTcpClient.isBusy && (sincePing.TotalSeconds >= 0 || DoChatPingNow))
 				{
+					DoChatPingNow = false;
 					if (Debug_BackgroundPing)
 					{
 						MyDebug.DPrint_Output($"{indent} do ping ------------ {nextPingToSendTime.ToLocalTime().ToString()}");
