@@ -428,7 +428,7 @@ namespace FenvaTra
 					if (force_extra_parens)
 					{
 						parent = APP.MakeFromXml(indent,
-							ML.mrow_wrapper(APP.msup(prev_xml, empty_base) + APP.mo(Entity.lpar) + APP.mo(Entity.rpar)));
+							APP.mrow_wrapper(APP.msup(prev_xml, empty_base) + APP.mo(Entity.lpar) + APP.mo(Entity.rpar)));
 
 						//when get the emptyBox from the wrapper, it isn't the "active" one, so have to create it from xml
 						the_empty_box = parent.ChildLast();
@@ -592,7 +592,7 @@ namespace FenvaTra
 							{
 								mb.ForceClrIsSelected_recur(indent);
 							}
-							retVal += ML.getXml(indent, mb);
+							retVal += APP.getXml(indent, mb);
 						}
 						else
 						{
