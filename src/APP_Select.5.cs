@@ -366,6 +366,15 @@ namespace FenvaTra
 
 
         /// <summary>
+        /// Puts copied xml on the system clipboard as its text; a paste reads it back through
+        /// Get_SysClipboard and ParseWords_toXml.
+        /// </summary>
+        public static void Set_SysClipboard_xml(string indent, string xml)
+        {
+            Set_SysClipboard(indent, xml);
+        }
+
+        /// <summary>
         /// The comment clipboard keeps the mrow-wrapped form, while the system clipboard gets the
         /// unwrapped xml.
         /// </summary>
@@ -373,7 +382,7 @@ namespace FenvaTra
         {
             Clr_AllClipBoards_xml(indent);
             InsertRowIntoComment = insertIntoCmt;
-            ___ClipBoard_Cmt_xml = xml.mrow_wrapper(); // this wrapper if required for the clipboard because we DO want the closing element
+            ___ClipBoard_Cmt_xml = ML.mrow_wrapper(xml); // this wrapper if required for the clipboard because we DO want the closing element
             if (Debug_Clipboards) MyBase.DPrint_whereFrom(sprintf("{0} setting:  cmt: {1}   '{2}'", indent, insertIntoCmt, xml));
             ClpBrd_forLatePaste_xml = null;
             ClipBoard_xml = xml_text_only;

@@ -99,8 +99,8 @@ namespace FenvaTra
         }
 
         //-------------------
-        public MyPoint_Rel PtPct_Start = new MyPoint_Rel();
-        public MyPoint_Rel PtPct_End = new MyPoint_Rel();
+        public MyPoint_Rel PtPct_Start = new MyPoint_Rel(0, 0);
+        public MyPoint_Rel PtPct_End = new MyPoint_Rel(0, 0);
         public MyBase myStart = null;
         public MyBase myEnd = null;
 
