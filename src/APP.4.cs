@@ -1417,7 +1417,7 @@ namespace FenvaTra
             MyLogicalDiagWinBase ret = null;
 
             bool show = true;
-            for (MyForEach<MyBase> iter = new MyForEach<MyBase>(APP.UserSpace_VS.ChildList(), show); iter.iterate(out MyBase uc);)
+            for (MyForEach<MyBase> iter = MyForEach<MyBase>.init_new(APP.UserSpace_VS.ChildList(), show); MyForEach<MyBase>.iterate(out MyBase uc, ref iter);)
             {
                 if (uc is MyLogicalDiagWinBase)
                 { ret = (MyLogicalDiagWinBase)uc; break; }

@@ -436,10 +436,10 @@ namespace FenvaTra {
             if (retval && isValid (list)) {
                 // Iterates over arrays taken from the lists, so the walk runs over a snapshot of
                 // the selection.
-                var foreachSelRow = new MyForEach<MyLinkedList<MyBase>> (list.ToArray (), noClone: false);
+                var foreachSelRow = new MyForEach<MyLinkedList<MyBase>> (list.ToArray ());
                 while (foreachSelRow.inRange) {
                     var nodeList = foreachSelRow.current;
-                    var foreachNodeInRow = new MyForEach<MyBase> (nodeList.ToArray (), noClone: false);
+                    var foreachNodeInRow = new MyForEach<MyBase> (nodeList.ToArray ());
                     while (foreachNodeInRow.inRange) {
                         var node = foreachNodeInRow.current;
                         if (node is MyNode) {
@@ -479,10 +479,10 @@ namespace FenvaTra {
                 list = page.getMultiSelectionList(indent);
                 retval = isValid(list);
                 if (retval) {
-                    var foreachSelRow = new MyForEach<MyLinkedList<MyBase>> (list.ToArray (), noClone: false);
+                    var foreachSelRow = new MyForEach<MyLinkedList<MyBase>> (list.ToArray ());
                     while (foreachSelRow.inRange) {
                         var nodeList = foreachSelRow.current;
-                        var foreachNodeInRow = new MyForEach<MyBase> (nodeList.ToArray (), noClone: false);
+                        var foreachNodeInRow = new MyForEach<MyBase> (nodeList.ToArray ());
                         while (foreachNodeInRow.inRange) {
                             var node = foreachNodeInRow.current;
                             if (node.Get_myMultiLineTF(false) != null) {

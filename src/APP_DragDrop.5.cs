@@ -99,8 +99,8 @@ namespace FenvaTra
 
             MyPoint     newCanvasOffset = null;
 
-            MyBase  startRect_mb = theVS.FindTopMost_myBase(indent, Rect_MouseMove.TopLeft, ref newCanvasOffset, out ShapeCursor _, doingFreeDraw, debug_HiHereHH: false);
-            MyBase  endRect_mb = theVS.FindTopMost_myBase(indent, Rect_MouseMove.BottomRight, ref newCanvasOffset, out ShapeCursor _, doingFreeDraw, debug_HiHereHH: false);
+            MyBase  startRect_mb = theVS.FindTopMost_myBase(indent, Rect_MouseMove.TopLeft, ref newCanvasOffset, out ShapeCursor _, doingFreeDraw, debug_this: false);
+            MyBase  endRect_mb = theVS.FindTopMost_myBase(indent, Rect_MouseMove.BottomRight, ref newCanvasOffset, out ShapeCursor _, doingFreeDraw, debug_this: false);
 
             if (debug_this) { MyDebug.DPrint(Global.sprintf("{0}{1} startRect_mb: {2}    endRect_mb: {3}   ", indent, DD__getStateDraggableStr, startRect_mb?.namedPtr, endRect_mb?.namedPtr)); }
             if (debug_this) { MyDebug.DPrint(Global.sprintf("{0}{1} topMostBase {2}    startRect_mb.Get_myPage()?.GetChild_myResizeBar(): {3}   ", indent, DD__getStateDraggableStr, topMostBase?.namedPtr, startRect_mb.Get_myPage(false)?.GetChild_myResizeBar()?.namedPtr)); }
@@ -185,7 +185,7 @@ namespace FenvaTra
                 if (debug_this) { MyDebug.DPrint(Global.sprintf("{0} StateDraggable: '{1}' ", indent, DD__getStateDraggableStr)); }
 
                 // A hit on a drawn shape selects the drawing that owns it.
-                if (topMostBase is MyDrawnShape) { topMostBase = topMostBase.Get_myDrawing(debug_HiHere: false); }
+                if (topMostBase is MyDrawnShape) { topMostBase = topMostBase.Get_myDrawing(debug_this: false); }
 
                 MyView_Stk.handleSelection(indent, topMostBase, page, eqRow, eqRowCmt, comment, cell, logical_ViewStk, Rect_MouseMove, false, shifted, true, debug_this);
 
@@ -204,8 +204,8 @@ namespace FenvaTra
 
                     // A cell takes precedence over a comment when both are given.
                     MyBase  hitBase = MyBase.getNonNull((MyBase)cell, (MyBase)comment);
-                    if (hitBase is MyCell) { Set_Selected(indent, (MyCell)hitBase as MyCell, 0, doNow: false); }
-                    if (hitBase is MyComment) { Set_Selected(indent, (MyComment)hitBase as MyComment, 0, doNow: false); }
+                    if (hitBase is MyCell) { Set_Selected(indent, (MyCell)hitBase as MyCell, 0); }
+                    if (hitBase is MyComment) { Set_Selected(indent, (MyComment)hitBase as MyComment, 0); }
                 }
             }
         }
@@ -285,7 +285,7 @@ namespace FenvaTra
             if (row is MyEqRow)             { APP.setSelected_EqRow(  ""     , row as MyEqRow, kNotShifted); }
             else if (row is MyEqRowCmt)     { APP.setSelected_EqRowCmt("", row as MyEqRowCmt, kNotShifted); }
             else if (row is MyEqRowDrw)     { APP.setSelected_EqRowDrw("", row as MyEqRowDrw, kNotShifted); }
-            else if(row is MyDrawnShape)    { APP.setSelected_EqRowDrw("", (row as MyDrawnShape).Get_myEqRowDrw(debug_HiHere: false), kNotShifted); }
+            else if(row is MyDrawnShape)    { APP.setSelected_EqRowDrw("", (row as MyDrawnShape).Get_myEqRowDrw(debug_this: false), kNotShifted); }
 
             if (cell_cmt is MyCell)         { APP.setSelected_Cell(indent, cell_cmt as MyCell); }
             else if (cell_cmt is MyDrawing) { APP.setSelected_Drawing(indent, cell_cmt as MyDrawing); }
@@ -592,15 +592,15 @@ namespace FenvaTra
                     while (kFELB.inRange)
                     {
                         MyBase item = kFELB.current;
-                        if (item.Get_myRowNote(debug_HiHere: false) != null)
+                        if (item.Get_myRowNote(debug_this: false) != null)
                         {
                             return false;
                         }
-                        if (item.Get_myComment(debug_HiHere: false) != null)
+                        if (item.Get_myComment(debug_this: false) != null)
                         {
                             return false;
                         }
-                        if (item.Get_myDrawing(debug_HiHere: false) != null)
+                        if (item.Get_myDrawing(debug_this: false) != null)
                         {
                             return false;
                         }
