@@ -120,8 +120,8 @@ namespace FenvaTra {
         public MyBase               GetContainerForTT (string indent, MyBase mb, MyTouches act = null) {
             MyRectangle             rect = null;
             MyStack                 tf = new MyStack(indent, "_TF", rect,
-                                                    fromTopLeft: true,
-                                                    dirn: eStkDir.Horz_LeftRight, hAlign: eHorzAlign.Left, vAlign: eVertAlign.Center);
+                                                    true,
+                                                    eStkDir.Horz_LeftRight, eHorzAlign.Left, eVertAlign.Center);
             tf.myAddChild       (indent, mb);
             tf._myBackgroundColor    = SysConst.kDef_TTDiag_BackColor;
             tf.isSelectable              = true;
@@ -207,8 +207,8 @@ namespace FenvaTra {
             }
             MyRectangle             rect = new MyRectangle(0, 0, this.mySize_RO);
             MyStack                 horzStk = new MyStack(indent, "myHorzStk", rect,
-                                                    fromTopLeft:false,
-                                                    dirn: eStkDir.Horz_LeftRight, hAlign: eHorzAlign.Left, vAlign: eVertAlign.Center);
+                                                    false,
+                                                    eStkDir.Horz_LeftRight, eHorzAlign.Left, eVertAlign.Center);
             horzStk._myBackgroundColor = MyColors.Black;
             horzStk.setMatchedSib_Width();
             horzStk.SetChildren_Font          (indent, eFontType.Default);
@@ -216,8 +216,8 @@ namespace FenvaTra {
             myAddChild                  (indent, horzStk);
             for (int col = 0; col < numCols; col++) {
                 MyStack            curr_stk = new MyStack (indent, "col_stk", rect,
-                                                    fromTopLeft:false,
-                                        dirn: eStkDir.Vert_TopDown, hAlign: eHorzAlign.Left, vAlign: eVertAlign.Center);
+                                                    false,
+                                        eStkDir.Vert_TopDown, eHorzAlign.Left, eVertAlign.Center);
                 curr_stk.setMatchedSib_Height();
                 curr_stk.SetChildren_Font        (indent, eFontType.Default);
                 curr_stk.SetChildren_FontSize    (indent, SysConst.kDef_Generic_FontSize);
@@ -263,7 +263,7 @@ namespace FenvaTra {
                 bool incLayout = true;
                 string xml = ML.getXml(indent, tf.ChildFirst(), incLayout, false, false, false, false);
                 bool isMMLXmlLayout = false;
-                MyBase mb = ML.MakeFromXml(indent, xml, mergeResults: false, _namedChildren: null, ref isMMLXmlLayout);
+                MyBase mb = ML.MakeFromXml(indent, xml, false, null, ref isMMLXmlLayout);
                 if (dbg) { MyDebug.DPrint(Global.sprintf("{0}{1}     xml: '{2}'", indent, tf.NamedPtr(), xml.ToString())); }
                 if (dbg) { MyDebug.DPrint(Global.sprintf("{0}{1}    new", indent, mb.NamedPtr())); }
 
