@@ -56,7 +56,9 @@ namespace FenvaTra
                     if (mb is MyDrawnShape && !shapes.Contains((MyDrawnShape)mb))
                         shapes.Add((MyDrawnShape)mb);
                 }
-                if (APP.DD__shapeDragging != null && !shapes.Contains(APP.DD__shapeDragging))
+                // The shape under the press counts only while it is being moved in this drawing.
+                if (APP.DD__shapeDragging != null && !shapes.Contains(APP.DD__shapeDragging)
+                    && APP.DD__isStateDraggable(APP.eDD__StateDraggable.shapeMove) && APP.DD__shapeDragging.Get_myDrawing(false) == drawing)
                 {
                     shapes.Add(APP.DD__shapeDragging);
                 }
