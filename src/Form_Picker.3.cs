@@ -1,6 +1,7 @@
 using System;
 using static FenvaTra.ML;
 using DebugStuff;
+using static DebugStuff.MyDebug;
 using TMA_Cloud;
 using Microsoft.VisualBasic.FileIO;
 using System.Linq;
@@ -627,10 +628,9 @@ namespace FenvaTra
                 string fileName = fi.FileName;
                 eFileLoc loc = fi.FileLoc;
 
-                // The first two tests are covered by the third, so every location except
+                // The first test is covered by the second, so every location except
                 // cloud_only takes this branch and is written locally first.
-                if (loc == eFileLoc.localOpen
-                 || loc == eFileLoc.localSave
+                if (loc == eFileLoc.local
                  || loc != eFileLoc.cloud_only)
                 {
                     MyFileSystem.PutLocalFile(indent, fi, xml);
