@@ -81,7 +81,7 @@ namespace FenvaTra {
                 MyControl_TextBox myControl_TextBox = Selected_MyTextBox.myControl_TextBox;
                 if (MyForms.getTop(indent) != MyForms.eForms.eForm_Waiting) {
                     MyForms.MyEvent.callEventMethod(indent, MyForms.MyEvent.makeEventName(MyForms.getTop(indent), MyForms.kTextBox_Name, MyForms.kUnfocussed_Name, Selected_MyTextBox.myControl_TextBox.Name), myControl_TextBox, 
-                         new MyForms.MyEventArgs(MyForms.MyEventArgs.eEventType.eListView_Row) , MyForms.getTopInstance(indent));
+                         new MyForms.MyEventArgs(MyForms.MyEventArgs.eEventType.eListView_Row, 0) , MyForms.getTopInstance(indent));
                 }
             }
             MyTextBox rval = ___Selected_MyTextBox.set(indent, t);
@@ -94,7 +94,7 @@ namespace FenvaTra {
                     MyForms.MyControl_TextBox myControl_TextBox = Selected_MyTextBox.myControl_TextBox;
                     if (myControl_TextBox != null) {
                         MyForms.MyEvent.callEventMethod(indent, MyForms.MyEvent.makeEventName(MyForms.getTop(indent), MyForms.kTextBox_Name, MyForms.kFocussed_Name,
-                                Selected_MyTextBox.myControl_TextBox.Name), myControl_TextBox, new MyForms.MyEventArgs(MyForms.MyEventArgs.eEventType.eListView_Row), MyForms.getTopInstance(indent));
+                                Selected_MyTextBox.myControl_TextBox.Name), myControl_TextBox, new MyForms.MyEventArgs(MyForms.MyEventArgs.eEventType.eListView_Row, 0), MyForms.getTopInstance(indent));
                     }
                 }
 
