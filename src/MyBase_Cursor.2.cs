@@ -204,8 +204,8 @@ namespace FenvaTra
                 }
                 else
                 {
-                    Get_myLogDiagWin(disableChecksForSelectionList: false)?.clrIsSelected_recur(indent);
-                    Get_myLogDiagWin(disableChecksForSelectionList: false)?.SelectNodesInRect(indent, firstShiftTouchNode, firstShiftTouchNode_Cursor, this, addTouched: false);
+                    Get_myLogDiagWin(false)?.clrIsSelected_recur(indent);
+                    Get_myLogDiagWin(false)?.SelectNodesInRect(indent, firstShiftTouchNode, firstShiftTouchNode_Cursor, this, false, false);
                 }
             }
             else
@@ -223,7 +223,7 @@ namespace FenvaTra
         /// blocked or being deleted stay on the list with Loc none, so list positions keep matching
         /// the tree.
         /// </summary>
-        public static void FlatListForCursor(string indent, MyBase mb, ref MyArrayList<MB_CursorEntry> flatList, int level, MyLinkedList<MyBase> toBeDeleted_list, bool all_toBeDeleted = false)
+        public static void FlatListForCursor(string indent, MyBase mb, ref MyArrayList<MB_CursorEntry> flatList, int level = 0, MyLinkedList<MyBase> toBeDeleted_list = null, bool all_toBeDeleted = false)
         {
             bool debugging = false;
 
@@ -523,8 +523,8 @@ namespace FenvaTra
 
             if (retVal == false)
             {
-                MyMultiLineTF ml1 = mb1.Get_myMultiLineTF(disableChecksForSelectionList: false);
-                MyMultiLineTF ml2 = mb2.Get_myMultiLineTF(disableChecksForSelectionList: false);
+                MyMultiLineTF ml1 = mb1.Get_myMultiLineTF(false);
+                MyMultiLineTF ml2 = mb2.Get_myMultiLineTF(false);
 
                 if (ml1 != null)
                 {
@@ -535,8 +535,8 @@ namespace FenvaTra
 
             if (retVal == false)
             {
-                MyTextBox tb1 = mb1.Get_myTextBox(disableChecksForSelectionList: false);
-                MyTextBox tb2 = mb2.Get_myTextBox(disableChecksForSelectionList: false);
+                MyTextBox tb1 = mb1.Get_myTextBox(false);
+                MyTextBox tb2 = mb2.Get_myTextBox(false);
 
                 if (tb1 != null)
                 {
@@ -626,32 +626,32 @@ namespace FenvaTra
 
                 if (_this == null)
                 {
-                    MyMultiLineTF temp = APP.ActiveNode.Get_myMultiLineTF(disableChecksForSelectionList: false);
+                    MyMultiLineTF temp = APP.ActiveNode.Get_myMultiLineTF(false);
                     if (temp != null) _this = temp;
                 }
 
                 if (_this == null)
                 {
-                    MyRowNote temp = APP.ActiveNode.Get_myRowNote(disableChecksForSelectionList: false);
+                    MyRowNote temp = APP.ActiveNode.Get_myRowNote(false);
                     if (temp != null) _this = temp;
                 }
 
                 if (_this == null)
                 {
-                    MyCell temp = APP.ActiveNode.Get_myCell(disableChecksForSelectionList: false);
+                    MyCell temp = APP.ActiveNode.Get_myCell(false);
                     if (temp != null) _this = temp;
                 }
 
                 if (_this == null)
                 {
-                    MyTextBox temp = APP.ActiveNode.Get_myTextBox(disableChecksForSelectionList: false);
+                    MyTextBox temp = APP.ActiveNode.Get_myTextBox(false);
                     if (temp != null) _this = temp;
                 }
             }
             else if (APP.ActiveNode != null && this is MyMultiLineTF)
             {
                 // get a container for this node and use it
-                _this = APP.ActiveNode.Get_myMultiLineTF(disableChecksForSelectionList: false);
+                _this = APP.ActiveNode.Get_myMultiLineTF(false);
             }
 
             if (_this == null)
@@ -718,12 +718,12 @@ namespace FenvaTra
         }
 
         //----------------------------------------
-        public MyBase NextCursor(string indent, eCursorLoc direction, MyLinkedList<MyBase> toBeDeleted_list, bool skipEqRow = false)
+        public MyBase NextCursor(string indent, eCursorLoc direction = eCursorLoc.Right, MyLinkedList<MyBase> toBeDeleted_list = null, bool skipEqRow = false)
         {
             return NextCursor(indent, direction, false, toBeDeleted_list, skipEqRow);
         }
 
-        public MyBase NextCursor(string indent, eCursorLoc direction, bool shifted, MyLinkedList<MyBase> toBeDeleted_list, bool skipEqRow = false)
+        public MyBase NextCursor(string indent, eCursorLoc direction, bool shifted, MyLinkedList<MyBase> toBeDeleted_list = null, bool skipEqRow = false)
         {
             MyArrayList<MB_CursorEntry> list = new MyArrayList<MB_CursorEntry>();
             MyBase last_this = null;

@@ -469,7 +469,7 @@ namespace FenvaTra
             eCursorLoc org_side = eCursorLoc.Left;
             if (activeNode != null) {
                 org_side = activeNode.WhichCursor;
-                MyBase field2 = (MyBase)activeNode.Get_myRowNote() ?? APP.Selected_TextField ?? activeNode.Get_myCell() ?? activeNode.Get_myComment();
+                MyBase field2 = (MyBase)activeNode.Get_myRowNote() ?? APP.Selected_TextField ?? (MyBase)activeNode.Get_myCell() ?? activeNode.Get_myComment();
                 if (field2 != null) {
                     if (APP.Debug_CursorNext) {
                         MyDebug.DPrint(Global.sprintf("{0}got selected field: {1} ", indent, NamedPtr(field2)), false, "Cell_Far", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 2380);
@@ -704,6 +704,77 @@ namespace FenvaTra
             }
             APP.___Debug_CursorNext = org_Debug_CursorNext;
             return (MyBase)retNode;
+        }
+
+        /// <summary>
+        /// The nearest entry on the right of this element, in the same field, that can hold a
+        /// cursor; null when there is none.
+        /// </summary>
+        public MyBase NextImmedSibling_Right(string indent) {
+            this.Get_Parents(indent, out MyEqRowCmt myEqRowCmt, out MyComment myComment, out MyEqRow myEqRow, out MyCell myEqCell, out MyDrawing myDrawing, out MyTextField myTextField, out MyPage myPage);
+            MyBase field = getNonNull(myEqRowCmt, this.Get_myRowNote(false), myComment, myEqCell, myTextField, myEqRow);
+            if (field == null) {
+                return null;
+            }
+            var list = new MyArrayList<MB_CursorEntry>();
+            FlatListForCursor(indent, field, ref list);
+            int cur_idx = 0;
+            foreach (var entry in list.NewEnumerator()) {
+                if (entry._this == this) {
+                    break;
+                }
+                cur_idx++;
+            }
+            for (int i = cur_idx + 1; i < list.Count; i++) {
+                var entry = list.AtIndex(i);
+                if (entry._whichCursor != eCursorLoc.none) {
+                    return entry._this;
+                }
+            }
+            return null;
+        }
+
+        public MyBase NextCursor_Up(string indent) {
+            return NextCursor_Row(indent, -1);
+        }
+        public MyBase NextCursor_Down(string indent) {
+            return NextCursor_Row(indent, 1);
+        }
+        /// <summary>
+        /// The far-left cursor of the row step rows away on the page, or null past the first or
+        /// last row.
+        /// </summary>
+        MyBase NextCursor_Row(string indent, int step) {
+            MyBase row = Get_MyRow(indent);
+            MyPage page = Get_myPage(false);
+            if (row == null || page == null) {
+                return null;
+            }
+            MyLinkedList<MyBase> rows = page.getRowsAsList(indent);
+            int idx = rows.IndexOf(row) + step;
+            if (idx < 0 || idx >= rows.Count) {
+                return null;
+            }
+            return rows.AtIndex(idx).GetCursorFar(indent, eCursorLoc.Left);
+        }
+
+        /// <summary>
+        /// Moves the cursor of node to a side that allows one; a node that allows neither hands
+        /// on to the next cursor position.
+        /// </summary>
+        public static MyBase AdjustCursorForAllowedSide(string indent, MyBase node) {
+            if (node == null) {
+                return null;
+            }
+            if (node.noCursors) {
+                return node.NextCursor(indent, eCursorLoc.Right);
+            }
+            if (node.WhichCursor == eCursorLoc.Left && node.noCursor_Left) {
+                node.WhichCursor = eCursorLoc.Right;
+            } else if (node.WhichCursor == eCursorLoc.Right && node.noCursor_Right) {
+                node.WhichCursor = eCursorLoc.Left;
+            }
+            return node;
         }
         #endregion
     }

@@ -306,7 +306,7 @@ namespace FenvaTra
                 {
                     number_wasNeg = true;
                     MyBase t1 = ML.MakeFromXml(indent, ML.mo(Entity.minus, ""), debug: false);
-                    t1.setMathType(indent, debug_this, newMatchedPars: false);
+                    t1.setMathType(indent, debug_this);
                     newTerm.Add(indent, t1);  // prepend a minus sign
                     // The sign is already emitted as a separate minus token, so only the magnitude
                     // is broken into digits. A total of -12 becomes minus, 1, 2, and is later
@@ -325,7 +325,7 @@ namespace FenvaTra
                     int t = new_number % 10;
                     new_number /= 10;
                     MyBase t1 = ML.MakeFromXml(indent, ML.mn(t), debug: false);
-                    t1.setMathType(indent, debug_this, newMatchedPars: false);
+                    t1.setMathType(indent, debug_this);
                     mystack.Push(t1);
                 }
 
@@ -343,7 +343,7 @@ namespace FenvaTra
                 {
                     foreach (MyBase t2 in variableClone.list)
                     {
-                        t2.setMathType(indent, debug_this, newMatchedPars: false);
+                        t2.setMathType(indent, debug_this);
                         newTerm.Add(indent, t2);
                     }
                 }
@@ -365,7 +365,7 @@ namespace FenvaTra
                     MyToken p1 = new MyToken();
 
                     MyBase p2 = ML.MakeFromXml(indent, ML.mo(Entity.lpar, MyAttrs.attr___my_matched_h_r(true)), debug: false);
-                    p2.setMathType(indent, debug_this, newMatchedPars: false);
+                    p2.setMathType(indent, debug_this);
 
                     p1.Add(indent, p2);
                     // The new term must already be in the list before this call, because both
@@ -375,7 +375,7 @@ namespace FenvaTra
                     p1 = new MyToken();
 
                     p2 = ML.MakeFromXml(indent, ML.mo(Entity.rpar, MyAttrs.attr___my_matched_h_l(true)), debug: false);
-                    p2.setMathType(indent, debug_this, newMatchedPars: false);
+                    p2.setMathType(indent, debug_this);
 
                     p1.Add(indent, p2);
                     insert_afterGroup(indent + "lpar:      ", newTerm, p1, debug_this);
@@ -406,7 +406,7 @@ namespace FenvaTra
                 int t = num % 10;
                 num /= 10;
                 MyBase t1 = ML.MakeFromXml(indent, ML.mn(t), debug: false);
-                t1.setMathType(indent, debug_this, newMatchedPars: false);
+                t1.setMathType(indent, debug_this);
                 number_stack.Push(t1);
             }
             return number_stack;
@@ -489,11 +489,11 @@ namespace FenvaTra
             // Get the values from the MyTokens, either from FencedToks or just MyToken
             if (ftok1 != null)
             {
-                FencedToks.extractComponents(indent, ftok1, out tok1_num, out tok1_den, out tok1_num_l, out tok1_den_l, out tok1_num_l_v, out tok1_den_l_v);
+                FencedToks.extractComponents(indent, ftok1, out tok1_num, out tok1_den, out tok1_num_l, out tok1_den_l, out tok1_num_l_v, out tok1_den_l_v, debug_this);
             }
             else
             {
-                tok1.getComponents(indent, ref tok1_num, out tok1_num_l, out tok1_num_l_v);
+                tok1.getComponents(indent, ref tok1_num, out tok1_num_l, out tok1_num_l_v, debug_this);
             }
             if (debug_this)
             {
@@ -503,11 +503,11 @@ namespace FenvaTra
 
             if (ftok2 != null)
             {
-                FencedToks.extractComponents(indent, ftok2, out tok2_num, out tok2_den, out tok2_num_l, out tok2_den_l, out tok2_num_l_v, out tok2_den_l_v);
+                FencedToks.extractComponents(indent, ftok2, out tok2_num, out tok2_den, out tok2_num_l, out tok2_den_l, out tok2_num_l_v, out tok2_den_l_v, debug_this);
             }
             else
             {
-                tok2.getComponents(indent, ref tok2_num, out tok2_num_l, out tok2_num_l_v);
+                tok2.getComponents(indent, ref tok2_num, out tok2_num_l, out tok2_num_l_v, debug_this);
             }
             if (debug_this)
             {
@@ -594,14 +594,14 @@ namespace FenvaTra
 
             string numer = "";
             string denom = "";
-            if (MyBase.APP.isValid(new_numer_l, 1))
+            if (APP.isValid(new_numer_l, 1))
             {
                 foreach (MyBase t in new_numer_l)
                 {
                     numer += t.getXml(indent);
                 }
             }
-            if (MyBase.APP.isValid(new_denom_l, 1))
+            if (APP.isValid(new_denom_l, 1))
             {
                 foreach (MyBase t in new_denom_l)
                 {
@@ -615,7 +615,7 @@ namespace FenvaTra
             // 1*y ---->  y
 
             // we always want the number to be present.  But, we don't always want "1" to be present.
-            if (MyBase.APP.isValid(new_numer_l, 1) && new_numer == 1)
+            if (APP.isValid(new_numer_l, 1) && new_numer == 1)
             {
                 strip_one = false;
             }
@@ -624,9 +624,9 @@ namespace FenvaTra
             // 1/1 ---> 1
             // this time, denom might not be there - so, the above strip_one alone will not do anything for us
 
-            if (MyBase.APP.isValid(new_denom_l, 1) || new_denom != 1)
+            if (APP.isValid(new_denom_l, 1) || new_denom != 1)
             {
-                if (MyBase.APP.isValid(new_denom_l, 1) && new_numer == 1)
+                if (APP.isValid(new_denom_l, 1) && new_numer == 1)
                 {
                     strip_one_denom = false;
                 }
@@ -669,7 +669,7 @@ namespace FenvaTra
 
             // A bare denominator of 1 is cleared, so it does not switch on anythingHere_d and the
             // result is not turned into a fraction.
-            if (!MyBase.APP.isValid(new_denom_l, 1) && new_denom == 1)
+            if (!APP.isValid(new_denom_l, 1) && new_denom == 1)
             {
                 denom = "";
             }
@@ -725,11 +725,11 @@ namespace FenvaTra
             // Variables on either side put the result into the structured layout, where the
             // numerator goes into its own group. anythingHere_d alone decides whether a
             // denominator group is added and whether the result is marked as a fraction.
-            if (MyBase.APP.isValid(new_numer_l_v, 1) || MyBase.APP.isValid(new_denom_l_v, 1))
+            if (APP.isValid(new_numer_l_v, 1) || APP.isValid(new_denom_l_v, 1))
             {
                 anythingHere_n = true;
             }
-            if (MyBase.APP.isValid(denom) || MyBase.APP.isValid(new_denom_l_v, 1))
+            if (APP.isValid(denom) || APP.isValid(new_denom_l_v, 1))
             {
                 anythingHere_d = true;
             }
@@ -759,17 +759,17 @@ namespace FenvaTra
                 fp1 = new FencedToks(indent);
                 fp2 = new FencedToks(indent);
 
-                if (MyBase.APP.isValid(numer))
+                if (APP.isValid(numer))
                 {
 
                     numer = ML.mrow(numer);
                     MyBase mybase = ML.MakeFromXml(indent, numer, debug: false);
-                    mybase?.setMathType(indent, debug: true, newMatchedPars: false);
+                    mybase?.setMathType(indent, true);
                     MyToken t1 = new MyToken(indent, mybase, null);
                     fp1.Add(indent, t1);
                 }
 
-                if (MyBase.APP.isValid(new_numer_l_v, 1))
+                if (APP.isValid(new_numer_l_v, 1))
                 {
                     // A group that holds variable tokens is marked as fenced, so it is treated as
                     // a single unit inside the product.
@@ -785,17 +785,17 @@ namespace FenvaTra
 
                 if (anythingHere_d)
                 {
-                    if (MyBase.APP.isValid(denom))
+                    if (APP.isValid(denom))
                     {
 
                         denom = ML.mrow(denom);
                         MyBase mybase = ML.MakeFromXml(indent, denom, debug: false);
-                        mybase?.setMathType(indent, debug: true, newMatchedPars: false);
+                        mybase?.setMathType(indent, true);
                         MyToken t1 = new MyToken(indent, mybase, null);
                         fp2.Add(indent, t1);
                     }
 
-                    if (MyBase.APP.isValid(new_denom_l_v, 1))
+                    if (APP.isValid(new_denom_l_v, 1))
                     {
                         fp2.isFenced = true;
                         foreach (MyToken t in new_denom_l_v)
@@ -813,12 +813,12 @@ namespace FenvaTra
 
                 // 1 * y case
 
-                if (MyBase.APP.isValid(numer))
+                if (APP.isValid(numer))
                 {
 
                     numer = ML.mrow(numer);
                     MyBase mybase = ML.MakeFromXml(indent, numer, debug: false);
-                    mybase?.setMathType(indent, debug: true, newMatchedPars: false);
+                    mybase?.setMathType(indent, true);
                     // Unlike the calls above, this call does not check for null, so here numer has
                     // to build into a valid element.
                     mybase.DumpAll(indent);
@@ -829,7 +829,7 @@ namespace FenvaTra
 
                 }
 
-                if (MyBase.APP.isValid(new_numer_l_v, 1))
+                if (APP.isValid(new_numer_l_v, 1))
                 {
                     retVal.isFenced = true;
                     foreach (MyToken t in new_numer_l_v)

@@ -12,6 +12,9 @@ namespace FenvaTra
 {
     public abstract partial class MyBase
     {
+        // One level of indent in the layout traces.
+        const string Indent = "    ";
+
         private void FixRowWidthsForMaxRow(string indent, bool debug_this)
         {
             // Only vertically stacked, non-node containers hold rows whose widths get equalized;
@@ -312,7 +315,7 @@ namespace FenvaTra
                                 // After a wrap changes a row, the parent's vertical positions and
                                 // centering are redone right away, before the next sibling is
                                 // handled.
-                                stk._myParent.DoCalc_Ys_Small_Recurse(indent, ck17_isIwco: true);
+                                stk._myParent.DoCalc_Ys_Small_Recurse(indent, true);
 
                                 stk._myParent.CenterChild_v_recur(indent,
                                     debug_this: APP.Debug_Allow_DebugCalcs);
