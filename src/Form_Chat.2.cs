@@ -35,7 +35,7 @@ namespace FenvaTra
 
                 // The list is created inside its panel only after CalcFormSizes has sized that
                 // panel. The next lines dereference it, so the panel must exist by this point.
-                _myTxtMsgList = _myTxtMsgListPnl?.putList_etc_InPanel(indent);
+                _myTxtMsgList = _myTxtMsgListPnl?.putList_etc_InPanel(indent, null);
                 _myTxtMsgList.ignoreTouches = true;
                 _myTxtMsgList.setDoubleClick(_this_.ListDoubleClick);
                 _myTxtMsgList.highlightSelectedRow = false;
@@ -371,10 +371,12 @@ namespace FenvaTra
 
             public override void OnFormOpen(string indent)
             {
+                DPrint(sprintf("{0}{1}", indent, NamedPtr));
             }
 
             public override void getExtraHelpStk(string indent, MyLinkedList<HelpInfo> help_list)
             {
+                setupExtraHelp_Standard(indent, help_list);
             }
 
             // ------------------------------------------------------------------
@@ -412,7 +414,7 @@ namespace FenvaTra
                 DPrint(sprintf("{0} filename: {1}", indent, filename));
                 DPrint(sprintf("{0} file_xml: {1}", indent, file_xml));
 
-                SMS_TripleStack = new MyStack(indent, "msg_icon");
+                SMS_TripleStack = new MyStack(indent, "msg_icon", null, true, eStkDir.Horz_LeftRight, eHorzAlign.Center, eVertAlign.Center);
 
                 // A file without a valid name still gets a placeholder label, so the icon always
                 // has visible text.
@@ -435,7 +437,7 @@ namespace FenvaTra
                 // ========== NEW FILE BOX END  ==========
 
 
-                MyDiagButton prevButton = new MyDiagButton(indent, new MyXml(ML.mo(EqEntity.Entity.EquationSum)), "Prev", new MyRectangle(30, 30), new MyTouches(DoOpenMsgPage, APP.DoNothing, null));
+                MyDiagButton prevButton = new MyDiagButton(indent, new MyXml(ML.mo(Entity.EquationSum)), "Prev", new MyRectangle(30, 30), new MyTouches(DoOpenMsgPage, APP.DoNothing, null));
                 SMS_TripleStack.myAddChild(indent, ChatPageIcon);
 
                 SMS_TripleStack.myAddChild(indent, prevButton);

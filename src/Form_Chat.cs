@@ -441,7 +441,7 @@ namespace FenvaTra
         addButtonToHeader ( indent , contactsBut ( ) , kTT_Contacts );
 
         // Common header controls are loaded after the custom buttons have been added.
-        this.loadCommonControlPtrs(indent, useBigIcons: true );
+        this.loadCommonControlPtrs(indent);
 
         // hide the keyboard typewriter, initially
         keyboardPnl().setVisible(indent, false);

@@ -131,7 +131,7 @@ namespace FenvaTra {
 
             MyDiagButton bs = (o as MyBase).Get_myDiagButton(false);
             if (bs != null) {
-                if (!bs.handleEnableCheck(indent, doMsgs: true)) {
+                if (!bs.handleEnableCheck(indent, sendMsg: true)) {
                     return eKeyBehavior.DoNothing;
                 }
             }
@@ -167,7 +167,7 @@ namespace FenvaTra {
 
             MyDiagButton bs = (o as MyBase).Get_myDiagButton(false);
             if (bs != null) {
-                if (!bs.handleEnableCheck(indent, doMsgs: true)) 
+                if (!bs.handleEnableCheck(indent, sendMsg: true)) 
                     return eKeyBehavior.DoNothing;
             }
             MyGrabBar gr = null;
@@ -190,16 +190,14 @@ namespace FenvaTra {
             APP.nextPingToSendTime = DateTime.MinValue;  //  Force an update since we just changed what we are sending.
             fi.Notification = eNotify.editby;
             fi.EditedBy = fi.Owner;
-            // doForceSend is false because the ping time was already reset above, so the next ping
-            // carries the change.
-            UpdateFile_Guid(indent, fi, null, doForceSend: false);
+            UpdateFile_Guid(indent, fi, null);
 
             // Only a grab bar has a title-bar layout and header to redraw. List rows are redrawn
             // through other paths.
             if (gr != null) {
-                gr.setupGrabBarLayout(indent, doUpdateDockedFlags: false);
-                Do_GrabbarColorAndIcon(indent, fi, gr.Get_myPageDiag(false), refreshMe: true);
-                gr.CalcSizeLayout(indent, calcWithSizeDown: false, refreshMe: false);
+                gr.setupGrabBarLayout(indent);
+                Do_GrabbarColorAndIcon(indent, fi, gr.Get_myPageDiag(false));
+                gr.CalcSizeLayout(indent);
                 Form_Editor._mySideButPnl.refreshMe_BM(indent);
                 Form_Editor._this_.refreshHeader(indent);
             }
@@ -428,7 +426,7 @@ namespace FenvaTra {
                 // that same slot so the row's child order and layout stay the same.
                 int indexInto = db.RemoveMe(indent, false);
                 MyDiagButton newDb = MakeMarkedButton(indent, rowStk.fileInfo, SysConst.kPicker_ListRow_H);
-                rowStk.myAddChild(indent, newDb, doSlideInFromTop: true, indexInto: indexInto);
+                rowStk.myAddChild(indent, newDb, true, indexInto);
                 MyView_Stk.calcSizeLoc_withTempVS(indent, rowStk);
                 APP.RefreshMe(indent, rowStk);
             }

@@ -342,7 +342,7 @@ namespace FenvaTra
                                     && file_on_list.isInShareFileDir)
                             {
                                 //no longer shared - close the win
-                                open_page.Get_myGrabBar(false)?._my_Close();
+                                open_page.Get_myGrabBar(false)?._my_Close(null);
                             }
                             else
                             {
@@ -582,7 +582,7 @@ namespace FenvaTra
                                 DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0} close the unshared file",
                                     indent), false);
                             }
-                            gb._my_Close();
+                            gb._my_Close(null);
                             return;
                         }
                     }

@@ -69,7 +69,7 @@ namespace FenvaTra
 
             public SharedGroupContacts(string indent, MyGroup m)
             {
-                this.contacts = xCloud.Get_GroupContacts(indent, m);
+                this.contacts = xCloud.GetUsersInGroup(indent, m, out _);
                 this.group = m;
             }
         }
@@ -312,7 +312,7 @@ namespace FenvaTra
             if (APP.Debug_FS)
                 MyDebug.DPrint(Global.sprintf("{0}   Add( {1} ) ", indent, shareFilesDir.ToString()));
 
-            _ = rootFI_ToSync.AddSortForFilePicker(indent, shareFilesDir);
+            rootFI_ToSync.AddSortForFilePicker(indent, shareFilesDir);
             { 
                 // The picker list is loaded once so the shared folder row shows up right away,
                 // before its contents arrive from the cloud in Refresh_myShare_files.

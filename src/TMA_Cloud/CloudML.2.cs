@@ -1956,5 +1956,85 @@ namespace TMA_Cloud
      "</my_page></obj></list></my_project>";
             }
         }
+    
+        // The other demo pages (MyFileSystem.kDemoFile_xml_1 to _6), built like kAlgebra: a
+        // comment row saying what to do, then one equation row per step, every symbol in its own
+        // element.
+        public static string kAlgebra2 { get { return demoProject("Algebra2.tma", "Solve for x",
+            demoRow("A2", "<mn>@@2;</mn><mi>@@x;</mi><mo>@@minus;</mo><mn>@@3;</mn>", "<mn>@@7;</mn>"),
+            demoRow("A3", "<mn>@@2;</mn><mi>@@x;</mi>", "<mn>@@1;</mn><mn>@@0;</mn>"),
+            demoRow("A4", "<mi>@@x;</mi>", "<mn>@@5;</mn>")); } }
+
+        public static string kPythagorean { get { return demoProject("Pythagorean.tma", "Find c when a=3 and b=4",
+            demoRow("A2", demoSquare("<mi>@@c;</mi>"), demoSquare("<mi>@@a;</mi>") + "<mo>@@plus;</mo>" + demoSquare("<mi>@@b;</mi>")),
+            demoRow("A3", demoSquare("<mi>@@c;</mi>"), demoSquare("<mn>@@3;</mn>") + "<mo>@@plus;</mo>" + demoSquare("<mn>@@4;</mn>")),
+            demoRow("A4", demoSquare("<mi>@@c;</mi>"), "<mn>@@2;</mn><mn>@@5;</mn>"),
+            demoRow("A5", "<mi>@@c;</mi>", "<mn>@@5;</mn>")); } }
+
+        public static string kConversion { get { return demoProject("Conversion.tma", "Convert 3 feet to inches",
+            demoRow("A2", "<mn>@@3;</mn><mi>@@f;</mi><mi>@@t;</mi>", "<mn>@@3;</mn><mo>@@times;</mo><mn>@@1;</mn><mn>@@2;</mn><mi>@@i;</mi><mi>@@n;</mi>"),
+            demoRow("A3", "<mn>@@3;</mn><mi>@@f;</mi><mi>@@t;</mi>", "<mn>@@3;</mn><mn>@@6;</mn><mi>@@i;</mi><mi>@@n;</mi>")); } }
+
+        public static string kChemistry { get { return demoProject("Chemistry.tma", "Moles in 36 g of water",
+            demoRow("A2", "<mi>@@n;</mi>", demoFrac("<mn>@@3;</mn><mn>@@6;</mn>", "<mn>@@1;</mn><mn>@@8;</mn>")),
+            demoRow("A3", "<mi>@@n;</mi>", "<mn>@@2;</mn>")); } }
+
+        public static string kCalculus { get { return demoProject("Calculus.tma", "Slope of x squared at x=3",
+            demoRow("A2", "<mi>@@y;</mi>", demoSquare("<mi>@@x;</mi>")),
+            demoRow("A3", "<mi>@@m;</mi>", "<mn>@@2;</mn><mi>@@x;</mi>"),
+            demoRow("A4", "<mi>@@m;</mi>", "<mn>@@6;</mn>")); } }
+
+        public static string kPhysics { get { return demoProject("Physics.tma", "Force on 2 kg at 3 m per s per s",
+            demoRow("A2", "<mi>@@F;</mi>", "<mi>@@m;</mi><mi>@@a;</mi>"),
+            demoRow("A3", "<mi>@@F;</mi>", "<mn>@@2;</mn><mo>@@times;</mo><mn>@@3;</mn>"),
+            demoRow("A4", "<mi>@@F;</mi>", "<mn>@@6;</mn>")); } }
+
+        static string demoSquare(string base_xml)
+        {
+            return "<msup><mrow>" + base_xml + "</mrow><mrow><mn>@@2;</mn></mrow></msup>";
+        }
+
+        static string demoFrac(string num, string den)
+        {
+            return "<mfrac><mrow>" + num + "</mrow><mrow>" + den + "</mrow></mfrac>";
+        }
+
+        static string demoLabel(string label)
+        {
+            string lbl = "";
+            foreach (char c in label)
+            {
+                lbl += "<mi>@@" + c + ";</mi>";
+            }
+            return "<my_eqlabel my_stretch_h=\"True\" my_row=\"1\" my_col=\"1\" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mrow><mrow>" + lbl + "</mrow></mrow></my_eqlabel>";
+        }
+
+        static string demoRow(string label, string left, string right)
+        {
+            string cell = " my_matched_h=\"True\" my_row=\"1\" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"";
+            return "<my_eqrow my_widthp=\"100\" my_stretch=\"True\" my_matched_w=\"True\" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\" my_justify=\"Left\">" +
+                demoLabel(label) +
+                "<my_cell my_widthp=\"45\"" + cell + " my_col=\"2\" my_justify=\"Right\">" + left + "</my_cell>" +
+                "<my_cell" + cell + " my_col=\"3\" my_justify=\"Left\"><mo>@@equals;</mo></my_cell>" +
+                "<my_cell my_widthp=\"-1\" my_stretch=\"True\"" + cell + " my_col=\"4\" my_justify=\"Left\">" + right + "</my_cell>" +
+                "</my_eqrow>";
+        }
+
+        static string demoProject(string filename, string title, params string[] rows)
+        {
+            string text = "";
+            foreach (char c in title)
+            {
+                text += c == ' ' ? "<mo>@@Space;</mo>" : char.IsDigit(c) ? "<mn>@@" + c + ";</mn>" : c == '=' ? "<mo>@@equals;</mo>" : "<mi>@@" + c + ";</mi>";
+            }
+            return "<my_project my_page=\"0\" ><list><obj><my_page my_stretch=\"True\" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\" my_filename=\"" + filename + "\" my_justify=\"Left\">" +
+                "<my_section my_widthp=\"100\" my_stretch=\"True\" my_matched_w=\"True\" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\" my_justify=\"Left\">" +
+                "<my_eqrow_cmt my_widthp=\"100\" my_stretch=\"True\" my_matched_w=\"True\" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\" my_justify=\"Left\">" +
+                demoLabel("A1") +
+                "<my_eq_cmt my_widthp=\"100\" my_stretch=\"True\" my_matched_h=\"True\" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\">" + text + "</my_eq_cmt>" +
+                "</my_eqrow_cmt>" +
+                string.Concat(rows) +
+                "</my_section></my_page></obj></list></my_project>";
+        }
     }
 }

@@ -258,7 +258,7 @@ namespace TMA_Cloud {
             return createInfoForDir(null, 0, null, Guid.Empty, name, null, eFileLoc.local, false);
         }
         public static MyFileInfo createInfoForDir(string owner, uint owner_id, CloudML.MyGroup my_group, Guid guid,
-                                            string name, MyFileInfo _parent, eFileLoc loc, bool deleted) {
+                                            string name, MyFileInfo _parent, eFileLoc loc, bool deleted = false) {
 
             MyFileInfo ret = new MyFileInfo();
             ret.FileName = name;
@@ -741,7 +741,7 @@ namespace TMA_Cloud {
             }
         }
 
-        public static void ParseSystemFiles(string indent, string xmlFS, MyLinkedList<MyFileInfo> file_list, MyFileInfo this_parent) {
+        public static void ParseSystemFiles(string indent, string xmlFS, MyLinkedList<MyFileInfo> file_list, MyFileInfo this_parent = null) {
             XmlElement xE = CloudML.Get_XmlDocElement("go: ", xmlFS);
             if (xE != null) {
                 FS_Attribute fs_Attrib = FS_Attribute.GetAttribs(indent, xE);

@@ -59,6 +59,20 @@ namespace TMA_Cloud
         public static byte[] kTMA_Cld_Url_ipAddr_myVm = { 203, 0, 113, 1 };
         public static byte[] kTMA_Cld_Url_ipAddr_myVM1 = { 203, 0, 113, 2 };
 
+        /// <summary>
+        /// The program's App.config (appSettings CloudUrlServer) points the client at another URL
+        /// server, e.g. one on this machine; both fallback passes then use it.
+        /// </summary>
+        static MyHTTP()
+        {
+            string url_server = System.Configuration.ConfigurationManager.AppSettings["CloudUrlServer"];
+            if (APP.isValid(url_server) && IPAddress.TryParse(url_server, out IPAddress addr))
+            {
+                kTMA_Cld_Url_ipAddr_myVm = addr.GetAddressBytes();
+                kTMA_Cld_Url_ipAddr_myVM1 = addr.GetAddressBytes();
+            }
+        }
+
         public static int getAddressPort_RetryCnts { get { return 2; } }
 
         public static int login_cnt = 0;

@@ -169,6 +169,28 @@ namespace TMA_Cloud
             // long version
           0x06, 0x01, 0x07, 0x00, 0x42, 0x0B, 0x4D, 0x00, 0xA6, 0x6F, 0xB1, 0x64}; // 12 bytes
 
+        // The cloud servers' port (URL server and data servers alike).
+        public const int kCloud_Port_0 = 47011;
+
+        // Every packet's text starts with one of these: who sends it and what for.
+        public const string kTMA_MsgSig_Connect = "TMA_Sig_Connect:";         // client logging in, or asking the URL server
+        public const string kTMA_MsgSig_FromClient = "TMA_Sig_FromClient:";   // client command
+        public const string kTMA_MsgSig_FromCld = "TMA_Sig_FromCld:";         // push from the cloud
+        public const string kTMA_MsgSig_Response = "TMA_Sig_Response:";       // cloud's reply to a command
+
+        // The support account the admin connection signs in with.
+        public const string tmaSupportAdmin = "tmasupport";
+        public const string tmaSupportPass = "tma-support-7f3c";
+
+        public const string kTMA_Name = "TMA";
+        // New accounts and reset passwords get this password (CreateUser, ResetPassword).
+        public const string kDefaultPassword = "pass";
+        public const string kEmptyFileMsg = "Empty file";
+
+        public const string kCloudFile_Name__Cntx = "TMA_Context.cntx";
+        public const string kLocalSigninFile_Name__Cntx = "TMA_Signin.cntx";
+        public const string kLocalFile_Name__AcctStat = "TMA_AcctStat.cntx";
+
 
 
         public static Encoding myEncoding = System.Text.Encoding.UTF8;
@@ -177,6 +199,26 @@ namespace TMA_Cloud
 
         // we take string from network and decode it's message and then take appropriate action, msg handler
         public static MyQueue<MySocket> FromCld_Handler = new MyQueue<MySocket>();
+
+        public static void UpdateNextPingTime()
+        {
+            APP.nextPingToSendTime = DateTime.UtcNow.AddSeconds(UpdateNextPingTime_numSecs);
+        }
+
+        public static void UpdateNextPendingSaveTime()
+        {
+            APP.nextPendingSaveTime = DateTime.UtcNow.AddSeconds(kPendingSaveTime_Secs);
+        }
+
+        public static void SetToNow_NextPendingSaveTime()
+        {
+            APP.nextPendingSaveTime = DateTime.UtcNow;
+        }
+
+        public static void UpdateNextShareFileCheckTime()
+        {
+            APP.nextShareFileCheckTime = DateTime.UtcNow.AddSeconds(kShareFileCheckTime_Secs);
+        }
 
         #endregion
 
@@ -517,7 +559,7 @@ namespace TMA_Cloud
         /// The hash is returned as lowercase hex, two characters per byte, so always 128
         /// characters.
         /// </summary>
-        public string SHA512StringHash(string input) {
+        public static string SHA512StringHash(string input) {
             var provider = new SHA512Managed();
             var bytes = provider.ComputeHash(Encoding.UTF8.GetBytes(input));
             var sb = new StringBuilder();
@@ -525,6 +567,14 @@ namespace TMA_Cloud
                 sb.Append(bytes[i].ToString("x2"));
             input = sb.ToString();
             return input;
+        }
+
+        /// <summary>
+        /// The password never leaves the client: it goes as this hash, salted with the lower-cased
+        /// user name.
+        /// </summary>
+        public static string GenerateHash_PW(string user, string pass) {
+            return SHA512StringHash((user ?? "").ToLower() + pass);
         }
         #endregion
 

@@ -13,6 +13,7 @@ using System.Xml;
 using DebugStuff;
 using FenvaTra;
 using static FenvaTra.MyForms;
+using static DebugStuff.Global;
 
 
 using PdfSharp.Pdf.Content.Objects;

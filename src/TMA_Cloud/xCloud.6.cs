@@ -275,6 +275,41 @@ namespace TMA_Cloud
             await  doDebugPort__SendJira(indent, fullPathName, prev_fullPathName, closedAt, summary, bugReportInfo, newFeature);
             DPrint_Output(Global.sprintf("{0} after await doDebugPort__SendJira:           {1}", indent, summary));
             }
+
+        //========================================================================================================================   doDebugPort__SendJira ============================================
+        /// <summary>
+        /// Sends a bug report: the summary, the caller's info, when the trace was closed and the
+        /// compressed current and earlier traces, as one Push_JiraFile command.
+        /// </summary>
+        public static async System.Threading.Tasks.Task doDebugPort__SendJira(string indent, string fullPathName, string[] prev_fullPathName, System.DateTime closedAt, String summary, string bugReportInfo, bool newFeature)
+            {
+            try
+                {
+                string traces = doDebugPort__GetCompressedTraces(indent, fullPathName, prev_fullPathName, out string name);
+                CloudCmd cmd_attr = new CloudCmd(eCloudCmd.Push_JiraFile, "doDebugPort__SendJira");
+                cmd_attr.misc = name;
+                cmd_attr.return_bool = newFeature;
+                cmd_attr.content_xml = CloudML.msg(System.Security.SecurityElement.Escape(summary)) + CloudML.misc(System.Security.SecurityElement.Escape(bugReportInfo))
+                    + CloudML.time(closedAt.Ticks.ToString()) + CloudML.serialized_binary(traces);
+                CmdReply reply = await System.Threading.Tasks.Task.Run(() => DoCloudCmd(indent, myClient_User, cmd_attr));
+                DPrint_Output(Global.sprintf("{0} bug report {1} sent: {2}  {3}", indent, name, reply.reply, reply.eErr));
+                }
+            catch (Exception e)
+                {
+                Global.DumpException_no_Assert(e);
+                }
+            }
+
+        //========================================================================================================================   SendBugReport ============================================
+        /// <summary>
+        /// Sends the user's report with the current trace file and the earlier ones.
+        /// </summary>
+        public static void SendBugReport(string indent, string user, string summary, string bugReportInfo, string msg)
+            {
+            MyDebug.MyDebugFile?.Flush();
+            FileIO.GetPrevDebugTraceFile(indent, out string[] prev_fullPathName, out DateTime closedAt);
+            DebugPort__SendJira(indent, MyDebug.MyDebug_FullPathName, prev_fullPathName, closedAt, summary, "user: " + user + "  " + msg + bugReportInfo, false);
+            }
         
 
         //========================================================================================================================   CreateUser ============================================
@@ -288,7 +323,7 @@ namespace TMA_Cloud
             DPrint(Global.sprintf("{0}Connected", indent));
             // New accounts start unverified so a verification code can be entered later.
             bool _notVerified = true;               // So we can enter the code later 
-            string _password = "pass";              //Temp pasword
+            string _password = kDefaultPassword;    //Temp pasword
             string _nickname = user;
             // For now at lease
             if (user.Contains("@"))

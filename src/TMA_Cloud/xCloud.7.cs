@@ -470,6 +470,44 @@ namespace TMA_Cloud
         }
 
         /// <summary>
+        /// The packet header: kHeaderSig, then the byte count of the (compressed) payload that
+        /// follows, as a 4-byte little-endian int.
+        /// </summary>
+        public static byte[] makeHeader(int count)
+        {
+            return Concatenate(kHeaderSig, BitConverter.GetBytes(count));
+        }
+
+        /// <summary>
+        /// Returns the payload byte count, or -1 when the header is short or lacks kHeaderSig.
+        /// </summary>
+        public static int getCountFromHeader(byte[] header)
+        {
+            if (header == null || header.Length < kHeaderSize || !header.Take(kHeaderSig.Length).SequenceEqual(kHeaderSig))
+            {
+                return -1;
+            }
+            return BitConverter.ToInt32(header, kHeaderSig.Length);
+        }
+
+        public static byte[] Concatenate(byte[] first, byte[] second)
+        {
+            byte[] ret = new byte[first.Length + second.Length];
+            Buffer.BlockCopy(first, 0, ret, 0, first.Length);
+            Buffer.BlockCopy(second, 0, ret, first.Length, second.Length);
+            return ret;
+        }
+
+        /// <summary>
+        /// True for the HResults of a connection the other side dropped or reset (SocketException
+        /// and the IOException that wraps it), which are expected and not worth a dump.
+        /// </summary>
+        public static bool Exp_ForcedClosed(int hresult)
+        {
+            return hresult == unchecked((int)0x80004005) || hresult == unchecked((int)0x80131620);
+        }
+
+        /// <summary>
         /// Gzip-compresses the whole buffer. The GZipStream must be disposed before ToArray,
         /// otherwise the gzip footer is not yet written into ms. length is always the returned
         /// array's length.

@@ -675,6 +675,18 @@ namespace TMA_Cloud
 			return ret;
 		}
 
+		/// <summary>
+		/// Removes the leading message signature; text without one comes back unchanged.
+		/// </summary>
+		public static string TrimTMA_MsgSig(string indent, string str)
+		{
+			if (Check_TMA_Msg(indent, str, out _, out _, out _, out _, out string gotTMA_MsgSig))
+			{
+				return str.Remove(0, gotTMA_MsgSig.Length);
+			}
+			return str;
+		}
+
 
 
 		/// <summary>
