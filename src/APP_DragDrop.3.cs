@@ -368,6 +368,7 @@ namespace FenvaTra
 
   // PURE HACK - to keep long press from happening 
 
+  static get_set<long> this___DD__TouchHoldDownOccurred_at;
   /// <summary>
   /// Is -1 if it has never occurred, thus, any code that checks for a specific millisec ms count can NEVER
   /// find a match.  Holddown situation will clear/reset to -1 on Diag/Menu other than this type of Holddown 
@@ -375,6 +376,7 @@ namespace FenvaTra
   private static get_set<long> ___DD__TouchHoldDownOccurred_at => this___DD__TouchHoldDownOccurred_at ?? (this___DD__TouchHoldDownOccurred_at = new get_set<long>(false));
   public static long DD__TouchHoldDownOccurred_at=>___DD__TouchHoldDownOccurred_at.get;
 
+  public static MyForms.MyControl_Button MouseDown_OnButton = null;
   public static long DD__setTouchHoldDownAt(string indent, long t)
   {
    // A time of zero also clears the button under the press and the mouse tooltip; any other value

@@ -18,6 +18,7 @@ using static DebugStuff.Global;
 
 using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.Filters;
+using static DebugStuff.Global;
 
 namespace TMA_Cloud {
   // Public class
