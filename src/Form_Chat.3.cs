@@ -153,7 +153,7 @@ partial class MyForms
                     // Both the label and the icon open the page through DoOpenMsgPage. The entry
                     // is attached here, presumably so the handler can find the message.
                     icon_tf.myChatEntry = me;
-                    XmlElement sumEl = ML.mo(Entity.EquationSum, "");
+                    string sumEl = ML.mo(Entity.EquationSum, "");
                     // Fixed 60x60 preview button showing the equation-sum glyph, not a render of
                     // the page.
                     icon = new MyDiagButton(indent, new MyXml(sumEl), "Prev", new MyRectangle(60, 60),
@@ -571,5 +571,17 @@ partial class MyForms
             return ret;
         }
     }    // Form_Chat
+}
+
+/// <summary>
+/// Chat message XML as plain text for traces: the tags dropped and each @@name; entity shown by
+/// its name.
+/// </summary>
+static class ChatMsgText
+{
+    public static string makeReadable(this string xml)
+    {
+        return xml == null ? "" : System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(xml, "<[^>]*>", ""), "@@(\\w+);", "$1");
+    }
 }
 }
