@@ -18,7 +18,7 @@ namespace FenvaTra
 			set { ___hadParseError = value; }
 			get { return ___hadParseError; }
 		}
-		public string namedPtr
+		public override string namedPtr
 		{
 			get
 			{
@@ -171,7 +171,7 @@ namespace FenvaTra
 		}
 		#endregion public override string ToString()
 
-		public void Dump(string indent)
+		public override void Dump(string indent)
 		{
 			if (APP.Debug_Equation) MyDebug.DPrint_Output(Global.sprintf("{0} {1}   last: {2}", indent, namedPtr, LastElement.namedPtr));
 			if (Stack != null && Stack.Count > 0)

@@ -781,7 +781,7 @@ namespace FenvaTra
 
                             if (APP.isValid(__tag__))
                             {
-                                rc += ML.CreateXml(rml_tag: __tag__, rml_text: txt);
+                                rc += ML.CreateXml(element: __tag__, inner: txt);
                             }
                             else
                             {

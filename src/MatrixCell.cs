@@ -12,6 +12,10 @@ namespace FenvaTra
       {
       public string SS_NamedPtr { get {return AddLeading_Hex( sprintf( "MtxCell_{0}:{1}", my_m_Row, my_m_Col ), myInstance );}}
       private int    myInstance;
+      /// <summary>1-based row of this entry in its table (0 when it is in no table).</summary>
+      public int my_m_Row { get { MyTableRow row = Get_Parent_ClassType<MyTableRow>(this); return row == null ? 0 : row.myIndex + 1; } }
+      /// <summary>1-based column of this entry in its table row (0 when it is in no table).</summary>
+      public int my_m_Col { get { MyTableCell cell = Get_Parent_ClassType<MyTableCell>(this); return cell == null ? 0 : cell.myIndex + 1; } }
 
 
 

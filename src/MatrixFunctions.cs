@@ -250,7 +250,7 @@ namespace FenvaTra
 		public static double[,] Create2DRotationMatrix(double angle, AngleUnit unit, MatrixRotationDirection direction)
 		{
 			double finalAngle = angle;
-			if (unit == AngleUnit.Degrees) finalAngle = Converters.DegreesToRadians(finalAngle);
+			if (unit == AngleUnit.Degrees) finalAngle = MathNet.Numerics.Trig.DegreeToRadian(finalAngle);
 
 			double[,] result = new double[2, 2]; // x, y
 												 // [cos(theta), sin(theta)
@@ -293,7 +293,7 @@ namespace FenvaTra
 		public static double[,] Create3DRotationMatrix(double angle, AngleUnit unit, MatrixAxis axis)
 		{
 			double finalAngle = angle;
-			if (unit == AngleUnit.Degrees) finalAngle = Converters.DegreesToRadians(finalAngle);
+			if (unit == AngleUnit.Degrees) finalAngle = MathNet.Numerics.Trig.DegreeToRadian(finalAngle);
 
 			// https://onlinemschool.com/math/library/matrix/rotation/
 

@@ -132,21 +132,21 @@ namespace FenvaTra
             out MyBase left, out MyBase right, out MyBase up, out MyBase down)
         {
             MyBase _base_cursorOptions = _base?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
             MyBase _base1_cursorOptions = _base1?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
             MyBase _mid_cursorOptions = _mid?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
             MyBase _super_cursorOptions = _super?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
             MyBase _sub_cursorOptions = _sub?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
             MyBase _over_cursorOptions = _over?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
             MyBase _under_cursorOptions = _under?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
             MyBase _empty_cursorOptions = _empty?.GetCursorFar_stk(
-                        indent, eCursorLoc.Right, bWithEmpty: false);
+                        indent, eCursorLoc.Right);
 
             // All four directions start as null, so any direction not set below means no move out
             // of this element.
@@ -321,21 +321,21 @@ namespace FenvaTra
         out MyBase left, out MyBase right, out MyBase up, out MyBase down)
         {
             MyBase _base_cursorOptions = _base?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _base1_cursorOptions = _base1?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _mid_cursorOptions = _mid?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _super_cursorOptions = _super?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _sub_cursorOptions = _sub?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _over_cursorOptions = _over?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _under_cursorOptions = _under?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _empty_cursorOptions = _empty?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
 
             left = right = up = down = null;
 
@@ -479,21 +479,21 @@ namespace FenvaTra
             out MyBase left, out MyBase right, out MyBase up, out MyBase down)
         {
             MyBase _base_cursorOptions = _base?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _base1_cursorOptions = _base1?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _mid_cursorOptions = _mid?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _super_cursorOptions = _super?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _sub_cursorOptions = _sub?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _over_cursorOptions = _over?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _under_cursorOptions = _under?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _empty_cursorOptions = _empty?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
 
             left = right = up = down = null;
 
@@ -629,21 +629,21 @@ namespace FenvaTra
        out MyBase left, out MyBase right, out MyBase up, out MyBase down)
         {
             MyBase _base_cursorOptions = _base?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _base1_cursorOptions = _base1?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _mid_cursorOptions = _mid?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _super_cursorOptions = _super?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _sub_cursorOptions = _sub?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _over_cursorOptions = _over?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _under_cursorOptions = _under?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _empty_cursorOptions = _empty?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
 
             // Every direction is left null, so the cursor cannot move up or down between the
             // expression and its under part.
@@ -763,21 +763,21 @@ namespace FenvaTra
         out MyBase left, out MyBase right, out MyBase up, out MyBase down)
         {
             MyBase _base_cursorOptions = _base?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _base1_cursorOptions = _base1?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _mid_cursorOptions = _mid?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _super_cursorOptions = _super?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _sub_cursorOptions = _sub?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _over_cursorOptions = _over?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _under_cursorOptions = _under?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
             MyBase _empty_cursorOptions = _empty?.GetCursorFar_stk(
-                indent, eCursorLoc.Right, bWithEmpty: false);
+                indent, eCursorLoc.Right);
 
             // Every direction is left null, so the cursor cannot move between the expression and
             // its over part.

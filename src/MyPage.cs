@@ -1495,7 +1495,7 @@ namespace FenvaTra
 
                 if (debug_this)  this.DumpAll(indent + "after make from undo xml: ");
 
-                if (OpMenuSequence.SeqList.Count > 0)
+                if (MyOp.SeqList.Count > 0)
                 {
                     this.find_SeqMBs_recur(indent);
                 }
@@ -1507,8 +1507,8 @@ namespace FenvaTra
                 // Scale, layout and selection clearing act on the topmost page returned after the
                 // rebuild, not on this instance.
                 _page.currentScale = item.scale;
-                _page.ScaleMe(indent, _page.currentScale, syncParent: true, doInvalidation: false);
-                _page.CalcSizeLayout(indent, debugging: eDebug.Turn_Off);
+                _page.ScaleMe(indent, _page.currentScale);
+                _page.CalcSizeLayout(indent, eDebug.Turn_Off);
 
                 // Selection flags restored from the xml are cleared, so an undo never brings back
                 // an old selection.
@@ -1536,7 +1536,7 @@ namespace FenvaTra
         //find all the arrows in Step Order/ Sequence
         public void find_SeqMBs(string indent)
         {
-            if (OpMenuSequence.SeqList.Count > 0)
+            if (MyOp.SeqList.Count > 0)
             {
                 find_SeqMBs_recur(indent);
             }

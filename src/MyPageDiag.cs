@@ -47,6 +47,11 @@ public string SS_NamedPtr { get { return DebugStuff.Global.AddLeading_Hex("PageD
 	
 }
 
+		/// <summary>
+		/// The file name the panel was opened with (APP_MyEq); MyPage names its exports after it.
+		/// </summary>
+		public string filename_attr;
+
 		public TMA_Cloud.MyFileInfo myFileInfo
 		{
 			get {return fileInfo ;}

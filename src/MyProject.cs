@@ -79,7 +79,7 @@ namespace FenvaTra
                     // it is, so a rebuild does not add it twice.
                     if (!pd.hasParent)
                     {
-                        APP.UserSpace_VS.addLogicalDiag(indent, pd, null, TMA.eHorzAlign.Center, TMA.eVertAlign.Bottom, false);
+                        APP.UserSpace_VS.addLogicalDiag(indent, pd, null, eHorzAlign.Center, eVertAlign.Bottom, false);
                     }
                     else
                     {

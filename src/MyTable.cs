@@ -81,7 +81,7 @@ public class MyTable : MyStack
 
       for (int i = 0; i < a; i++) {
          for (int j = 0; j < b; j++) {         // first clear it
-            MatrixCell cell = getTableCell(i,j);
+            MatrixCell cell = getTableMtxCell(i+1, j+1);
             string cell_value = MyOp.double_to_xml( indent, __matrix[i,j], false);
             // The old contents are cleared before the new value is added, so each cell ends up
             // with exactly one child.

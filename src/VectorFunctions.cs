@@ -67,7 +67,7 @@ namespace FenvaTra
       double output = Math.Acos ( dotProduct / magnitudeProduct );
 
       if ( unit == AngleUnit.Degrees )
-        output = Converters.RadiansToDegrees ( output );
+        output = MathNet.Numerics.Trig.RadianToDegree ( output );
 
       return output;
     }
