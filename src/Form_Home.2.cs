@@ -309,7 +309,7 @@ namespace FenvaTra
                 _myHistoryList.clrRowData(indent);
                 MyLinkedList<MyRowStk> rows = new MyLinkedList<MyRowStk>("");
 
-                FS_Dir dir = MyFileSystem.GetLocalDirLists(indent, false);
+                var dir = MyFileSystem.GetLocalDirLists(indent, false);
 
                 APP.loadRecentFiles(indent, 
                    list.Count > 0?list.AtIndex(0):" ",
