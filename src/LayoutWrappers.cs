@@ -292,7 +292,7 @@ namespace FenvaTra
         {
             // A width of 1 counts as no real size yet and is asserted against.
             MyDebug.DoAssert(!(rect.ToSize().Width == 1), "Must have actual size here");
-            MyDebug.DPrint(Global.sprintf("{0}{1}   {2}", indent, this.NamedPtr_rect(), rect.ToString()));
+            MyDebug.DPrint(Global.sprintf("{0}{1}   {2}", indent, Dynamics.NamedPtr_rect(this), rect.ToString()));
             {
                 this.Location = new System.Drawing.Point(rect.X, rect.Y);
                 this.Size = new System.Drawing.Size(rect.Width, rect.Height);
@@ -339,7 +339,7 @@ namespace FenvaTra
         public bool IsY_In(double y) { return phys.IsY_In(y); ; }
         public void MyLayoutPhysical(string indent, MyRectangle rect, MyBase obj = null)
         {
-            MyDebug.DPrint_whereFrom(Global.sprintf("{0}SetLayoutBounds: {1}   {2}", indent, this.NamedPtr_rect(), rect.ToString()));
+            MyDebug.DPrint_whereFrom(Global.sprintf("{0}SetLayoutBounds: {1}   {2}", indent, Dynamics.NamedPtr_rect(this), rect.ToString()));
             {
                 this.Location = new System.Drawing.Point(rect.X, rect.Y);
                 this.Size = new System.Drawing.Size(rect.Width, rect.Height);

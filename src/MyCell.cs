@@ -46,6 +46,8 @@ namespace FenvaTra
       public bool isLeftCell    { get { return Get_myEqRow(false)?.LeftCell == this; } }
       public bool isRightCell    { get { return Get_myEqRow(false)?.RightCell == this; } }
       public bool isMatrixCell  { get { return Get_MatrixCell(false) != null; } }
+      // The column read from my_col: label 1, left 2, balance 3, right 4 (MyEqRow.k*_myCol).
+      public int myCol { get { return _myAttr.col; } }
 
   
 

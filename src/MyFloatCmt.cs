@@ -20,7 +20,7 @@ namespace FenvaTra
       public static int instance = 1;
       public MyFloatCmt(string indent, MyRectangle rect, eHorzAlign horz = eHorzAlign.Left) 
          : 
-         base( indent += "MyFloatCmt: ", rect, new MySize( 6, 1 ), new MySize( 0, 1 ), new FontDef( SysConst.kDef_Node_FontSize * 3 / 4) ,new MySet<eCellAttrs>(eCellAttrs.HasOutLine, eCellAttrs.IsFloat), SysConst.kDef_SingleEq_Cmt_BackColor, eHorzAlign.Left)
+         base( indent += "MyFloatCmt: ", rect, new MySize( 6, 1 ), new MySize( 0, 1 ), new FontDef( SysConst.kDef_Node_FontSize * 3 / 4) , SysConst.kDef_SingleEq_Cmt_BackColor, eHorzAlign.Left)
 			{
 			myType.SetBit( bClassType.myCell );
          if(! Dynamics.is_MyStack_Type(this))

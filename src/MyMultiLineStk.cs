@@ -23,7 +23,7 @@ namespace FenvaTra
                 indent, new MyRectangle(0, 0, maxW, 300), new MySize(6, 1), new MySize(0, 1),
                 new FontDef(fontSize),
                 color, horz);
-            stk.Set_fixed_MaxSize(indent, new MySize(maxW));
+            stk.Set_fixed_MaxSize(indent, new MySize(maxW, 0));
 
             MyStack text_row = null;
             text_row = stk.getNewRowTF(indent);
@@ -31,7 +31,7 @@ namespace FenvaTra
             MyStack _myLine = MyStack.CreateNodesFromStr_wrap(indent, null, false, str, str, null, null);
             text_row.myAddChild(indent, _myLine);
             text_row.SetChildren_FontSize(indent, fontSize);
-            text_row.Set_fixed_MaxSize(indent, new MySize(maxW));
+            text_row.Set_fixed_MaxSize(indent, new MySize(maxW, 0));
 
             stk.myAddChild(indent, text_row);
             return stk;

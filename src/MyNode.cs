@@ -611,12 +611,9 @@ namespace FenvaTra
             return eKeyBehavior.Menus_Off | eKeyBehavior.TurnKeyboard_Off;
         }
 
-        public string NamedPtr_rect
+        public string NamedPtr_rect()
         {
-            get
-            {
-                return LB_NamedPtr + "   " + myRect_RO.ToString();
-            }
+            return LB_NamedPtr + "   " + myRect_RO.ToString();
         }
 
         // returns true when both are nodes of the same type showing the same character

@@ -783,8 +783,8 @@ namespace FenvaTra
       Graphics g = (Graphics)graphics;
 
 
-      eRectangleCorners mbC = mb.myRect.WhichCorners;
-      eRectangleCorners irC = ir.WhichCorners;
+      int mbC = mb.myRect.WhichCorners;
+      int irC = ir.WhichCorners;
       MyRectangle loc_rect = new MyRectangle(ir);
       loc_rect.X = loc_rect.X + offset_pt.X;
       loc_rect.Y = loc_rect.Y + offset_pt.Y;
@@ -877,7 +877,7 @@ namespace FenvaTra
       {
         MyEqRowCmt myEqRow = mb as MyEqRowCmt;
         MyComment CmtORDrw = myEqRow.Comment;
-        MyCell label = myEqRow.Label;
+        MyEqLabel label = myEqRow.Label;
 
         left = 0;
         width = CmtORDrw.myW + label.myW;
@@ -890,7 +890,7 @@ namespace FenvaTra
       {
         MyEqRowDrw myEqRow = mb as MyEqRowDrw;
         MyDrawing CmtORDrw = myEqRow.Drawing;
-        MyCell label = myEqRow.Label;
+        MyEqLabel label = myEqRow.Label;
 
         left = 0;
         width = CmtORDrw.myW + label.myW;
@@ -1852,7 +1852,7 @@ namespace FenvaTra
                   p1.AddLine(pt0, pt1);
                   g.DrawPath(strokePen, p1);
 
-                  if (shape.getEndType != MyBase.eEndType.None)
+                  if (shape.getEndType != MyBase.eEndType.none)
                   {
                     p1 = new System.Drawing.Drawing2D.GraphicsPath();
                     // This re-build was done to trim the trailing zeros
@@ -2120,10 +2120,10 @@ namespace FenvaTra
 
         case MyBase.eDrawMode_Shape.eImage:
           {
-            MyDefs.Image mfImage = shape.theImage;
+            object mfImage = shape.theImage;
             MySystemImage theMfImage = new MySystemImage(indent, "DrawImage", mfImage, ir, false);
             MyColor c2 = null;
-            theMfImage.myDrawMe(indent, g, ref c2);
+            theMfImage.myDrawMe(indent, g, ref c2, null);
 
             // free hand annoations
             Draw_FreeDrawPts(indent, g, shape, ir, fdPen);
@@ -2133,7 +2133,7 @@ namespace FenvaTra
           {
             MySystemImage theMfImage = new MySystemImage(indent, "Protractor", MyForms.ProtractorImage, ir, false);
             MyColor c2 = null;
-            theMfImage.myDrawMe(indent, g, ref c2);
+            theMfImage.myDrawMe(indent, g, ref c2, null);
 
             // free hand annoations
             Draw_FreeDrawPts(indent, g, shape, ir, fdPen);

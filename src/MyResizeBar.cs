@@ -72,8 +72,8 @@ namespace FenvaTra
       _myFooter = new MyTextField(indent, "Resize Footer"
         , " "
         , null
-        , showHorzBorder_Text: true, touches: new MyTouches(DoNothing, DoNothing, null)
-        , _horzAlignText: eHorzAlign.Center, _vertAlignText: eVertAlign.Center);
+        , true, new MyTouches(DoNothing, DoNothing, null)
+        , justify: eHorzAlign.Center, vert: eVertAlign.Center);
 
       _myFooter.setIsStretched_w();
 

@@ -247,7 +247,7 @@ namespace FenvaTra
                         SetMyString(indent, xml, calc_sizes);
                     }
                 }
-                SetChildren_FontDef(indent, org_font, org_color, skip_stks:false);
+                SetChildren_FontDef(indent, org_font, org_color, skipRowNote: false);
 
             }
             // Returns originalXml, which this overload never updates, not the markup just built.

@@ -1179,7 +1179,7 @@ namespace FenvaTra
                 // In the user space, children are tested front to back and the first hit wins, so
                 // index 0 is the top-most window.
                 bool forward = true;  // front to back
-                MyForEach<MyBase> enu = new MyForEach<MyBase>(ChildList(), forward);
+                MyForEach<MyBase> enu = new MyForEach<MyBase>(ChildListToArray(), forward);
                 MyBase kid;
                 ShapeCursor kid_touched = null;
                 while (MyForEach<MyBase>.iterate(out kid, ref enu))
@@ -1276,7 +1276,7 @@ namespace FenvaTra
                                                                                             "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreVeneer\\TouchVeneer.cs", 734);
 
                 bool forward = true;  // front to back
-                MyForEach<MyBase> enu = new MyForEach<MyBase>(APP.UserSpace_VS.ChildList(), forward);
+                MyForEach<MyBase> enu = new MyForEach<MyBase>(APP.UserSpace_VS.ChildListToArray(), forward);
                 while (MyForEach<MyBase>.iterate(out MyBase kid, ref enu))
                 {
                     String title = @"";
@@ -1326,7 +1326,7 @@ namespace FenvaTra
 
                 bool forward = true;  // front to back
 
-                MyForEach<MyBase> enu = new MyForEach<MyBase>(ChildList(), forward);
+                MyForEach<MyBase> enu = new MyForEach<MyBase>(ChildListToArray(), forward);
                 while (MyForEach<MyBase>.iterate(out MyBase kid, ref enu))
                 {
                     String title = @"";
@@ -2043,7 +2043,7 @@ namespace FenvaTra
             // Shape cursors are not drawn while the shapes are moved. The flag is set back to
             // false after the selection is cleared.
             APP.skipShapeCursorDrawing = true;
-            MyDynamicArray<MyBase> shapelist = drawing.getShapes_all(indent);
+            drawing.getShapes_all(indent);
 
             if (debug_this)
                 MyDebug.DPrint(Global.sprintf("{0}_min_loc_y:   {1}", indent, adjust_x_to), false, 
