@@ -438,7 +438,7 @@ namespace CalriZa
                 default:
                     // Any key other than Ctrl, Shift or Alt pauses the cursor blink before it is
                     // mapped.
-                    APP.setPauseCursorBlink(indent);
+                    APP.setPauseCursorBlink(indent, true);
                     todo                    = getKeys_eToDo(e, out _char);
                     break;
 
@@ -513,7 +513,7 @@ namespace CalriZa
                     break;
 
                 case Keys.Delete:
-                    if (e.Shift) { todo = APP.eToDo.eButton_Shift_Delete; APP.setPauseCursorBlink(indent); } else { todo = APP.eToDo.eButton_Delete; APP.setPauseCursorBlink(indent); }
+                    if (e.Shift) { todo = APP.eToDo.eButton_Shift_Delete; APP.setPauseCursorBlink(indent, true); } else { todo = APP.eToDo.eButton_Delete; APP.setPauseCursorBlink(indent, true); }
                     break;
                 case Keys.Return:
                     if (e.Shift) { todo = APP.eToDo.eButton_Enter_Shifted; APP.touchAnnotate_Add(indent, "Enter"); } else { todo = APP.eToDo.eButton_Enter; APP.touchAnnotate_Add(indent, "Enter"); } break;
@@ -523,20 +523,20 @@ namespace CalriZa
                 case Keys.Up:                                   // keyPressHandler sometimes gets here
                     if (e.Shift) { todo = APP.eToDo.eButton_Up_Shifted; APP.touchAnnotate_Add(indent, "Shift-Up"); } else
                     if (e.Control) { todo = APP.eToDo.eButton_Ctrl_ArrowUp; } else { todo = APP.eToDo.eButton_Up; }
-                    APP.setPauseCursorBlink(indent);
+                    APP.setPauseCursorBlink(indent, true);
                     break;
                 case Keys.Down:
                     if (e.Shift) { todo = APP.eToDo.eButton_Down_Shifted; APP.touchAnnotate_Add(indent, "Shift-Down"); } 
                 else if (e.Control) { todo = APP.eToDo.eButton_Ctrl_ArrowDown; } else { todo = APP.eToDo.eButton_Down; }
-                    APP.setPauseCursorBlink(indent);
+                    APP.setPauseCursorBlink(indent, true);
                     break;
                 case Keys.Left:
                     if (e.Shift) { todo = APP.eToDo.eButton_Left_Shifted; APP.touchAnnotate_Add(indent, "Shift-Left"); } else { todo = APP.eToDo.eButton_Left; }
-                    APP.setPauseCursorBlink(indent);
+                    APP.setPauseCursorBlink(indent, true);
                     break;
                 case Keys.Right:
                     if (e.Shift) { todo = APP.eToDo.eButton_Right_Shifted; APP.touchAnnotate_Add(indent, "Shift-Right"); } else { todo = APP.eToDo.eButton_Right; }
-                    APP.setPauseCursorBlink(indent);
+                    APP.setPauseCursorBlink(indent, true);
                     break;
                 case Keys.Prior:
                     todo = APP.eToDo.eButton_PgUp;
