@@ -308,8 +308,9 @@ namespace FenvaTra
     public void SavePreScaled_recur(string indent)
     {
       SetPreScaledRect(indent);
-      foreach (MyBase sib in this.ChildListToArray())
-        sib.SavePreScaled_recur(indent+"    ");
+      if (HasChildren())
+        foreach (MyBase sib in this.ChildListToArray())
+          sib.SavePreScaled_recur(indent+"    ");
     }
     public void SetPinchScaleReturn(string indent, float scaler)
     {
@@ -380,6 +381,7 @@ namespace FenvaTra
 
         diag.setGrid_Scaler(indent, scaler);
 
+        if (diag.HasChildren())
         foreach (MyBase sib in diag.ChildListToArray())
         {
           if (sib is MyDrawnShape)
@@ -392,6 +394,7 @@ namespace FenvaTra
       }
 
 
+      if (HasChildren())
       foreach (MyBase sib in this.ChildListToArray())
       {
         // Grab bars, resize bars and diagram and shape buttons are left at their own size.
