@@ -502,7 +502,7 @@ namespace FenvaTra
     {
       if ( HasChildren() )
       {
-        MyBase[] children = get_MyChildrenList().ToArray();
+        MyBase[] children = ChildList().ToArray();
 
         foreach ( var child in children )
         {
