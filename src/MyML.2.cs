@@ -92,6 +92,7 @@ namespace FenvaTra
             {
                 if (parent != null && isSameElement(parent, xE.LocalName))
                 {
+                    parent._myXmlElement = xE.LocalName;
                     parent.applyAttrs(indent, MyAttrs.GetAttribs(indent, xE));
                     buildChildren(indent, xE, parent, read_only, act, ref fixedXml, debug_this, ref cursor);
                     mb = parent;
@@ -550,10 +551,17 @@ namespace FenvaTra
             }
             string xml;
             string element = APP.isValid(mb._myXmlElement) ? mb._myXmlElement : "mrow";
+            if (element == "mrow")
+            {
+                // these keep MyStack's default element until the xml names them
+                if (mb is MyProject) element = "my_project";
+                else if (mb is MyPage) element = "my_page";
+                else if (mb is MySection) element = "my_section";
+            }
             string attrs = "";
             if (mb._myAttr != null)
             {
-                attrs = mb._myAttr.ToString(no_color, no_pos, no_shapes, !need_cursor);
+                attrs = (no_pos ? "" : mb._myAttr.ToString_Size()) + mb._myAttr.ToString(no_color, no_pos, no_shapes, !need_cursor);
             }
             if (!no_shapes)
             {
@@ -588,7 +596,7 @@ namespace FenvaTra
                 xml = ds.getXml_Shape(indent, no_color || no_pos, false, no_shapes);
                 if (innerOnly)
                 {
-                    xml = getXml_InnerXml(indent, xml);
+                    xml = Get_XmlDocElement(indent, xml)?.InnerXml ?? "";
                 }
             }
             else if (mb is MyDrawing drawing)
@@ -596,7 +604,7 @@ namespace FenvaTra
                 xml = drawing.getXml_Drawing(indent, no_color);
                 if (innerOnly)
                 {
-                    xml = getXml_InnerXml(indent, xml);
+                    xml = Get_XmlDocElement(indent, xml)?.InnerXml ?? "";
                 }
             }
             else if (mb is MyComboBase || mb is MyFunction)
@@ -606,7 +614,7 @@ namespace FenvaTra
                                              : (mb as MyFunction).getXml(indent, attrs, no_color || no_pos, false, no_shapes);
                 if (innerOnly)
                 {
-                    xml = getXml_InnerXml(indent, xml);
+                    xml = Get_XmlDocElement(indent, xml)?.InnerXml ?? "";
                 }
             }
             else
@@ -623,8 +631,14 @@ namespace FenvaTra
                     {
                         foreach (MyBase kid in kids)
                         {
-                            inner += getXml_recurse(indent + "    ", kid, no_color, no_pos, false, no_shapes, need_cursor, true, debug_this);
+                            string kid_xml = getXml_recurse(indent + "    ", kid, no_color, no_pos, false, no_shapes, need_cursor, true, debug_this);
+                            // a project keeps its pages as a list of objects
+                            inner += (mb is MyProject) ? obj(kid_xml) : kid_xml;
                         }
+                    }
+                    if (mb is MyProject)
+                    {
+                        inner = list(inner);
                     }
                 }
                 // the rows of a multi-line stack give only their content

@@ -91,11 +91,11 @@ namespace FenvaTra
         {
             get { return makeShape(MyBase.DrawMode_Shape__Grid, MyAttrs.attr___my_grid_hashes_left(5) + MyAttrs.attr___my_grid_hashes_right(5)); }
         }
-        public static string kEmptyTextField { get { return makeShape_textField(mo(Entity.EmptyBox)); } }
-        public static string kEmptyText_Eq_deg { get { return makeShape_textField(mo(Entity.EmptyBox) + mo(Entity.deg)); } }
-        public static string kEmptyText_Eq_rad { get { return makeShape_textField(mo(Entity.EmptyBox) + mo(Entity.Rad)); } }
+        public static string kEmptyTextField { get { return emptyTextField(mo(Entity.EmptyBox)); } }
+        public static string kEmptyText_Eq_deg { get { return emptyTextField(mo(Entity.EmptyBox) + mo(Entity.deg)); } }
+        public static string kEmptyText_Eq_rad { get { return emptyTextField(mo(Entity.EmptyBox) + mo(Entity.Rad)); } }
         /// <summary>A point's coordinates: (□,□).</summary>
-        public static string kEmptyText_Eq_pts { get { return makeShape_textField(mo(Entity.lpar) + mo(Entity.EmptyBox) + mo(Entity.comma) + mo(Entity.EmptyBox) + mo(Entity.rpar)); } }
+        public static string kEmptyText_Eq_pts { get { return emptyTextField(mo(Entity.lpar) + mo(Entity.EmptyBox) + mo(Entity.comma) + mo(Entity.EmptyBox) + mo(Entity.rpar)); } }
 
         #endregion
 
@@ -107,13 +107,14 @@ namespace FenvaTra
         public static string mi(char inner, string attribs = "") { return mi(inner.ToString(), attribs); }
         public static string mi(EntityPair ent, string attribs = "") { return CreateXml(ent.getEntity(), "mi", attribs); }
 
-        /// <summary>One mn per character: 19 gives mn 1 then mn 9, as numbers are kept digit by digit.</summary>
+        /// <summary>One mn per character: 19 gives mn 1 then mn 9, as numbers are kept digit by digit; -1 gives the minus sign then mn 1.</summary>
         public static string mn(string number, string attribs = "")
         {
             string ret = "";
             foreach (char c in number)
             {
-                ret += CreateXml(c.ToString(), "mn", attribs);
+                // the sign of a negative number is the minus operator
+                ret += (c == '-') ? mo(Entity.minus, attribs) : CreateXml(c.ToString(), "mn", attribs);
             }
             return ret;
         }
@@ -207,15 +208,19 @@ namespace FenvaTra
             return my_shape("", MyAttrs.attr___my_shape_name(shape_name) + attribs);
         }
 
-        /// <summary>A text box shape holding xml in its text field.</summary>
-        public static string makeShape_textField(string xml, bool no_cursor = false)
+        /// <summary>A text box shape holding the text field textfield_xml (a my_textfield).</summary>
+        public static string makeShape_textField(string textfield_xml, bool no_cursor = false)
         {
             string attribs = MyAttrs.attr___my_shape_name(MyBase.DrawMode_Shape__TextBox);
             if (no_cursor)
             {
                 attribs += MyAttrs.attr___my_no_cursor();
             }
-            return my_shape(my_textfield(xml, MyAttrs.attr___my_no_cursor_lt() + MyAttrs.attr___my_no_cursor_rt()), attribs);
+            return my_shape(textfield_xml, attribs);
+        }
+        static string emptyTextField(string xml)
+        {
+            return makeShape_textField(my_textfield(xml, MyAttrs.attr___my_no_cursor_lt() + MyAttrs.attr___my_no_cursor_rt()));
         }
 
         /// <summary>A rows x cols matrix of empty boxes.</summary>
@@ -343,11 +348,23 @@ namespace FenvaTra
             return Get_XmlDocElement(indent, xml?.xml_str, want_PI, in_Multi_Undo_Redo, want_BMP);
         }
 
-        /// <summary>The inner xml of xml's root element, or null when it does not parse.</summary>
+        /// <summary>
+        /// The raw content of xml's root element: its inner xml with the attributes taken off, so
+        /// it compares with kMRoot_Sqrt_raw and kMRoot_Space_raw whatever layout the parts carry.
+        /// Null when xml does not parse.
+        /// </summary>
         public static string getXml_InnerXml(string indent, string xml)
         {
             XmlElement el = Get_XmlDocElement(indent, xml);
-            return el?.InnerXml;
+            if (el == null)
+            {
+                return null;
+            }
+            foreach (XmlElement e in el.GetElementsByTagName("*"))
+            {
+                e.RemoveAllAttributes();
+            }
+            return el.InnerXml;
         }
 
         /// <summary>

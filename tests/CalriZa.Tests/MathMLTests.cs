@@ -9,6 +9,7 @@ namespace CalriZa.Tests
         static MathMLTests()
         {
             Entity.init_Entity("");
+            FontMgr.BuildAllFontTables();
         }
 
         /// <summary>xml read into the tree and written back.</summary>
@@ -19,34 +20,50 @@ namespace CalriZa.Tests
             return ML.getXml("", mb);
         }
 
+        // the rows of a fraction or script take no cursor of their own, so they are written so
+        const string kRow = "<mrow  my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\">";
+
         [Fact]
         public void Fraction_ReadsIntoTree_AndWritesBackUnchanged()
         {
-            string xml = ML.mfrac(ML.mn(Entity._1), ML.mn(Entity._2) + ML.mn(Entity._0));
+            string xml = "<mfrac>" + kRow + "<mn>@@1;</mn></mrow>" + kRow + "<mn>@@2;</mn><mn>@@0;</mn></mrow></mfrac>";
             string written = roundTrip(xml, out MyBase mb);
 
-            Assert.IsType<MyFrac>(mb);
-            XmlElement el = ML.Get_XmlDocElement("", written);
-            Assert.Equal("mfrac", el.LocalName);
-            Assert.Equal(2, el.ChildNodes.Count);
-            Assert.Equal("@@1;", el.ChildNodes[0].InnerText);
-            Assert.Equal("@@2;@@0;", el.ChildNodes[1].InnerText);
-            Assert.Equal(written, roundTrip(written, out _));
+            MyFrac frac = Assert.IsType<MyFrac>(mb);
+            Assert.Equal(ML.mn(Entity._1), ML.getXml_InnerXml("", frac._numer));
+            Assert.Equal(xml, written);
         }
 
         [Fact]
         public void Superscript_ReadsIntoTree_AndWritesBackUnchanged()
         {
-            string xml = ML.msup(ML.mi(Entity.x), ML.mn(Entity._2));
+            string xml = "<msup>" + kRow + "<mi>@@x;</mi></mrow>" + kRow + "<mn>@@2;</mn></mrow></msup>";
             string written = roundTrip(xml, out MyBase mb);
 
             MySup sup = Assert.IsType<MySup>(mb);
             Assert.Equal("msup", sup._myXmlElement);
+            Assert.Equal(xml, written);
             Assert.True(ML.msup_xml(written, out string base_xml, out string sup_xml));
-            Assert.Contains("@@x;", base_xml);
             Assert.True(ML.getNumber(sup_xml, out int power));
             Assert.Equal(2, power);
-            Assert.Equal(written, roundTrip(written, out _));
+        }
+
+        [Fact]
+        public void RawMathML_IsWrittenBackWithEntities()
+        {
+            // plain characters and an unwrapped script read as their entities, in rows
+            string written = roundTrip("<msup><mi>x</mi><mn>2</mn></msup>", out _);
+            Assert.Equal("<msup>" + kRow + "<mi>@@x;</mi></mrow>" + kRow + "<mn>@@2;</mn></mrow></msup>", written);
+        }
+
+        [Fact]
+        public void SquareRoot_KeepsItsIndexWhenWrittenBack()
+        {
+            string written = roundTrip("<msqrt><mi>x</mi></msqrt>", out MyBase mb);
+            Assert.IsType<MyMroot>(mb);
+            Assert.True(ML.msqrt_xml(written, out string radical));
+            Assert.Equal(ML.mi(Entity.x), radical);
+            Assert.False(ML.msqrt_xml(ML.mroot(ML.mi(Entity.x), ML.mn(Entity._3)), out _));
         }
 
         [Fact]
@@ -73,14 +90,6 @@ namespace CalriZa.Tests
             Assert.True(badXml);
             Assert.Null(ML.MakeFromXml("", "<mfrac><mrow><mn>1</mn></mfrac>"));
             Assert.False(ML.CheckIfValidXml("<mi>x</mi><mi>y"));
-        }
-
-        [Fact]
-        public void SquareRoot_IsTheRootWithIndexTwo()
-        {
-            Assert.True(ML.msqrt_xml(ML.mroot(ML.mi(Entity.x), ML.kMRoot_Sqrt_xml), out string radical));
-            Assert.Equal(ML.mi(Entity.x), radical);
-            Assert.False(ML.msqrt_xml(ML.mroot(ML.mi(Entity.x), ML.mn(Entity._3)), out _));
         }
 
         [Fact]
@@ -112,6 +121,7 @@ namespace CalriZa.Tests
         public void Numbers_AreWrittenDigitByDigit()
         {
             Assert.Equal("<mn>1</mn><mn>9</mn>", ML.mn(19));
+            Assert.Equal(ML.mo(Entity.minus) + "<mn>1</mn>", ML.mn(-1));
             Assert.True(ML.getNumber(ML.mn(19), out int n));
             Assert.Equal(19, n);
             Assert.False(ML.getNumber(ML.mi("x"), out int _));
