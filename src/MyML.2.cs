@@ -273,6 +273,11 @@ namespace FenvaTra
             if (buildKids)
             {
                 buildChildren(indent + "    ", xE, mb, read_only, act, ref fixedXml, debug_this, ref cursor);
+                // a compressed section is read with all its rows, then folded again
+                if (tag == "my_section_cmp")
+                {
+                    ((MySection)mb).CompressMe(indent);
+                }
             }
 
             if (parent != null)
@@ -626,7 +631,8 @@ namespace FenvaTra
                 }
                 else
                 {
-                    MyBase[] kids = (mb is MyTable table) ? table.myRows.ChildListToArray() : mb.ChildListToArray();
+                    // a section writes its hidden rows too, after the shown ones
+                    MyBase[] kids = (mb is MyTable table) ? table.myRows.ChildListToArray() : (mb is MySection sec) ? sec.allRows.ToArray() : mb.ChildListToArray();
                     if (kids != null)
                     {
                         foreach (MyBase kid in kids)

@@ -148,7 +148,8 @@ namespace FenvaTra
         #region labels
         /// <summary>
         /// Labels each shown row with the section letter and its number, A1, A2...; the first
-        /// row's label also shows the compress mark, + compressed and - open (not in a PDF).
+        /// row's label also shows the compress mark, + compressed and a hyphen (U+2010: '-' has no
+        /// entity) open (not in a PDF).
         /// </summary>
         public void DoRowLabels(string indent)
         {
@@ -160,7 +161,7 @@ namespace FenvaTra
             {
                 string label = letter + (i + 1).ToString();
                 if (i == 0 && !APP.__DoingPDF)
-                    label += isCompressed ? "+" : "-";
+                    label += isCompressed ? "+" : Entity.hyphen.getUCode();
                 setRowLabel(kids[i], label);
             }
         }

@@ -67,6 +67,21 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void CompressedSection_KeepsItsHiddenRows_WhenWrittenAndReadBack()
+        {
+            string rows = ML.mrow(ML.mi(Entity.a)) + ML.mrow(ML.mi(Entity.b)) + ML.mrow(ML.mi(Entity.c));
+            string written = roundTrip("<my_section_cmp>" + rows + "</my_section_cmp>", out MyBase mb);
+
+            MySection sec = Assert.IsType<MySection>(mb);
+            Assert.True(sec.isCompressed);
+            Assert.Equal(1, sec.Count);
+            Assert.Equal(2, sec.compressedRows.Count);
+            Assert.Contains(rows, written);
+            Assert.Equal(written, roundTrip(written, out MyBase again));
+            Assert.Equal(2, ((MySection)again).compressedRows.Count);
+        }
+
+        [Fact]
         public void Entity_FoundByName_AndByCodePoint()
         {
             ML.EntityPair box = Entity.EmptyBox;
