@@ -97,7 +97,7 @@ namespace FenvaTra
 							if (ActiveNode != null) {
 								mb = ActiveNode;
 							} else if (New_ActiveNode != null) {
-								mb = New_ActiveNode as MyBase;
+								mb = New_ActiveNode;
 							}
 							if (mb == null) {
 								if (DD__Target_DrwTextBox != null) {

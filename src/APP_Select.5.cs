@@ -39,7 +39,7 @@ namespace FenvaTra
             if (pageDiag != null && UserSpace_VS.ChildList().Contains(pageDiag))
             {
                 int index = (int)pageDiag.myIndex;
-                MyBase.DPrint(sprintf("{0} panel.myIndex  {1} ", indent, index));
+                MyDebug.DPrint(sprintf("{0} panel.myIndex  {1} ", indent, index));
                 // The scan starts one slot past the topmost window. For example, with 4 children
                 // and myIndex 3, it starts at 4, wraps to 0, then tries 1 and 2.
                 index += 1;
@@ -221,7 +221,7 @@ namespace FenvaTra
             if ((mb.myType.isMyView_Stk && ((MyView_Stk)mb).drawOnTop) ||
                (mb.myType.isMyLogView_Stk && ((MyLogicalView_Stk)mb).drawOnTop))
             {
-                MyBase.DPrint(sprintf("{0}stop the recurse for nested selections {1}", indent, MyBase.NamedPtr_rect(mb)));
+                MyDebug.DPrint(sprintf("{0}stop the recurse for nested selections {1}", indent, MyBase.NamedPtr_rect(mb)));
                 return ret; // don't do grandchildren of a selected stack, just its children (I.e., don't recurse that level.
             }
             if (mb.HasChildren())
@@ -254,10 +254,10 @@ namespace FenvaTra
            {
                 foreach (MyBase mb in list)
                 {
-                    MyBase.DPrint(sprintf("{0}Check: {1}       element: '{2}'", indent, Dynamics.NamedPtr(mb), mb._myXmlElement));
+                    MyDebug.DPrint(sprintf("{0}Check: {1}       element: '{2}'", indent, Dynamics.NamedPtr(mb), mb._myXmlElement));
                     if (mb._myXmlElement == "mrow" && mb.Count == 0)
                     {
-                        MyBase.DPrint(sprintf("{0}add empty node: ", indent, Dynamics.NamedPtr(mb)));
+                        MyDebug.DPrint(sprintf("{0}add empty node: ", indent, Dynamics.NamedPtr(mb)));
                         bool fissile = false;
                         MyBase temp_mb = ML.MakeFromXml(indent, ML.mo(Entity.EmptyBox), false, null, ref fissile);
                         mb.myAddChild(indent, temp_mb, false);
@@ -279,7 +279,7 @@ namespace FenvaTra
         /// </summary>
         public static string checkIfValidXml(string indent, string xml)
         {
-            MyBase.DPrint(sprintf("{0}xml: '{1}'", indent, xml));
+            MyDebug.DPrint(sprintf("{0}xml: '{1}'", indent, xml));
             // clean it up in case it was pasted in from the system clipboard (html text) that SOMETIMES adds crap after the end of the mxlm
             bool cleanIt = true;
             bool fissile = false;
@@ -335,7 +335,7 @@ namespace FenvaTra
 
             set
             {
-                if (Debug_Clipboards) MyBase.DPrint_whereFrom(sprintf("setting: '{0}'", value));
+                if (Debug_Clipboards) MyDebug.DPrint_whereFrom(sprintf("setting: '{0}'", value));
                 ___ClpBrd_forLatePaste_xml = value;
             }
         }
@@ -360,7 +360,7 @@ namespace FenvaTra
             Clr_AllClipBoards_xml(indent);
             InsertRowIntoComment = insertIntoCmt;
             ___ClipBoard_eqRow_xml = xml;
-            if (Debug_Clipboards) MyBase.DPrint_whereFrom(sprintf("{0} setting:  cmt: {1}   '{2}'", indent, insertIntoCmt, xml));
+            if (Debug_Clipboards) MyDebug.DPrint_whereFrom(sprintf("{0} setting:  cmt: {1}   '{2}'", indent, insertIntoCmt, xml));
             ClpBrd_forLatePaste_xml = null;
         }
 
@@ -383,7 +383,7 @@ namespace FenvaTra
             Clr_AllClipBoards_xml(indent);
             InsertRowIntoComment = insertIntoCmt;
             ___ClipBoard_Cmt_xml = ML.mrow_wrapper(xml); // this wrapper if required for the clipboard because we DO want the closing element
-            if (Debug_Clipboards) MyBase.DPrint_whereFrom(sprintf("{0} setting:  cmt: {1}   '{2}'", indent, insertIntoCmt, xml));
+            if (Debug_Clipboards) MyDebug.DPrint_whereFrom(sprintf("{0} setting:  cmt: {1}   '{2}'", indent, insertIntoCmt, xml));
             ClpBrd_forLatePaste_xml = null;
             ClipBoard_xml = xml_text_only;
             if (isValid(xml))
@@ -403,7 +403,7 @@ namespace FenvaTra
             bool valid = isValid(xml);
             Clr_AllClipBoards_xml("ClipBoard_multiRow_xml: ");
             ___ClipBoard_multiRow_xml = xml;
-            if (Debug_Clipboards) MyBase.DPrint_whereFrom(sprintf("setting ClipBoard_multiRow_xml: '{0}'", xml));
+            if (Debug_Clipboards) MyDebug.DPrint_whereFrom(sprintf("setting ClipBoard_multiRow_xml: '{0}'", xml));
             ClpBrd_forLatePaste_xml = null;
             if (isValid(xml))
             {
@@ -418,7 +418,7 @@ namespace FenvaTra
             {
                 Clr_AllClipBoards_xml("ClipBoard_Drawing_xml: ");
                 ___ClipBoard_Drawing_xml = value;
-                if (Debug_Clipboards) MyBase.DPrint_whereFrom(sprintf("setting: '{0}'", value));
+                if (Debug_Clipboards) MyDebug.DPrint_whereFrom(sprintf("setting: '{0}'", value));
                 ClpBrd_forLatePaste_xml = null;
             }
         }
@@ -430,7 +430,7 @@ namespace FenvaTra
             {
                 Clr_AllClipBoards_xml("ClipBoard_Shapes_xml: ");
                 ___ClipBoard_Shapes_xml = value;
-                if (Debug_Clipboards) MyBase.DPrint_whereFrom(sprintf("setting: '{0}'", value));
+                if (Debug_Clipboards) MyDebug.DPrint_whereFrom(sprintf("setting: '{0}'", value));
                 ClpBrd_forLatePaste_xml = null;
             }
         }
@@ -472,7 +472,7 @@ namespace FenvaTra
         public static void Clr_AllClipBoards_xml(string indent, bool noLate = true)
         {
             Clr_RowClipBoards_xml(indent);
-            if (isValid(___ClipBoard_xml)) { ___ClipBoard_xml = null; MyBase.DPrint_whereFrom(sprintf("{0} clear ___ClipBoard_xml:          ", indent)); }
+            if (isValid(___ClipBoard_xml)) { ___ClipBoard_xml = null; MyDebug.DPrint_whereFrom(sprintf("{0} clear ___ClipBoard_xml:          ", indent)); }
             if (noLate) ClpBrd_forLatePaste_xml = null; // get pasted before anything else
         }
 
@@ -489,9 +489,9 @@ namespace FenvaTra
                 {
                     MyBase myMyKey;
                     myMyKey = CurrentKeyHighlighted;
-                    if (myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
+                    if (myMyKey != null) MyDebug.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
                     myMyKey = CurrentKeyHighlighted_1;
-                    if (myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted_1    : {1}", indent, myMyKey.namedPtr));
+                    if (myMyKey != null) MyDebug.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted_1    : {1}", indent, myMyKey.namedPtr));
                 }
             }
             return ret;
@@ -508,7 +508,7 @@ namespace FenvaTra
                 {
                     MyBase myMyKey;
                     myMyKey = CurrentKeyHighlighted;
-                    if (myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
+                    if (myMyKey != null) MyDebug.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
                 }
             }
             return ret;
@@ -521,7 +521,7 @@ namespace FenvaTra
                 if (mb == Selected_Drawing || mb == Selected_EqRowDrw)
                 {
                     ret = true;
-                    if (Debug_Highlights) MyBase.DPrint(sprintf("{0}HighLight  Selected_Drawing: {1}", indent, mb.namedPtr));
+                    if (Debug_Highlights) MyDebug.DPrint(sprintf("{0}HighLight  Selected_Drawing: {1}", indent, mb.namedPtr));
                 }
             }
             return ret;
@@ -534,7 +534,7 @@ namespace FenvaTra
                 if (mb == Selected_MyTextBox)
                 {
                     ret = true;
-                    if (Debug_Highlights) MyBase.DPrint(sprintf("{0}HighLight  TextBox: {1}", indent, mb.namedPtr));
+                    if (Debug_Highlights) MyDebug.DPrint(sprintf("{0}HighLight  TextBox: {1}", indent, mb.namedPtr));
                 }
             }
             return ret;
@@ -700,33 +700,33 @@ namespace FenvaTra
                         if (Selected_Stack is MyView_Stk)
                         {
                             myMyStack = Selected_Stack;
-                            if (debug) MyBase.DPrint(sprintf("{0}HighLight  Selected_Stack             : {1}", indent, (myMyStack as MyView_Stk).VS_NamedPtr));
+                            if (debug) MyDebug.DPrint(sprintf("{0}HighLight  Selected_Stack             : {1}", indent, (myMyStack as MyView_Stk).VS_NamedPtr));
                         }
                         else
                         {
                             myMyStack = Selected_Stack;
-                            if (debug) MyBase.DPrint(sprintf("{0}HighLight  Selected_Stack             : {1}", indent, myMyStack.namedPtr));
+                            if (debug) MyDebug.DPrint(sprintf("{0}HighLight  Selected_Stack             : {1}", indent, myMyStack.namedPtr));
                         }
                     }
                     MyBase myMyKey;
                     myMyKey = CurrentKeyHighlighted;
-                    if (debug && myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
+                    if (debug && myMyKey != null) MyDebug.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted      : {1}", indent, myMyKey.namedPtr));
                     myMyKey = CurrentKeyHighlighted_1;
-                    if (debug && myMyKey != null) MyBase.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted_1    : {1}", indent, myMyKey.namedPtr));
+                    if (debug && myMyKey != null) MyDebug.DPrint(sprintf("{0}HighLight  CurrentKeyHighlighted_1    : {1}", indent, myMyKey.namedPtr));
                     myMyStack = Selected_ListRow_Contacts;
-                    if (debug && myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  Selected_ListRow_Contacts  : {1}", indent, myMyStack.namedPtr));
+                    if (debug && myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  Selected_ListRow_Contacts  : {1}", indent, myMyStack.namedPtr));
                     myMyStack = Selected_ListRow_Orgs;
-                    if (debug && myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  Selected_ListRow_Orgs      : {1}", indent, myMyStack.namedPtr));
+                    if (debug && myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  Selected_ListRow_Orgs      : {1}", indent, myMyStack.namedPtr));
                     myMyStack = Selected_ListRow_Other_1;
-                    if (debug && myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  Selected_ListRow_Other_1   : {1}", indent, myMyStack.namedPtr));
+                    if (debug && myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  Selected_ListRow_Other_1   : {1}", indent, myMyStack.namedPtr));
                     myMyStack = Selected_ListRow_Other_2;
-                    if (debug && myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  Selected_ListRow_Other_2   : {1}", indent, myMyStack.namedPtr));
+                    if (debug && myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  Selected_ListRow_Other_2   : {1}", indent, myMyStack.namedPtr));
                     myMyStack = Selected_ListRow_Other_3;
-                    if (debug && myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  Selected_ListRow_Other_3   : {1}", indent, myMyStack.namedPtr));
+                    if (debug && myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  Selected_ListRow_Other_3   : {1}", indent, myMyStack.namedPtr));
                     myMyStack = Selected_TextField;
-                    if (debug && myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  Selected_TextField         : {1}", indent, myMyStack.namedPtr));
+                    if (debug && myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  Selected_TextField         : {1}", indent, myMyStack.namedPtr));
                     myMyStack = CurrentKeyboard?.lastKey;
-                    if (debug && myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  APP.CurrentKeyboard.lastKey: {1}", indent, myMyStack.namedPtr));
+                    if (debug && myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  APP.CurrentKeyboard.lastKey: {1}", indent, myMyStack.namedPtr));
                 }
             }
             return ret;
@@ -749,13 +749,13 @@ namespace FenvaTra
                 {
                     filled_in = true;
                     ret = true;
-                    if (Debug_Highlights) MyBase.DPrint(sprintf("{0}HighLight  locked color menu button : {1}", indent, mb.namedPtr));
+                    if (Debug_Highlights) MyDebug.DPrint(sprintf("{0}HighLight  locked color menu button : {1}", indent, mb.namedPtr));
                 }
                 if (ret && Debug_Highlights)
                 {
                     MyView_Stk myMyStack;
                     myMyStack = Selected_Button;
-                    if (myMyStack != null) MyBase.DPrint(sprintf("{0}HighLight  Selected_Button            : {1}", indent, myMyStack.namedPtr));
+                    if (myMyStack != null) MyDebug.DPrint(sprintf("{0}HighLight  Selected_Button            : {1}", indent, myMyStack.namedPtr));
                 }
                 // Every highlighted button is outlined, and locked ones are filled in as well.
                 if (ret) outline_it = true;
@@ -774,7 +774,7 @@ namespace FenvaTra
 
                 if (ret && Debug_Highlights)
                 {
-                    MyBase.DPrint(sprintf("HighLight  Button: {0}", mb.namedPtr));
+                    MyDebug.DPrint(sprintf("HighLight  Button: {0}", mb.namedPtr));
                 }
             }
             return ret;
@@ -799,7 +799,7 @@ namespace FenvaTra
 
                 if (ret && Debug_Highlights)
                 {
-                    MyBase.DPrint(sprintf("{0} is highlighted: ", Dynamics.NamedPtr("", mb)));
+                    MyDebug.DPrint(sprintf("{0} is highlighted: ", Dynamics.NamedPtr("", mb)));
                     string namedPtr = mb.namedPtr;
                     bool test = namedPtr.Contains("Cell___");
                 }

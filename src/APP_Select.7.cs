@@ -164,7 +164,7 @@ namespace FenvaTra {
             }
             set { _______New_ActiveNode = value; }
         }
-        public static object New_ActiveNode { get { return ____New_ActiveNode; } }
+        public static MyBase New_ActiveNode { get { return ____New_ActiveNode as MyBase; } }
 
         public static void setNew_ActiveNode(string indent, MyBase value)
         {

@@ -657,6 +657,19 @@ namespace FenvaTra {
             public static MyLinkedList<TMA_Cloud.CloudML.MyGroupContact> MyContacts_ShareFiles = new MyLinkedList<TMA_Cloud.CloudML.MyGroupContact>("");
             public static MyLinkedList<TMA_Cloud.CloudML.MyGroupContact> MyContacts_FilesGrp = new MyLinkedList<TMA_Cloud.CloudML.MyGroupContact>("");
             public static MyLinkedList<TMA_Cloud.CloudML.MyGroupContact> MyContacts_myAccts = new MyLinkedList<TMA_Cloud.CloudML.MyGroupContact>("");
+            /// <summary>
+            /// The user names on the ShareFile contact list, in list order; empty before it is loaded.
+            /// </summary>
+            public static string[] getTopOfShareFile_List()
+            {
+                MyArrayList<string> names = new MyArrayList<string>();
+                if (MyContacts_ShareFiles != null)
+                {
+                    foreach (TMA_Cloud.CloudML.MyGroupContact c in MyContacts_ShareFiles)
+                        names.Add(c._user_name);
+                }
+                return names.ToArray();
+            }
             public static bool haveInstance() { return ___inst != null; }
             /// <summary>
             /// Builds the form only once; later calls keep the existing controls and their state.

@@ -244,7 +244,7 @@ namespace FenvaTra
             Set_fixed_Height(indent, SysConst.kDef_GrabBar_Height);
     
 
-            myType.SetBit(MyBase.bClassType.myGrabBar); ;
+            myType.SetBit(bClassType.myGrabBar); ;
 
             setMatchedSib_Width();       // set my child  width to = sibling's width
             myMargins = new MySize(4, 0);
@@ -651,7 +651,7 @@ namespace FenvaTra
 
             // ask file panel to reposition its title, as needed
             MyPoint title_loc = _myTitle.myLoc_Copy;
-            _myTitle.CalcSizeLayout(indent, MyBase.eDebug.Turn_Off);
+            _myTitle.CalcSizeLayout(indent, eDebug.Turn_Off);
 
             _myTitle.myLoc_X = title_loc.X;
             _myTitle.myLoc_Y = title_loc.Y;
@@ -963,7 +963,7 @@ namespace FenvaTra
             }
             // Layout recalculation is skipped when the caller is already inside a layout pass.
             if (!noRecalc)
-                Get_myPageDiag()?.CalcSizeLayout(indent, MyBase.eDebug.Turn_Off);
+                Get_myPageDiag()?.CalcSizeLayout(indent, eDebug.Turn_Off);
 
         } // setupGrabBarLayout
 
