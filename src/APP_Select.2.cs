@@ -303,9 +303,9 @@ namespace FenvaTra
 
         static public void addMyToDo(string indent, eToDo     td,
         MyArrayList<String> list,
-        Func<string, bool> ok,
-        Func<string, bool> cancel,
-        string whereFrom,
+        Func<string, bool> ok = null,
+        Func<string, bool> cancel = null,
+        string whereFrom = "",
         [CallerMemberName]     string  m = "", [CallerFilePath] string p = "", [CallerLineNumber] int l = 0)
         {
         var td1 = new MyToDo(indent, td, Is_MyToDo_combine__self: false)

@@ -433,7 +433,7 @@ namespace FenvaTra
                             out_paste.DumpAll($"{indent}Clipboard: ");
                             MyNode pastedNode = out_paste.GetChild_myNode();
                             MyStack p = APP.InsertAtCursor(indent, out_paste, activeCursor,
-                                redraw_DEV, move_current: false);
+                                redraw_DEV, leaveActiveNode: false);
                             // A pending copy sequence is completed with the node that was pasted,
                             // then moved onto MyOp.SeqList and cleared, so it is recorded only
                             // once.
@@ -469,7 +469,7 @@ namespace FenvaTra
                         {
                             out_paste.DumpAll($"{indent}System Clipboard: ");
                             MyStack p = APP.InsertAtCursor(indent, out_paste, activeCursor,
-                                redraw_DEV, move_current: false);
+                                redraw_DEV, leaveActiveNode: false);
                         }
                     }
                     else
