@@ -453,7 +453,7 @@ namespace FenvaTra
 					MyDebug.DPrint(sprintf("{0}Insert the msup", indent));
 					// The msup already holds a copy of the token's xml, so removing the original
 					// nodes afterward does not lose the token.
-					APP.HandleKeystroke(indent, parent, just_replace_it, setCursToRight, doShrink: true);
+					APP.HandleKeystroke(indent, parent, just_replace_it, setCursToRight);
 					parent.WhichCursor = eCursorLoc.Left;
 
 					//find our active_cell
@@ -563,7 +563,7 @@ namespace FenvaTra
 					//so here we will just insert the paren pair without an embedded copy
 					MyBase parent = ML.MakeFromXml(indent, ML.msub(ML.mo(Entity.EmptyBox), ML.mo(Entity.EmptyBox)));
 					MyDebug.DPrint(sprintf("{0}Insert the msup", indent));
-					APP.HandleKeystroke(indent, parent, replace: true);
+					APP.HandleKeystroke(indent, parent);
 					parent.WhichCursor = eCursorLoc.Left;
 					APP.UserSpace_VS?.CalcSizeLayout(indent);
 					MyDebug.DPrint(sprintf("{0}Done", indent));
