@@ -842,6 +842,8 @@ namespace FenvaTra
             if (lab == null)
                 return null;
             lab.myGrid = this;
+            // A label is not moved or resized on its own.
+            lab.cursorPts.Clear();
             lab.isHashMark = !vert;
             lab.isHashMarkVert = vert;
             lab.setGrid_X(gx);

@@ -481,6 +481,9 @@ namespace FenvaTra
                         break;
                 }
             }
+            // Its move/resize handles and side buttons, after its content so a text box keeps its
+            // text as first child; the drawing's layout places them.
+            shape.addCursorPts(indent, null);
             return shape;
         }
 
