@@ -832,18 +832,17 @@ namespace FenvaTra
         }
 
         /// <summary>
-        /// One value label of this grid, a text box child placed at its hash (drawing grid cells).
+        /// One value label of this grid, a text box child placed at its hash (drawing grid cells),
+        /// without handles of its own.
         /// </summary>
         MyDrawnShape makeHashLabel(string indent, int gx, int gy, float value, bool vert)
         {
             bool isNew = false;
             string txt = value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
-            MyDrawnShape lab = ML.MakeFromXml(indent, ML.makeShape_textField(ML.my_textfield(ML.mrow(ML.mn(txt, ""), "")), false), false, null, ref isNew) as MyDrawnShape;
+            MyDrawnShape lab = ML.MakeFromXml(indent, ML.makeShape_textField(ML.mrow(ML.mn(txt, ""), ""), true), false, null, ref isNew) as MyDrawnShape;
             if (lab == null)
                 return null;
             lab.myGrid = this;
-            // A label is not moved or resized on its own.
-            lab.cursorPts.Clear();
             lab.isHashMark = !vert;
             lab.isHashMarkVert = vert;
             lab.setGrid_X(gx);
