@@ -374,7 +374,7 @@ namespace FenvaTra
                     }
                 }
             }
-            foreach (MyBase item in ChildListToArray()) {
+            foreach (MyBase item in ChildListToArray() ?? new MyBase[0]) {
                 item.clrNoteShape_Corners(indent + "   ");
             }
         }

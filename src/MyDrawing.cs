@@ -258,8 +258,9 @@ namespace FenvaTra {
 
 		private float ___grid_Scaler;
 		public int prev_h;
-		public int drawing_grid_h;
-		public void setDrawing_grid_H(int grid_h) { drawing_grid_h = grid_h; }
+		// The drawing's height in grids is its my_grid_h attribute, which getXml_Drawing writes.
+		public int drawing_grid_h { get { return getGrid_H; } }
+		public void setDrawing_grid_H(int grid_h) { setGrid_H(grid_h); }
 
 		public void setGrid_Spacing_def(string indent, int spacing) { ___grid_Spacing = spacing; }
 
