@@ -4,6 +4,12 @@ using Xunit;
 
 namespace CalriZa.Tests
 {
+    // The gesture state machine and the selection are the program's global state, so these tests
+    // run on their own, not beside other classes.
+    [CollectionDefinition("AppTests", DisableParallelization = true)]
+    public class AppTestsCollection { }
+
+    [Collection("AppTests")]
     public class AppTests
     {
         // A page holding one drawing with a rectangle at grid cell 10,5.
@@ -44,6 +50,9 @@ namespace CalriZa.Tests
 
         static MyPage showPage(out MyView_Stk vs)
         {
+            // no gesture left over from another test
+            APP.DD__Clear("");
+            APP.DD__setState("", APP.eDD__State.Idle);
             MyPage page = (MyPage)ML.MakeFromXml("", kPage);
             vs = new MyView_Stk("", "drag", new MyRectangle(800, 600), false);
             vs.myAddChild("", page);
