@@ -286,8 +286,8 @@ namespace TMA_Cloud {
 
             // The count check catches an enum value added without a matching line above. It does
             // not catch one value listed twice in place of another.
-            MyDebug.DPrint(Global.sprintf("numEnums {0}  cnt: {1}", Enum.GetNames(typeof(eCloudCmd)).Length, Cmd_List.Count));
-            MyDebug.DoAssert(Enum.GetNames(typeof(eCloudCmd)).Length == Cmd_List.Count, "Must setup all enums here C.");
+            MyDebug.DPrint(Global.sprintf("numEnums {0}  cnt: {1}", (int)eCloudCmd.NumEnums, Cmd_List.Count));
+            MyDebug.DoAssert((int)eCloudCmd.NumEnums == Cmd_List.Count, "Must setup all enums here C.");
 
             // User constructors register themselves in User_List the same way, and the assert
             // checks that every eUserType value is listed.
@@ -297,7 +297,7 @@ namespace TMA_Cloud {
             new CloudCmd.User(eUserType.Tutor);
             new CloudCmd.User(eUserType.Student);
             new CloudCmd.User(eUserType.none);
-            MyDebug.DoAssert(Enum.GetNames(typeof(eUserType)).Length == User_List.Count, "Must setup all enums here B.");
+            MyDebug.DoAssert((int)eUserType.NumEnums == User_List.Count, "Must setup all enums here B.");
         }
         public static string ToString(eUserType e) { return e.ToString(); }
         public static string ToString(eCloudCmd e) { return e.ToString(); }

@@ -499,12 +499,13 @@ namespace TMA_Cloud
         }
 
         /// <summary>
-        /// True for the HResults of a connection the other side dropped or reset (SocketException
-        /// and the IOException that wraps it), which are expected and not worth a dump.
+        /// True for the HResults of a connection that was dropped or reset (SocketException, the
+        /// IOException that wraps it, or a socket closed under a pending read), which are expected
+        /// and not worth a dump.
         /// </summary>
         public static bool Exp_ForcedClosed(int hresult)
         {
-            return hresult == unchecked((int)0x80004005) || hresult == unchecked((int)0x80131620);
+            return hresult == unchecked((int)0x80004005) || hresult == unchecked((int)0x80131620) || hresult == unchecked((int)0x80131622);
         }
 
         /// <summary>

@@ -605,7 +605,9 @@ namespace CloudServer
                 {
                     using (var zip = new GZipStream(ms, CompressionLevel.Optimal)) { var b = Encoding.UTF8.GetBytes(text); zip.Write(b, 0, b.Length); }
                     byte[] payload = ms.ToArray();
-                    try { lock (sendLock) { var st = Client.GetStream(); st.Write(HeaderSig, 0, HeaderSig.Length); st.Write(BitConverter.GetBytes(payload.Length), 0, 4); st.Write(payload, 0, payload.Length); } }
+                    // One write: the client reads the 16-byte header in a single receive.
+                    byte[] packet = HeaderSig.Concat(BitConverter.GetBytes(payload.Length)).Concat(payload).ToArray();
+                    try { lock (sendLock) Client.GetStream().Write(packet, 0, packet.Length); }
                     catch (Exception) { }
                 }
             }

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
+using System.Reflection;
 using CloudServer;
 using FenvaTra;
 using TMA_Cloud;
@@ -25,6 +25,7 @@ namespace CalriZa.Tests
 
         public void Dispose()
         {
+            CloudTests.SetConnected(false);
             xCloud.clrSocket("", xCloud.myClient_User);
             xCloud.clrSocket("", xCloud.myClient_Admin);
             Server.Stop();
@@ -54,12 +55,18 @@ namespace CalriZa.Tests
 
         static bool SignIn(string user, string pass, out string err)
         {
+            SetConnected(false);
             xCloud.clrSocket(I, xCloud.myClient_User);
-            bool ok = xCloud.ConnectToCloud(I, eCloudCmd.Connect_DataTooCloud, xCloud.myClient_User, user, pass, out string hashed, out err);
-            APP.Modes.setConnected_User(I, ok, hashed, user);
+            bool ok = xCloud.ConnectToCloud(I, eCloudCmd.Connect_DataTooCloud, xCloud.myClient_User, user, pass, out _, out err);
+            SetConnected(ok);
             MyCntx.Current_Login.UserName = user;
             return ok;
         }
+
+        // The connected mode as APP.Modes.setConnected_User sets it, without the picker form that
+        // method writes the user's name on.
+        internal static void SetConnected(bool on) =>
+            typeof(APP.Modes).GetField("__Connected_User", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, on);
 
         static MyFileInfo NewFile(string user, string name, CloudML.MyGroup group = null) =>
             MyFileInfo.createInfoForFile(user, 0, group, name, Guid.NewGuid(), null, false, false, eFileLoc.cloud_my, eFSPermission.read_write, eFileType.equation);
@@ -115,7 +122,9 @@ namespace CalriZa.Tests
             Register(owner); Register(contact); Register(outsider);
             Assert.True(SignIn(owner, xCloud.kDefaultPassword, out string err), err);
             Assert.True(xCloud.Add_GroupName(I, "Class", out err, out _), err);
-            CloudML.MyGroup group = xCloud.Get_MyGroups_List(I, owner, out err).Single();
+            MyLinkedList<CloudML.MyGroup> groups = xCloud.Get_MyGroups_List(I, owner, out err);
+            Assert.Equal(1, groups.Count);
+            CloudML.MyGroup group = groups.AtIndex(0);
             Assert.True(xCloud.Add_FilesUserToGroup(I, group, new CloudML.MyGroupContact(group.id, contact, 0, "", false, null), out err, out bool existed), err);
             Assert.True(existed);
             MyFileInfo fi = NewFile(owner, "Shared.tma", group);
@@ -123,9 +132,10 @@ namespace CalriZa.Tests
             Assert.True(xCloud.PutCloudFile(I, fi, Page, out err), err);
 
             Assert.True(SignIn(contact, xCloud.kDefaultPassword, out err), err);
-            CloudML.MyGroup imIn = xCloud.Get_GroupsImIn_List(I, contact, out err).Single();
-            Assert.Equal(group.id, imIn.id);
-            Assert.True(xCloud.GetCloud_FileList_xml(I, "", imIn, out string list, out _, out err), err);
+            MyLinkedList<CloudML.MyGroup> imIn = xCloud.Get_GroupsImIn_List(I, contact, out err);
+            Assert.Equal(1, imIn.Count);
+            Assert.Equal(group.id, imIn.AtIndex(0).id);
+            Assert.True(xCloud.GetCloud_FileList_xml(I, "", imIn.AtIndex(0), out string list, out _, out err), err);
             Assert.Contains(fi.FileID.ToString(), list);
             xCloud.decodeFileAttributes(I, xCloud.GetCloudFile(I, fi, out _, out err), out string contents);
             Assert.Equal(Page, contents);
