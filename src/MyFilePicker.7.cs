@@ -483,7 +483,7 @@ namespace FenvaTra
                 msg.Add(except_str);
 
                 // The error is queued as a to-do item rather than shown at once.
-                APP.addMyToDo(indent, APP.eToDo.eSendErrMsg, msg);
+                APP.addMyToDo(indent, APP.eToDo.eSendErrMsg, msg, MyFormType.myDoNothing_OK, null, MyDebug.getWhereFrom("", false));
                 return false;
             }
             return true;
