@@ -5,6 +5,12 @@ namespace CalriZa.Tests
 {
     public class KeyboardTests
     {
+        static KeyboardTests()
+        {
+            Entity.init_Entity("");
+            FontMgr.BuildAllFontTables();
+        }
+
         static void drainToDo()
         {
             while (APP.ToDoSync_FIFO.Count > 0)
@@ -19,7 +25,7 @@ namespace CalriZa.Tests
         [Fact]
         public void SoftKey_QueuesTheCharacterTheTypedKeyQueues()
         {
-            APP.Set_NewActiveNode("", ML.MakeFromXml("", ML.mo(Entity.EmptyBox, "")));
+            APP.setActiveNode("", ML.MakeFromXml("", ML.mo(Entity.EmptyBox, "")));
             Assert.NotNull(APP.ActiveNode);
 
             drainToDo();
@@ -34,6 +40,8 @@ namespace CalriZa.Tests
             APP.MyToDo pressed = lastToDo();
             Assert.Equal(APP.eToDo.eButton_Char, pressed._myToDo);
             Assert.Equal(typedXml, pressed._myBase.getXml(""));
+            drainToDo();
+            APP.setActiveNode("", null);
         }
 
         [Fact]
@@ -48,6 +56,7 @@ namespace CalriZa.Tests
             Assert.Equal(2, lastToDo()._myInt);
             MyKey.MyEnter(null);
             Assert.Equal(APP.eToDo.eButton_Enter, lastToDo()._myToDo);
+            drainToDo();
         }
 
         [Fact]
@@ -68,6 +77,20 @@ namespace CalriZa.Tests
 
             Assert.Equal(size, single.myW);
             Assert.Equal(3 * size + 2 * margin, triple.myW);
+        }
+
+        [Fact]
+        public void TrigFunctionKey_RebuildsTheInsertRowAndIsReplayedNext()
+        {
+            MyKeyboard.Init_Trig(false);
+            MyKeyboard kb = MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Trig];
+            // Row 0: the insert key, then sin, then tan.
+            MyKey tan = (MyKey)kb.ChildAt(0).ChildAt(2);
+
+            MyKey.TrigFuncKey_Clicked(tan);
+
+            Assert.Contains(ML.mo(Entity.Tan, ""), ML.getXml("", kb.ChildAt(0).ChildFirst(), true, false));
+            Assert.Same(tan, kb.lastKey);
         }
 
         [Fact]
