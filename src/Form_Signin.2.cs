@@ -330,6 +330,13 @@ namespace FenvaTra
       }
 
       /// <summary>
+      /// Shows a new login message (a retry) on the open sign-in form's progress panel.
+      /// </summary>
+      public static void changeLoginMsg(string indent, string msg) {
+        if (_this_ != null) addProgressMsg(indent, msg, "", "");
+      }
+
+      /// <summary>
       /// A failed cloud call ends the sign-in in progress and shows its message.
       /// </summary>
       public void addMessage(string indent, string msg1, string msg2, string msg3) {

@@ -344,7 +344,7 @@ namespace FenvaTra {
                         ShapeCursor ptS;
                         // On a keyboard the topmost item under the point is stored for key repeat.
                         // Its child node's key, if any, becomes the highlighted key.
-                        APP.LB_Down_ForRepeat = myVS.FindTopMost_myBase(indent, usePt, ref ptW, out ptS);
+                        APP.LB_Down_ForRepeat = myVS.FindTopMost_myBase(indent, usePt, ref ptW, out ptS, false);
                         if (APP.LB_Down_ForRepeat != null) {
                             APP.LB_Down_ForRepeat = APP.LB_Down_ForRepeat.GetChild_myNode();
                             var kk = APP.LB_Down_ForRepeat.Get_myKey();

@@ -75,7 +75,7 @@ namespace FenvaTra
                         if (MyDebug.Debug_MouseDown)
                         {
                             MyDebug.DPrint(Global.sprintf("{0} MyDebug.Debug_MouseDown, do mouse up", indent));
-                            myVS.MyStackView_TouchUp(indent, pt, false);
+                            myVS.MyStackView_TouchUp(indent, pt, false, false, false);
                         }
                         else
                         {

@@ -503,7 +503,7 @@ namespace FenvaTra
                     if (helpPnl_isSetup == false)
                     {
                         helpPnl_isSetup = true;
-                        MyView_Stk _viewStk = new MyView_Stk(indent, "help_vs");
+                        MyView_Stk _viewStk = new MyView_Stk(indent, "help_vs", new MyRectangle(), false);
                         bool cropToFit = true;
                         _myHelpContentsBut.setMyVS(indent, _viewStk, this, eDebug.Turn_Off, cropToFit);
 
@@ -547,7 +547,7 @@ namespace FenvaTra
                     MyStack help_stk = vert_HelpStks.AtIndex(helpStk_idx++);
 
                     _myHelpContentsBut.myVS.ClearList(indent);
-                    _myHelpContentsBut.myVS.myAddChild(indent, help_stk, backColor: false);
+                    _myHelpContentsBut.myVS.myAddChild(indent, help_stk);
                     bool parent_stk_has_changed = true;     // since we're calling ChildAdd above?
 
                     // Heights are recomputed for each page, because stacks can differ in height.
@@ -566,10 +566,10 @@ namespace FenvaTra
                     #endregion
                     /// We need to update the positions of the child stkViews/Elements in 'myVS', but we can't call 'RefreshMe_BM' - since we don't want to render (since we
                     /// are going to be invalidating in this Turn_On cycle)
-                    _myHelpContentsBut.myVS.CalcSizeLayout(indent, draw: false, root_pnl: false, turnOn: false, forPrint: false, c_fix_r_events: false); // internally, RefreshMe_BM does this (but takes val as local const)
+                    _myHelpContentsBut.myVS.CalcSizeLayout(indent); // internally, RefreshMe_BM does this (but takes val as local const)
                     // Layout is computed first without drawing and then with drawing, so child
                     // positions are settled before the render.
-                    _myHelpContentsBut.myVS.CalcSizeLayout(indent, draw: true, root_pnl: false, turnOn: false, forPrint: false, c_fix_r_events: false); // internally, RefreshMe_BM does this (but takes val as local const)
+                    _myHelpContentsBut.myVS.CalcSizeLayout(indent); // internally, RefreshMe_BM does this (but takes val as local const)
 
 
                     // Pins the first child to the top of the view stack after layout.

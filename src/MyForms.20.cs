@@ -199,7 +199,7 @@ namespace FenvaTra
                                                       // not fed to the calculator.
                                                       xml_Row = ML.RemoveElement(indent, xml_Row, "my_row_note");
                                                       bool wasInSelList = false;
-                                                      srcCell.DoSetSelected_Recur(indent, MyBase.eSelectType.selected, isTemp: false);
+                                                      srcCell.DoSetSelected_Recur(indent, MyBase.eSelectType.selected);
                                                       APP.DD__haveSelections(indent, out MyLinkedList<MyLinkedList<MyBase>> selectionArray, APP.Selected_EqRow.Get_myPage(), ref wasInSelList);
                                                       if (selectionArray != null)
                                                             { highLightedRows = selectionArray.ToArray();
@@ -456,7 +456,7 @@ namespace FenvaTra
                                     // The unscaled values are saved before scaling to the page's
                                     // current zoom so that later rescaling starts from them.
                                     copyOfRow.SavePreScaledValues(indent);
-                                    copyOfRow.ScaleMe(indent, APP.CurrentActivePage.currentScale, doChildren: true);
+                                    copyOfRow.ScaleMe(indent, APP.CurrentActivePage.currentScale);
 
 
                                     myS.myInsertChildAfter(indent, copyOfRow, MyRow);   

@@ -673,7 +673,7 @@ namespace FenvaTra
 
 								ShapeCursor retSC;
 								// in this world, Is_Inside is place holder for Is_InChild
-								var rowIsInside = retRow.Is_InChild(indent, delta, ref retPt, out retSC);
+								var rowIsInside = retRow.Is_InChild(indent, delta, ref retPt, out retSC) as MyBase;
 								if (rowIsInside != null)
 								{
 									var bh = rowIsInside.Get_myDiagButton(true);
