@@ -24,15 +24,21 @@ namespace CalriZa.Tests
         [Fact]
         public void UserSpace_HitTest_FindsTheWindowAddedLast_WhereTwoOverlap()
         {
+            // Two windows at the same place, each filled by one stack: the hit lands in the one
+            // added last, which is drawn over the other.
             MyView_Stk us = APP.UserSpace_VS;
             MyView_Stk back = new MyView_Stk("", "back", new MyRectangle(100, 100), false);
             MyView_Stk front = new MyView_Stk("", "front", new MyRectangle(100, 100), false);
+            MyStack backContent = new MyStack("", "backContent", new MyRectangle(100, 100), false);
+            MyStack frontContent = new MyStack("", "frontContent", new MyRectangle(100, 100), false);
+            back.myAddChild("", backContent);
+            front.myAddChild("", frontContent);
             us.myAddChild("", back);
             us.myAddChild("", front);
             try
             {
                 MyPoint rel = null;
-                Assert.Same(front, us.FindTopMost_myBase("", new MyPoint(50, 50), ref rel, false));
+                Assert.Same(frontContent, us.FindTopMost_myBase("", new MyPoint(50, 50), ref rel, false));
             }
             finally
             {
