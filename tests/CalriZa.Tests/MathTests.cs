@@ -68,6 +68,7 @@ namespace CalriZa.Tests
         [Fact]
         public void Pages_export_to_a_pdf_with_one_page_each()
         {
+            Entity.init_Entity("");     // the glyphs the program loads at start
             string path = Path.Combine(Path.GetTempPath(), "MathTests_" + Guid.NewGuid().ToString("N") + ".pdf");
             try
             {
