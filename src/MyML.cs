@@ -727,8 +727,8 @@ namespace FenvaTra
             public string getStr() { return _str ?? _ucode; }
             public string getName() { return _name; }
             public MyColor getColor() { return _color; }
-            public int getRows() { return font_rows; }
-            public int getCols() { return font_cols; }
+            public int getRows() { buildGlyph(); return font_rows; }
+            public int getCols() { buildGlyph(); return font_cols; }
             public void getMySize(string indent, out int w, out int h)
             {
                 w = getCols();
@@ -741,7 +741,40 @@ namespace FenvaTra
             /// <summary>The glyph bits for the font type; one table serves every type.</summary>
             public virtual ulong[,] getFontUintAry(eFontType fontType)
             {
+                buildGlyph();
                 return _fontUintAry;
+            }
+
+            /// <summary>
+            /// The font entities' glyph tables came from a font generator and are not in the
+            /// source: a font entity draws its string once with the system font at
+            /// kDef_Bitmap_FontSize pixels into the same layout (column c is bit 63 - c % 64 of
+            /// word c / 64, at most four words a row).
+            /// </summary>
+            void buildGlyph()
+            {
+                if (_isIcon || _fontUintAry != null || _imgBitsAry != null || string.IsNullOrEmpty(getStr()))
+                    return;
+                var flags = System.Windows.Forms.TextFormatFlags.NoPadding;
+                using (var font = new System.Drawing.Font(FontMgr.GetFont_Name(eFontType.Default) ?? "Calibri", SysConst.kDef_Bitmap_FontSize, System.Drawing.GraphicsUnit.Pixel))
+                {
+                    var sz = System.Windows.Forms.TextRenderer.MeasureText(getStr(), font, System.Drawing.Size.Empty, flags);
+                    int cols = Math.Min(Math.Max(sz.Width, 1), 256), rows = Math.Max(sz.Height, 1);
+                    var bits = new ulong[rows, (cols + 63) / 64];
+                    using (var bm = new System.Drawing.Bitmap(cols, rows))
+                    using (var g = System.Drawing.Graphics.FromImage(bm))
+                    {
+                        g.Clear(System.Drawing.Color.White);
+                        System.Windows.Forms.TextRenderer.DrawText(g, getStr(), font, System.Drawing.Point.Empty, System.Drawing.Color.Black, flags);
+                        for (int r = 0; r < rows; r++)
+                            for (int c = 0; c < cols; c++)
+                                if (bm.GetPixel(c, r).GetBrightness() < 0.5f)
+                                    bits[r, c / 64] |= 1UL << (63 - c % 64);
+                    }
+                    font_rows = rows;
+                    font_cols = cols;
+                    _fontUintAry = bits;
+                }
             }
 
             /// <summary>
