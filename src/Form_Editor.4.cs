@@ -447,7 +447,7 @@ namespace FenvaTra
                 // The keyboard spans the full long side and keeps its own height.
                 _myKeyboardPnl.myRect = new MyRectangle(0, 0, wh, _myKeyboardPnl.myH);
 
-                _myKeyboardPnl.setVisible(indent);
+                _myKeyboardPnl.setVisible(indent, false);
 
                 // The current keyboard is applied again only when one is already on.
                 if (APP.CurrentKeyboard != null)

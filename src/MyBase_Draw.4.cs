@@ -25,16 +25,24 @@ namespace FenvaTra
             return CalcLogical_LocOffset(indent, mb, out reset, debug_this);
         }
         /// <summary>
-        /// reset tells whether the walk stopped at a view, where the coordinates start over.
+        /// reset tells whether the walk stopped where the coordinates start over: at a view, or at
+        /// a row that is being drawn into its own bitmap, whose top is the bitmap's top (the row
+        /// itself is then at no offset).
         /// </summary>
         public static MyPoint CalcLogical_LocOffset(string indent, MyBase mb, out bool reset, bool debug_this = false)
         {
             MyPoint pt = new MyPoint();
-            reset = false;
-            for (MyBase p = mb?._myParent; p != null; p = p._myParent)
+            reset = MyBitmapCache.getBCRow(mb, out _)?.DrawingToBM == true;
+            for (MyBase p = mb?._myParent; p != null && !reset; p = p._myParent)
             {
                 if (p is MyView_Stk)
                 {
+                    reset = true;
+                    break;
+                }
+                if (MyBitmapCache.getBCRow(p, out _)?.DrawingToBM == true)
+                {
+                    pt += new MyPoint(p.myX, 0);
                     reset = true;
                     break;
                 }
