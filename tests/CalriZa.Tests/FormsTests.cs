@@ -55,32 +55,38 @@ namespace CalriZa.Tests
         [Fact]
         public void SigninWithoutUserName_IsRefusedWithTheFormsMessage()
         {
-            MyForms.Form_Signin.makeInstance("");
-            MyForms.MyFormType signin = open(MyForms.Form_Signin._this_);
-            MyForms.Form_Signin.loginPage = true;
-            MyForms.Form_Signin._myUserTB.myText = "";
-            drainToDo();
+            ProgramHarness.Start();
+            ProgramHarness.Run(() => {
+                MyForms.Form_Signin.makeInstance("");
+                MyForms.MyFormType signin = open(MyForms.Form_Signin._this_);
+                MyForms.Form_Signin.loginPage = true;
+                MyForms.Form_Signin._myUserTB.myText = "";
+                drainToDo();
 
-            Assert.True(signin.Click_Handler("", "Form_Signin_BT_Clk__loginBut"));
+                Assert.True(signin.Click_Handler("", "Form_Signin_BT_Clk__loginBut"));
 
-            APP.MyToDo td = lastToDo();
-            Assert.Equal(APP.eToDo.eSendErrMsg, td._myToDo);
-            Assert.Equal("Invalid or missing User name", td._myStrList.AtIndex(0));
+                APP.MyToDo td = lastToDo();
+                Assert.Equal(APP.eToDo.eSendErrMsg, td._myToDo);
+                Assert.Equal("Invalid or missing User name", td._myStrList.AtIndex(0));
+            });
         }
 
         [Fact]
         public void NewFileWithoutName_IsRefusedWithTheFormsMessage()
         {
-            MyForms.Form_Enter.makeInstance("");
-            MyForms.MyFormType enter = open(MyForms.Form_Enter._this_);
-            MyForms.Form_Enter._this_.setupFileName("");
-            drainToDo();
+            ProgramHarness.Start();
+            ProgramHarness.Run(() => {
+                MyForms.Form_Enter.makeInstance("");
+                MyForms.MyFormType enter = open(MyForms.Form_Enter._this_);
+                MyForms.Form_Enter._this_.setupFileName("");
+                drainToDo();
 
-            Assert.True(enter.Click_Handler("", "Form_Enter_BT_Clk__newFileBut"));
+                Assert.True(enter.Click_Handler("", "Form_Enter_BT_Clk__newFileBut"));
 
-            Assert.Equal("Invalid filename", MyForms.getTopInstance("")._myMsgLbl_2.myText);
-            // The name is not handed on to the folder pick.
-            Assert.True(APP.ToDoSync_FIFO.Count == 0 || lastToDo()._myToDo != APP.eToDo.ePickFolder);
+                Assert.Equal("Invalid filename", MyForms.getTopInstance("")._myMsgLbl_2.myText);
+                // The name is not handed on to the folder pick.
+                Assert.True(APP.ToDoSync_FIFO.Count == 0 || lastToDo()._myToDo != APP.eToDo.ePickFolder);
+            });
         }
     }
 }

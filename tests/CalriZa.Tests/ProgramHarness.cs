@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using FenvaTra;
+
+namespace CalriZa.Tests
+{
+    /// <summary>
+    /// The program started inside the test process as Program.Main starts it, once per run, on a
+    /// thread of its own that also runs the tests' steps. The program (its timers, the to-do
+    /// queue, painting) only moves while a step pumps it (RunToDo), so the tests of other classes
+    /// see it still.
+    /// </summary>
+    public static class ProgramHarness
+    {
+        static readonly BlockingCollection<Action> steps = new BlockingCollection<Action>();
+        static Thread ui;
+
+        public static MainWindow Window { get; private set; }
+
+        /// <summary>Starts the program (once) and runs its start until the to-do queue is idle.</summary>
+        public static void Start()
+        {
+            lock (steps) {
+                if (ui != null) return;
+                // The program's files go to a folder of this run, not the user's.
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "calriza-config-" + Guid.NewGuid().ToString("N")));
+                // The cloud is this machine, as the program's App.config sets it.
+                TMA_Cloud.MyHTTP.kTMA_Cld_Url_ipAddr_myVm = new byte[] { 127, 0, 0, 1 };
+                TMA_Cloud.MyHTTP.kTMA_Cld_Url_ipAddr_myVM1 = new byte[] { 127, 0, 0, 1 };
+                ui = new Thread(() => { while (true) steps.Take()(); }) { IsBackground = true, Name = "program" };
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.Start();
+            }
+            Run(() => {
+                // Program.Main, up to its message loop.
+                Program.myClassCS = new MyClassCS();
+                APP.arg_str = "";
+                Application.EnableVisualStyles();
+                Window = new MainWindow();
+                Window.AllowDrop = true;
+                Window.AutoScaleMode = AutoScaleMode.Dpi;
+                MyToDoSemaphore.doConsumeEvents("Main(): ");
+                Window.Show();
+            });
+            RunToDo(() => MyForms.getTopInstance("") == MyForms.Form_Signin._this_);
+        }
+
+        /// <summary>Runs a step on the program's thread; an exception in it is thrown here.</summary>
+        public static T Run<T>(Func<T> step)
+        {
+            T ret = default;
+            Exception err = null;
+            using (var done = new ManualResetEventSlim()) {
+                steps.Add(() => {
+                    try { ret = step(); } catch (Exception ex) { err = ex; }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            if (err != null) ExceptionDispatchInfo.Capture(err).Throw();
+            return ret;
+        }
+
+        public static void Run(Action step) => Run(() => { step(); return 0; });
+
+        /// <summary>
+        /// Pumps the program's messages (its timers run the to-do queue) until the queue has stayed
+        /// empty for a while and `until` (asked on the program's thread) holds; false on timeout.
+        /// </summary>
+        public static bool RunToDo(Func<bool> until = null, int seconds = 20)
+        {
+            return Run(() => {
+                DateTime end = DateTime.Now.AddSeconds(seconds);
+                int quiet = 0;
+                while (DateTime.Now < end) {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                    bool idle = APP.Initialized && !APP.waitForStartupTimer && APP.ToDoSync_FIFO.Count == 0;
+                    quiet = idle ? quiet + 1 : 0;
+                    if (quiet >= 20 && (until == null || until())) return true;
+                }
+                return false;
+            });
+        }
+
+        static readonly MethodInfo onKeyDown = typeof(MainWindow).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+        static readonly MethodInfo onKeyUp = typeof(MainWindow).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// A key with its modifiers (e.g. Keys.R | Keys.Control) through MainWindow's own key
+        /// handlers, the modifiers going down first and up last as a keyboard sends them; then
+        /// the to-do queue runs.
+        /// </summary>
+        public static void Key(Keys keyData)
+        {
+            Run(() => {
+                Keys mods = keyData & Keys.Modifiers;
+                if ((mods & Keys.Control) != 0) onKeyDown.Invoke(Window, new object[] { new KeyEventArgs(Keys.ControlKey | mods) });
+                if ((mods & Keys.Shift) != 0) onKeyDown.Invoke(Window, new object[] { new KeyEventArgs(Keys.ShiftKey | mods) });
+                onKeyDown.Invoke(Window, new object[] { new KeyEventArgs(keyData) });
+                onKeyUp.Invoke(Window, new object[] { new KeyEventArgs(keyData) });
+                if ((mods & Keys.Shift) != 0) onKeyUp.Invoke(Window, new object[] { new KeyEventArgs(Keys.ShiftKey) });
+                if ((mods & Keys.Control) != 0) onKeyUp.Invoke(Window, new object[] { new KeyEventArgs(Keys.ControlKey) });
+            });
+            RunToDo();
+        }
+
+        const string shifted = ")!@#$%^&*(", punct = " -=.,/;'", punctKeys = "\x20\xbd\xbb\xbe\xbc\xbf\xba\xde", punctShifted = " _+><?:\"";
+
+        /// <summary>Types the text key by key (US layout: letters, digits and the usual marks).</summary>
+        public static void Type(string text)
+        {
+            foreach (char c in text) {
+                Keys k;
+                if (char.IsLetter(c)) k = (Keys)char.ToUpper(c) | (char.IsUpper(c) ? Keys.Shift : 0);
+                else if (char.IsDigit(c)) k = (Keys)c;
+                else if (shifted.IndexOf(c) >= 0) k = (Keys)('0' + shifted.IndexOf(c)) | Keys.Shift;
+                else if (punct.IndexOf(c) >= 0) k = (Keys)punctKeys[punct.IndexOf(c)];
+                else k = (Keys)punctKeys[punctShifted.IndexOf(c)] | Keys.Shift;
+                Key(k);
+            }
+        }
+
+        /// <summary>A form's button clicked through its handler (as a mouse release on it does); then the to-do queue runs.</summary>
+        public static void Click(MyForms.MyControl_Button but)
+        {
+            Run(() => MyForms.BT_doButton_Clicked("", but, new MyPoint()));
+            RunToDo();
+        }
+    }
+}
