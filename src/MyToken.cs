@@ -1254,7 +1254,7 @@ namespace FenvaTra
             {
                 int num = 1;
                 int num2;
-                if (int.TryParse(num_xml, out num2))
+                if (ML.getNumber(num_xml, out num2))
                 {
                       num += num2;      // add 1 to the exisiting sup char
 
@@ -1349,7 +1349,7 @@ namespace FenvaTra
                             ML.msqrt_xml(_sqrt.getXml(indent), out rad_xml))
             {
                 float f_abs = 0;
-                if (int.TryParse(num_xml1, out int i_abs))        // the square root adds one half to the exponent
+                if (ML.getNumber(num_xml1, out int i_abs))        // the square root adds one half to the exponent
                 {
                     f_abs = i_abs + 0.5f;
                     string new_xml = ML.msup(base_xml1, ML.mn(f_abs));
@@ -1376,7 +1376,7 @@ namespace FenvaTra
                             ML.msub_xml(_sub.getXml(indent), out base_xml2, out sub_xml2))
             {
                 float f_abs = 0;
-                if (int.TryParse(num_xml1, out int i_abs))
+                if (ML.getNumber(num_xml1, out int i_abs))
                 {
                     f_abs = i_abs + 0.5f;
                     string new_xml = ML.msubsup(base_xml1, sub_xml2, ML.mn(f_abs));
@@ -1402,7 +1402,7 @@ namespace FenvaTra
                             ML.mroot_xml(_root2.getXml(indent), out base_xml2, out degree_xml2))
             {
                 float f_abs = 0;
-                if (int.TryParse(degree_xml1, out int i_d1) && int.TryParse(degree_xml2, out int i_d2))
+                if (ML.getNumber(degree_xml1, out int i_d1) && ML.getNumber(degree_xml2, out int i_d2))
                 {
                     f_abs = (1 / i_d1) + (1 / i_d2);
                     string new_xml = ML.mroot(base_xml1, ML.mn(f_abs));
@@ -1424,7 +1424,7 @@ namespace FenvaTra
                             ML.mroot_xml(_root.getXml(indent), out base_xml2, out degree_xml2))
             {
                 float f_abs = 0;
-                if (int.TryParse(degree_xml2, out int i_d2))
+                if (ML.getNumber(degree_xml2, out int i_d2))
                 {
                     f_abs = (1 / i_d2);
                     string new_xml = ML.mroot(base_xml1, ML.mn(f_abs));
@@ -1462,7 +1462,7 @@ namespace FenvaTra
                             ML.mroot_xml(_root.getXml(indent), out base_xml2, out sub_xml2))
             {
                 float f_abs = 0;
-                if (int.TryParse(num_xml1, out int i_n1) && int.TryParse(sub_xml2, out int i_n2))
+                if (ML.getNumber(num_xml1, out int i_n1) && ML.getNumber(sub_xml2, out int i_n2))
                 {
                     f_abs = (float)i_n1 + (float)(1 / i_n2);
                     string new_xml = ML.msup(base_xml1, ML.mn(f_abs));
@@ -1490,7 +1490,7 @@ namespace FenvaTra
                             ML.msubsup_xml(_subsup.getXml(indent), out base_xml2, out sub_xml2, out sup_xml2))
             {
                 float f_abs = 0;
-                if (int.TryParse(num_xml1, out int i_n1) && int.TryParse(sup_xml2, out int i_n2))
+                if (ML.getNumber(num_xml1, out int i_n1) && ML.getNumber(sup_xml2, out int i_n2))
                 {
                     f_abs = (float)i_n1 + (float)i_n2;
                     string new_xml = ML.msubsup(base_xml1, sub_xml2, ML.mn(f_abs));
