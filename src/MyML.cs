@@ -232,7 +232,7 @@ namespace FenvaTra
                 string row = "";
                 for (int c = 0; c < cols; c++)
                 {
-                    row += CreateXml(mo(Entity.EmptyBox), "mtd");
+                    row += CreateXml(CreateXml(mo(Entity.EmptyBox), "matrix_cell"), "mtd");
                 }
                 table += CreateXml(row, "mtr");
             }
@@ -248,7 +248,7 @@ namespace FenvaTra
                 string row = "";
                 for (int c = 0; c < size; c++)
                 {
-                    row += CreateXml(mn(r == c ? 1 : 0), "mtd");
+                    row += CreateXml(CreateXml(mn(r == c ? 1 : 0), "matrix_cell"), "mtd");
                 }
                 table += CreateXml(row, "mtr");
             }
@@ -903,10 +903,16 @@ namespace FenvaTra
             return ep == null ? "" : ep.getEntity();
         }
 
-        /// <summary>The string an entity text stands for; an unknown one is returned as given.</summary>
+        /// <summary>
+        /// The string an entity text stands for, as the calculator reads it (EqParser.xml2Str): the
+        /// minus, times and divide signs are its -, * and /; an unknown one is returned as given.
+        /// </summary>
         public static string getStringForEntity(string entity)
         {
             EntityPair ep = getUCodeFor_Entity(entity);
+            if (ep == Entity.minus) return "-";
+            if (ep == Entity.times) return "*";
+            if (ep == Entity.divide) return "/";
             return ep == null ? entity : ep.getStr();
         }
 
