@@ -19,7 +19,99 @@ using TMA_Cloud;
         /// Every field is static. All state belongs to the single instance made by makeInstance and
         /// lasts from one use of the dialog to the next.
         /// </summary>
-        private static String     __xml_str__ = "";
+        // Layout tree: one bordered panel per use (new file, verify code, new folder, rename,
+        // matrix rows/columns, delete account), shown one at a time by the setup methods.
+        private static String     __xml_str__ = "<class name=\"Form_Enter\">" +
+                                            "   <class  type=\"Panel\" name=\"mainPnl\" >" +
+                                            "       <class  type=\"Panel\" name=\"contentPnlBrdr\" >" +
+                                            "           <class  type=\"Panel\" name=\"contentPnl\" >" +
+                                            "               <class  type=\"Panel\" name=\"nonKeyboardPnlBrdr\" >" +
+                                            "                   <class  type=\"Panel\" name=\"nonKeyboardPnl\" >" +
+                                            "                       <class  type=\"Panel\" name=\"newFileBorderPnl\" >" +
+                                            "                           <class  type=\"Panel\" name=\"newFilePnl\" >" +
+                                            "                               <class  type=\"Label\" name=\"postfix_Lbl\" text=\".mivatix\" ></class>" +
+                                            "                               <class  type=\"Button\" name=\"newFileBut\" text=\"Select Folder: \" ></class>" +
+                                            "                               <class  type=\"TextBox\" name=\"newFile_TB\" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"namePathLbl\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"newFileLbl\" text=\"Enter new File Name\" ></class>" +
+                                            "                           </class>" +
+                                            "                       </class>" +
+                                            "                       <class  type=\"Panel\" name=\"verifyBorderPnl\" >" +
+                                            "                           <class  type=\"Panel\" name=\"verifyPnl\" >" +
+                                            "                               <class  type=\"Button\" name=\"verifyBut\" text=\"Verify\" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"verifyLbl4\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"verifyLbl3\" text=\" \" ></class>" +
+                                            "                               <class  type=\"TextBox\" name=\"verifyTB\" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"verifyLbl2\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"verifyLbl1\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"verifyLbl\" text=\"Verify\" ></class>" +
+                                            "                           </class>" +
+                                            "                       </class>" +
+                                            "                       <class  type=\"Panel\" name=\"newDirBorderPnl\" >" +
+                                            "                           <class  type=\"Panel\" name=\"newDirPnl\" >" +
+                                            "                               <class  type=\"Button\" name=\"newDirBut\" text=\"Select Folder: \" ></class>" +
+                                            "                               <class  type=\"TextBox\" name=\"newDir_TB\" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"dirPathLbl\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"newDirLbl\" text=\"Enter new Folder Name\" ></class>" +
+                                            "                           </class>" +
+                                            "                       </class>" +
+                                            "                       <class  type=\"Panel\" name=\"renameBorderPnl\" >" +
+                                            "                           <class  type=\"Panel\" name=\"renamePnl\" >" +
+                                            "                               <class  type=\"Button\" name=\"renameBut\" text=\"Rename\" ></class>" +
+                                            "                               <class  type=\"Panel\" name=\"tooPnl\" >" +
+                                            "                                   <class  type=\"TextBox\" name=\"rename_TB\" ></class>" +
+                                            "                                   <class  type=\"Label\" name=\"toLbl\" text=\"To: \" ></class>" +
+                                            "                               </class>" +
+                                            "                               <class  type=\"Panel\" name=\"fromPnl\" >" +
+                                            "                                   <class  type=\"Label\" name=\"nameToRenameLbl\" text=\" \" ></class>" +
+                                            "                                   <class  type=\"Label\" name=\"fromLbl\" text=\"From: \" ></class>" +
+                                            "                               </class>" +
+                                            "                               <class  type=\"Label\" name=\"renamePathLbl\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"renameLbl\" text=\"Rename\" ></class>" +
+                                            "                           </class>" +
+                                            "                       </class>" +
+                                            "                       <class  type=\"Panel\" name=\"rowsColsBorderPnl\" >" +
+                                            "                           <class  type=\"Panel\" name=\"rowsColsPnl\" >" +
+                                            "                               <class  type=\"Button\" name=\"createMatrix_But\" text=\"Create Matrix\" ></class>" +
+                                            "                               <class  type=\"TextBox\" name=\"cols_TB\" ></class>" +
+                                            "                               <class  type=\"TextBox\" name=\"rows_TB\" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"rows_Lbl\" text=\"Rows\" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"label1\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"RowsCol_Lbl\" text=\"Matrix Rows and Columns\" ></class>" +
+                                            "                           </class>" +
+                                            "                       </class>" +
+                                            "                       <class  type=\"Panel\" name=\"delAcctPnlBdr\" >" +
+                                            "                           <class  type=\"Panel\" name=\"delAcctPnl\" >" +
+                                            "                               <class  type=\"Button\" name=\"delAcctBut\" text=\"Delete Account\" ></class>" +
+                                            "                               <class  type=\"TextBox\" name=\"delAcctTB\" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"delAcctLbl4\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"delAcctLbl3\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"delAcctLbl2\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"delAcctLbl1\" text=\" \" ></class>" +
+                                            "                               <class  type=\"Label\" name=\"delAcctLbl\" text=\"Delete Account\" ></class>" +
+                                            "                           </class>" +
+                                            "                       </class>" +
+                                            "                       <class  type=\"Button\" name=\"cancelBut\" text=\"Cancel\" ></class>" +
+                                            "                   </class>" +
+                                            "               </class>" +
+                                            "               <class  type=\"Panel\" name=\"keyboardPnl\" >" +
+                                            "                   <class  type=\"BitMap\" name=\"keyboardPB\" ></class>" +
+                                            "               </class>" +
+                                            "           </class>" +
+                                            "       </class>" +
+                                            "       <class  type=\"Panel\" name=\"headerPnl\" >" +
+                                            "           <class  type=\"Button\" name=\"tipsBut\" icon=\"tool_tip\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"touchBehaviorBut\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"iconBut\" text=\"Icon\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"keyboardBut\" icon=\"keyboard\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"helpBut\" icon=\"help\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"forwardBut\" icon=\"nav_right_256\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"hamburgerBut\" icon=\"hamburger\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"backBut\" icon=\"nav_left_256\" ></class>" +
+                                            "           <class  type=\"Button\" name=\"connectedBut\" text=\"Signin\" ></class>" +
+                                            "       </class>" +
+                                            "   </class>" +
+                                            " </class>";
 
 
         public static MyForms.MyControl_Button _myHamburgerBut;

@@ -42,9 +42,9 @@ namespace FenvaTra
         }
         public string DevicePicked_full_pathname
         {
-            // Joined with kSeparatorStr. Neither part is checked, so a null name still yields a
-            // path that ends in the separator.
-            get { return DevicePicked_file_path + SysConst.kSeparatorStr + DevicePicked_file_name; }
+            // Joined with the system's separator, as the parts come from its file dialogs. Neither
+            // part is checked, so a null name still yields a path that ends in the separator.
+            get { return DevicePicked_file_path + System.IO.Path.DirectorySeparatorChar + DevicePicked_file_name; }
         }
 
         public MyControl_ListView _myFilePickerList

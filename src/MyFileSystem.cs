@@ -226,9 +226,9 @@ namespace FenvaTra {
             {
                 string ret = "";
 
-                // Plain concatenation, not Path.Combine, relies on kTMA_MyDocs_base ending in a
-                // separator.
-                ret = kTMA_MyDocs_base + TMA_MyDocs_DirName;
+                // Path.Combine: under Mono the Personal folder is the home folder itself, with no
+                // "Documents" segment, so kTMA_MyDocs_base has no trailing separator there.
+                ret = System.IO.Path.Combine( kTMA_MyDocs_base, TMA_MyDocs_DirName );
                 return ret;
             }
         }
@@ -314,7 +314,8 @@ namespace FenvaTra {
                 return "";
             }
 
-            int ndx = path_name.LastIndexOf( $"{SysConst.kSeparatorStr}" );
+            // The program's own paths use kSeparator; paths from the system's dialogs use its own.
+            int ndx = path_name.LastIndexOfAny( new char[] { SysConst.kSeparator, System.IO.Path.DirectorySeparatorChar } );
             if (ndx >= 0) {
                 ret = path_name.Remove( ndx );
             }
