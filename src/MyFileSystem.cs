@@ -314,8 +314,8 @@ namespace FenvaTra {
                 return "";
             }
 
-            // The program's own paths use kSeparator; paths from the system's dialogs use its own.
-            int ndx = path_name.LastIndexOfAny( new char[] { SysConst.kSeparator, System.IO.Path.DirectorySeparatorChar } );
+            // A path built by Path.Combine has the system's separator instead.
+            int ndx = path_name.LastIndexOfAny( new[] { SysConst.kSeparator, System.IO.Path.DirectorySeparatorChar } );
             if (ndx >= 0) {
                 ret = path_name.Remove( ndx );
             }
