@@ -689,7 +689,9 @@ namespace FenvaTra
                     for (int i = 0; i < 10; i++)
                         MyDebug.DPrint(Global.sprintf($"setting __Connected_User to: {__Connected_User}  for {user}"));
 
-                    Form_Picker._myTitleLbl.myText = user;
+                    // The picker's title label exists only once that form is built.
+                    if (Form_Picker._myTitleLbl != null)
+                        Form_Picker._myTitleLbl.myText = user;
 
                     addMyToDo("Connected: ", eToDo.eSetButton_Connected, b: value);
                 }

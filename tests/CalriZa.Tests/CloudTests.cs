@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using CloudServer;
 using FenvaTra;
 using TMA_Cloud;
@@ -63,10 +62,7 @@ namespace CalriZa.Tests
             return ok;
         }
 
-        // The connected mode as APP.Modes.setConnected_User sets it, without the picker form that
-        // method writes the user's name on.
-        internal static void SetConnected(bool on) =>
-            typeof(APP.Modes).GetField("__Connected_User", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, on);
+        internal static void SetConnected(bool on) => APP.Modes.setConnected_User(I, on);
 
         static MyFileInfo NewFile(string user, string name, CloudML.MyGroup group = null) =>
             MyFileInfo.createInfoForFile(user, 0, group, name, Guid.NewGuid(), null, false, false, eFileLoc.cloud_my, eFSPermission.read_write, eFileType.equation);
