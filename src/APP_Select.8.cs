@@ -264,7 +264,9 @@ namespace FenvaTra {
                      (new_n as MyStack)._myStkFontDef = new FontDef(SysConst.kDef_Node_FontSize, eFontType.Default, null);
                   }
 
-                  (new_n as MyStack)._myStkFontDef.fontType = parent._myStkFontDef.fontType;
+                  // A cell has no font of its own unless one was set on it.
+                  if (parent._myStkFontDef != null)
+                     (new_n as MyStack)._myStkFontDef.fontType = parent._myStkFontDef.fontType;
                } else if (new_n is MyNode) {
                   FontDef myFontDef = parent._myStkFontDef;
                   // This loop runs at most once because of the trailing break. It only looks one

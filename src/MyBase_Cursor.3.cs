@@ -106,6 +106,9 @@ namespace FenvaTra
                 }
                 bool started_at_left = false;
                 bool started_at_right = false;
+                // A node being deleted is listed with no cursor sides; its first entry is where the
+                // walk starts from.
+                bool beingDeleted = APP.isValid(toBeDeleted_list, 1) && toBeDeleted_list.Contains(this);
                 foreach (MB_CursorEntry entry in list) {
                     // Entries are matched by reference, and an entry only counts when its side
                     // matches curr_side, is a Box, or is a touched point; other entries for the
@@ -114,7 +117,7 @@ namespace FenvaTra
                         if (APP.Debug_CursorNext) {
                             MyDebug.DPrint(Global.sprintf("{0} entry[ {1, 2} ]: {2}     <<===== current {3}      want cur_side: {4}", indent, cur_idx, entry.ToString(), namedPtr, curr_side), false, "NextCursor", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1710);
                         }
-                        if ((entry._whichCursor == curr_side) || (entry._whichCursor == eCursorLoc.Box)) {
+                        if ((entry._whichCursor == curr_side) || (entry._whichCursor == eCursorLoc.Box) || (beingDeleted && entry._whichCursor == eCursorLoc.none)) {
                             //we found the Entry for thisNode, one side at a time - since one cursor at a time, next, prev, up or down, class :)
                             if (APP.Debug_CursorNext) {
                                 MyDebug.DPrint(Global.sprintf("{0} found entry for {1} at: {2}", indent, entry.ToString(), cur_idx), false, "NextCursor", "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreCtrls\\MyBase_Cursor.cs", 1714);
@@ -628,9 +631,10 @@ namespace FenvaTra
                 // The active node is cleared first, even when no next cell is found.
                 APP.setActiveNode(indent); //Clear before next node set
                 if (retNode != null) {
-                    // The cursor is placed at the far left of the new cell.
+                    // The cursor is placed at the far left of the new cell, on its first symbol
+                    // (inside the row the cell holds, so typing replaces an empty box there).
                     APP.Set_Selected(indent, retNode as MyCell);
-                    retNode = retNode.GetCursorFar(indent, eCursorLoc.Left);
+                    retNode = retNode.GetCursorFar(indent, eCursorLoc.Left, true);
                     APP.Set_NewActiveNode(indent, retNode);
                 }
             }

@@ -781,8 +781,8 @@ namespace FenvaTra
                 // If there is no previous element to use, the numerator becomes an empty box with
                 // the cursor on its left, ready for typing.
                 if (!get_PrevElements(indent, use_obj,
-                    out var containertype,
-                    out var obj_xml, out leftIdx,
+                    out var obj_xml,
+                    out var containertype, out leftIdx,
                     out rightIdx, out _,
                     out _, out bool found_mo))
                 {

@@ -210,6 +210,9 @@ namespace FenvaTra
                 _denom._myAttr.no_cursor = true;
                 _numer.setBorderType(eBorderType.Bottom, eBorderType.none, eBorderType.none, eBorderType.none);
                 _denom.setBorderType(eBorderType.Top, eBorderType.none, eBorderType.none, eBorderType.none);
+                // These two borders are the fraction bar, drawn in the text colour.
+                _numer._myBorderColor = _denom._myBorderColor = SysConst.kDef_Node_FontColor;
+                _numer._myBorderLineWidth = _denom._myBorderLineWidth = SysConst.kDef_Func_LineWidth;
             }
 
             setScalingCursors(indent);
