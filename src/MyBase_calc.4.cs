@@ -296,7 +296,9 @@ namespace FenvaTra
         {
             bool debug_this = APP.Debug_WordWrap;
             bool changed = false;
-            if (stk != null)
+            // ChildListToArray gives null for a stack with no children yet (a form control's
+            // view while it is built).
+            if (stk != null && stk.HasChildren())
             {
                 foreach (MyBase mb in stk.ChildListToArray())
                 {

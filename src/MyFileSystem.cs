@@ -314,7 +314,8 @@ namespace FenvaTra {
                 return "";
             }
 
-            int ndx = path_name.LastIndexOf( $"{SysConst.kSeparatorStr}" );
+            // A path built by Path.Combine has the system's separator instead.
+            int ndx = path_name.LastIndexOfAny( new[] { SysConst.kSeparator, System.IO.Path.DirectorySeparatorChar } );
             if (ndx >= 0) {
                 ret = path_name.Remove( ndx );
             }

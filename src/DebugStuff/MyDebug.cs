@@ -266,13 +266,16 @@ namespace DebugStuff
             return sb.ToString();
         }
 
-        /// <summary>Logs and returns false when called from any thread but the main (UI) one.</summary>
+        /// <summary>
+        /// Logs and returns false when called from any thread but the main (UI) one: the thread
+        /// MainWindow records as APP.myMainThread once it is built.
+        /// </summary>
         public static bool VerifyMainThread(string indent,
                                             [CallerMemberName] string memberName = "",
                                             [CallerFilePath] string sourceFilePath = "",
                                             [CallerLineNumber] int sourceLineNumber = 0)
         {
-            if (Thread.CurrentThread.ManagedThreadId == mainThreadId)
+            if (Thread.CurrentThread.ManagedThreadId == (APP.myMainThread?.ManagedThreadId ?? mainThreadId))
                 return true;
             DPrint_Output(indent + "not on the main thread: " + Thread.CurrentThread.ManagedThreadId, false,
                           memberName, sourceFilePath, sourceLineNumber);

@@ -126,6 +126,20 @@ namespace CalriZa.Tests
             }
         }
 
+        static readonly MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+        static readonly MethodInfo onMouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>A left click in the middle of a control (a text box, a list, a panel) through its own mouse handlers; then the to-do queue runs.</summary>
+        public static void Tap(Control c)
+        {
+            Run(() => {
+                var e = new MouseEventArgs(MouseButtons.Left, 1, c.Width / 2, c.Height / 2, 0);
+                onMouseDown.Invoke(c, new object[] { e });
+                onMouseUp.Invoke(c, new object[] { e });
+            });
+            RunToDo();
+        }
+
         /// <summary>A form's button clicked through its handler (as a mouse release on it does); then the to-do queue runs.</summary>
         public static void Click(MyForms.MyControl_Button but)
         {
