@@ -184,6 +184,10 @@ namespace FenvaTra
         _myUserLbl.setmyAlign(indent, eHorzAlign.Left);
         _myPassLbl.setmyAlign(indent, eHorzAlign.Left);
 
+        // Each box gets the view that holds its text (once), before its rect sizes that view.
+        _myUserTB.initTextBox(indent, _this_, " ");
+        _myPassTB.initTextBox(indent, _this_, " ");
+
         y = mY;
         _myUserPnl.myRect = new MyRectangle(x, y, row_W, lbl_H + tb_H);
         _myUserLbl.myRect = new MyRectangle(0, 0, row_W, lbl_H);

@@ -189,6 +189,15 @@ namespace FenvaTra
                 case "mo":
                 case "mi":
                 case "mn":
+                    // Several characters that name no entity (a text box's text, a label) read as
+                    // a row of one node per character, as mtext does.
+                    if (xE.InnerText.Length > 1 && getUCodeFor_Entity(xE.InnerText) == null && getEntityPair_UCode(xE.InnerText) == null)
+                    {
+                        mb = MyStack.CreateNodesFromStr_wrap(indent, null, read_only, xE.InnerText, tag, null, act);
+                        mb.applyAttrs(indent, myAttr);
+                        buildKids = false;
+                        break;
+                    }
                     mb = MyNode.FromXml_Node(indent, new MyXml(xE.OuterXml), read_only, act, ref fixedXml, ref cursor, doingFromXml_forUndoRedo);
                     if (attr != null)
                     {
