@@ -155,9 +155,13 @@ namespace FenvaTra
         {
             Set_fixed_Size(indent, new MySize(w, _fixed_Size != null ? _fixed_Size.Height : 0));
         }
+        /// <summary>
+        /// A def_h of 0 fixes the height the element has now: a drawing's rect height is set, then
+        /// fixed (MyView_Stk.doDrawingResize), as the layout gives a drawing no height of its own.
+        /// </summary>
         public void Set_fixed_Height(string indent, int def_h)
         {
-            Set_fixed_Size(indent, new MySize(_fixed_Size != null ? _fixed_Size.Width : 0, def_h));
+            Set_fixed_Size(indent, new MySize(_fixed_Size != null ? _fixed_Size.Width : 0, def_h != 0 ? def_h : myH));
         }
         public void Clr_fixed_Size(string indent)
         {

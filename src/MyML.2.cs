@@ -262,6 +262,12 @@ namespace FenvaTra
                 default:
                     mb = makeContainer(indent, tag, read_only, act);
                     mb.applyAttrs(indent, myAttr);
+                    // a drawing read back is as high as the grids its my_grid_h saved (getXml_Drawing)
+                    if (mb is MyDrawing drawing && drawing.drawing_grid_h > 0)
+                    {
+                        drawing.myRect.Height = drawing.drawing_grid_h * drawing.grid_Spacing;
+                        drawing.Set_fixed_Height(indent, 0);
+                    }
                     break;
             }
 
