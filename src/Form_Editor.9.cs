@@ -46,7 +46,7 @@ namespace FenvaTra
                             selected_Row.RightCell.GetChild_myRowNote()?.setRowNoteColors(indent, selected_Row.RightCell._myAttr);
                             selected_Row.Balance._myAttr.setColor_1();
                             selected_Row.LeftCell._myAttr.setColor_1();
-                            selected_Row.RightCell.GetChild_myRowButton()._myAttr.setColor_1();
+                            selected_Row.RightCell.GetChild_myRowButton()?._myAttr.setColor_1();
                             break;
                         case 2:
                             selected_Row.Label._myAttr.setColor_2();
@@ -54,7 +54,7 @@ namespace FenvaTra
                             selected_Row.RightCell.GetChild_myRowNote()?.setRowNoteColors(indent, selected_Row.RightCell._myAttr);
                             selected_Row.Balance._myAttr.setColor_2();
                             selected_Row.LeftCell._myAttr.setColor_2();
-                            selected_Row.RightCell.GetChild_myRowButton()._myAttr.setColor_2();
+                            selected_Row.RightCell.GetChild_myRowButton()?._myAttr.setColor_2();
                             break;
                         case 3:
                             selected_Row.Label._myAttr.setColor_3();
@@ -62,7 +62,7 @@ namespace FenvaTra
                             selected_Row.RightCell.GetChild_myRowNote()?.setRowNoteColors(indent, selected_Row.RightCell._myAttr);
                             selected_Row.Balance._myAttr.setColor_3();
                             selected_Row.LeftCell._myAttr.setColor_3();
-                            selected_Row.RightCell.GetChild_myRowButton()._myAttr.setColor_3();
+                            selected_Row.RightCell.GetChild_myRowButton()?._myAttr.setColor_3();
                             break;
                         case 4:
                             selected_Row.Label._myAttr.setColor_4();
@@ -70,7 +70,7 @@ namespace FenvaTra
                             selected_Row.RightCell.GetChild_myRowNote()?.setRowNoteColors(indent, selected_Row.RightCell._myAttr);
                             selected_Row.Balance._myAttr.setColor_4();
                             selected_Row.LeftCell._myAttr.setColor_4();
-                            selected_Row.RightCell.GetChild_myRowButton()._myAttr.setColor_4();
+                            selected_Row.RightCell.GetChild_myRowButton()?._myAttr.setColor_4();
                             break;
                         case 5:
                             selected_Row.Label._myAttr.setColor_5();
@@ -78,7 +78,7 @@ namespace FenvaTra
                             selected_Row.RightCell.GetChild_myRowNote()?.setRowNoteColors(indent, selected_Row.RightCell._myAttr);
                             selected_Row.Balance._myAttr.setColor_5();
                             selected_Row.LeftCell._myAttr.setColor_5();
-                            selected_Row.RightCell.GetChild_myRowButton()._myAttr.setColor_5();
+                            selected_Row.RightCell.GetChild_myRowButton()?._myAttr.setColor_5();
                             break;
                     }
                 }
