@@ -293,12 +293,12 @@ namespace FenvaTra
                                                                                 MyDebug.DPrint(Global.sprintf("{0} insert {1}  <<<===== mb_to_paste   {2}  at {3}", indent, parentNode?.namedPtr, new_mb_to_paste?.namedPtr, lastIndex+1));
                                                                                 if(doDebug) { new_mb_to_paste.DumpAll(indent); }
                                                                                 if (doDebug) { last_mb.DumpAll(indent); }
-                                                                                // Inserted nodes take the parent stack's font and
-                                                                                // are drawn in black so they match the row they
-                                                                                // join.
+                                                                                // Inserted nodes take the parent stack's font (when it
+                                                                                // has one) and are drawn in black so they match the
+                                                                                // row they join.
                                                                                 if (new_mb_to_paste is MyStack)
                                                                                        { (new_mb_to_paste as MyStack).SetChildren_FontDef(indent, (parentNode as MyStack)._myStkFontDef, MyColors.Black); }
-                                                                                else if(new_mb_to_paste is MyNode)
+                                                                                else if(new_mb_to_paste is MyNode && (parentNode as MyStack)._myStkFontDef != null)
                                                                                        { (new_mb_to_paste as MyNode)._myFontDef = new FontDef((parentNode as MyStack)._myStkFontDef); }
 
                                                                                 // An mrow_wrapper is flattened: its children are
