@@ -401,6 +401,12 @@ namespace FenvaTra
 
                 fi_dir.AddSortByString(indent, fi_myDocs);  // myDocsDir
             }
+            else
+            {
+                // Below the top, the folder's files are read in, so a dropped or opened file is
+                // found on its folder's list (MyFileSystem.myFS_DoFileDrop).
+                _myDocs_files(indent, fi_dir, false, false);
+            }
 
             MyDebug.DPrint(Global.sprintf("{0}  Using device picker for local files", indent));
 
