@@ -587,7 +587,9 @@ namespace FenvaTra
 					onGood?.Invoke(_myVerifyLbl1.myText, callingForm);
 
 					// The form is popped only on a match. On a mismatch it stays open so the user
-					// can type the code again.
+					// can type the code again. Once popped it is no longer the entry form in use
+					// (the picker's Enter key reads that).
+					whichEnterForm = enterForm.none;
 					CloseForm_DoPop(eForms.eForm_Enter);
 				}
 				else

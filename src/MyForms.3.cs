@@ -468,13 +468,14 @@ namespace FenvaTra
             CloseForm_DoPop(indent, which);
         }
         /// <summary>
-        /// Pops the last stack entry whatever `which` is, then closes the form of type `which`.
+        /// Pops the last stack entry whatever `which` is, then closes the form of type `which` and
+        /// opens the one now on top (the physical view holds one form, so nothing shows else).
         /// </summary>
         public static void CloseForm_DoPop(string indent, eForms which)
         {
             MyDebug.DPrint_whereFrom(sprintf("{0} {1}", indent, which));
             remove_Form_CurStk(indent, ___Form_CurrentStack.Last());
-            CloseForm(indent, which);
+            CloseForm(indent, which, false);
         }
 
         /// <summary>

@@ -264,7 +264,8 @@ namespace CloudServer
                         case "Send_VerifyCode":
                             {
                                 var r = new Random();
-                                string code = $"{r.Next(100, 1000)}-{r.Next(100, 1000)}";
+                                // Six digits: the client strips spaces and dashes from the code typed and compares it with this one as sent.
+                                string code = r.Next(100000, 1000000).ToString();
                                 Acct(who).SetAttribute("code", code);
                                 return code;
                             }
