@@ -110,6 +110,9 @@ namespace FenvaTra {
             if (drawing == null) {
                 return;
             }
+            // The grid spacing follows the drawing's width, now laid out (graphs need more than
+            // the floor of 2 it has at construction).
+            drawing.setGrid_Spacing(indent, SysConst.kDef_GridSpacing);
             // A drawing shorter than 10 is given its grid height in points. For example,
             // drawing_grid_h 40 with grid_Spacing 10 gives 400.
             if (drawing.myH < 10) {

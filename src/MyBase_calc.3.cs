@@ -88,8 +88,9 @@ namespace FenvaTra {
           }
 
           // new_h stays 0 unless a rule below gives it a value, and 0 means "do not resize, only
-          // centre".
-          if (kid.myHeight != max_h) {
+          // centre". A drawing keeps its own height (calc_XYWHs, or as the user sized it): it sets
+          // the row's height and does not follow it.
+          if (kid.myHeight != max_h && !(kid is MyDrawing)) {
             int new_h = 0;
             if (kid.isMatchedSib_Height) {
               new_h = max_h;
