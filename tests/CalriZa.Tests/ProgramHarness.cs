@@ -143,6 +143,29 @@ namespace CalriZa.Tests
             RunToDo();
         }
 
+        /// <summary>
+        /// The document (a my_project's xml) opened in the editor as the picker opens a file the
+        /// signed-in user keeps on this device (Form_Home.OpenFile): it is written to the user's
+        /// folder, in a folder of their files, first. The user counts as signed in.
+        /// </summary>
+        public static void OpenDocument(string xml, string user = "editor@test.example")
+        {
+            Run(() => {
+                // signed in as a sign-in leaves it: the login's and the context's last user
+                MyCntx.Current_Login.UserName = user;
+                MyCntx.theContext.Last_UserName = user;
+                MyFileSystem.Verify_InternalApp_Dir("", user);
+                var dir = TMA_Cloud.MyFileInfo.createInfoForDir(user, 0, null, Guid.NewGuid(), "My Files", MyFileSystem.myRootFileInfo, TMA_Cloud.eFileLoc.local);
+                MyFileSystem.myRootFileInfo.getList.Add(dir);
+                var fi = TMA_Cloud.MyFileInfo.createInfoForFile(user, 0, null, "Doc" + dir.getList.Count + ".tma", Guid.NewGuid(), dir, false, false,
+                    TMA_Cloud.eFileLoc.local, TMA_Cloud.eFSPermission.read_write, TMA_Cloud.eFileType.equation);
+                dir.getList.Add(fi);
+                MyFileSystem.PutLocalFile("", fi, xml);
+                MyForms.Form_Home.OpenFile("", fi);
+            });
+            RunToDo(() => MyForms.getTop("") == MyForms.eForms.eForm_Editor);
+        }
+
         /// <summary>A form's button clicked through its handler (as a mouse release on it does); then the to-do queue runs.</summary>
         public static void Click(MyForms.MyControl_Button but)
         {
