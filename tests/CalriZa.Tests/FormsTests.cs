@@ -25,7 +25,9 @@ namespace CalriZa.Tests
         [Fact]
         public void SettingsSaveButton_QueuesTheSave_AndTheQueueStoresTheKeyboardsTurnedOff()
         {
-            // The settings form is not built, so no keyboard box reads as checked.
+            // The settings form is not built, so no keyboard box reads as checked (once the
+            // started program has built it, its qwerty box is turned off).
+            MyForms.Form_Settings._myKybrdqwerty?.setState("", false);
             MyCntx.clrKeyboardsList("");
             drainToDo();
 
@@ -39,6 +41,7 @@ namespace CalriZa.Tests
         [Fact]
         public void SettingsResetButton_DropsTheStoredList_BeforeSavingTheBoxes()
         {
+            MyForms.Form_Settings._myKybrdqwerty?.setState("", false);
             MyCntx.clrKeyboardsList("");
             MyCntx.addEntryToSettings("", "not-a-keyboard");
             drainToDo();
