@@ -874,6 +874,8 @@ namespace FenvaTra
         public static void addEntryToHistory(string indent, string pathname)
         {
             MyLinkedList<string> list = getHistoryList_fromXml(indent);
+            // Only files with a path on this device (my-docs files) are kept; a cloud file has none.
+            if (!APP.isValid(pathname)) return;
             pathname = pathname.Trim(new char[]{' '});
 
             if (APP.isValid(list))

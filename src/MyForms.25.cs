@@ -303,7 +303,11 @@ namespace FenvaTra
                             // next cursor cannot land on it.
                             new_cursor = far_mb_deletion.NextCursor(indent, eCursorLoc.Right, skipList, true);
                             MyDebug.DPrint(DebugStuff.Global.sprintf("{0}  cnt {1}   new_cursor: {2}", indent, cnt, Dynamics.NamedPtr(new_cursor)));
-                            if (new_cursor != null)
+                            // At the end of its row the walk comes out on the row itself: the
+                            // cursor then stays after the symbol before the deleted one.
+                            if (new_cursor is MyStack && (new_cursor as MyStack).Child_Contains_recur(far_mb_deletion))
+                                new_cursor = far_mb_deletion.NextCursor_backSpace(indent);
+                            else if (new_cursor != null)
                                 new_cursor.WhichCursor = eCursorLoc.Left;
                         }
                         else if (orig_which != eCursorLoc.Left)
