@@ -111,8 +111,13 @@ namespace FenvaTra {
                 return;
             }
             // The grid spacing follows the drawing's width, now laid out (graphs need more than
-            // the floor of 2 it has at construction).
-            drawing.setGrid_Spacing(indent, SysConst.kDef_GridSpacing);
+            // the floor of 2 it has at construction); a new spacing redraws the graphs below, and
+            // a drawing that has its height keeps as many grids.
+            int spacing_was = drawing.grid_Spacing;
+            bool respaced = drawing.setGrid_Spacing(indent, SysConst.kDef_GridSpacing);
+            if (respaced && drawing.myH >= 10) {
+                drawing.Set_fixed_Height(indent, drawing.myH * drawing.grid_Spacing / spacing_was);
+            }
             // A drawing shorter than 10 is given its grid height in points. For example,
             // drawing_grid_h 40 with grid_Spacing 10 gives 400.
             if (drawing.myH < 10) {
@@ -222,6 +227,9 @@ namespace FenvaTra {
                     x = x + wc;
                     drawing.resizeCursor.setMyLoc(indent, new MyPoint(x, y));
                 }
+            }
+            if (respaced) {
+                drawing.reCalcGraphs(indent);
             }
 
         }
