@@ -902,7 +902,7 @@ namespace FenvaTra
 
             MyRowButton rowButton = row.GetChild_myRowButton();
             // Falls back to the note held by the row button when the row has no note child.
-            return rowButton.myRowNote;
+            return rowButton?.myRowNote;
         }
 
         public MyBase getLastVisibleRow(string indent, out MyLinkedList<MyBase> rowsList)
