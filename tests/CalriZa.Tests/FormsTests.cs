@@ -16,6 +16,14 @@ namespace CalriZa.Tests
             return APP.ToDoSync_FIFO.Last(out int _);
         }
 
+        // A class that started the program before these ran has built the settings form: its
+        // qwerty box is turned off, as the unbuilt form reads it.
+        static void qwertyBoxOff()
+        {
+            if (MyForms.Form_Settings._myKybrdqwerty != null)
+                ProgramHarness.Run(() => MyForms.Form_Settings._myKybrdqwerty.setState("", false));
+        }
+
         static MyForms.MyFormType open(MyForms.MyFormType form)
         {
             MyForms.OpenForm("", form);
@@ -26,6 +34,7 @@ namespace CalriZa.Tests
         public void SettingsSaveButton_QueuesTheSave_AndTheQueueStoresTheKeyboardsTurnedOff()
         {
             // The settings form is not built, so no keyboard box reads as checked.
+            qwertyBoxOff();
             MyCntx.clrKeyboardsList("");
             drainToDo();
 
@@ -39,6 +48,7 @@ namespace CalriZa.Tests
         [Fact]
         public void SettingsResetButton_DropsTheStoredList_BeforeSavingTheBoxes()
         {
+            qwertyBoxOff();
             MyCntx.clrKeyboardsList("");
             MyCntx.addEntryToSettings("", "not-a-keyboard");
             drainToDo();
