@@ -142,12 +142,12 @@ namespace CalriZa
                 // above make sure it does.
                 watcher = new FileSystemWatcher(MyFileSystem.kTMA_CloudFiles_Dir_Path);
 
+                // No LastAccess: OnChanged reads the file, and that read would raise Changed again.
                 watcher.NotifyFilter = NotifyFilters.FileName
                                      | NotifyFilters.DirectoryName
                                      | NotifyFilters.Attributes
                                      | NotifyFilters.Size
                                      | NotifyFilters.LastWrite
-                                     | NotifyFilters.LastAccess
                                      | NotifyFilters.CreationTime
                                      | NotifyFilters.Security
                                      ;
