@@ -689,9 +689,13 @@ namespace FenvaTra
                     for (int i = 0; i < 10; i++)
                         MyDebug.DPrint(Global.sprintf($"setting __Connected_User to: {__Connected_User}  for {user}"));
 
-                    // The picker's title label exists only once that form is built.
-                    if (Form_Picker._myTitleLbl != null)
-                        Form_Picker._myTitleLbl.myText = user;
+                    // The flag changes on a socket's thread too (a closing socket): the picker's
+                    // title is written as the to-do queue runs, once that form is built.
+                    addMyToDo(indent, eToDo.eSyncMethod, (string s) => {
+                        if (Form_Picker._myTitleLbl != null)
+                            Form_Picker._myTitleLbl.myText = user;
+                        return true;
+                    });
 
                     addMyToDo("Connected: ", eToDo.eSetButton_Connected, b: value);
                 }
