@@ -185,11 +185,11 @@ namespace FenvaTra
 				_myShareFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
 				_myFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
 
-				// In files mode, the files tab is shown with a thick bottom border and the pressed
-				// color. The LiveShare tab is hidden with no border.
+				// Both tabs show; the one of the current list has a thick bottom border and the
+				// pressed color, the other no border.
 				if (!current_group_is_sharefile)
 				{
-					_myShareFilesBut.setVisible(indent, false);
+					_myShareFilesBut.setVisible(indent, true);
 					_myShareFilesBut.myVS.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
 					_myShareFilesBut.myVS._myBorderColor = transparentOr(SysConst.kDef_Connected_BackColor);
 					_myShareFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
@@ -201,13 +201,13 @@ namespace FenvaTra
 				}
 				else
 				{
-					_myShareFilesBut.setVisible(indent, false);
+					_myShareFilesBut.setVisible(indent, true);
 
 					_myShareFilesBut.setBorder_Bottom(eBorderType.Thick);
 					_myShareFilesBut.myBackColor = SysConst.kDef_Button_Pressed_BackColor;
 					_myShareFilesBut.myVS._myBorderColor = transparentOr(SysConst.kDef_Connected_BackColor);
 
-					_myFilesBut.setVisible(indent, false);
+					_myFilesBut.setVisible(indent, true);
 					_myFilesBut.myVS.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
 					_myFilesBut.myVS._myBorderColor = transparentOr(SysConst.kDef_Connected_BackColor);
 					_myFilesBut.myBackColor = SysConst.kDef_Connected_BackColor - SysConst.kMac_Adjust_BackColor;
@@ -716,6 +716,13 @@ namespace FenvaTra
 
 					case APP.eToDo.eButton_Escape:
 						clearListSelections(indent);
+						return true;
+
+					// Queued after users are added, deleted or synced: the list shows the cloud's,
+					// and the wait message of the change goes.
+					case APP.eToDo.eReloadLists:
+						cldReload_UserList(indent);
+						TurnMsg_Off(indent);
 						return true;
 
 					case APP.eToDo.eButton_Ctrl_M:
