@@ -119,11 +119,11 @@ namespace CloudServer
             var m = Member(g, user);
             return g.GetAttribute("owner") == user || (m != null && (!toEdit || Is(m, "can_edit")));
         }
-        bool SharedWith(XmlElement e, string user)
-        {
-            return Is(e, "my_shared") && All("contact").Any(c => c.GetAttribute("owner") == e.GetAttribute("my_owner") && c.GetAttribute("user") == user
+        // The user is one the entry's owner shares with (an enabled contact, for all or for the entry's group).
+        bool ContactOf(XmlElement e, string user) =>
+            All("contact").Any(c => c.GetAttribute("owner") == e.GetAttribute("my_owner") && c.GetAttribute("user") == user
                 && Is(c, "enabled") && (c.GetAttribute("group") == "" || c.GetAttribute("group") == e.GetAttribute("my_grp_name")));
-        }
+        bool SharedWith(XmlElement e, string user) => Is(e, "my_shared") && ContactOf(e, user);
         bool CanRead(XmlElement e, string user) =>
             e.GetAttribute("my_owner") == user || e.GetAttribute("my_owner") == LibraryUser || InGroup(e.GetAttribute("my_grp_id"), user, false) || SharedWith(e, user);
         bool CanWrite(XmlElement e, string user) =>
@@ -212,11 +212,14 @@ namespace CloudServer
             }
             XmlElement OwnGroup() { var g = MyGroup(); if (g.GetAttribute("owner") != me) throw new Fail("NotGroupOwner"); return g; }
             XmlElement Acct(string user) => Account(user) ?? throw new Fail("UserDoesNotExist");
-            // Tells the others who see the entry that it changed.
-            void Notify(XmlElement e, string notify)
+            // Tells the others who see the entry (or saw it before the change) that it changed.
+            // A changed content goes with the notice: the client reloads an open file from it.
+            void Notify(XmlElement e, string notify, List<Session> before = null)
             {
-                foreach (var o in Sessions().Where(o => o != s && o.User != null && CanRead(e, o.User)))
-                    pushes.Add((o, $"<cloud my_cmd=\"PushNotify_App\" my_cmd_id=\"10101010\"><file{Attrs(e)} my_notify=\"{notify}\"></file></cloud>"));
+                string attrs = Attrs(e).Replace($" my_notify=\"{Esc(e.GetAttribute("my_notify"))}\"", "");
+                string content = notify == "mod" && File.Exists(ContentPath(e)) ? File.ReadAllText(ContentPath(e)) : "";
+                foreach (var o in Sessions().Where(o => o != s && o.User != null && (CanRead(e, o.User) || (before?.Contains(o) ?? false))))
+                    pushes.Add((o, $"<cloud my_cmd=\"PushNotify_App\" my_cmd_id=\"10101010\"><file{attrs} my_notify=\"{notify}\">{content}</file></cloud>"));
             }
 
             switch (name)
@@ -234,8 +237,15 @@ namespace CloudServer
                         var a = Acct(who);
                         if (a.GetAttribute("hash") != cmd.GetAttribute("my_password")) throw new Fail("InvalidPass");
                         if (!Is(a, "validated")) throw new Fail("UserNotValidated");
+                        // The session signed in elsewhere gets the notice, then is closed a moment later: the
+                        // client drops a notice still queued when its socket closes.
                         if (!Is(a, "admin"))
-                            foreach (var old in Sessions().Where(o => o != s && o.User == who)) { old.Push($"<cloud my_cmd=\"PushNotify_App\" my_cmd_id=\"10101010\"><misc>AnotherUser</misc></cloud>"); old.Close(); }
+                            foreach (var old in Sessions().Where(o => o != s && o.User == who))
+                            {
+                                old.Push($"<cloud my_cmd=\"PushNotify_App\" my_cmd_id=\"10101010\"><misc>AnotherUser</misc></cloud>");
+                                old.User = null;
+                                System.Threading.Tasks.Task.Delay(500).ContinueWith(_ => old.Close());
+                            }
                         s.User = who; s.Admin = Is(a, "admin");
                         return "";
                     }
@@ -486,8 +496,9 @@ namespace CloudServer
                 case "EditRequest":
                     {
                         var e = Existing();
-                        if (!CanRead(e, me)) throw new Fail("NoAccess");
                         string want = Key(cmd.GetAttribute("misc")), owner = e.GetAttribute("my_owner"), editor = e.GetAttribute("my_edited_by");
+                        // Handing the editing back to the owner is open to those it was shared with, also once unshared.
+                        if (!CanRead(e, me) && !(want == owner && ContactOf(e, me))) throw new Fail("NoAccess");
                         if (want == owner || editor == "" || editor == owner || editor == want) e.SetAttribute("my_edited_by", want);
                         Notify(e, "editby");
                         return Bare(e);
@@ -496,10 +507,15 @@ namespace CloudServer
                 case "SetHelpFlag":
                     {
                         var e = Existing();
-                        if (e.GetAttribute("my_owner") != me) throw new Fail("NoAccess");
+                        // The owner shares and unshares; one it is shared with may stop the sharing, and raises
+                        // or lowers the help flag (also as the sharing stops).
+                        bool may = e.GetAttribute("my_owner") == me
+                            || (name == "SetShareFile" ? !Flag() && CanRead(e, me) : CanRead(e, me) || ContactOf(e, me));
+                        if (!may) throw new Fail("NoAccess");
+                        var before = Sessions().Where(o => o.User != null && CanRead(e, o.User)).ToList();
                         if (name == "SetShareFile") e.SetAttribute("my_shared", Flag().ToString());
                         else e.SetAttribute("my_helpFlag", file.GetAttribute("my_helpFlag") == "" ? "False" : file.GetAttribute("my_helpFlag"));
-                        Notify(e, name == "SetShareFile" ? "share" : "helpflag");
+                        Notify(e, name == "SetShareFile" ? "share" : "helpflag", before);
                         return Bare(e);
                     }
                 case "FileList":
