@@ -1,0 +1,176 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using FenvaTra;
+using TMA_Cloud;
+using Xunit;
+using H = CalriZa.Tests.ProgramHarness;
+
+namespace CalriZa.Tests
+{
+    /// <summary>
+    /// The cloud's user jobs in the running program (ProgramHarness) against the stand-in server
+    /// in this process: the help flag and sharing in the file manager, LiveShare contacts, and the
+    /// server's push notices.
+    /// </summary>
+    public class CloudJobsTests : IClassFixture<CloudServerFixture>
+    {
+        const string I = "test: ";
+        const string Page = "<my_project><list><obj><my_page><my_section><mi>@@x;</mi></my_section></my_page></obj></list></my_project>";
+
+        static string NewUser(string who) => who + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.example";
+
+        // An account as the program creates one (default password), validated.
+        static string Register(string who)
+        {
+            string user = NewUser(who);
+            Assert.True(xCloud.CreateUser(I, user, out string err), err);
+            Assert.NotEqual("", xCloud.Send_VerifyCode(I, user, out err));
+            Assert.True(xCloud.Send_ValidatedUser(I, user, out err), err);
+            return user;
+        }
+
+        // Signs in through the sign-in form: name and password, then its login button.
+        static void SignIn(string user)
+        {
+            H.Start();
+            H.Run(() => {
+                if (APP.Modes.Connected_User) xCloud.DiscFromCloud_User(I);
+                MyForms.OpenForm(I, MyForms.Form_Signin._this_);
+                MyForms.Form_Signin.loginPage = true;
+                MyForms.Form_Signin._myUserTB.myText = user;
+                MyForms.Form_Signin._myPassTB.myText = xCloud.kDefaultPassword;
+            });
+            H.Click(MyForms.Form_Signin._myLoginBut);
+            Assert.True(H.RunToDo(() => APP.Modes.Connected_User && MyCntx.Current_Login.UserName == user));
+        }
+
+        // The signed-in owner shares a new cloud file with the contact.
+        static MyFileInfo ShareAFile(string owner, string contact)
+        {
+            Assert.True(xCloud.Add_ShareContact(I, contact, "", out string err, out _), err);
+            MyFileInfo fi = MyFileInfo.createInfoForFile(owner, 0, null, "Shared.tma", Guid.NewGuid(), null, false, false, eFileLoc.cloud_my, eFSPermission.read_write, eFileType.equation);
+            fi.isShared = true;
+            Assert.True(xCloud.CreateCloudFileOrDir(I, fi, out err), err);
+            Assert.True(xCloud.PutCloudFile(I, fi, Page, out err), err);
+            Assert.True(xCloud.SetShareFile(I, fi, null));
+            return fi;
+        }
+
+        static MyRowStk[] PickerRows() =>
+            MyForms.Form_Picker.getFilePickerList().my_ViewStk?.ChildListToArray()?.OfType<MyRowStk>().ToArray() ?? new MyRowStk[0];
+
+        // A double-click on the picker's row of the file or folder.
+        static void OpenInPicker(Func<MyFileInfo, bool> which)
+        {
+            H.Run(() => {
+                var list = MyForms.Form_Picker.getFilePickerList();
+                list.setList_SelectedRow(I, Array.FindIndex(PickerRows(), r => which(r.fileInfo)));
+                MyForms.Form_Picker._this_.ListDoubleClick(list);
+            });
+            H.RunToDo();
+        }
+
+        // A tap on a button of the file's row in the picker, as the list hands it on.
+        static void TapRowButton(Guid file, eDiagCheckBoxType button)
+        {
+            H.Run(() => {
+                MyRowStk row = PickerRows().First(r => r.fileInfo.FileID == file);
+                row.buttonClicked = row.GetChild_myDiagButton(button);
+                row.buttonClicked.ButtonClick_Action.onUp(row);
+            });
+            H.RunToDo();
+        }
+
+        // The lines of the message the top form shows.
+        static string[] Message() => H.Run(() => {
+            var top = MyForms.getTopInstance("");
+            if (!(top._myMsgPnl?.isVisible() ?? false)) return new string[0];
+            return new[] { top._myMsgLbl_1, top._myMsgLbl_2, top._myMsgLbl_3, top._myMsgLbl_4, top._myMsgLbl_5 }
+                .Select(l => l?.myText?.Trim()).Where(t => !string.IsNullOrEmpty(t)).ToArray();
+        });
+
+        // Another device of the user, beside the program's connection: the program's own cloud
+        // calls, sent on that device's socket.
+        static readonly FieldInfo userClient = typeof(xCloud).GetField("___myClient_User", BindingFlags.NonPublic | BindingFlags.Static);
+        static void OnOtherDevice(MyClient device, Action calls)
+        {
+            object keep = userClient.GetValue(null);
+            userClient.SetValue(null, device);
+            try { calls(); } finally { userClient.SetValue(null, keep); }
+        }
+
+        [Fact]
+        public void A_shared_file_gets_the_help_flag_and_stops_being_shared_from_the_file_manager()
+        {
+            string owner = Register("own"), contact = Register("mem");
+            SignIn(owner);
+            MyFileInfo fi = ShareAFile(owner, contact);
+
+            SignIn(contact);
+            OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
+            TapRowButton(fi.FileID, eDiagCheckBoxType.Help);
+            Assert.Empty(Message());
+            xCloud.GetCloudFile(I, fi, out FS_Attribute attrs, out string err);
+            Assert.True(attrs.helpFlag, err);
+
+            TapRowButton(fi.FileID, eDiagCheckBoxType.Share);
+            Assert.Empty(Message());
+            Assert.DoesNotContain(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
+            Assert.Null(xCloud.GetCloudFile(I, fi, out _, out _));
+        }
+
+        [Fact]
+        public void A_contact_added_on_the_LiveShare_list_is_kept_by_the_cloud_and_listed()
+        {
+            string user = Register("own"), contact = Register("mem");
+            SignIn(user);
+            H.Click(MyForms.Form_Picker._myContactsBut);
+            Assert.Equal(MyForms.eForms.eForm_Register, H.Run(() => MyForms.getTop("")));
+            Assert.True(H.Run(() => MyForms.Form_Register._myShareFilesBut.isVisible()));
+
+            H.Click(MyForms.Form_Register._myShareFilesBut);
+            H.Run(() => MyForms.Form_Register._myUser_UserTB.myText = contact);
+            H.Click(MyForms.Form_Register._myUser_SaveBut);
+
+            Assert.Empty(Message());
+            Assert.Equal(new[] { contact }, xCloud.Get_ShareFileUsers(I, out string err).ToArray().Select(c => c._user_name));
+            Assert.Equal(new[] { contact }, MyForms.Form_Register.myUserList_Data.ToArray().Select(c => c._user_name));
+        }
+
+        [Fact]
+        public void An_open_shared_file_reloads_when_its_owner_changes_it()
+        {
+            string owner = Register("own"), contact = Register("mem");
+            SignIn(owner);
+            MyFileInfo fi = ShareAFile(owner, contact);
+
+            SignIn(contact);
+            OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
+            OpenInPicker(f => f.FileID == fi.FileID);
+            string OpenPage() => MyForms.Form_Editor.getOpenFiles(I).ToArray().Single(p => p.fileInfo.FileID == fi.FileID).getPageDiagXml(I, fi.FileName, null);
+            Assert.Contains("@@x;", H.Run(OpenPage));
+
+            var device = new MyClient("owner's device");
+            Assert.True(xCloud.ConnectToCloud(I, eCloudCmd.Connect_DataTooCloud, device, owner, xCloud.kDefaultPassword, out _, out string err), err);
+            OnOtherDevice(device, () => Assert.True(xCloud.PutCloudFile(I, fi, Page.Replace("@@x;", "@@y;"), out err), err));
+
+            Assert.True(H.RunToDo(() => OpenPage().Contains("@@y;")));
+            xCloud.clrSocket(I, device);
+        }
+
+        [Fact]
+        public void Signing_in_elsewhere_disconnects_with_the_notice()
+        {
+            string user = Register("twice");
+            SignIn(user);
+
+            var device = new MyClient("other device");
+            Assert.True(xCloud.ConnectToCloud(I, eCloudCmd.Connect_DataTooCloud, device, user, xCloud.kDefaultPassword, out _, out string err), err);
+
+            Assert.True(H.RunToDo(() => !APP.Modes.Connected_User));
+            Assert.Equal(new[] { "Disconnect due to another", "login to this account." }, Message());
+            xCloud.clrSocket(I, device);
+        }
+    }
+}
