@@ -42,9 +42,9 @@ namespace FenvaTra
         }
         public string DevicePicked_full_pathname
         {
-            // Joined with kSeparatorStr. Neither part is checked, so a null name still yields a
-            // path that ends in the separator.
-            get { return DevicePicked_file_path + SysConst.kSeparatorStr + DevicePicked_file_name; }
+            // Joined with the system's separator, as the parts come from its file dialogs. Neither
+            // part is checked, so a null name still yields a path that ends in the separator.
+            get { return DevicePicked_file_path + System.IO.Path.DirectorySeparatorChar + DevicePicked_file_name; }
         }
 
         public MyControl_ListView _myFilePickerList
@@ -400,6 +400,12 @@ namespace FenvaTra
                 fi_myDocs.isDirectory = true;
 
                 fi_dir.AddSortByString(indent, fi_myDocs);  // myDocsDir
+            }
+            else
+            {
+                // Below the top, the folder's files are read in, so a dropped or opened file is
+                // found on its folder's list (MyFileSystem.myFS_DoFileDrop).
+                _myDocs_files(indent, fi_dir, false, false);
             }
 
             MyDebug.DPrint(Global.sprintf("{0}  Using device picker for local files", indent));
