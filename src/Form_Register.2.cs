@@ -117,7 +117,7 @@ namespace FenvaTra
 	
 					// When no row is marked, the delete button acts as "delete all" and goes
 					// through that confirm dialog. Otherwise the list is reloaded so the deleted
-					// users disappear.
+					// users disappear, and the wait message goes.
 					if (!something_marked)
 					{
 						BT_Clk__User_DeleteAllBut(indent);
@@ -125,6 +125,7 @@ namespace FenvaTra
 					else
 					{
 						BT_Clk__RldBut(indent);
+						_this_.TurnMsg_Off(indent);
 					}
 				}
 			}
@@ -485,6 +486,12 @@ namespace FenvaTra
 				int cnt = 0;
 				int existing = 0;
 
+				// The Files group is made with its first user.
+				if (!current_group_is_sharefile && MyFile_Group == null)
+				{
+					MyFile_Group = getFilesGroup(indent, true);
+				}
+
 				// Each address is tried once. A failed add is not retried, and only successes are
 				// counted in cnt.
 				foreach (string c in word_list)
@@ -763,9 +770,28 @@ namespace FenvaTra
 			}
 
 			/// <summary>
-			/// Reloads the users of the selected list from the cloud: LiveShare contacts, the
-			/// files group's users, or else the accounts of this user. Rows keep the order of
-			/// myUserList_Data, which the row buttons index by.
+			/// This account's Files group, the one its [nick:Files] folder shows, from the cloud;
+			/// made there first when create is set and there is none. Null when there is none.
+			/// </summary>
+			static public MyGroup getFilesGroup(string indent, bool create)
+			{
+				string err;
+				foreach (MyGroup g in xCloud.Get_MyGroups_List(indent, MyCntx.Current_Login.UserName, out err))
+				{
+					if (g.dirName == kFilesGroupName) return g;
+				}
+				if (create && xCloud.Add_GroupName(indent, kFilesGroupName, out err, out _))
+				{
+					return getFilesGroup(indent, false);
+				}
+				return null;
+			}
+			const string kFilesGroupName = "Files";
+
+			/// <summary>
+			/// Reloads the users of the selected list from the cloud: LiveShare contacts, or the
+			/// users of the Files group. Rows keep the order of myUserList_Data, which the row
+			/// buttons index by.
 			/// </summary>
 			static public void cldReload_UserList(string indent)
 			{
@@ -776,20 +802,21 @@ namespace FenvaTra
 					myUserList_Data = xCloud.Get_ShareFileUsers(indent, out err);
 					listName = "LiveShare";
 				}
-				else if (MyFile_Group != null)
-				{
-					myUserList_Data = xCloud.GetUsersInGroup(indent, MyFile_Group, out err);
-					listName = MyFile_Group.dirName;
-				}
 				else
 				{
-					myUserList_Data = xCloud.Get_Users(indent, eCloudCmd.Get_UsersOnAcct, out err);
+					// The accounts this one registers: the users of its Files group, those of its
+					// [nick:Files] folder (none before the group is made).
+					MyFile_Group = getFilesGroup(indent, false);
+					err = "";
+					myUserList_Data = (MyFile_Group != null) ? xCloud.GetUsersInGroup(indent, MyFile_Group, out err) : new MyLinkedList<MyGroupContact>("");
 					MyContacts_myAccts = myUserList_Data;
 					listName = "My Accounts";
 				}
 				MyDebug.DPrint($"{indent}{listName}: {myUserList_Data.Count} users   err: {err}");
 
 				_myUser_List.clrRowData(indent);
+				// LoadListData leaves the old rows for an empty list.
+				_myUser_List.my_ViewStk?.ClearList(indent);
 				MyLinkedList<MyRowStk> rowStkList = new MyLinkedList<MyRowStk>("");
 				int rowNum = 0;
 				foreach (MyGroupContact c in myUserList_Data)

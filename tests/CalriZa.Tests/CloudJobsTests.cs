@@ -10,8 +10,8 @@ namespace CalriZa.Tests
 {
     /// <summary>
     /// The cloud's user jobs in the running program (ProgramHarness) against the stand-in server
-    /// in this process: the help flag and sharing in the file manager, LiveShare contacts, and the
-    /// server's push notices.
+    /// in this process: the help flag and sharing in the file manager, the contacts page's lists
+    /// (LiveShare contacts, the Files group), and the server's push notices.
     /// </summary>
     public class CloudJobsTests : IClassFixture<CloudServerFixture>
     {
@@ -136,6 +136,29 @@ namespace CalriZa.Tests
             Assert.Empty(Message());
             Assert.Equal(new[] { contact }, xCloud.Get_ShareFileUsers(I, out string err).ToArray().Select(c => c._user_name));
             Assert.Equal(new[] { contact }, MyForms.Form_Register.myUserList_Data.ToArray().Select(c => c._user_name));
+        }
+
+        [Fact]
+        public void A_user_registered_on_My_Accounts_joins_the_Files_group_and_gets_edit_rights_on_the_row()
+        {
+            string user = Register("own"), student = NewUser("new");
+            SignIn(user);
+            H.Click(MyForms.Form_Picker._myContactsBut);
+            H.Click(MyForms.Form_Register._myFilesBut);
+            H.Run(() => MyForms.Form_Register._myUser_UserTB.myText = student);
+            H.Click(MyForms.Form_Register._myUser_SaveBut);
+            H.Run(() => {
+                MyRowStk row = MyForms.Form_Register._myUser_List.my_ViewStk.ChildListToArray().OfType<MyRowStk>().Single();
+                row.buttonClicked = row.GetChild_myDiagButton(eDiagCheckBoxType.Editor);
+                row.buttonClicked.ButtonClick_Action.onUp(row);
+            });
+            H.RunToDo();
+
+            Assert.Empty(Message());
+            Assert.True(xCloud.DoesUserExist(I, student));
+            CloudML.MyGroup files = xCloud.Get_MyGroups_List(I, user, out string err).ToArray().Single();
+            Assert.Equal("Files", files.dirName);
+            Assert.Equal(new[] { student + " True" }, xCloud.GetUsersInGroup(I, files, out err).ToArray().Select(c => c._user_name + " " + c._can_edit));
         }
 
         [Fact]
