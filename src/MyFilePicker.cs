@@ -187,7 +187,8 @@ namespace FenvaTra
                     MyFileSystem.DumpNestedFileList(indent + "loc 6: ", MyFileSystem.myRootFileInfo.getList);
 
                     // The account that kTMA_Name names gets only the local document tree. Every
-                    // other user also gets the contact list and the shared-files folder.
+                    // other user also gets the contact list, the group folders and the
+                    // shared-files folder.
                     if (!MyCntx.Current_Login.UserName.Equals(xCloud.kTMA_Name))
                     {
                         {
@@ -198,6 +199,11 @@ namespace FenvaTra
                             {
                                     string tmp;
                                     AllGroupsContactList = xCloud.Get_AllContacts(indent, out tmp);
+
+                                    // The folders of the groups the user leads, then of those
+                                    // the user is in (the second skips the first's).
+                                    getMyPicker().Get_myGroups_files(indent, MyFileSystem.myRootFileInfo);
+                                    getMyPicker().Get_GroupsImIn_files(indent, MyFileSystem.myRootFileInfo);
                             }
 
                                 getMyPicker().Get_myShare_files(indent, MyFileSystem.myRootFileInfo);
