@@ -345,6 +345,9 @@ namespace CloudServer
                         string id = state.DocumentElement.GetAttribute("next_group");
                         state.DocumentElement.SetAttribute("next_group", (uint.Parse(id) + 1).ToString());
                         Add("group", "id", id, "name", gname, "owner", me);
+                        // The group's folder, "nick:group", holds its files; its members list it as theirs.
+                        Add("dir", "my_file_name", $"{Acct(me).GetAttribute("nick")}:{gname}", "my_file_id", Guid.NewGuid().ToString(), "my_owner", me,
+                            "my_grp_id", id, "my_grp_name", gname, "my_loc", "cloud_my", "my_type", "directory", "my_modified", Now);
                         return $"<int>{id}</int>";
                     }
                 case "Delete_Group": { var g = OwnGroup(); g.ParentNode.RemoveChild(g); return ""; }
