@@ -162,6 +162,29 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void A_member_of_a_Files_group_finds_its_folder_and_files_in_the_file_manager()
+        {
+            string owner = Register("own"), member = Register("mem");
+            SignIn(owner);
+            H.Click(MyForms.Form_Picker._myContactsBut);
+            H.Click(MyForms.Form_Register._myFilesBut);
+            H.Run(() => MyForms.Form_Register._myUser_UserTB.myText = member);
+            H.Click(MyForms.Form_Register._myUser_SaveBut);
+            CloudML.MyGroup files = H.Run(() => MyForms.Form_Register.MyFile_Group);
+
+            // The owner puts a file in the group's folder, as the file manager lists it.
+            SignIn(owner);
+            MyFileInfo folder = H.Run(() => PickerRows().Single(r => r.fileInfo.FileName.EndsWith(":Files")).fileInfo);
+            MyFileInfo fi = MyFileInfo.createInfoForFile(owner, 0, files, "Homework.tma", Guid.NewGuid(), folder, false, false, eFileLoc.cloud_my, eFSPermission.read_write, eFileType.equation);
+            Assert.True(xCloud.CreateCloudFileOrDir(I, fi, out string err), err);
+            Assert.True(xCloud.PutCloudFile(I, fi, Page, out err), err);
+
+            SignIn(member);
+            OpenInPicker(f => f.FileName == folder.FileName);
+            Assert.Contains(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
+        }
+
+        [Fact]
         public void An_open_shared_file_reloads_when_its_owner_changes_it()
         {
             string owner = Register("own"), contact = Register("mem");
