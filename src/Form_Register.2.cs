@@ -842,6 +842,8 @@ namespace FenvaTra
 
 				_myLabel_1.myText = listName;
 				_myLabel_2.myText = $"{myUserList_Data.Count} users";
+				_myLabel_1.refreshMe_BM(indent);
+				_myLabel_2.refreshMe_BM(indent);
 				refreshMiddle_Panel(indent);
 			}
 
