@@ -417,14 +417,18 @@ namespace FenvaTra
                 _myPassTB.refreshMe_BM(indent);
                 _myUserTB.refreshMe_BM(indent);
             }
+            /// <summary>
+            /// The unfocus event runs from the queue, after a click on the other box has already
+            /// selected that one; only this box's own selection is cleared.
+            /// </summary>
             public static void TB_Unfoc__PassTB(String indent)
             {
-                APP.setSelected_MyTextBox(indent, null);
+                if (APP.Selected_MyTextBox == _myPassTB.myTextBox) APP.setSelected_MyTextBox(indent, null);
                 _myPassTB.refreshMe_BM(indent);
             }
             public static void TB_Unfoc__UserTB(String indent)
             {
-                APP.setSelected_MyTextBox(indent, null);
+                if (APP.Selected_MyTextBox == _myUserTB.myTextBox) APP.setSelected_MyTextBox(indent, null);
                 // Assigning the text to itself re-runs the setter, presumably so that placeholder
                 // or format handling is applied again when focus leaves the box.
                 _myUserTB.myText = _myUserTB.myText;

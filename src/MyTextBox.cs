@@ -273,7 +273,7 @@ namespace FenvaTra
             if (text == " ")
                {
                newStr = oldStr;
-               caret = 1;
+               caret = oldStr.Length;       // several typed characters can come in one insert
                if (debug) DPrint(sprintf( "{0} {1}    caret: {2}             '{3}'", indent, text, caret, oldStr ));
                }
             else

@@ -96,7 +96,9 @@ namespace CalriZa.Tests
         /// handlers, the modifiers going down first and up last as a keyboard sends them; then
         /// the to-do queue runs.
         /// </summary>
-        public static void Key(Keys keyData)
+        public static void Key(Keys keyData) => Key(keyData, true);
+
+        static void Key(Keys keyData, bool runToDo)
         {
             Run(() => {
                 Keys mods = keyData & Keys.Modifiers;
@@ -107,12 +109,12 @@ namespace CalriZa.Tests
                 if ((mods & Keys.Shift) != 0) onKeyUp.Invoke(Window, new object[] { new KeyEventArgs(Keys.ShiftKey) });
                 if ((mods & Keys.Control) != 0) onKeyUp.Invoke(Window, new object[] { new KeyEventArgs(Keys.ControlKey) });
             });
-            RunToDo();
+            if (runToDo) RunToDo();
         }
 
         const string shifted = ")!@#$%^&*(", punct = " -=.,/;'", punctKeys = "\x20\xbd\xbb\xbe\xbc\xbf\xba\xde", punctShifted = " _+><?:\"";
 
-        /// <summary>Types the text key by key (US layout: letters, digits and the usual marks).</summary>
+        /// <summary>Types the text key by key (US layout: letters, digits and the usual marks); then the to-do queue runs.</summary>
         public static void Type(string text)
         {
             foreach (char c in text) {
@@ -122,8 +124,9 @@ namespace CalriZa.Tests
                 else if (shifted.IndexOf(c) >= 0) k = (Keys)('0' + shifted.IndexOf(c)) | Keys.Shift;
                 else if (punct.IndexOf(c) >= 0) k = (Keys)punctKeys[punct.IndexOf(c)];
                 else k = (Keys)punctKeys[punctShifted.IndexOf(c)] | Keys.Shift;
-                Key(k);
+                Key(k, false);
             }
+            RunToDo();
         }
 
         static readonly MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
