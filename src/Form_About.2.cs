@@ -219,9 +219,13 @@ namespace FenvaTra
             {
                 DPrint("Got OK, delete CalriZa dir for reseting device");
                 // User data is cleared before app data. The reset runs only from the OK callback
-                // of the confirmation box, never directly from the button.
-                APP.m_ClearUserData(null);
-                APP.m_ClearAppData(null);
+                // of the confirmation box, never directly from the button; it is queued, as the
+                // box closes after this callback and would close the confirmations it opens.
+                APP.addMyToDo("", APP.eToDo.eSyncMethod, (string s) => {
+                    APP.m_ClearUserData(null);
+                    APP.m_ClearAppData(null);
+                    return true;
+                });
             }
 
 

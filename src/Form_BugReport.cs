@@ -216,8 +216,7 @@ namespace FenvaTra {
            /// </summary>
            public static bool doSendReport(string indent, string filename = "" ) {
                 bool rc = true;
-                // Asserts are suppressed for the duration of the send and turned back on only when
-                // an exception is caught.
+                // Asserts are suppressed for the duration of the send.
                 MyDebug.ignoreAsserts = true;
                 bool saved__output_online = APP.__OutputRealTime;
                 try {
@@ -251,6 +250,7 @@ namespace FenvaTra {
                     MyDebug.ignoreAsserts = false;
                     DumpException_no_Assert( e, indent);
                 }
+                MyDebug.ignoreAsserts = false;
 
                 // Real-time output is switched off on both the success and the exception paths.
                 APP.__OutputRealTime = false;

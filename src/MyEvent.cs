@@ -490,6 +490,32 @@ namespace FenvaTra
             break;
           }
 
+        case "Form_Settings":
+          {
+            var myForm_inst = MyForms.Form_Settings._this_;
+            if ( myForm_inst != null )
+            {
+              if ( headerPnl )
+              {
+                myForm_inst.TurnHelp_Off ( indent );
+              }
+              else if ( helpBut )
+              {
+                MyForms.doHelpButton ( indent, myForm_inst.theType );
+              }
+              else if ( tipsBut )
+              {
+                MyForms.doTipsButton ( indent, myForm_inst.theType );
+              }
+              else
+              {
+                // The settings form has no text boxes, so no keyboard to open on a focus.
+                done = myForm_inst.Click_Handler ( indent, methodToInvoke_str );
+              } // else each of the check expressions
+            }
+            break;
+          }
+
         default:
           // Unrecognised form names fall through to the generic message, swipe and dialog
           // handling.

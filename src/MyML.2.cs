@@ -207,8 +207,9 @@ namespace FenvaTra
                     break;
 
                 case "mtext":
-                    // text reads as a row of one node per character
-                    mb = MyStack.CreateNodesFromStr_wrap(indent, null, read_only, xE.InnerText, "mtext", null, act);
+                    // text reads as a row of one node per character; the parse drops a text of
+                    // spaces only, read as one space (as a node element's empty text is)
+                    mb = MyStack.CreateNodesFromStr_wrap(indent, null, read_only, xE.InnerText == "" ? " " : xE.InnerText, "mtext", null, act);
                     mb.applyAttrs(indent, myAttr);
                     buildKids = false;
                     break;

@@ -361,6 +361,9 @@ namespace CalriZa
                 if ( APP.AutoSaveEnabled ) {
                     TMA_Cloud.xCloud.SetToNow_NextPendingSaveTime();                        // don't let another stuck in
                     APP.DoAutoSave_Local(indent, topPage.Get_myPageDiag(false));
+                    // The save is queued, and no timer runs the queue again before OnClosed exits:
+                    // it runs here.
+                    while (APP.ToDoSync_FIFO.Count > 0) { APP.HandleToDoTasks(indent); }
                 }
             }
 

@@ -16,11 +16,8 @@ namespace CalriZa.Tests
     {
         readonly CloudServer.Server server;
 
-        readonly Xunit.Abstractions.ITestOutputHelper o;
-        string st() => H.Run(() => { var t = MyForms.getTopInstance(""); return $"top {t?.theType} msgvis {t?._myMsgPnl?.isVisible()} msg [{t?._myMsgLbl_2?.myText}|{t?._myMsgLbl_3?.myText}] connected {TMA_Cloud.xCloud.isConnected_User()} user [{S._myUserTB.myText}] pass [{S._myPassTB.myText}] login {S.loginPage} fifo {APP.ToDoSync_FIFO.Count}"; });
-        public SessionJobsTests(CloudServerFixture fixture, Xunit.Abstractions.ITestOutputHelper o)
+        public SessionJobsTests(CloudServerFixture fixture)
         {
-            this.o = o;
             server = fixture.Server;
             H.Start();
             // Each job starts signed out, on the sign-in form.
@@ -55,6 +52,15 @@ namespace CalriZa.Tests
         /// <summary>The code the stand-in sent the user (it keeps it with the account).</summary>
         string Code(string user) =>
             Regex.Match(File.ReadAllText(Path.Combine(server.DataDir, "state.xml")), "name=\"" + Regex.Escape(user) + "\"[^>]*code=\"([0-9]+)\"").Groups[1].Value;
+
+        /// <summary>Types the code mailed to the user into the verify form and presses Enter.</summary>
+        void EnterCode(string user)
+        {
+            Assert.True(Shows(MyForms.eForms.eForm_Enter));
+            H.Tap((Control)typeof(MyForms.Form_Enter).GetField("_myVerify_TB", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), 5, 5);
+            H.Type(Code(user));
+            H.Key(Keys.Return);
+        }
 
         static void Register(string user)
         {
@@ -93,10 +99,7 @@ namespace CalriZa.Tests
 
             // The first login asks for the code mailed to the user.
             H.Click(S._myLoginBut);
-            Assert.True(Shows(MyForms.eForms.eForm_Enter));
-            H.Tap((Control)typeof(MyForms.Form_Enter).GetField("_myVerify_TB", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), 5, 5);
-            H.Type(Code(user));
-            H.Key(Keys.Return);
+            EnterCode(user);
             Assert.Equal(MyForms.eForms.eForm_Signin, Top);
             Assert.Equal("Validated User complete:", Msg);
             OK();
@@ -127,12 +130,134 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void ResetPassword_AfterTheMailedCode_SetsTheDefaultPassword()
+        {
+            string user = NewUser("reset");
+            Register(user);
+            // the password changed elsewhere (signed in on another device)
+            H.Run(() => {
+                Assert.True(TMA_Cloud.xCloud.ConnectToCloud("", TMA_Cloud.eCloudCmd.Connect_DataTooCloud, TMA_Cloud.xCloud.myClient_User, user, "pass", out _, out string err), err);
+                CloudTests.SetConnected(true);
+                Assert.True(TMA_Cloud.xCloud.SetPassword("", user, "pass", "secret1"));
+                CloudTests.SetConnected(false);
+                TMA_Cloud.xCloud.clrSocket("", TMA_Cloud.xCloud.myClient_User);
+            });
+
+            H.Click(S._myLoginBut);
+            TypeInto(S._myUserTB, user);
+            H.Click(S._myResetPassBut);
+            EnterCode(user);
+            Assert.Equal("Password reset to 'pass'", Msg);
+            OK();
+
+            SignIn(user, "pass");
+            Assert.True(Shows(MyForms.eForms.eForm_Picker));
+        }
+
+        [Fact]
+        public void HelpButton_ShowsTheFormsHelp_AndHidesItAgain()
+        {
+            var help = H.Run(() => MyForms.getTopInstance("")._myHelpPnl);
+            H.Click(H.Run(() => S._this_.helpBut()));
+            Assert.True(H.Run(() => help.isVisible()));
+            H.Click(H.Run(() => S._this_.helpBut()));
+            Assert.False(H.Run(() => help.isVisible()));
+        }
+
+        [Fact]
+        public void BugReport_SendsTheSummaryAndTrace_ToTheCloud()
+        {
+            string user = NewUser("bug");
+            Register(user);
+            SignIn(user, "pass");
+            Assert.True(Shows(MyForms.eForms.eForm_Picker));
+
+            Menu("Send Bug Report");
+            Assert.True(Shows(MyForms.eForms.eForm_BugReport));
+            TypeInto(MyForms.Form_BugReport._mySummaryTB, "Sums are off");
+            H.Key(Keys.Return);
+
+            string bugs = Path.Combine(server.DataDir, "bugs");
+            Assert.True(H.RunToDo(() => Directory.Exists(bugs) && Directory.GetFiles(bugs, user + "-*").Length > 0));
+            string report = File.ReadAllText(Directory.GetFiles(bugs, user + "-*")[0]);
+            Assert.Contains("Sums are off", report);
+            Assert.Equal(MyForms.eForms.eForm_Picker, Top);
+        }
+
+        [Fact]
+        public void About_ShowsTheRevision_AndItsResetClearsTheProgramsFolder()
+        {
+            string user = NewUser("about");
+            Register(user);
+            SignIn(user, "pass");
+            Assert.True(Shows(MyForms.eForms.eForm_Picker));
+            string userDir = H.Run(() => MyFileSystem.getAppData_UsersDir());
+            Assert.True(Directory.Exists(userDir));
+
+            Menu("About");
+            Assert.True(Shows(MyForms.eForms.eForm_About));
+            Assert.StartsWith("Rev: ", H.Run(() => MyForms.Form_About._myDataLbl_1.myText));
+
+            // The reset asks first: Cancel leaves the files, OK and OK to clearing the user's data clear them.
+            H.Click(MyForms.Form_About._myResetBut);
+            H.Click(H.Run(() => MyForms.getTopInstance("")._myMsgCancelBut));
+            Assert.True(Directory.Exists(userDir));
+            H.Click(MyForms.Form_About._myResetBut);
+            OK();       // "Set CalriZa to factory settings?"
+            Assert.Equal("Clear application data for:", Msg);
+            OK();
+            Assert.False(Directory.Exists(userDir));
+            Assert.True(Shows(MyForms.eForms.eForm_Signin));
+            Assert.False(H.Run(() => TMA_Cloud.xCloud.isConnected_User()));
+        }
+
+        [Fact]
+        public void Settings_AKeyboardTurnedOff_IsSavedAndComesBackOnReopen()
+        {
+            // Nothing in the menus opens the settings form; it opens as any form does, from the queue.
+            H.Run(() => APP.addMyToDo("", APP.eToDo.eOpenForm, MyForms.eForms.eForm_Settings));
+            Assert.True(Shows(MyForms.eForms.eForm_Settings));
+            bool wasOn = H.Run(() => MyForms.Form_Settings.isCkd_KybrdGreek);
+            H.Click(MyForms.Form_Settings._myKybrdGreek);
+            H.Click(MyForms.Form_Settings._mySaveBut);
+            Assert.Equal(wasOn, H.Run(() => MyCntx.getKeyboardsList_fromXml("").Contains(MyForms.Form_Settings.Ele__KybrdGreek)));
+
+            H.Run(() => APP.addMyToDo("", APP.eToDo.eOpenForm, MyForms.eForms.eForm_Signin));
+            Assert.True(Shows(MyForms.eForms.eForm_Signin));
+            H.Run(() => APP.addMyToDo("", APP.eToDo.eOpenForm, MyForms.eForms.eForm_Settings));
+            Assert.True(Shows(MyForms.eForms.eForm_Settings));
+            Assert.Equal(!wasOn, H.Run(() => MyForms.Form_Settings.isCkd_KybrdGreek));
+            H.Click(MyForms.Form_Settings._myKybrdGreek);     // as it was
+            H.Click(MyForms.Form_Settings._mySaveBut);
+        }
+
+        [Fact]
+        public void Quit_SavesTheOpenDocument_BeforeTheWindowCloses()
+        {
+            H.OpenDocument(TMA_Cloud.CloudML.kEmptyFile);
+            H.Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            var page = H.Run(() => APP.getTopmostPageDiag());
+            System.Drawing.Point pt = H.Run(() => {
+                MyBase box = MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.EmptyBox);
+                MyPoint p = MyBase.CalcLoc_nested("", box);
+                return new System.Drawing.Point(p.X + box.myW / 2, p.Y + box.myH / 2);
+            });
+            H.Tap(MyForms.Form_Editor._myEditorPB, pt.X, pt.Y);
+            // q typed and the window closed at once, before the to-do queue ran again: the
+            // window's own key and closing handlers (OnClosed then ends the process)
+            H.Run(() => {
+                typeof(MainWindow).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(H.Window, new object[] { new KeyEventArgs(Keys.Q) });
+                typeof(MainWindow).GetMethod("OnClosing", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(H.Window, new object[] { new System.ComponentModel.CancelEventArgs() });
+            });
+            Assert.Contains("<mo>@@q;</mo>", H.Run(() => MyFileSystem.GetLocalFile("", page.myFileInfo)));
+        }
+
+        [Fact]
         public void SignOut_ReturnsToTheSigninForm_Disconnected()
         {
             string user = NewUser("out");
             Register(user);
             SignIn(user, "pass");
-            o.WriteLine("2 " + st());
             Assert.True(Shows(MyForms.eForms.eForm_Picker));
 
             Menu("Signin new Acct");
