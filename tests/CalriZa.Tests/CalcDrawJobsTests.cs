@@ -51,18 +51,29 @@ namespace CalriZa.Tests
         static string text(MyBase mb) { return H.Run(() => EqParser.xml2Str("", ML.mrow(ML.getXml_InnerXml("", mb, true)))); }
 
         [Fact]
-        public void CtrlR_CalculatesTheSelection_RedlinesItAndInsertsTheResult()
+        public void CtrlR_CalculatesTheTypedSelection_RedlinesItAndInsertsTheResult()
         {
-            MyPage page = open(eqRow("<mi>y</mi>", "<mn>2</mn><mo>@@plus;</mo><mn>3</mn><mo>@@times1;</mo><mn>4</mn>"));
+            MyPage page = open(eqRow("<mi>y</mi>", "<mo>@@EmptyBox;</mo>"));
             MyEqRow r = row(page, 0);
+            // 8 - 2 x 3 typed into the right side's box, the x from the on-screen keyboard
+            H.Run(() => {
+                MyBase box = r.RightCell.ChildFirst().ChildFirst();
+                box.WhichCursor = eCursorLoc.Box;
+                APP.setActiveNode("", box);
+            });
+            H.Type("8-2");
+            H.Run(() => {
+                MyKey times = new MyKey("", MyKeyboard.getXmlForEntity(Entity.times), MyKeyboard.kSz, MyKeyboard.act_no_recents, MyKey.eKeySz.e1);
+                times.ButtonClick_Action.onUp(times);
+            });
+            H.Type("3");
             select(r, r.RightCell);
 
             H.Key(Keys.R | Keys.Control);
 
             string xml = H.Run(() => ML.getXml("", r.RightCell));
-            // 2 + 3 x 4 redlined, 14 after it
-            Assert.Contains("<mo  my_deleted=\"True\">@@times1;</mo><mn  my_deleted=\"True\">@@4;</mn></mrow>", xml);
-            Assert.EndsWith("</mrow><mn>@@1;</mn><mn>@@4;</mn></my_cell>", xml);
+            Assert.Contains("<mo  my_deleted=\"True\">@@minus;</mo><mn  my_deleted=\"True\">@@2;</mn><mo  my_deleted=\"True\">@@times1;</mo>", xml);
+            Assert.EndsWith("</mrow><mn>@@2;</mn></my_cell>", xml);
         }
 
         [Fact]
