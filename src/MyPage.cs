@@ -1391,15 +1391,14 @@ namespace FenvaTra
                     if(debug_this) MyDebug.DPrint($"{indent} xml for last saved page: {_xml}", MyDebug.kNoTrim);
 
                     this.UndoXmlList__Add(indent, _xml);
-                    dec_undoFifo_idx(indent);
                 }
 
+                // The index moves one step back, clamped at 0, before loading, so it stays on the
+                // step shown: repeated undos walk toward the oldest snapshot and a redo loads the
+                // step after the one shown.
+                this.dec_undoFifo_idx(indent);
                 APP.TurnCurrentCursorOff(indent);
                 UndoXml_loadFrom(indent);
-
-                // After loading, the index moves one step back, clamped at 0, so repeated undos
-                // walk toward the oldest snapshot and stop there.
-                this.dec_undoFifo_idx(indent);
                 invalidate = true;
             }
             if (invalidate)

@@ -20,12 +20,25 @@ namespace CalriZa.Tests
             OpenDocument(TMA_Cloud.CloudML.kEmptyFile);
             // a message another test's steps left open is closed, as its OK button does
             Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
-            Point pt = Run(() => {
-                MyBase box = MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.EmptyBox);
-                MyPoint p = MyBase.CalcLoc_nested("", box);
-                return new Point(p.X + box.myW / 2, p.Y + box.myH / 2);
-            });
+            Point pt = Run(() => middle(MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.EmptyBox)));
             Tap(MyForms.Form_Editor._myEditorPB, pt.X, pt.Y);
+        }
+
+        /// <summary>The middle of an item, in the coordinates of the view it is drawn in.</summary>
+        static Point middle(MyBase mb)
+        {
+            MyPoint p = MyBase.CalcLoc_nested("", mb);
+            return new Point(p.X + mb.myW / 2, p.Y + mb.myH / 2);
+        }
+
+        /// <summary>The first item under mb whose xml holds the entity.</summary>
+        static MyBase find(MyBase mb, ML.EntityPair ent, System.Type type)
+        {
+            for (int i = 0; i < mb.Count; i++) {
+                MyBase found = find(mb.ChildAt(i), ent, type);
+                if (found != null) return found;
+            }
+            return type.IsInstanceOfType(mb) && mb.getXml("").Contains(ent.getEntity()) ? mb : null;
         }
 
         [Fact]
@@ -43,6 +56,72 @@ namespace CalriZa.Tests
                 + "<mfrac><mrow ><mo>y;</mo></mrow><mrow ><mn>3;</mn></mrow></mfrac></mrow></my_cell>", xml);
             Assert.Contains("<my_cell  my_row=\"1\" my_col=\"4\"><mrow><mo>lpar;</mo><mn>5;</mn><mo>rpar;</mo></mrow></my_cell>", xml);
             Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel><my_cell  my_row=\"1\" my_col=\"2\"><mo>z;</mo></my_cell>", xml);
+        }
+
+        [Fact]
+        public void SoftKeyboard_OpensFromItsButton_AndItsKeysType()
+        {
+            newDocument();
+            Click(MyForms.Form_Editor._myKeyboardBut);
+            Assert.True(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
+
+            foreach (ML.EntityPair ent in new[] { Entity.q, Entity.w }) {
+                Point key = Run(() => middle(find(APP.CurrentKeyboard, ent, typeof(MyKey))));
+                Tap(MyForms.Form_Editor._this_._myKeyboardPB, key.X, key.Y);
+            }
+            Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><mo>q;</mo><mo>w;</mo></mrow></my_cell>", pageXml());
+
+            Click(MyForms.Form_Editor._myKeyboardBut);
+            Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
+        }
+    
+        /// <summary>The cells of the first equation row, from its left cell on.</summary>
+        static string firstRowCells()
+        {
+            string xml = pageXml();
+            int i = xml.IndexOf("<mi>A;</mi><mi>2;</mi></my_eqlabel>");
+            return xml.Substring(i + 35, xml.IndexOf("</my_eqrow>", i) - i - 35);
+        }
+
+        const string kBal = "<my_cell  my_row=\"1\" my_col=\"3\"><mrow><mo>equals;</mo></mrow></my_cell>";
+        static string left(string mrow) => "<my_cell  my_row=\"1\" my_col=\"2\">" + mrow + "</my_cell>";
+        static string right(string mrow) => "<my_cell  my_row=\"1\" my_col=\"4\">" + mrow + "</my_cell>";
+        const string kEmptyRight = "<mrow><mo>EmptyBox;</mo></mrow>";
+
+        [Fact]
+        public void CutCopyPaste_MoveTheSelectionThroughTheClipboard()
+        {
+            newDocument();
+            Type("x+1");
+            Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift);
+            Key(Keys.C | Keys.Control);
+            Key(Keys.Tab); Key(Keys.V | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal
+                + right("<mrow><mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow></mrow>"), firstRowCells());
+
+            // a cut in an equation row red-lines the selection (marks it deleted) and copies it
+            Key(Keys.Tab | Keys.Shift); Key(Keys.End);
+            Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift);
+            Key(Keys.X | Keys.Control);
+            Key(Keys.Return); Key(Keys.V | Keys.Control);
+            string xml = pageXml();
+            Assert.Contains(left("<mrow><mo>x;</mo><mo  my_deleted=\"True\">plus;</mo><mn  my_deleted=\"True\">1;</mn></mrow>"), xml);
+            Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel>" + left("<mo>plus;</mo><mn>1;</mn>"), xml);
+        }
+
+        [Fact]
+        public void UndoAndRedo_StepThroughTheEdits()
+        {
+            newDocument();
+            Type("x+1");
+            Key(Keys.Z | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+            Key(Keys.Z | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+            Key(Keys.Y | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+            Key(Keys.Y | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
         }
     }
 }
