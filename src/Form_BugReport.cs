@@ -577,6 +577,10 @@ namespace FenvaTra {
                                 o = new Size(bitmap.Size.Width/2, bitmap.Height/2);
                             else
                                 o = new Size(bitmap.Size.Width, bitmap.Height);
+                            // The window can reach past the screen (its client size is fixed), and
+                            // under X only the part on the screen can be copied.
+                            Rectangle screen = System.Windows.Forms.Screen.FromControl(APP._myMainWindow).Bounds;
+                            o = new Size(Math.Min(o.Width, screen.Right - x), Math.Min(o.Height, screen.Bottom - y));
 
                             graphics.CopyFromScreen(x, y, 0, 0, o, CopyPixelOperation.SourceCopy);
 
