@@ -311,6 +311,20 @@ namespace FenvaTra
 
                 var dir = MyFileSystem.GetLocalDirLists(indent, false);
 
+                // One row per recent file, newest first, showing the end of its path; the row's
+                // number is its place in the history list (getHistoryForRow).
+                int rowNum = 0;
+                foreach ( string path in list ) {
+                    MyRowStk rowStk = makeStackForRow(indent, "history_", rowNum, _myHistoryList.myW, _myHistoryList);
+                    MyStack nameStk = makeStackfromString(indent, MyFileSystem.getLast_3_PartsOfPath(path), eHorzAlign.Left);
+                    nameStk.Set_fixed_MinSize(indent, new MySize(0, SysConst.kHistory_ListRow_H));
+                    nameStk.SetChildren_FontSize(indent, SysConst.kDef_List_FontSize);
+                    rowStk.myAddChild(indent, nameStk);
+                    setupListRowStkData(indent, rowStk, rowNum++);
+                    rows.Add(rowStk);
+                }
+                _myHistoryList.LoadListData(indent, "historyList_", rows, _this_);
+
                 APP.loadRecentFiles(indent, 
                    list.Count > 0?list.AtIndex(0):" ",
                    list.Count > 1?list.AtIndex(1):" ",
