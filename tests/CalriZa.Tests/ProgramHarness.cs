@@ -129,15 +129,41 @@ namespace CalriZa.Tests
         static readonly MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly MethodInfo onMouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        /// <summary>A left click in the middle of a control (a text box, a list, a panel) through its own mouse handlers; then the to-do queue runs.</summary>
-        public static void Tap(Control c)
+        /// <summary>
+        /// A left click on a control (a text box, a list, a panel; at x:y, or in its middle)
+        /// through its own mouse handlers; then the to-do queue runs.
+        /// </summary>
+        public static void Tap(Control c, int x = -1, int y = -1)
         {
             Run(() => {
-                var e = new MouseEventArgs(MouseButtons.Left, 1, c.Width / 2, c.Height / 2, 0);
+                var e = new MouseEventArgs(MouseButtons.Left, 1, x < 0 ? c.Width / 2 : x, y < 0 ? c.Height / 2 : y, 0);
                 onMouseDown.Invoke(c, new object[] { e });
                 onMouseUp.Invoke(c, new object[] { e });
             });
             RunToDo();
+        }
+
+        /// <summary>
+        /// The document (a my_project's xml) opened in the editor as the picker opens a file the
+        /// signed-in user keeps on this device (Form_Home.OpenFile): it is written to the user's
+        /// folder, in a folder of their files, first. The user counts as signed in.
+        /// </summary>
+        public static void OpenDocument(string xml, string user = "editor@test.example")
+        {
+            Run(() => {
+                // signed in as a sign-in leaves it: the login's and the context's last user
+                MyCntx.Current_Login.UserName = user;
+                MyCntx.theContext.Last_UserName = user;
+                MyFileSystem.Verify_InternalApp_Dir("", user);
+                var dir = TMA_Cloud.MyFileInfo.createInfoForDir(user, 0, null, Guid.NewGuid(), "My Files", MyFileSystem.myRootFileInfo, TMA_Cloud.eFileLoc.local);
+                MyFileSystem.myRootFileInfo.getList.Add(dir);
+                var fi = TMA_Cloud.MyFileInfo.createInfoForFile(user, 0, null, "Doc" + dir.getList.Count + ".tma", Guid.NewGuid(), dir, false, false,
+                    TMA_Cloud.eFileLoc.local, TMA_Cloud.eFSPermission.read_write, TMA_Cloud.eFileType.equation);
+                dir.getList.Add(fi);
+                MyFileSystem.PutLocalFile("", fi, xml);
+                MyForms.Form_Home.OpenFile("", fi);
+            });
+            RunToDo(() => MyForms.getTop("") == MyForms.eForms.eForm_Editor);
         }
 
         /// <summary>A form's button clicked through its handler (as a mouse release on it does); then the to-do queue runs.</summary>
