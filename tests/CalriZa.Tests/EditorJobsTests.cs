@@ -123,5 +123,91 @@ namespace CalriZa.Tests
             Key(Keys.Y | Keys.Control);
             Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
         }
+    
+        /// <summary>A button of the editor's panels, by its name.</summary>
+        static MyForms.MyControl_Button button(string name)
+        {
+            Control find(Control c) { if (Dynamics.NamedPtr(c).Contains("__" + name + "__")) return c; foreach (Control k in c.Controls) { Control f = find(k); if (f != null) return f; } return null; }
+            return (MyForms.MyControl_Button)Run(() => find(MyForms.Form_Editor._this_));
+        }
+
+        /// <summary>The first item under mb whose name starts so.</summary>
+        static MyBase named(MyBase mb, string name)
+        {
+            if (mb.namedPtr.StartsWith(name)) return mb;
+            for (int i = 0; i < mb.Count; i++) {
+                MyBase found = named(mb.ChildAt(i), name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>A click on an item of the editor's canvas.</summary>
+        static void tap(System.Func<MyBase> item)
+        {
+            Point pt = Run(() => middle(item()));
+            Tap(MyForms.Form_Editor._myEditorPB, pt.X, pt.Y);
+        }
+
+        [Fact]
+        public void Pages_AreAddedAndStepped_FromTheKeysAndTheWindowBar()
+        {
+            newDocument();
+            Key(Keys.N | Keys.Control);
+            Assert.Equal(2, Run(() => APP.getTopmostPageDiag()._myPageList.Count));
+            Assert.Equal(1, Run(() => APP.getTopmostPageDiag().curPageIdx));
+            tap(() => named(APP.getTopmostPageDiag(), "TxtFld_Prev"));
+            Assert.Equal(0, Run(() => APP.getTopmostPageDiag().curPageIdx));
+            tap(() => named(APP.getTopmostPageDiag(), "TxtFld_Next"));
+            Assert.Equal(1, Run(() => APP.getTopmostPageDiag().curPageIdx));
+        }
+
+        [Fact]
+        public void Zoom_ScalesThePageInAndBackOut()
+        {
+            newDocument();
+            int h = Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().myH);
+            Click(MyForms.Form_Editor._myZoomInBut);
+            Assert.True(Run(() => APP.getTopmostPageDiag().currentScale) > 1);
+            Assert.True(Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().myH) > h);
+            Click(MyForms.Form_Editor._myZoomOutBut);
+            Assert.Equal(1f, Run(() => APP.getTopmostPageDiag().currentScale));
+            Assert.Equal(h, Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().myH));
+        }
+
+        [Fact]
+        public void Section_ShowsFewerRowsAndMoreAgain_FromItsButtons()
+        {
+            newDocument();
+            Type("a"); Key(Keys.Return); Type("b"); Key(Keys.Return); Type("c");
+            tap(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().GetChild_myEqLabel());
+            MySection sec = Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().Get_mySection(false));
+            Assert.Equal(4, Run(() => sec.Count));
+            Click(button("secRowDecBut"));
+            Assert.True(Run(() => sec.isCompressed));
+            Assert.Equal(3, Run(() => sec.Count));
+            Click(button("secRowIncBut"));
+            Assert.Equal(4, Run(() => sec.Count));
+            Assert.Equal(4, Run(() => sec.totalRowCount));
+        }
+
+        [Fact]
+        public void RowNote_TakesTypedText_AndHidesAndShows()
+        {
+            Start();
+            string row = TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@y;</mi>", "<mo>@@equals;</mo>",
+                "<mn>@@7;</mn><my_row_note my_enabled=\"True\"><mrow><mo>@@EmptyBox;</mo></mrow></my_row_note>");
+            OpenDocument("<my_project><list><obj><my_page><my_section>" + row + "</my_section></my_page></obj></list></my_project>");
+            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell.GetChild_myRowNote(), Entity.EmptyBox));
+            Type("hi");
+            Assert.Contains("<my_row_note  my_widthp=\"25\" my_stretch_h=\"True\" my_docked_r=\"True\" my_enabled=\"True\"><mrow  my_stretch=\"True\" my_stretch_h=\"True\"><mo>h;</mo><mo>i;</mo></mrow></my_row_note>", pageXml());
+
+            // the menu's Show/Hide Row Notes
+            Run(() => APP.m_ToggleRowNotes(null)); RunToDo();
+            Assert.Equal(0, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
+            Run(() => APP.m_ToggleRowNotes(null)); RunToDo();
+            Assert.Equal(1, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
+        }
     }
 }
