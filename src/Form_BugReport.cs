@@ -216,8 +216,7 @@ namespace FenvaTra {
            /// </summary>
            public static bool doSendReport(string indent, string filename = "" ) {
                 bool rc = true;
-                // Asserts are suppressed for the duration of the send and turned back on only when
-                // an exception is caught.
+                // Asserts are suppressed for the duration of the send.
                 MyDebug.ignoreAsserts = true;
                 bool saved__output_online = APP.__OutputRealTime;
                 try {
@@ -251,6 +250,7 @@ namespace FenvaTra {
                     MyDebug.ignoreAsserts = false;
                     DumpException_no_Assert( e, indent);
                 }
+                MyDebug.ignoreAsserts = false;
 
                 // Real-time output is switched off on both the success and the exception paths.
                 APP.__OutputRealTime = false;
@@ -577,6 +577,10 @@ namespace FenvaTra {
                                 o = new Size(bitmap.Size.Width/2, bitmap.Height/2);
                             else
                                 o = new Size(bitmap.Size.Width, bitmap.Height);
+                            // The window can reach past the screen (its client size is fixed), and
+                            // under X only the part on the screen can be copied.
+                            Rectangle screen = System.Windows.Forms.Screen.FromControl(APP._myMainWindow).Bounds;
+                            o = new Size(Math.Min(o.Width, screen.Right - x), Math.Min(o.Height, screen.Bottom - y));
 
                             graphics.CopyFromScreen(x, y, 0, 0, o, CopyPixelOperation.SourceCopy);
 
