@@ -424,6 +424,7 @@ namespace FenvaTra
                                 {
                                     if (!fi.isShared && fi.isInShareFileDir)
                                     {
+                                        fi.parent.Remove(fi);   // else the folder lists it again when reopened
                                         MyBase parent = rowTTL._myParent;
                                         rowTTL.RemoveMe(indent);
                                         parent.CalcSizeLayout(indent, eDebug.Turn_Off, false, false, false, false, false);

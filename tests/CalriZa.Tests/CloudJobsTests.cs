@@ -117,6 +117,9 @@ namespace CalriZa.Tests
             TapRowButton(fi.FileID, eDiagCheckBoxType.Share);
             Assert.Empty(Message());
             Assert.DoesNotContain(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
+            OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);   // closed, and opened again
+            OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
+            Assert.DoesNotContain(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
             Assert.Null(xCloud.GetCloudFile(I, fi, out _, out _));
         }
 
