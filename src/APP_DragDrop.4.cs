@@ -3597,10 +3597,13 @@ namespace FenvaTra
                                     if (local_DD__Debug)
                                     {
                                         DebugStuff.MyDebug.DPrint(DebugStuff.Global.sprintf("{0}this is for clicks in the empty portion of a page:  topMostBase is  {1} ",
-                                            indent, topMostBase.namedPtr
+                                            indent, topMostBase?.namedPtr
                                             ));
                                     }
                                     UnSelectForm_All(indent);
+                                    // A form's text box is only as big as its text: a click beside the
+                                    // text still goes to the box.
+                                    (theVS?.myControl_BitMap as MyForms.MyControl_TextBox)?.HandleTouch(indent);
                                 }
 
                                 break;

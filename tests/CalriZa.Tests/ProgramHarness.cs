@@ -32,7 +32,7 @@ namespace CalriZa.Tests
                 // The cloud is this machine, as the program's App.config sets it.
                 TMA_Cloud.MyHTTP.kTMA_Cld_Url_ipAddr_myVm = new byte[] { 127, 0, 0, 1 };
                 TMA_Cloud.MyHTTP.kTMA_Cld_Url_ipAddr_myVM1 = new byte[] { 127, 0, 0, 1 };
-                ui = new Thread(() => { while (true) steps.Take()(); }) { IsBackground = true, Name = "program" };
+                ui = new Thread(() => { while (true) steps.Take()(); }) { IsBackground = true };
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.Start();
             }

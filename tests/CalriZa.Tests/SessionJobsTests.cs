@@ -45,7 +45,7 @@ namespace CalriZa.Tests
         static void TypeInto(MyForms.MyControl_TextBox tb, string text)
         {
             H.Run(() => tb.myText = "");
-            H.Tap(tb, 5, 5);
+            H.Tap(tb);
             H.Type(text);
         }
 
@@ -57,7 +57,7 @@ namespace CalriZa.Tests
         void EnterCode(string user)
         {
             Assert.True(Shows(MyForms.eForms.eForm_Enter));
-            H.Tap((Control)typeof(MyForms.Form_Enter).GetField("_myVerify_TB", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), 5, 5);
+            H.Tap((Control)typeof(MyForms.Form_Enter).GetField("_myVerify_TB", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             H.Type(Code(user));
             H.Key(Keys.Return);
         }
