@@ -133,13 +133,13 @@ namespace CalriZa.Tests
         static readonly MethodInfo onMouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
 
         /// <summary>
-        /// A left click on a control (a text box, a list, a panel; at x:y, or in its middle)
-        /// through its own mouse handlers; then the to-do queue runs.
+        /// A left (or other button's) click on a control (a text box, a list, a panel; at x:y, or in
+        /// its middle) through its own mouse handlers; then the to-do queue runs.
         /// </summary>
-        public static void Tap(Control c, int x = -1, int y = -1)
+        public static void Tap(Control c, int x = -1, int y = -1, MouseButtons button = MouseButtons.Left)
         {
             Run(() => {
-                var e = new MouseEventArgs(MouseButtons.Left, 1, x < 0 ? c.Width / 2 : x, y < 0 ? c.Height / 2 : y, 0);
+                var e = new MouseEventArgs(button, 1, x < 0 ? c.Width / 2 : x, y < 0 ? c.Height / 2 : y, 0);
                 onMouseDown.Invoke(c, new object[] { e });
                 onMouseUp.Invoke(c, new object[] { e });
             });
