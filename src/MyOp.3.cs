@@ -33,8 +33,8 @@ namespace FenvaTra
                 }
                 stk.Set_fixed_MinSize(indent, new MySize(0, SysConst.kDef_RowStkBut_lg_H));
                 // The first child also gets the large minimum height, so the content is as tall as
-                // the row and not only the outer stack.
-                stk.ChildFirst().Set_fixed_MinSize(indent, new MySize(0, SysConst.kDef_RowStkBut_lg_H));
+                // the row and not only the outer stack. An empty equation has none.
+                stk.ChildFirst()?.Set_fixed_MinSize(indent, new MySize(0, SysConst.kDef_RowStkBut_lg_H));
                 stk.SetChildren_FontSize(indent, SysConst.kDef_TTRowEq_FontSize);
             }
             return stk;

@@ -209,5 +209,24 @@ namespace CalriZa.Tests
             Run(() => APP.m_ToggleRowNotes(null)); RunToDo();
             Assert.Equal(1, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
         }
+    
+        [Fact]
+        public void OpMenu_OpensOnARightClick_AndPreviewsTheOpPicked()
+        {
+            newDocument();
+            Type("x+1");
+            Point one = Run(() => middle(find(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity._1, typeof(MyNode))));
+            Tap(MyForms.Form_Editor._myEditorPB, one.X, one.Y, MouseButtons.Right);
+            Assert.NotNull(Run(() => APP.DD__TT_OpMenu));
+
+            tap(() => find(APP.DD__TT_OpMenu, Entity.Squared, typeof(MyNode)));
+            string preview = Run(() => ML.getXml("", APP.DD__TT_OpMenu.getRowStk_for("", MyOp.eOp.Equation_row))).Replace("@@", "")
+                .Replace(" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"", "");
+            Assert.Contains("<msup><mrow ><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow><mrow ><mn>2;</mn></mrow></msup>", preview);
+
+            Key(Keys.Escape);
+            Assert.Null(Run(() => APP.DD__TT_OpMenu));
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+        }
     }
 }
