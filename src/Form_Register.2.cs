@@ -645,6 +645,9 @@ namespace FenvaTra
 
 				_myUserLbl.setmyAlign(indent, eHorzAlign.Left);
 				_myUserLbl.myRect = new MyRectangle(0, y, lbl_W, tb_H);
+				// The name box gets the view that holds its text (once), before its rect sizes
+				// that view; without it a click could not select the box.
+				_myUser_UserTB.initTextBox(indent, _this_, " ");
 				_myUser_UserTB.myRect = new MyRectangle(lbl_W, y, pnl_W - lbl_W - but_WH, tb_H);
 				_myUser_SaveBut.myRect = new MyRectangle(pnl_W - but_WH, y, but_WH, tb_H);
 				_myUser_UserTB.myBackColor = SysConst.kDef_Form_Text_BackColor;

@@ -82,6 +82,14 @@ namespace CalriZa.Tests
             H.RunToDo();
         }
 
+        // On the contacts page: a click into the name box, the name typed, then Enter.
+        static void EnterContact(string name)
+        {
+            H.Tap(MyForms.Form_Register._myUser_UserTB, 5, 5);
+            H.Type(name);
+            H.Key(System.Windows.Forms.Keys.Enter);
+        }
+
         // The lines of the message the top form shows.
         static string[] Message() => H.Run(() => {
             var top = MyForms.getTopInstance("");
@@ -133,8 +141,7 @@ namespace CalriZa.Tests
             Assert.True(H.Run(() => MyForms.Form_Register._myShareFilesBut.isVisible()));
 
             H.Click(MyForms.Form_Register._myShareFilesBut);
-            H.Run(() => MyForms.Form_Register._myUser_UserTB.myText = contact);
-            H.Click(MyForms.Form_Register._myUser_SaveBut);
+            EnterContact(contact);
 
             Assert.Empty(Message());
             Assert.Equal(new[] { contact }, xCloud.Get_ShareFileUsers(I, out string err).ToArray().Select(c => c._user_name));
@@ -148,8 +155,7 @@ namespace CalriZa.Tests
             SignIn(user);
             H.Click(MyForms.Form_Picker._myContactsBut);
             H.Click(MyForms.Form_Register._myFilesBut);
-            H.Run(() => MyForms.Form_Register._myUser_UserTB.myText = student);
-            H.Click(MyForms.Form_Register._myUser_SaveBut);
+            EnterContact(student);
             H.Run(() => {
                 MyRowStk row = MyForms.Form_Register._myUser_List.my_ViewStk.ChildListToArray().OfType<MyRowStk>().Single();
                 row.buttonClicked = row.GetChild_myDiagButton(eDiagCheckBoxType.Editor);
@@ -171,8 +177,7 @@ namespace CalriZa.Tests
             SignIn(owner);
             H.Click(MyForms.Form_Picker._myContactsBut);
             H.Click(MyForms.Form_Register._myFilesBut);
-            H.Run(() => MyForms.Form_Register._myUser_UserTB.myText = member);
-            H.Click(MyForms.Form_Register._myUser_SaveBut);
+            EnterContact(member);
             CloudML.MyGroup files = H.Run(() => MyForms.Form_Register.MyFile_Group);
 
             // The owner puts a file in the group's folder, as the file manager lists it.
