@@ -515,8 +515,8 @@ namespace FenvaTra
 			{
 				MyDebug.DPrint($"file_name:  {file_name}");
 
-				// Returns an empty string for input isValid rejects. Callers test the result with
-				// isValid instead of catching an exception.
+				// Returns an empty string for a missing or blank name (an empty text box holds " ").
+				// Callers test the result with isValid instead of catching an exception.
 				if (!APP.isValid(file_name))
 				{
 					return "";
@@ -530,6 +530,10 @@ namespace FenvaTra
 					file_name = file_name.Remove(file_name.IndexOf(".tma"));
 				}
 				file_name = file_name.Trim();
+				if (!APP.isValid(file_name))
+				{
+					return "";
+				}
 				file_name += ".tma";
 
                    // Spaces become underscores after trimming, so only interior spaces are turned
