@@ -474,7 +474,7 @@ namespace FenvaTra
         public static void CloseForm_DoPop(string indent, eForms which)
         {
             MyDebug.DPrint_whereFrom(sprintf("{0} {1}", indent, which));
-            remove_Form_CurStk(indent, ___Form_CurrentStack.Last());
+            removeAt_Form_CurStk(indent, ___Form_CurrentStack.Count - 1);
             CloseForm(indent, which, false);
         }
 
