@@ -53,6 +53,9 @@ namespace CalriZa.Tests
             // no gesture left over from another test
             APP.DD__Clear("");
             APP.DD__setState("", APP.eDD__State.Idle);
+            // nor a copy left on the clipboard, as Escape clears it: while one is held (paste
+            // mode) a press on a shape neither selects its drawing nor moves the shape
+            APP.Clr_AllClipBoards_xml("");
             MyPage page = (MyPage)ML.MakeFromXml("", kPage);
             vs = new MyView_Stk("", "drag", new MyRectangle(800, 600), false);
             vs.myAddChild("", page);
