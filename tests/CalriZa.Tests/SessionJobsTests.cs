@@ -20,6 +20,9 @@ namespace CalriZa.Tests
         {
             server = fixture.Server;
             H.Start();
+            // No message another test's steps left waiting on a form (a form's message stays up
+            // until answered, also when the form is reopened): closed as a message's OK closes them.
+            H.Run(() => MyForms.TurnMsgs_Off_allForms("", true));
             // Each job starts signed out, on the sign-in form.
             if (H.Run(() => MyForms.getTop("") != MyForms.eForms.eForm_Signin || TMA_Cloud.xCloud.isConnected_User()))
                 Menu("Signin new Acct");
