@@ -443,7 +443,7 @@ APP.__Debug_AllowNoTrim = d;
     }
 
    public static void BT_Clk__browseDevBut(string indent)
-    {_this_.TurnMsg_On(indent, "Please wait.", "Opening....", MyForms.defaultOnOK);
+    {_this_.TurnMsg_On(indent, "Please wait.", "Opening....");
     APP.addMyToDo(indent, APP.eToDo.eOpenPickerFile);
 
     _this_.refreshMe(indent);
