@@ -819,6 +819,8 @@ namespace FenvaTra
                             TMA_Cloud.MyFileInfo fi = TMA_Cloud.MyFileInfo.make_myDocs_FileInfo(indent, null, MyForms.Form_Picker._myFilePicker.DevicePicked_full_pathname);
                             fi.EditedBy = MyCntx.Current_Login.UserName;             //V353
                             MyForms.Form_Picker._myFilePicker.OpenFile_sync(indent, fi);
+                            // The pick is used up: the picker's own list is chosen from again.
+                            MyForms.Form_Picker._myFilePicker.DevicePicked_file_path = "";
                         }
                         break;
 
@@ -877,6 +879,8 @@ namespace FenvaTra
                         MyFilePicker.doSave(indent, fi_Done, write_xml_after_DevicePicked);
                         MyCntx.addEntryToHistory(indent, full_pathname);
                         APP.addMyToDo(indent, eToDo.eOpenThisLocalFile, fi_Done);
+                        // The pick is used up: the picker's own list is chosen from again.
+                        MyForms.Form_Picker._myFilePicker.DevicePicked_file_path = "";
                         break;
 
                     #endregion
