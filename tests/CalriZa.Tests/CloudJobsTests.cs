@@ -10,8 +10,8 @@ namespace CalriZa.Tests
 {
     /// <summary>
     /// The cloud's user jobs in the running program (ProgramHarness) against the stand-in server
-    /// in this process: the help flag and sharing in the file manager, LiveShare contacts, and the
-    /// server's push notices.
+    /// in this process: the help flag and sharing in the file manager, the contacts page's lists
+    /// (LiveShare contacts, the Files group), and the server's push notices.
     /// </summary>
     public class CloudJobsTests : IClassFixture<CloudServerFixture>
     {
@@ -82,6 +82,14 @@ namespace CalriZa.Tests
             H.RunToDo();
         }
 
+        // On the contacts page: a click into the name box, the name typed, then Enter.
+        static void EnterContact(string name)
+        {
+            H.Tap(MyForms.Form_Register._myUser_UserTB, 5, 5);
+            H.Type(name);
+            H.Key(System.Windows.Forms.Keys.Enter);
+        }
+
         // The lines of the message the top form shows.
         static string[] Message() => H.Run(() => {
             var top = MyForms.getTopInstance("");
@@ -117,6 +125,9 @@ namespace CalriZa.Tests
             TapRowButton(fi.FileID, eDiagCheckBoxType.Share);
             Assert.Empty(Message());
             Assert.DoesNotContain(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
+            OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);   // closed, and opened again
+            OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
+            Assert.DoesNotContain(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
             Assert.Null(xCloud.GetCloudFile(I, fi, out _, out _));
         }
 
@@ -130,12 +141,55 @@ namespace CalriZa.Tests
             Assert.True(H.Run(() => MyForms.Form_Register._myShareFilesBut.isVisible()));
 
             H.Click(MyForms.Form_Register._myShareFilesBut);
-            H.Run(() => MyForms.Form_Register._myUser_UserTB.myText = contact);
-            H.Click(MyForms.Form_Register._myUser_SaveBut);
+            EnterContact(contact);
 
             Assert.Empty(Message());
             Assert.Equal(new[] { contact }, xCloud.Get_ShareFileUsers(I, out string err).ToArray().Select(c => c._user_name));
             Assert.Equal(new[] { contact }, MyForms.Form_Register.myUserList_Data.ToArray().Select(c => c._user_name));
+        }
+
+        [Fact]
+        public void A_user_registered_on_My_Accounts_joins_the_Files_group_and_gets_edit_rights_on_the_row()
+        {
+            string user = Register("own"), student = NewUser("new");
+            SignIn(user);
+            H.Click(MyForms.Form_Picker._myContactsBut);
+            H.Click(MyForms.Form_Register._myFilesBut);
+            EnterContact(student);
+            H.Run(() => {
+                MyRowStk row = MyForms.Form_Register._myUser_List.my_ViewStk.ChildListToArray().OfType<MyRowStk>().Single();
+                row.buttonClicked = row.GetChild_myDiagButton(eDiagCheckBoxType.Editor);
+                row.buttonClicked.ButtonClick_Action.onUp(row);
+            });
+            H.RunToDo();
+
+            Assert.Empty(Message());
+            Assert.True(xCloud.DoesUserExist(I, student));
+            CloudML.MyGroup files = xCloud.Get_MyGroups_List(I, user, out string err).ToArray().Single();
+            Assert.Equal("Files", files.dirName);
+            Assert.Equal(new[] { student + " True" }, xCloud.GetUsersInGroup(I, files, out err).ToArray().Select(c => c._user_name + " " + c._can_edit));
+        }
+
+        [Fact]
+        public void A_member_of_a_Files_group_finds_its_folder_and_files_in_the_file_manager()
+        {
+            string owner = Register("own"), member = Register("mem");
+            SignIn(owner);
+            H.Click(MyForms.Form_Picker._myContactsBut);
+            H.Click(MyForms.Form_Register._myFilesBut);
+            EnterContact(member);
+            CloudML.MyGroup files = H.Run(() => MyForms.Form_Register.MyFile_Group);
+
+            // The owner puts a file in the group's folder, as the file manager lists it.
+            SignIn(owner);
+            MyFileInfo folder = H.Run(() => PickerRows().Single(r => r.fileInfo.FileName.EndsWith(":Files")).fileInfo);
+            MyFileInfo fi = MyFileInfo.createInfoForFile(owner, 0, files, "Homework.tma", Guid.NewGuid(), folder, false, false, eFileLoc.cloud_my, eFSPermission.read_write, eFileType.equation);
+            Assert.True(xCloud.CreateCloudFileOrDir(I, fi, out string err), err);
+            Assert.True(xCloud.PutCloudFile(I, fi, Page, out err), err);
+
+            SignIn(member);
+            OpenInPicker(f => f.FileName == folder.FileName);
+            Assert.Contains(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
         }
 
         [Fact]

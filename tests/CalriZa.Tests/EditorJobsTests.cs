@@ -20,12 +20,25 @@ namespace CalriZa.Tests
             OpenDocument(TMA_Cloud.CloudML.kEmptyFile);
             // a message another test's steps left open is closed, as its OK button does
             Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
-            Point pt = Run(() => {
-                MyBase box = MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.EmptyBox);
-                MyPoint p = MyBase.CalcLoc_nested("", box);
-                return new Point(p.X + box.myW / 2, p.Y + box.myH / 2);
-            });
+            Point pt = Run(() => middle(MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.EmptyBox)));
             Tap(MyForms.Form_Editor._myEditorPB, pt.X, pt.Y);
+        }
+
+        /// <summary>The middle of an item, in the coordinates of the view it is drawn in.</summary>
+        static Point middle(MyBase mb)
+        {
+            MyPoint p = MyBase.CalcLoc_nested("", mb);
+            return new Point(p.X + mb.myW / 2, p.Y + mb.myH / 2);
+        }
+
+        /// <summary>The first item under mb whose xml holds the entity.</summary>
+        static MyBase find(MyBase mb, ML.EntityPair ent, System.Type type)
+        {
+            for (int i = 0; i < mb.Count; i++) {
+                MyBase found = find(mb.ChildAt(i), ent, type);
+                if (found != null) return found;
+            }
+            return type.IsInstanceOfType(mb) && mb.getXml("").Contains(ent.getEntity()) ? mb : null;
         }
 
         [Fact]
@@ -43,6 +56,177 @@ namespace CalriZa.Tests
                 + "<mfrac><mrow ><mo>y;</mo></mrow><mrow ><mn>3;</mn></mrow></mfrac></mrow></my_cell>", xml);
             Assert.Contains("<my_cell  my_row=\"1\" my_col=\"4\"><mrow><mo>lpar;</mo><mn>5;</mn><mo>rpar;</mo></mrow></my_cell>", xml);
             Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel><my_cell  my_row=\"1\" my_col=\"2\"><mo>z;</mo></my_cell>", xml);
+        }
+
+        [Fact]
+        public void SoftKeyboard_OpensFromItsButton_AndItsKeysType()
+        {
+            newDocument();
+            Click(MyForms.Form_Editor._myKeyboardBut);
+            Assert.True(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
+
+            foreach (ML.EntityPair ent in new[] { Entity.q, Entity.w }) {
+                Point key = Run(() => middle(find(APP.CurrentKeyboard, ent, typeof(MyKey))));
+                Tap(MyForms.Form_Editor._this_._myKeyboardPB, key.X, key.Y);
+            }
+            Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><mo>q;</mo><mo>w;</mo></mrow></my_cell>", pageXml());
+
+            Click(MyForms.Form_Editor._myKeyboardBut);
+            Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
+        }
+    
+        /// <summary>The cells of the first equation row, from its left cell on.</summary>
+        static string firstRowCells()
+        {
+            string xml = pageXml();
+            int i = xml.IndexOf("<mi>A;</mi><mi>2;</mi></my_eqlabel>");
+            return xml.Substring(i + 35, xml.IndexOf("</my_eqrow>", i) - i - 35);
+        }
+
+        const string kBal = "<my_cell  my_row=\"1\" my_col=\"3\"><mrow><mo>equals;</mo></mrow></my_cell>";
+        static string left(string mrow) => "<my_cell  my_row=\"1\" my_col=\"2\">" + mrow + "</my_cell>";
+        static string right(string mrow) => "<my_cell  my_row=\"1\" my_col=\"4\">" + mrow + "</my_cell>";
+        const string kEmptyRight = "<mrow><mo>EmptyBox;</mo></mrow>";
+
+        [Fact]
+        public void CutCopyPaste_MoveTheSelectionThroughTheClipboard()
+        {
+            newDocument();
+            Type("x+1");
+            Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift);
+            Key(Keys.C | Keys.Control);
+            Key(Keys.Tab); Key(Keys.V | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal
+                + right("<mrow><mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow></mrow>"), firstRowCells());
+
+            // a cut in an equation row red-lines the selection (marks it deleted) and copies it
+            Key(Keys.Tab | Keys.Shift); Key(Keys.End);
+            Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift);
+            Key(Keys.X | Keys.Control);
+            Key(Keys.Return); Key(Keys.V | Keys.Control);
+            string xml = pageXml();
+            Assert.Contains(left("<mrow><mo>x;</mo><mo  my_deleted=\"True\">plus;</mo><mn  my_deleted=\"True\">1;</mn></mrow>"), xml);
+            Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel>" + left("<mo>plus;</mo><mn>1;</mn>"), xml);
+        }
+
+        [Fact]
+        public void UndoAndRedo_StepThroughTheEdits()
+        {
+            newDocument();
+            Type("x+1");
+            Key(Keys.Z | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+            Key(Keys.Z | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+            Key(Keys.Y | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+            Key(Keys.Y | Keys.Control);
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+        }
+    
+        /// <summary>A button of the editor's panels, by its name.</summary>
+        static MyForms.MyControl_Button button(string name)
+        {
+            Control find(Control c) { if (Dynamics.NamedPtr(c).Contains("__" + name + "__")) return c; foreach (Control k in c.Controls) { Control f = find(k); if (f != null) return f; } return null; }
+            return (MyForms.MyControl_Button)Run(() => find(MyForms.Form_Editor._this_));
+        }
+
+        /// <summary>The first item under mb whose name starts so.</summary>
+        static MyBase named(MyBase mb, string name)
+        {
+            if (mb.namedPtr.StartsWith(name)) return mb;
+            for (int i = 0; i < mb.Count; i++) {
+                MyBase found = named(mb.ChildAt(i), name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>A click on an item of the editor's canvas.</summary>
+        static void tap(System.Func<MyBase> item)
+        {
+            Point pt = Run(() => middle(item()));
+            Tap(MyForms.Form_Editor._myEditorPB, pt.X, pt.Y);
+        }
+
+        [Fact]
+        public void Pages_AreAddedAndStepped_FromTheKeysAndTheWindowBar()
+        {
+            newDocument();
+            Key(Keys.N | Keys.Control);
+            Assert.Equal(2, Run(() => APP.getTopmostPageDiag()._myPageList.Count));
+            Assert.Equal(1, Run(() => APP.getTopmostPageDiag().curPageIdx));
+            tap(() => named(APP.getTopmostPageDiag(), "TxtFld_Prev"));
+            Assert.Equal(0, Run(() => APP.getTopmostPageDiag().curPageIdx));
+            tap(() => named(APP.getTopmostPageDiag(), "TxtFld_Next"));
+            Assert.Equal(1, Run(() => APP.getTopmostPageDiag().curPageIdx));
+        }
+
+        [Fact]
+        public void Zoom_ScalesThePageInAndBackOut()
+        {
+            newDocument();
+            int h = Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().myH);
+            Click(MyForms.Form_Editor._myZoomInBut);
+            Assert.True(Run(() => APP.getTopmostPageDiag().currentScale) > 1);
+            Assert.True(Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().myH) > h);
+            Click(MyForms.Form_Editor._myZoomOutBut);
+            Assert.Equal(1f, Run(() => APP.getTopmostPageDiag().currentScale));
+            Assert.Equal(h, Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().myH));
+        }
+
+        [Fact]
+        public void Section_ShowsFewerRowsAndMoreAgain_FromItsButtons()
+        {
+            newDocument();
+            Type("a"); Key(Keys.Return); Type("b"); Key(Keys.Return); Type("c");
+            tap(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().GetChild_myEqLabel());
+            MySection sec = Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().Get_mySection(false));
+            Assert.Equal(4, Run(() => sec.Count));
+            Click(button("secRowDecBut"));
+            Assert.True(Run(() => sec.isCompressed));
+            Assert.Equal(3, Run(() => sec.Count));
+            Click(button("secRowIncBut"));
+            Assert.Equal(4, Run(() => sec.Count));
+            Assert.Equal(4, Run(() => sec.totalRowCount));
+        }
+
+        [Fact]
+        public void RowNote_TakesTypedText_AndHidesAndShows()
+        {
+            Start();
+            string row = TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@y;</mi>", "<mo>@@equals;</mo>",
+                "<mn>@@7;</mn><my_row_note my_enabled=\"True\"><mrow><mo>@@EmptyBox;</mo></mrow></my_row_note>");
+            OpenDocument("<my_project><list><obj><my_page><my_section>" + row + "</my_section></my_page></obj></list></my_project>");
+            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell.GetChild_myRowNote(), Entity.EmptyBox));
+            Type("hi");
+            Assert.Contains("<my_row_note  my_widthp=\"25\" my_stretch_h=\"True\" my_docked_r=\"True\" my_enabled=\"True\"><mrow  my_stretch=\"True\" my_stretch_h=\"True\"><mo>h;</mo><mo>i;</mo></mrow></my_row_note>", pageXml());
+
+            // the menu's Show/Hide Row Notes
+            Run(() => APP.m_ToggleRowNotes(null)); RunToDo();
+            Assert.Equal(0, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
+            Run(() => APP.m_ToggleRowNotes(null)); RunToDo();
+            Assert.Equal(1, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
+        }
+    
+        [Fact]
+        public void OpMenu_OpensOnARightClick_AndPreviewsTheOpPicked()
+        {
+            newDocument();
+            Type("x+1");
+            Point one = Run(() => middle(find(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity._1, typeof(MyNode))));
+            Tap(MyForms.Form_Editor._myEditorPB, one.X, one.Y, MouseButtons.Right);
+            Assert.NotNull(Run(() => APP.DD__TT_OpMenu));
+
+            tap(() => find(APP.DD__TT_OpMenu, Entity.Squared, typeof(MyNode)));
+            string preview = Run(() => ML.getXml("", APP.DD__TT_OpMenu.getRowStk_for("", MyOp.eOp.Equation_row))).Replace("@@", "")
+                .Replace(" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"", "");
+            Assert.Contains("<msup><mrow ><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow><mrow ><mn>2;</mn></mrow></msup>", preview);
+
+            Key(Keys.Escape);
+            Assert.Null(Run(() => APP.DD__TT_OpMenu));
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
         }
     }
 }

@@ -32,7 +32,7 @@ namespace CalriZa.Tests
                 // The cloud is this machine, as the program's App.config sets it.
                 TMA_Cloud.MyHTTP.kTMA_Cld_Url_ipAddr_myVm = new byte[] { 127, 0, 0, 1 };
                 TMA_Cloud.MyHTTP.kTMA_Cld_Url_ipAddr_myVM1 = new byte[] { 127, 0, 0, 1 };
-                ui = new Thread(() => { while (true) steps.Take()(); }) { IsBackground = true, Name = "program" };
+                ui = new Thread(() => { while (true) steps.Take()(); }) { IsBackground = true };
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.Start();
             }
@@ -96,7 +96,9 @@ namespace CalriZa.Tests
         /// handlers, the modifiers going down first and up last as a keyboard sends them; then
         /// the to-do queue runs.
         /// </summary>
-        public static void Key(Keys keyData)
+        public static void Key(Keys keyData) => Key(keyData, true);
+
+        static void Key(Keys keyData, bool runToDo)
         {
             Run(() => {
                 Keys mods = keyData & Keys.Modifiers;
@@ -107,12 +109,12 @@ namespace CalriZa.Tests
                 if ((mods & Keys.Shift) != 0) onKeyUp.Invoke(Window, new object[] { new KeyEventArgs(Keys.ShiftKey) });
                 if ((mods & Keys.Control) != 0) onKeyUp.Invoke(Window, new object[] { new KeyEventArgs(Keys.ControlKey) });
             });
-            RunToDo();
+            if (runToDo) RunToDo();
         }
 
         const string shifted = ")!@#$%^&*(", punct = " -=.,/;'", punctKeys = "\x20\xbd\xbb\xbe\xbc\xbf\xba\xde", punctShifted = " _+><?:\"";
 
-        /// <summary>Types the text key by key (US layout: letters, digits and the usual marks).</summary>
+        /// <summary>Types the text key by key (US layout: letters, digits and the usual marks); then the to-do queue runs.</summary>
         public static void Type(string text)
         {
             foreach (char c in text) {
@@ -122,21 +124,22 @@ namespace CalriZa.Tests
                 else if (shifted.IndexOf(c) >= 0) k = (Keys)('0' + shifted.IndexOf(c)) | Keys.Shift;
                 else if (punct.IndexOf(c) >= 0) k = (Keys)punctKeys[punct.IndexOf(c)];
                 else k = (Keys)punctKeys[punctShifted.IndexOf(c)] | Keys.Shift;
-                Key(k);
+                Key(k, false);
             }
+            RunToDo();
         }
 
         static readonly MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly MethodInfo onMouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
 
         /// <summary>
-        /// A left click on a control (a text box, a list, a panel; at x:y, or in its middle)
-        /// through its own mouse handlers; then the to-do queue runs.
+        /// A left (or other button's) click on a control (a text box, a list, a panel; at x:y, or in
+        /// its middle) through its own mouse handlers; then the to-do queue runs.
         /// </summary>
-        public static void Tap(Control c, int x = -1, int y = -1)
+        public static void Tap(Control c, int x = -1, int y = -1, MouseButtons button = MouseButtons.Left)
         {
             Run(() => {
-                var e = new MouseEventArgs(MouseButtons.Left, 1, x < 0 ? c.Width / 2 : x, y < 0 ? c.Height / 2 : y, 0);
+                var e = new MouseEventArgs(button, 1, x < 0 ? c.Width / 2 : x, y < 0 ? c.Height / 2 : y, 0);
                 onMouseDown.Invoke(c, new object[] { e });
                 onMouseUp.Invoke(c, new object[] { e });
             });
