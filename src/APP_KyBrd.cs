@@ -99,11 +99,11 @@ namespace FenvaTra
         //--------------------------------------------------        
         public static void myKeyPress(string indent, char c, bool shift = false, bool ctrl = false, bool alt = false)
         {
-            // In the editor, with a cell or drawing selected, a typed hyphen becomes an em dash
-            // before it is turned into a math node.
+            // In the editor, with a cell or drawing selected, a typed hyphen becomes the minus
+            // sign (the minus entity, as the minus key inserts) before it is turned into a math node.
             if (c == '-' && MyForms.getTop(indent) == MyForms.eForms.eForm_Editor)
                 if (Selected_Cell != null || Selected_Drawing != null)
-                    c = '—';
+                    c = '−';
 
             // Splits the character into operator text (mo) and identifier/number text (mi_mn);
             // only these two feed the XML, and the lowercase flag goes unused here.

@@ -571,9 +571,8 @@ namespace FenvaTra
 
 			MyDebug.DPrint($"Monitor: {new_wh.ToString()}");
 
-			// The client size is fixed at 2500 by 1200 whatever the monitor size read above, which
-			// is only logged.
-			var new_MainWindow_WH = new MyRectangle(0, 0, 2500, 1200);
+			// The client size is 2500 by 1200, or the monitor's size where that is smaller.
+			var new_MainWindow_WH = new MyRectangle(0, 0, Math.Min(2500, new_wh.Width), Math.Min(1200, new_wh.Height));
 			_this_.ClientSize = new System.Drawing.Size(new_MainWindow_WH.Width, new_MainWindow_WH.Height);
 			_this_.Name = "MainWindow";
 			_this_.Text = kTMATitle + kWindowTitle;

@@ -624,7 +624,6 @@ namespace FenvaTra
 
         public string namedPtr { get { return Dynamics.NamedPtr(this); } }
         public string namedPtr_rect { get { return Dynamics.NamedPtr_rect(this); } }
-        public string NamedPtr() { return Dynamics.NamedPtr(this); }
         public string NamedPtr_rect() { return Dynamics.NamedPtr_rect(this); }
         public static string NamedPtr(object obj) { return Dynamics.NamedPtr(obj); }
         public static string NamedPtr_rect(object obj) { return Dynamics.NamedPtr_rect(obj); }

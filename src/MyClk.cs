@@ -118,8 +118,8 @@ namespace FenvaTra
                         DebugStuff.MyDebug.myConsoleWrite(item.Id + " - " + item.DisplayName);
                 }
                 doZonesOnce = false;
-                // Throws TimeZoneNotFoundException if this zone id is absent on the machine.
-                var timezoneInfo = TimeZoneInfo.FindSystemTimeZoneById("Pacific Standard Time");
+                // Windows names the zone "Pacific Standard Time"; Mono on Unix knows only the IANA id.
+                var timezoneInfo = TimeZoneInfo.FindSystemTimeZoneById(Environment.OSVersion.Platform == PlatformID.Unix ? "America/Los_Angeles" : "Pacific Standard Time");
                 return timezoneInfo;
             }
         }

@@ -50,6 +50,7 @@ namespace FenvaTra {
         }
         public MyForEach(T[] _array, bool reverse = false, int start_idx = -1) {
             array = _array;
+            myReverse = reverse;
             if (!reverse) {
                 if (array != null && start_idx < array.Length) {
                     idx = start_idx;

@@ -142,11 +142,11 @@ namespace FenvaTra
             }
             else
             {
-                MyDebug.DPrint_whereFrom(indent + " " + NamedPtr()
+                MyDebug.DPrint_whereFrom(indent + " " + namedPtr
                     + "  NO ENTITY for '" + glyph + "'",
                     MyDebug.kDeepStack);
 
-                MyDebug.DPrint_eyeCatcher(indent + " " + NamedPtr()
+                MyDebug.DPrint_eyeCatcher(indent + " " + namedPtr
                     + "  NO ENTITY for '" + glyph + "'       replace with Entity.Space");
 
                 // An unknown glyph becomes a space entity, so every node always ends up with an
@@ -458,12 +458,12 @@ namespace FenvaTra
 
             if (ButtonClick_Action != null && ButtonClick_Action.onDown != null)
             {
-                DPrint($"{indent}{NamedPtr()}    Do ButtonClick_Action Down");
+                DPrint($"{indent}{namedPtr}    Do ButtonClick_Action Down");
                 return ButtonClick_Action.onDown(this);
             }
             else if (tf != null && tf.ButtonClick_Action != null && tf.ButtonClick_Action.onDown != null)
             {
-                DPrint($"{indent}{NamedPtr()}    Do ButtonClick_Action");
+                DPrint($"{indent}{namedPtr}    Do ButtonClick_Action");
                 return tf.ButtonClick_Action.onDown(this);
             }
             else if (isEditable || tf?.isSelectable == true)
@@ -647,7 +647,7 @@ namespace FenvaTra
                 if (APP.Debug_ShowFontSize || Debug_FontDefs)
                 {
                     DebugStuff.MyDebug.DPrint_whereFrom(
-                        $"{NamedPtr()}  new FontDef:   {(value == null ? "-null-" : value.ToString())}",
+                        $"{namedPtr}  new FontDef:   {(value == null ? "-null-" : value.ToString())}",
                         DebugStuff.MyDebug.kDeepStack);
                 }
 
@@ -723,7 +723,7 @@ namespace FenvaTra
                 if (ix == 0 || ix == List_Im_On.Count - 1)
                 {
                     ret = true;
-                    DPrint($"{indent}{NamedPtr()}     part of a fenced MyBase   {_myParent.NamedPtr()}");
+                    DPrint($"{indent}{namedPtr}     part of a fenced MyBase   {_myParent.NamedPtr()}");
                 }
             }
 
@@ -784,9 +784,9 @@ namespace FenvaTra
                 {
                     if (APP.Debug_ShowFontSize)
                     {
-                        DPrint($"{indent}{NamedPtr()}     icon: '{myEntity.getEntity()}'   {_myFontDef}      {_myAttr.ToStringSmall()}      getMyScaler() {getMyScaler()}");
-                        DPrint($"{indent}{NamedPtr()}     icon: '{myEntity.getEntity()}'   _myZoomScaler {_myZoomScaler}");
-                        DPrint($"{indent}{NamedPtr()}     icon: '{myEntity.getEntity()}'   this._myFontDef.fontSize {_myFontDef.fontSize}");
+                        DPrint($"{indent}{namedPtr}     icon: '{myEntity.getEntity()}'   {_myFontDef}      {_myAttr.ToStringSmall()}      getMyScaler() {getMyScaler()}");
+                        DPrint($"{indent}{namedPtr}     icon: '{myEntity.getEntity()}'   _myZoomScaler {_myZoomScaler}");
+                        DPrint($"{indent}{namedPtr}     icon: '{myEntity.getEntity()}'   this._myFontDef.fontSize {_myFontDef.fontSize}");
                     }
 
                     int w, h;
@@ -801,7 +801,7 @@ namespace FenvaTra
 
                     if (APP.Debug_ShowFontSize)
                     {
-                        DPrint($"{indent}{NamedPtr()}     icon: '{myEntity.getEntity()}'   ent size: {w}:{h}   fontSizeScaler : {fontSizeScaler}");
+                        DPrint($"{indent}{namedPtr}     icon: '{myEntity.getEntity()}'   ent size: {w}:{h}   fontSizeScaler : {fontSizeScaler}");
                     }
 
                     // Truncating to int can turn a small icon into 0. For example, a width of 3 at
@@ -845,7 +845,7 @@ namespace FenvaTra
 
             if (APP.Debug_ShowFontSize)
             {
-                DPrint(indent + NamedPtr() + "     MyUChar: '"
+                DPrint(indent + namedPtr + "     MyUChar: '"
                     + myUChar
                     + "' '" + getUcode_str(myUChar)
                     +    "'       " + re.ToString() + "      " + my_size.ToString()
@@ -863,7 +863,7 @@ namespace FenvaTra
         {
             if (APP.Debug_ShowFontSize)
             {
-                DPrint(indent + NamedPtr() + "   fontSize: " + value + "     MyUChar: " + getUcode_str(myUChar) + "   SysConst.kDef_Node_FontSize " + SysConst.kDef_Node_FontSize);
+                DPrint(indent + namedPtr + "   fontSize: " + value + "     MyUChar: " + getUcode_str(myUChar) + "   SysConst.kDef_Node_FontSize " + SysConst.kDef_Node_FontSize);
             }
 
             _myFontDef.fontSize = value;

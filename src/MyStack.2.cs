@@ -693,7 +693,8 @@ namespace FenvaTra
         public Int32 calc_X_location()
         {
             var ret = 0;
-
+            // centred on the view it is on, as the op menu is put on the user space (Dialog_On's Center)
+            if (_myParent != null) ret = Math.Max(0, (_myParent.myW - myW) / 2);
             return ret;
         }
 

@@ -1176,8 +1176,8 @@ namespace FenvaTra
                                                 pt.ToString(), Dynamics.NamedPtr(this), debug_this), false, "FindTopMost_myBase",
                                                 "C:\\Users\\garnetia\\TMA\\__nTrunk__\\Shared\\zCore\\CoreVeneer\\TouchVeneer.cs", 663);
 
-                // In the user space, children are tested front to back and the first hit wins, so
-                // index 0 is the top-most window.
+                // In the user space, children are tested front to back and the first hit wins: the
+                // walk starts at the last child, the top-most window (an open menu over the page).
                 bool forward = true;  // front to back
                 MyForEach<MyBase> enu = new MyForEach<MyBase>(ChildListToArray(), forward);
                 MyBase kid;
