@@ -270,6 +270,7 @@ namespace FenvaTra {
                 _myRowsColsBorderPnl =  rowsColsBorderPnl();
                 _myRowsColsPnl      =  rowsColsPnl();
                 _myVerify_TB        =  verifyTB();
+                _myDelAcct_TB       =  delAcctTB();
                 _myNewDir_TB        =  newDir_TB();
                 _myNewFile_TB       =  newFile_TB();
                 _myRename_TB        =  rename_TB();

@@ -15,7 +15,7 @@ namespace FenvaTra
         public class NewLine : ML.EntityPair { public static ML.EntityPair _this_ = new NewLine(); public NewLine() : base("&NewLine", "\u000a") { _this_ = this; } }
         public class Tab : ML.EntityPair { public static ML.EntityPair _this_ = new Tab(); public Tab() : base("&Tab", "\u0009") { _this_ = this; } }
         public class SpaceRadical : ML.EntityPair { public static ML.EntityPair _this_ = new SpaceRadical(); public SpaceRadical() : base("&SpaceRadical", "\u2002") { _this_ = this; } }
-        public class times1 : ML.EntityPair { public static ML.EntityPair _this_ = new times1(); public times1() : base("&times1", "\u00d7") { _this_ = this; } }
+        public class times1 : ML.EntityPair { public static ML.EntityPair _this_ = new times1(); public times1() : base("&times", "\u00d7") { _this_ = this; } }
         public class menuright_mac : ML.EntityPair { public static ML.EntityPair _this_ = new menuright_mac(); public menuright_mac() : base("&menuright_mac", "\u203a") { _this_ = this; } }
         public class Sin : ML.EntityPair { public static ML.EntityPair _this_ = new Sin(); public Sin() : base("&Sin", "sin") { _this_ = this; } }
         public class Sinh : ML.EntityPair { public static ML.EntityPair _this_ = new Sinh(); public Sinh() : base("&Sinh", "sinh") { _this_ = this; } }
