@@ -72,7 +72,7 @@ namespace CalriZa.Tests
             H.Key(Keys.R | Keys.Control);
 
             string xml = H.Run(() => ML.getXml("", r.RightCell));
-            Assert.Contains("<mo  my_deleted=\"True\">@@minus;</mo><mn  my_deleted=\"True\">@@2;</mn><mo  my_deleted=\"True\">@@times1;</mo>", xml);
+            Assert.Contains("<mo  my_deleted=\"True\">@@minus;</mo><mn  my_deleted=\"True\">@@2;</mn><mo  my_deleted=\"True\">@@times;</mo>", xml);
             Assert.EndsWith("</mrow><mn>@@2;</mn></my_cell>", xml);
         }
 
