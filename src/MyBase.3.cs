@@ -733,8 +733,8 @@ namespace FenvaTra
             this.myOrientation = o;
         }
 
-        eHorzAlign ___myHorzAlign;
-        public eHorzAlign myHorzAlign { get { return ___myHorzAlign; } set { ___myHorzAlign = value; } }
+        // the alignment is the attrs' justify, so a file's my_justify lays it out and a change is saved
+        public eHorzAlign myHorzAlign { get { return _myAttr.justify; } set { _myAttr.justify = value; } }
         public void setMyHorzAlign(eHorzAlign h)
         {
             this.myHorzAlign = h;

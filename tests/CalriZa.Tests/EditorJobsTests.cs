@@ -9,9 +9,9 @@ namespace CalriZa.Tests
     /// <summary>The editor's jobs, by keys and clicks on a document open in the started program.</summary>
     public class EditorJobsTests
     {
-        /// <summary>The open page's xml, entities and the no-cursor marks of script parts left out.</summary>
+        /// <summary>The open page's xml, entities, the no-cursor marks of script parts and the left justification left out.</summary>
         static string pageXml() => Run(() => APP.getTopmostMyPage().getXml(""))
-            .Replace("@@", "").Replace(" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"", "");
+            .Replace("@@", "").Replace(" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"", "").Replace(" my_justify=\"Left\"", "");
 
         /// <summary>A new empty document in the editor and a click on its equation row's left box.</summary>
         static void newDocument()
@@ -211,7 +211,7 @@ namespace CalriZa.Tests
         }
     
         [Fact]
-        public void OpMenu_OpensOnARightClick_AndPreviewsTheOpPicked()
+        public void OpMenu_OpensOnARightClick_PreviewsTheOpPicked_AndAppliesItToTheCellTouched()
         {
             newDocument();
             Type("x+1");
@@ -227,6 +227,14 @@ namespace CalriZa.Tests
             Key(Keys.Escape);
             Assert.Null(Run(() => APP.DD__TT_OpMenu));
             Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
+
+            // picked again, the op goes where the page is touched under the open menu: the right side
+            Tap(MyForms.Form_Editor._myEditorPB, one.X, one.Y, MouseButtons.Right);
+            tap(() => find(APP.DD__TT_OpMenu, Entity.Squared, typeof(MyNode)));
+            tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell, Entity.EmptyBox));
+            Assert.Null(Run(() => APP.DD__TT_OpMenu));
+            Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal
+                + right("<mrow><msup><mrow ><mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow></mrow><mrow ><mn>2;</mn></mrow></msup></mrow>"), firstRowCells());
         }
     }
 }
