@@ -78,6 +78,7 @@ namespace CalriZa.Tests
                 APP.MyToDo td = lastToDo();
                 Assert.Equal(APP.eToDo.eSendErrMsg, td._myToDo);
                 Assert.Equal("Invalid or missing User name", td._myStrList.AtIndex(0));
+                drainToDo();
             });
         }
 
@@ -96,6 +97,8 @@ namespace CalriZa.Tests
                 Assert.Equal("Invalid filename", MyForms.getTopInstance("")._myMsgLbl_2.myText);
                 // The name is not handed on to the folder pick.
                 Assert.True(APP.ToDoSync_FIFO.Count == 0 || lastToDo()._myToDo != APP.eToDo.ePickFolder);
+                // answered, as its OK does: a form's message stays up until then, also when reopened
+                MyForms.TurnMsgs_Off_allForms("", true);
             });
         }
     }
