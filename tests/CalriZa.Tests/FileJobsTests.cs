@@ -197,6 +197,8 @@ namespace CalriZa.Tests
             Open(NewDoc("original.tma"));
             H.Click(MyForms.Form_Editor._myHamburgerBut);
             H.Tap(H.Run(() => APP.TopMenu_Editor.MenuList.OfType<MyMenuItem>().First(m => m.Name == "Save As")));
+            H.Tap(Field<MyForms.MyControl_TextBox>("_myNewFile_TB"));
+            H.Type("copy");
             string copy = Path.Combine(docs, "copy.tma");
             AnswerFileDialog(copy);
             H.Click(Field<MyForms.MyControl_Button>("_myNewFileBut"));
