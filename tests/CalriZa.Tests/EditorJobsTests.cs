@@ -46,13 +46,13 @@ namespace CalriZa.Tests
         {
             newDocument();
             Type("x"); Key(Keys.D6 | Keys.Shift); Type("2"); Key(Keys.Right);        // x^2
-            Type("+y"); Key(Keys.OemQuestion); Type("2"); Key(Keys.Back); Type("3"); // + y/3
+            Type("-y"); Key(Keys.OemQuestion); Type("2"); Key(Keys.Back); Type("3"); // - y/3
             Key(Keys.Tab); Key(Keys.D9 | Keys.Shift); Type("56");                    // right cell: (56)
             Key(Keys.Left); Key(Keys.Delete);                                         // (5)
             Key(Keys.Return); Type("z");                                              // a new row
 
             string xml = pageXml();
-            Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><msup><mrow ><mo>x;</mo></mrow><mrow ><mn>2;</mn></mrow></msup><mo>plus;</mo>"
+            Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><msup><mrow ><mo>x;</mo></mrow><mrow ><mn>2;</mn></mrow></msup><mo>minus;</mo>"
                 + "<mfrac><mrow ><mo>y;</mo></mrow><mrow ><mn>3;</mn></mrow></mfrac></mrow></my_cell>", xml);
             Assert.Contains("<my_cell  my_row=\"1\" my_col=\"4\"><mrow><mo>lpar;</mo><mn>5;</mn><mo>rpar;</mo></mrow></my_cell>", xml);
             Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel><my_cell  my_row=\"1\" my_col=\"2\"><mo>z;</mo></my_cell>", xml);

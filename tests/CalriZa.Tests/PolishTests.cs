@@ -7,7 +7,7 @@ using static CalriZa.Tests.ProgramHarness;
 
 namespace CalriZa.Tests
 {
-    /// <summary>Faults the editor's jobs ran into: the window's size, hover time, a typed hyphen, a comment's justification.</summary>
+    /// <summary>Faults the editor's jobs ran into: the window's size, hover time, a comment's justification.</summary>
     public class PolishTests
     {
         [Fact]
@@ -22,20 +22,6 @@ namespace CalriZa.Tests
         public void HoverTime_IsPacificTime()
         {
             Assert.Equal(TimeSpan.FromHours(-8), MyClk.estTimeZone.BaseUtcOffset);
-        }
-
-        [Fact]
-        public void TypedHyphen_InACell_IsTheMinusSign()
-        {
-            Start();
-            OpenDocument(TMA_Cloud.CloudML.kEmptyFile);
-            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
-            MyBase box = Run(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.EmptyBox));
-            MyPoint p = Run(() => MyBase.CalcLoc_nested("", box));
-            Tap(MyForms.Form_Editor._myEditorPB, p.X + box.myW / 2, p.Y + box.myH / 2);
-            Run(() => APP.myKeyPress("", '-'));
-            RunToDo();
-            Assert.Contains("<mo>@@minus;</mo>", Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell.getXml("")));
         }
 
         [Fact]
