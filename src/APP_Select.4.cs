@@ -427,6 +427,7 @@ namespace FenvaTra
                                         fi.parent.Remove(fi);   // else the folder lists it again when reopened
                                         MyBase parent = rowTTL._myParent;
                                         rowTTL.RemoveMe(indent);
+                                        MyFilePicker.getMyPicker()?.LoadPickerList_Root(indent);   // the folder's row counts its files anew
                                         parent.CalcSizeLayout(indent, eDebug.Turn_Off, false, false, false, false, false);
                                         RefreshMe(indent, parent);
                                         parent.DumpAll(indent + "After removing non-shared row: ");

@@ -60,6 +60,10 @@ namespace CalriZa.Tests
         static MyRowStk[] PickerRows() =>
             MyForms.Form_Picker.getFilePickerList().my_ViewStk?.ChildListToArray()?.OfType<MyRowStk>().ToArray() ?? new MyRowStk[0];
 
+        // The count of files the LiveShare folder's row shows ("N  files").
+        static string ShareRowCount() => H.Run(() => System.Text.RegularExpressions.Regex.Match(System.Text.RegularExpressions.Regex.Replace(
+            PickerRows().First(r => r.fileInfo.FileName == MyFilePicker.kShareFileName).getXml(""), "<[^>]*>|@@|;", "").Replace("Space", " "), @"\d+ +files").Value);
+
         // A double-click on the picker's row of the file or folder.
         static void OpenInPicker(Func<MyFileInfo, bool> which)
         {
@@ -117,6 +121,7 @@ namespace CalriZa.Tests
 
             SignIn(contact);
             OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
+            Assert.Equal("1  files", ShareRowCount());
             TapRowButton(fi.FileID, eDiagCheckBoxType.Help);
             Assert.Empty(Message());
             xCloud.GetCloudFile(I, fi, out FS_Attribute attrs, out string err);
@@ -125,6 +130,7 @@ namespace CalriZa.Tests
             TapRowButton(fi.FileID, eDiagCheckBoxType.Share);
             Assert.Empty(Message());
             Assert.DoesNotContain(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
+            Assert.Equal("0  files", ShareRowCount());
             OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);   // closed, and opened again
             OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
             Assert.DoesNotContain(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
