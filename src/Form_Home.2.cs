@@ -320,6 +320,8 @@ namespace FenvaTra
                     nameStk.Set_fixed_MinSize(indent, new MySize(0, SysConst.kHistory_ListRow_H));
                     nameStk.SetChildren_FontSize(indent, SysConst.kDef_List_FontSize);
                     rowStk.myAddChild(indent, nameStk);
+                    // the row's own background (left Clear, the list's black shows through)
+                    _myHistoryList.setRowData_logical(indent, rowStk, rowNum, path);
                     setupListRowStkData(indent, rowStk, rowNum++);
                     rows.Add(rowStk);
                 }

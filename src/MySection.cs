@@ -173,11 +173,12 @@ namespace FenvaTra
 
         static void setRowLabel(MyBase row, string label)
         {
-            if (row is MyEqRow eqRow)
+            // a label that already reads so is left as laid out
+            if (row is MyEqRow eqRow && eqRow.GetMyLabel() != label)
                 eqRow.SetMyLabel(label, eqRow.Label?._myBackgroundColor);
-            else if (row is MyEqRowCmt rowCmt)
+            else if (row is MyEqRowCmt rowCmt && rowCmt.GetMyLabel() != label)
                 rowCmt.SetMyLabel(label);
-            else if (row is MyEqRowDrw rowDrw)
+            else if (row is MyEqRowDrw rowDrw && rowDrw.GetMyLabel() != label)
                 rowDrw.SetMyLabel(label);
         }
         #endregion

@@ -283,6 +283,59 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void The_home_history_rows_draw_on_the_lists_colour_not_black()
+        {
+            SignedIn();
+            Open(NewDoc("hist-colour.tma"));
+            H.Run(() => APP.addMyToDo(I, APP.eToDo.eOpenHomePage, MyForms.eForms.eForm_Editor));
+            H.RunToDo(() => MyForms.getTop(I) == MyForms.eForms.eForm_Home);
+
+            // the first row's middle, right of its text, as the list draws it
+            Color row = H.Run(() => {
+                Control list = MyForms.Form_Home._myHistoryList.getMyBM_Child();
+                using (var bmp = new Bitmap(list.Width, list.Height)) {
+                    list.DrawToBitmap(bmp, new Rectangle(0, 0, list.Width, list.Height));
+                    return bmp.GetPixel(list.Width / 2, 5);
+                }
+            });
+
+            Assert.NotEqual(Color.Black.ToArgb(), row.ToArgb());
+            H.Key(Keys.Return);     // home left as the other tests leave it: the chosen file opens
+        }
+
+        [Fact]
+        public void A_reopened_files_row_labels_draw_their_numbers_where_the_layout_puts_them()
+        {
+            SignedIn();
+            string rows = "";
+            for (int i = 1; i <= 3; i++)
+                rows += CloudML.build_EqRow("<mi>@@A;</mi><mi>@@" + i + ";</mi>", "<mi>@@y;</mi>", "<mo>@@equals;</mo>", "<mn>@@7;</mn>");
+            string path = NewDoc("labels.tma", "<my_project><list><obj><my_page><my_section>" + rows + "</my_section></my_page></obj></list></my_project>");
+            Open(path);
+            H.Run(() => MyForms.Form_Editor.closeAllFiles(I));
+            H.RunToDo();
+
+            Open(path);
+
+            // the second row's number (its label's last character), as the editor draws the page
+            bool inked = H.Run(() => {
+                MyBase label = APP.getTopmostMyPage().GetMyChildren_myEqRow().Get_mySection(false).ChildAt(1).ChildAt(0);
+                MyBase number = label.ChildAt(label.Count - 1);
+                MyPoint p = MyBase.CalcLoc_nested(I, number);
+                Control pb = MyForms.Form_Editor._myEditorPB;
+                using (var bmp = new Bitmap(pb.Width, pb.Height)) {
+                    pb.DrawToBitmap(bmp, new Rectangle(0, 0, pb.Width, pb.Height));
+                    for (int x = p.X; x < p.X + number.myW; x++)
+                        for (int y = p.Y; y < p.Y + number.myH; y++)
+                            if (bmp.GetPixel(x, y).GetBrightness() < 0.3) return true;
+                }
+                return false;
+            });
+
+            Assert.True(inked);
+        }
+
+        [Fact]
         public void A_file_dropped_on_the_window_opens()
         {
             SignedIn();
