@@ -153,6 +153,7 @@ namespace FenvaTra
                             if (PendingOpen_FileList != null)
                             {
                                 MyFileSystem.myFS_DoFileDrop(indent, PendingOpen_FileList);
+                                setPendingOpen(indent, null);   // opened once, not at each later sign-in
                             }
                             else
                             {

@@ -173,12 +173,11 @@ namespace FenvaTra
 
         static void setRowLabel(MyBase row, string label)
         {
-            // a label that already reads so is left as laid out
-            if (row is MyEqRow eqRow && eqRow.GetMyLabel() != label)
+            if (row is MyEqRow eqRow)
                 eqRow.SetMyLabel(label, eqRow.Label?._myBackgroundColor);
-            else if (row is MyEqRowCmt rowCmt && rowCmt.GetMyLabel() != label)
+            else if (row is MyEqRowCmt rowCmt)
                 rowCmt.SetMyLabel(label);
-            else if (row is MyEqRowDrw rowDrw && rowDrw.GetMyLabel() != label)
+            else if (row is MyEqRowDrw rowDrw)
                 rowDrw.SetMyLabel(label);
         }
         #endregion

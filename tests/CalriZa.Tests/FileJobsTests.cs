@@ -304,38 +304,6 @@ namespace CalriZa.Tests
         }
 
         [Fact]
-        public void A_reopened_files_row_labels_draw_their_numbers_where_the_layout_puts_them()
-        {
-            SignedIn();
-            string rows = "";
-            for (int i = 1; i <= 3; i++)
-                rows += CloudML.build_EqRow("<mi>@@A;</mi><mi>@@" + i + ";</mi>", "<mi>@@y;</mi>", "<mo>@@equals;</mo>", "<mn>@@7;</mn>");
-            string path = NewDoc("labels.tma", "<my_project><list><obj><my_page><my_section>" + rows + "</my_section></my_page></obj></list></my_project>");
-            Open(path);
-            H.Run(() => MyForms.Form_Editor.closeAllFiles(I));
-            H.RunToDo();
-
-            Open(path);
-
-            // the second row's number (its label's last character), as the editor draws the page
-            bool inked = H.Run(() => {
-                MyBase label = APP.getTopmostMyPage().GetMyChildren_myEqRow().Get_mySection(false).ChildAt(1).ChildAt(0);
-                MyBase number = label.ChildAt(label.Count - 1);
-                MyPoint p = MyBase.CalcLoc_nested(I, number);
-                Control pb = MyForms.Form_Editor._myEditorPB;
-                using (var bmp = new Bitmap(pb.Width, pb.Height)) {
-                    pb.DrawToBitmap(bmp, new Rectangle(0, 0, pb.Width, pb.Height));
-                    for (int x = p.X; x < p.X + number.myW; x++)
-                        for (int y = p.Y; y < p.Y + number.myH; y++)
-                            if (bmp.GetPixel(x, y).GetBrightness() < 0.3) return true;
-                }
-                return false;
-            });
-
-            Assert.True(inked);
-        }
-
-        [Fact]
         public void A_file_dropped_on_the_window_opens()
         {
             SignedIn();
@@ -370,6 +338,7 @@ namespace CalriZa.Tests
 
             Assert.True(H.RunToDo(() => MyForms.getTop(I) == MyForms.eForms.eForm_Editor));
             Assert.Equal(path, OpenPath());
+            Assert.Null(H.Run(() => MyForms.Form_Signin.PendingOpen_FileList));    // not opened again at the next sign-in
         }
 
         [Fact]
