@@ -320,9 +320,9 @@ namespace FenvaTra
                     nameStk.Set_fixed_MinSize(indent, new MySize(0, SysConst.kHistory_ListRow_H));
                     nameStk.SetChildren_FontSize(indent, SysConst.kDef_List_FontSize);
                     rowStk.myAddChild(indent, nameStk);
+                    setupListRowStkData(indent, rowStk, rowNum);
                     // the row's own background (left Clear, the list's black shows through)
-                    _myHistoryList.setRowData_logical(indent, rowStk, rowNum, path);
-                    setupListRowStkData(indent, rowStk, rowNum++);
+                    _myHistoryList.setRowData_logical(indent, rowStk, rowNum++, path);
                     rows.Add(rowStk);
                 }
                 _myHistoryList.LoadListData(indent, "historyList_", rows, _this_);
