@@ -18,33 +18,6 @@ namespace CalriZa.Tests
         const string I = "test: ";
         const string Page = "<my_project><list><obj><my_page><my_section><mi>@@x;</mi></my_section></my_page></obj></list></my_project>";
 
-        static string NewUser(string who) => who + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.example";
-
-        // An account as the program creates one (default password), validated.
-        static string Register(string who)
-        {
-            string user = NewUser(who);
-            Assert.True(xCloud.CreateUser(I, user, out string err), err);
-            Assert.NotEqual("", xCloud.Send_VerifyCode(I, user, out err));
-            Assert.True(xCloud.Send_ValidatedUser(I, user, out err), err);
-            return user;
-        }
-
-        // Signs in through the sign-in form: name and password, then its login button.
-        static void SignIn(string user)
-        {
-            H.Start();
-            H.Run(() => {
-                if (APP.Modes.Connected_User) xCloud.DiscFromCloud_User(I);
-                MyForms.OpenForm(I, MyForms.Form_Signin._this_);
-                MyForms.Form_Signin.loginPage = true;
-                MyForms.Form_Signin._myUserTB.myText = user;
-                MyForms.Form_Signin._myPassTB.myText = xCloud.kDefaultPassword;
-            });
-            H.Click(MyForms.Form_Signin._myLoginBut);
-            Assert.True(H.RunToDo(() => APP.Modes.Connected_User && MyCntx.Current_Login.UserName == user));
-        }
-
         // The signed-in owner shares a new cloud file with the contact.
         static MyFileInfo ShareAFile(string owner, string contact)
         {
@@ -115,11 +88,11 @@ namespace CalriZa.Tests
         [Fact]
         public void A_shared_file_gets_the_help_flag_and_stops_being_shared_from_the_file_manager()
         {
-            string owner = Register("own"), contact = Register("mem");
-            SignIn(owner);
+            string owner = H.Register("own"), contact = H.Register("mem");
+            H.SignIn(owner);
             MyFileInfo fi = ShareAFile(owner, contact);
 
-            SignIn(contact);
+            H.SignIn(contact);
             OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
             Assert.Equal("1  files", ShareRowCount());
             TapRowButton(fi.FileID, eDiagCheckBoxType.Help);
@@ -140,8 +113,8 @@ namespace CalriZa.Tests
         [Fact]
         public void A_contact_added_on_the_LiveShare_list_is_kept_by_the_cloud_and_listed()
         {
-            string user = Register("own"), contact = Register("mem");
-            SignIn(user);
+            string user = H.Register("own"), contact = H.Register("mem");
+            H.SignIn(user);
             H.Click(MyForms.Form_Picker._myContactsBut);
             Assert.Equal(MyForms.eForms.eForm_Register, H.Run(() => MyForms.getTop("")));
             Assert.True(H.Run(() => MyForms.Form_Register._myShareFilesBut.isVisible()));
@@ -157,8 +130,8 @@ namespace CalriZa.Tests
         [Fact]
         public void A_user_registered_on_My_Accounts_joins_the_Files_group_and_gets_edit_rights_on_the_row()
         {
-            string user = Register("own"), student = NewUser("new");
-            SignIn(user);
+            string user = H.Register("own"), student = H.NewUser("new");
+            H.SignIn(user);
             H.Click(MyForms.Form_Picker._myContactsBut);
             H.Click(MyForms.Form_Register._myFilesBut);
             EnterContact(student);
@@ -179,21 +152,21 @@ namespace CalriZa.Tests
         [Fact]
         public void A_member_of_a_Files_group_finds_its_folder_and_files_in_the_file_manager()
         {
-            string owner = Register("own"), member = Register("mem");
-            SignIn(owner);
+            string owner = H.Register("own"), member = H.Register("mem");
+            H.SignIn(owner);
             H.Click(MyForms.Form_Picker._myContactsBut);
             H.Click(MyForms.Form_Register._myFilesBut);
             EnterContact(member);
             CloudML.MyGroup files = H.Run(() => MyForms.Form_Register.MyFile_Group);
 
             // The owner puts a file in the group's folder, as the file manager lists it.
-            SignIn(owner);
+            H.SignIn(owner);
             MyFileInfo folder = H.Run(() => PickerRows().Single(r => r.fileInfo.FileName.EndsWith(":Files")).fileInfo);
             MyFileInfo fi = MyFileInfo.createInfoForFile(owner, 0, files, "Homework.tma", Guid.NewGuid(), folder, false, false, eFileLoc.cloud_my, eFSPermission.read_write, eFileType.equation);
             Assert.True(xCloud.CreateCloudFileOrDir(I, fi, out string err), err);
             Assert.True(xCloud.PutCloudFile(I, fi, Page, out err), err);
 
-            SignIn(member);
+            H.SignIn(member);
             OpenInPicker(f => f.FileName == folder.FileName);
             Assert.Contains(H.Run(PickerRows), r => r.fileInfo.FileID == fi.FileID);
         }
@@ -201,11 +174,11 @@ namespace CalriZa.Tests
         [Fact]
         public void An_open_shared_file_reloads_when_its_owner_changes_it()
         {
-            string owner = Register("own"), contact = Register("mem");
-            SignIn(owner);
+            string owner = H.Register("own"), contact = H.Register("mem");
+            H.SignIn(owner);
             MyFileInfo fi = ShareAFile(owner, contact);
 
-            SignIn(contact);
+            H.SignIn(contact);
             OpenInPicker(f => f.FileName == MyFilePicker.kShareFileName);
             OpenInPicker(f => f.FileID == fi.FileID);
             string OpenPage() => MyForms.Form_Editor.getOpenFiles(I).ToArray().Single(p => p.fileInfo.FileID == fi.FileID).getPageDiagXml(I, fi.FileName, null);
@@ -222,8 +195,8 @@ namespace CalriZa.Tests
         [Fact]
         public void Signing_in_elsewhere_disconnects_with_the_notice()
         {
-            string user = Register("twice");
-            SignIn(user);
+            string user = H.Register("twice");
+            H.SignIn(user);
 
             var device = new MyClient("other device");
             Assert.True(xCloud.ConnectToCloud(I, eCloudCmd.Connect_DataTooCloud, device, user, xCloud.kDefaultPassword, out _, out string err), err);

@@ -42,16 +42,6 @@ namespace CalriZa.Tests
             server = fixture.Server;
         }
 
-        static string NewUser(string who) => who + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.example";
-
-        // Registers the account as the app does: created with the default password, then validated.
-        static void Register(string user)
-        {
-            Assert.True(xCloud.CreateUser(I, user, out string err), err);
-            Assert.NotEqual("", xCloud.Send_VerifyCode(I, user, out err));
-            Assert.True(xCloud.Send_ValidatedUser(I, user, out err), err);
-        }
-
         static bool SignIn(string user, string pass, out string err)
         {
             SetConnected(false);
@@ -72,7 +62,7 @@ namespace CalriZa.Tests
         [Fact]
         public void Register_then_sign_in()
         {
-            string user = NewUser("reg");
+            string user = ProgramHarness.NewUser("reg");
             Assert.True(xCloud.CreateUser(I, user, out string err), err);
             Assert.False(SignIn(user, xCloud.kDefaultPassword, out err));
             Assert.StartsWith("UserNotValidated", err);
@@ -84,19 +74,17 @@ namespace CalriZa.Tests
         [Fact]
         public void Wrong_password_is_refused_with_InvalidPass()
         {
-            string user = NewUser("pw");
-            Register(user);
+            string user = ProgramHarness.Register("pw");
             Assert.False(SignIn(user, "not-the-password", out string err));
             Assert.StartsWith("InvalidPass", err);
-            Assert.False(SignIn(NewUser("nobody"), "x", out err));
+            Assert.False(SignIn(ProgramHarness.NewUser("nobody"), "x", out err));
             Assert.StartsWith("UserDoesNotExist", err);
         }
 
         [Fact]
         public void A_file_put_is_listed_and_comes_back_unchanged()
         {
-            string user = NewUser("file");
-            Register(user);
+            string user = ProgramHarness.Register("file");
             Assert.True(SignIn(user, xCloud.kDefaultPassword, out string err), err);
             MyFileInfo fi = NewFile(user, "Put.tma");
             Assert.True(xCloud.CreateCloudFileOrDir(I, fi, out err), err);
@@ -114,8 +102,7 @@ namespace CalriZa.Tests
         [Fact]
         public void A_file_shared_with_a_contact_in_a_group_reaches_the_contact()
         {
-            string owner = NewUser("own"), contact = NewUser("mem"), outsider = NewUser("out");
-            Register(owner); Register(contact); Register(outsider);
+            string owner = ProgramHarness.Register("own"), contact = ProgramHarness.Register("mem"), outsider = ProgramHarness.Register("out");
             Assert.True(SignIn(owner, xCloud.kDefaultPassword, out string err), err);
             Assert.True(xCloud.Add_GroupName(I, "Class", out err, out _), err);
             MyLinkedList<CloudML.MyGroup> groups = xCloud.Get_MyGroups_List(I, owner, out err);
@@ -143,8 +130,7 @@ namespace CalriZa.Tests
         [Fact]
         public void Account_status_is_unpaid_until_set_paid()
         {
-            string user = NewUser("acct");
-            Register(user);
+            string user = ProgramHarness.Register("acct");
             Assert.False(xCloud.IsUserUpToDate(I, user, out bool reached));
             Assert.True(reached);
             server.SetPaid(user, true);

@@ -32,38 +32,14 @@ namespace CalriZa.Tests
             H.RunToDo();
         }
 
-        // An account made and validated as the program makes one.
-        static string Register(string who)
-        {
-            string name = who + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.example";
-            Assert.True(xCloud.CreateUser(I, name, out string err), err);
-            Assert.NotEqual("", xCloud.Send_VerifyCode(I, name, out err));
-            Assert.True(xCloud.Send_ValidatedUser(I, name, out err), err);
-            return name;
-        }
-
-        // Signs in through the sign-in form: name and password, then its login button.
-        static void SignIn(string name)
-        {
-            H.Run(() => {
-                if (APP.Modes.Connected_User) xCloud.DiscFromCloud_User(I);
-                MyForms.OpenForm(I, MyForms.Form_Signin._this_);
-                MyForms.Form_Signin.loginPage = true;
-                MyForms.Form_Signin._myUserTB.myText = name;
-                MyForms.Form_Signin._myPassTB.myText = xCloud.kDefaultPassword;
-            });
-            H.Click(MyForms.Form_Signin._myLoginBut);
-            Assert.True(H.RunToDo(() => APP.Modes.Connected_User && MyCntx.Current_Login.UserName == name));
-        }
-
         // The class's user signed in (once, unless a test signed in another).
         static void SignedIn()
         {
             H.Start();
             Directory.CreateDirectory(docs);
             if (user != null && H.Run(() => APP.Modes.Connected_User && MyCntx.Current_Login.UserName == user)) return;
-            user = user ?? Register("files");
-            SignIn(user);
+            user = user ?? H.Register("files");
+            H.SignIn(user);
         }
 
         // A document of the user's in the temp folder, written as the program writes its files.
@@ -212,15 +188,15 @@ namespace CalriZa.Tests
         public void A_file_shared_with_the_user_opens_from_the_picker_by_keys()
         {
             H.Start();
-            string owner = Register("owner"), reader = Register("reader");
-            SignIn(owner);
+            string owner = H.Register("owner"), reader = H.Register("reader");
+            H.SignIn(owner);
             Assert.True(xCloud.Add_ShareContact(I, reader, "", out string err, out _), err);
             MyFileInfo fi = MyFileInfo.createInfoForFile(owner, 0, null, "Shared.tma", Guid.NewGuid(), null, false, false, eFileLoc.cloud_my, eFSPermission.read_write, eFileType.equation);
             fi.isShared = true;
             Assert.True(xCloud.CreateCloudFileOrDir(I, fi, out err), err);
             Assert.True(xCloud.PutCloudFile(I, fi, Page, out err), err);
             Assert.True(xCloud.SetShareFile(I, fi, null));
-            SignIn(reader);
+            H.SignIn(reader);
             Picker();
 
             if (RowOf(f => f.FileID == fi.FileID) < 0) ArrowTo(f => f.FileName == MyFilePicker.kShareFileName);
@@ -334,7 +310,7 @@ namespace CalriZa.Tests
             });
             H.RunToDo();
 
-            SignIn(user);
+            H.SignIn(user);
 
             Assert.True(H.RunToDo(() => MyForms.getTop(I) == MyForms.eForms.eForm_Editor));
             Assert.Equal(path, OpenPath());

@@ -6,6 +6,8 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using FenvaTra;
+using TMA_Cloud;
+using Xunit;
 
 namespace CalriZa.Tests
 {
@@ -167,6 +169,36 @@ namespace CalriZa.Tests
                 MyForms.Form_Home.OpenFile("", fi);
             });
             RunToDo(() => MyForms.getTop("") == MyForms.eForms.eForm_Editor);
+        }
+
+        const string I = "test: ";
+
+        // A new account's name.
+        public static string NewUser(string who) => who + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.example";
+
+        // An account as the program creates one (default password), validated.
+        public static string Register(string who)
+        {
+            string user = NewUser(who);
+            Assert.True(xCloud.CreateUser(I, user, out string err), err);
+            Assert.NotEqual("", xCloud.Send_VerifyCode(I, user, out err));
+            Assert.True(xCloud.Send_ValidatedUser(I, user, out err), err);
+            return user;
+        }
+
+        // Signs in through the sign-in form: name and password, then its login button.
+        public static void SignIn(string user)
+        {
+            Start();
+            Run(() => {
+                if (APP.Modes.Connected_User) xCloud.DiscFromCloud_User(I);
+                MyForms.OpenForm(I, MyForms.Form_Signin._this_);
+                MyForms.Form_Signin.loginPage = true;
+                MyForms.Form_Signin._myUserTB.myText = user;
+                MyForms.Form_Signin._myPassTB.myText = xCloud.kDefaultPassword;
+            });
+            Click(MyForms.Form_Signin._myLoginBut);
+            Assert.True(RunToDo(() => APP.Modes.Connected_User && MyCntx.Current_Login.UserName == user));
         }
 
         /// <summary>A form's button clicked through its handler (as a mouse release on it does); then the to-do queue runs.</summary>

@@ -29,8 +29,6 @@ namespace CalriZa.Tests
             H.RunToDo(() => MyForms.getTop("") == MyForms.eForms.eForm_Signin && !MyForms.getTopInstance("").isWaitingMessage);
         }
 
-        static string NewUser(string who) => who + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.example";
-
         static MyForms.eForms Top => H.Run(() => MyForms.getTop(""));
         static string Msg => H.Run(() => MyForms.getTopInstance("")._myMsgLbl_2.myText);
         static bool Shows(MyForms.eForms form) => H.RunToDo(() => MyForms.getTop("") == form);
@@ -65,15 +63,6 @@ namespace CalriZa.Tests
             H.Key(Keys.Return);
         }
 
-        static void Register(string user)
-        {
-            H.Run(() => {
-                Assert.True(TMA_Cloud.xCloud.CreateUser("", user, out string err), err);
-                Assert.NotEqual("", TMA_Cloud.xCloud.Send_VerifyCode("", user, out err));
-                Assert.True(TMA_Cloud.xCloud.Send_ValidatedUser("", user, out err), err);
-            });
-        }
-
         static void SignIn(string user, string pass, bool offline = false)
         {
             if (!H.Run(() => S.loginPage)) H.Click(S._myLoginBut);
@@ -94,7 +83,7 @@ namespace CalriZa.Tests
         [Fact]
         public void CreateAccount_VerifyTheMailedCode_ThenSignIn()
         {
-            string user = NewUser("new");
+            string user = H.NewUser("new");
             TypeInto(S._myUserTB, user);
             H.Click(S._myCreateAcctBut);
             Assert.Equal("Created with default Password:  'pass'", H.Run(() => MyForms.getTopInstance("")._myMsgLbl_3.myText));
@@ -115,8 +104,7 @@ namespace CalriZa.Tests
         [Fact]
         public void OfflineSignin_SaysExpired_UntilTheAccountIsPaid()
         {
-            string user = NewUser("off");
-            Register(user);
+            string user = H.Register("off");
             SignIn(user, "pass");       // the first sign-in sets the user up on this device
             Assert.True(Shows(MyForms.eForms.eForm_Picker));
             Menu("Signin new Acct");
@@ -135,8 +123,7 @@ namespace CalriZa.Tests
         [Fact]
         public void ResetPassword_AfterTheMailedCode_SetsTheDefaultPassword()
         {
-            string user = NewUser("reset");
-            Register(user);
+            string user = H.Register("reset");
             // the password changed elsewhere (signed in on another device)
             H.Run(() => {
                 Assert.True(TMA_Cloud.xCloud.ConnectToCloud("", TMA_Cloud.eCloudCmd.Connect_DataTooCloud, TMA_Cloud.xCloud.myClient_User, user, "pass", out _, out string err), err);
@@ -170,8 +157,7 @@ namespace CalriZa.Tests
         [Fact]
         public void BugReport_SendsTheSummaryAndTrace_ToTheCloud()
         {
-            string user = NewUser("bug");
-            Register(user);
+            string user = H.Register("bug");
             SignIn(user, "pass");
             Assert.True(Shows(MyForms.eForms.eForm_Picker));
 
@@ -190,8 +176,7 @@ namespace CalriZa.Tests
         [Fact]
         public void About_ShowsTheRevision_AndItsResetClearsTheProgramsFolder()
         {
-            string user = NewUser("about");
-            Register(user);
+            string user = H.Register("about");
             SignIn(user, "pass");
             Assert.True(Shows(MyForms.eForms.eForm_Picker));
             string userDir = H.Run(() => MyFileSystem.getAppData_UsersDir());
@@ -258,8 +243,7 @@ namespace CalriZa.Tests
         [Fact]
         public void SignOut_ReturnsToTheSigninForm_Disconnected()
         {
-            string user = NewUser("out");
-            Register(user);
+            string user = H.Register("out");
             SignIn(user, "pass");
             Assert.True(Shows(MyForms.eForms.eForm_Picker));
 
@@ -271,8 +255,7 @@ namespace CalriZa.Tests
         [Fact]
         public void Profile_SavesANewNickname_ToTheCloud()
         {
-            string user = NewUser("nick");
-            Register(user);
+            string user = H.Register("nick");
             SignIn(user, "pass");
             Assert.True(Shows(MyForms.eForms.eForm_Picker));
 
