@@ -295,6 +295,11 @@ namespace FenvaTra
                 {
                     ((MySection)mb).CompressMe(indent);
                 }
+                // a new row (my_newrow) comes without a row note: its right cell ends with an empty one, as read files' rows do
+                if (mb is MyEqRow newRow && newRow.isNewRow && xE.GetElementsByTagName("my_row_note").Count == 0)
+                {
+                    addBuiltChild(indent, newRow.RightCell, new MyRowNote(indent, "", true));
+                }
             }
 
             if (parent != null)
@@ -393,7 +398,11 @@ namespace FenvaTra
                     // the label's text comes from the xml, not from its initial string
                     mb.ChildClearAll(indent);
                     break;
-                case "my_cell": mb = new MyCell(indent, null); break;
+                case "my_cell":
+                    mb = new MyCell(indent, null);
+                    // BackSpace on a cell's last symbol leaves an empty box that keeps the cursor
+                    ((MyCell)mb).setIsLeaveEmptyBox();
+                    break;
                 case "matrix_cell": mb = new MatrixCell(indent, null); break;
                 case "my_textfield": mb = new MyTextField(indent, ""); break;
                 case "my_multiline": mb = new MyMultiLineTF(indent, "", eHorzAlign.Left); break;

@@ -54,7 +54,7 @@ namespace CalriZa.Tests
             string xml = pageXml();
             Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><msup><mrow ><mo>x;</mo></mrow><mrow ><mn>2;</mn></mrow></msup><mo>minus;</mo>"
                 + "<mfrac><mrow ><mo>y;</mo></mrow><mrow ><mn>3;</mn></mrow></mfrac></mrow></my_cell>", xml);
-            Assert.Contains("<my_cell  my_row=\"1\" my_col=\"4\"><mrow><mo>lpar;</mo><mn>5;</mn><mo>rpar;</mo></mrow></my_cell>", xml);
+            Assert.Contains(right("<mrow><mo>lpar;</mo><mn>5;</mn><mo>rpar;</mo></mrow>"), xml);
             Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel><my_cell  my_row=\"1\" my_col=\"2\"><mo>z;</mo></my_cell>", xml);
         }
 
@@ -88,7 +88,9 @@ namespace CalriZa.Tests
 
         const string kBal = "<my_cell  my_row=\"1\" my_col=\"3\"><mrow><mo>equals;</mo></mrow></my_cell>";
         static string left(string mrow) => "<my_cell  my_row=\"1\" my_col=\"2\">" + mrow + "</my_cell>";
-        static string right(string mrow) => "<my_cell  my_row=\"1\" my_col=\"4\">" + mrow + "</my_cell>";
+        /// <summary>A right cell: the mrow, then the row's empty row note.</summary>
+        static string right(string mrow) => "<my_cell  my_row=\"1\" my_col=\"4\">" + mrow + kEmptyNote + "</my_cell>";
+        const string kEmptyNote = "<my_row_note  my_widthp=\"25\" my_stretch_h=\"True\" my_docked_r=\"True\" my_enabled=\"True\"><mrow  my_stretch=\"True\" my_stretch_h=\"True\"><mo>EmptyBox;</mo></mrow></my_row_note>";
         const string kEmptyRight = "<mrow><mo>EmptyBox;</mo></mrow>";
 
         [Fact]
@@ -211,6 +213,15 @@ namespace CalriZa.Tests
             Assert.Equal(0, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
             Run(() => APP.m_ToggleRowNotes(null)); RunToDo();
             Assert.Equal(1, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
+        }
+
+        [Fact]
+        public void NewRow_HasItsRowNote_AndKeepsABoxWhenItsRightSideIsBackSpaced()
+        {
+            newDocument();
+            Type("a"); Key(Keys.Return); Type("z"); Key(Keys.Tab); Type("5");
+            Key(Keys.Back); Type("7");
+            Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel>" + left("<mo>z;</mo>") + kBal + right("<mn>7;</mn>"), pageXml());
         }
     
         [Fact]
