@@ -61,13 +61,20 @@ namespace FenvaTra
         #region compress
         /// <summary>
         /// Keeps the first showRowCnt + 1 rows and folds the rest away; a section already
-        /// compressed is folded again with the current showRowCnt.
+        /// compressed is folded again with the current showRowCnt, and uncompressed when a
+        /// showRowCnt past 0 leaves none to fold.
         /// </summary>
         public void CompressMe(string indent)
         {
             restoreRows(indent);
             if (showRowCnt < 0)
                 showRowCnt = 0;
+            // expanded back to every row, it is shown and saved whole again
+            if (showRowCnt > 0 && showRowCnt + 1 >= Count)
+            {
+                UnCompressMe(indent);
+                return;
+            }
             MyBase[] kids = ChildListToArray();
             if (kids != null)
             {

@@ -192,6 +192,10 @@ namespace CalriZa.Tests
             Click(button("secRowIncBut"));
             Assert.Equal(4, Run(() => sec.Count));
             Assert.Equal(4, Run(() => sec.totalRowCount));
+            // every row shown again, it is saved whole and reopens whole
+            Assert.False(Run(() => sec.isCompressed));
+            OpenDocument("<my_project><list><obj>" + Run(() => APP.getTopmostMyPage().getXml("")) + "</obj></list></my_project>");
+            Assert.Equal(4, Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().Get_mySection(false).Count));
         }
 
         [Fact]
