@@ -270,7 +270,7 @@ namespace FenvaTra
         /// </summary>
         public enum eDD__StateDraggable { Idle, grabBar, pan, scroll, scroll_2D, scrollHorz, resizeBut,   shapeResize, shapeMove, freeDraw,
                 freeDraw_erase, equityCell, rn_resize,  selectRect,
-            drawingNoteLine, drawingLeaderLine, selectRect_TL, selectRect_BR, drawingBorder, drawingCell, op_menu, drawingShape }
+            drawingNoteLine, drawingLeaderLine, selectRect_TL, selectRect_BR, drawingBorder, drawingCell, op_menu, drawingShape = selectRect }
 
         public enum eDD__VirtualMouse { none, MovingMouse, DraggingMouse, TouchDown, TouchUp, DblClk }
 

@@ -4069,9 +4069,6 @@ namespace FenvaTra
 
                                             break;
 
-                                        case eDD__StateDraggable.drawingShape:
-                                            break;
-
                                         case eDD__StateDraggable.drawingCell:
                                             {
                                                 if (local_DD__Debug)

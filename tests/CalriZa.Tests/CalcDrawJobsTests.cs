@@ -148,18 +148,11 @@ namespace CalriZa.Tests
                 Assert.True(H.Run(() => part._myAttr.isColor_2));
         }
 
-        [Fact]
-        public void NoteLine_DrawnFromOneSymbolToAnother_IsSavedWithBoth()
+        /// <summary>A press on the middle of one symbol, a drag to the middle of the other and a release there.</summary>
+        static void drag(MyPage page, MyBase from, MyBase to)
         {
-            MyPage page = open(eqRow("<mn>2</mn><mi>x</mi>", "<mn>7</mn><mo>@@plus;</mo><mn>5</mn>"));
-            MyEqRow r = row(page, 0);
-            MyBase from = H.Run(() => r.LeftCell.ChildFirst().ChildFirst());
-            MyBase to = H.Run(() => r.RightCell.ChildFirst().ChildAt(2));
             MyPoint a = H.Run(() => MyBase.CalcLogical_LocOffset("", from) + from.myLoc_Copy + new MyPoint(from.myW / 2, from.myH / 2));
             MyPoint b = H.Run(() => MyBase.CalcLogical_LocOffset("", to) + to.myLoc_Copy + new MyPoint(to.myW / 2, to.myH / 2));
-
-            // the note menu's line, then a drag from the 2 to the 5
-            H.Run(() => APP.m_NoteLine_0(null));
             H.Run(() => {
                 MyView_Stk vs = page.Get_myView_Stk(false);
                 vs.TouchDown_Event("", a);
@@ -168,11 +161,37 @@ namespace CalriZa.Tests
                 vs.TouchUp_Event("", b);
             });
             H.RunToDo();
+        }
+
+        [Fact]
+        public void NoteLine_DrawnFromOneSymbolToAnother_IsSavedWithBoth()
+        {
+            MyPage page = open(eqRow("<mn>2</mn><mi>x</mi>", "<mn>7</mn><mo>@@plus;</mo><mn>5</mn>"));
+            MyEqRow r = row(page, 0);
+
+            // the note menu's line, then a drag from the 2 to the 5
+            H.Run(() => APP.m_NoteLine_0(null));
+            drag(page, H.Run(() => r.LeftCell.ChildFirst().ChildFirst()), H.Run(() => r.RightCell.ChildFirst().ChildAt(2)));
 
             string xml = H.Run(() => page.getXml_MyPage(""));
             Assert.Matches("<mn  note_shape=\" NS@[0-9]+-[0-9]+-0\" >@@2;</mn>", xml);
             Assert.Matches("<mn  note_shape=\" NS@[0-9]+-[0-9]+-1\" >@@5;</mn>", xml);
             Assert.Equal(APP.eDD__State.Idle, H.Run(() => APP.DD__getState));
+        }
+
+        [Fact]
+        public void RectangleNote_DraggedAcrossSymbols_EnclosesThem()
+        {
+            MyPage page = open(eqRow("<mn>2</mn><mi>x</mi>", "<mn>7</mn><mo>@@plus;</mo><mn>5</mn>"));
+            MyEqRow r = row(page, 0);
+
+            // the note menu's rectangle, then a drag from the 7 across to the 5
+            H.Run(() => APP.m_Rectangle(null));
+            drag(page, H.Run(() => r.RightCell.ChildFirst().ChildFirst()), H.Run(() => r.RightCell.ChildFirst().ChildAt(2)));
+
+            // its four corners (left, top, right, bottom) on the row of symbols that holds the 7, + and 5
+            Assert.Matches("<mrow  note_shape=\" NS@7-([0-9]+)-0 NS@7-\\1-1 NS@7-\\1-2 NS@7-\\1-3\" ><mn>@@7;</mn><mo>@@plus;</mo><mn>@@5;</mn></mrow>",
+                           H.Run(() => page.getXml_MyPage("")));
         }
     }
 }
