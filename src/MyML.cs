@@ -55,14 +55,16 @@ namespace FenvaTra
         public static string kLeftPar_xml { get { return mrow(mo(Entity.lpar)); } }
         public static string kRightPar_xml { get { return mrow(mo(Entity.rpar)); } }
 
-        // new shapes for a drawing (MyForms.25 NewDrawing_*): the shape kind is the shape name
+        // new shapes for a drawing (MyForms.25 NewDrawing_*): the shape kind is the shape name; each is
+        // one hash (MyDrawing.getGridsPerHash grids) each way, a line from corner to corner; a point
+        // takes no size (the layout's smallest)
         public static string kNewRectangle { get { return makeShape(MyBase.DrawMode_Shape__Rect); } }
         public static string kNewSquare { get { return makeShape(MyBase.DrawMode_Shape__Square); } }
         public static string kNewLine { get { return makeShape(MyBase.DrawMode_Shape__Line); } }
         public static string kNewCircle { get { return makeShape(MyBase.DrawMode_Shape__Circle); } }
         public static string kNewUnitCircle { get { return makeShape(MyBase.DrawMode_Shape__UnitCircle); } }
         public static string kNewEllipse { get { return makeShape(MyBase.DrawMode_Shape__Ellipse); } }
-        public static string kNewPoint { get { return makeShape(MyBase.DrawMode_Shape__Point); } }
+        public static string kNewPoint { get { return makeShape(MyBase.DrawMode_Shape__Point, ""); } }
         public static string kNewArc { get { return makeShape(MyBase.DrawMode_Shape__Arc); } }
         public static string kNewArcCircle { get { return makeShape(MyBase.DrawMode_Shape__ArcCircle); } }
         public static string kEmptyImage { get { return makeShape(MyBase.DrawMode_Shape__Image); } }
@@ -203,9 +205,11 @@ namespace FenvaTra
         public static string op_seq_list(string inner, string attribs = "") { return CreateXml(inner, "op_seq_list", attribs); }
         public static string obj(string inner, string attribs) { return CreateXml_NestChk(inner, Ele__obj, attribs); }
 
-        static string makeShape(string shape_name, string attribs = "")
+        static string makeShape(string shape_name, string attribs = null)
         {
-            return my_shape("", MyAttrs.attr___my_shape_name(shape_name) + attribs);
+            int g = MyDrawing.getGridsPerHash;
+            return my_shape("", MyAttrs.attr___my_shape_name(shape_name)
+                                + (attribs ?? MyAttrs.attr___my_grid_w(g) + MyAttrs.attr___my_grid_h(g) + MyAttrs.attr___my_grid_end_x(g) + MyAttrs.attr___my_grid_end_y(g)));
         }
 
         /// <summary>A text box shape holding the text field textfield_xml (a my_textfield).</summary>

@@ -118,6 +118,29 @@ namespace CalriZa.Tests
             Assert.Contains(H.Run(() => drawing.ChildListToArray()), mb => mb is MyDrawnShape s && s.myShape == MyBase.eDrawMode_Shape.eGrid);
         }
 
+        /// <summary>An opened file's drawing (of 40 grids) holding these shapes, selected as a touch on it selects it and laid out.</summary>
+        static MyDrawing drawingWith(string shapes)
+        {
+            MyPage page = open("<my_eqrow_drw><my_eqlabel><mi>@@A;</mi><mi>@@1;</mi></my_eqlabel><my_drawing my_grid_h=\"40\">" + shapes + "</my_drawing></my_eqrow_drw>");
+            MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildFirst()).Drawing);
+            H.Run(() => APP.setSelected_Drawing("", drawing));
+            H.Run(() => drawing.Get_myView_Stk(false).CalcSizeLayout(""));
+            return drawing;
+        }
+
+        [Fact]
+        public void NewRectangle_FromTheDrawingsTool_IsOneHashEachWay()
+        {
+            MyDrawing drawing = drawingWith("");
+
+            H.Run(() => APP.m_NewDrawingRectangle(new MyPoint(150, 100), false, false));
+            H.RunToDo();
+
+            MyDrawnShape rect = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            int hash = H.Run(() => MyDrawing.getGridsPerHash * drawing.grid_Spacing);
+            Assert.Equal((hash, hash), H.Run(() => (rect.myW, rect.myH)));
+        }
+
         [Fact]
         public void Graph_InAnOpenedFile_IsPlotted()
         {
