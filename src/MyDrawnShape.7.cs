@@ -107,11 +107,12 @@ namespace FenvaTra
         }
 
         /// <summary>
-        /// Free-draw point pt (drawing coordinates) relative to this shape, and whether it lies on it.
+        /// Free-draw point pt relative to this shape, and whether it lies on it. pt is the touch as the
+        /// drag hands it on (rel_pt_out), in the drawing's parent: the drawing's location comes off too.
         /// </summary>
         bool FreeDraw_LocalPt(MyPoint pt, out MyPoint local)
         {
-            local = pt - myLoc_Copy;
+            local = pt - Get_myDrawing(false).myLoc_Copy - myLoc_Copy;
             return local.X >= 0 && local.Y >= 0 && local.X <= myRect.W && local.Y <= myRect.H && myRect.W > 0 && myRect.H > 0;
         }
 

@@ -142,6 +142,27 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void FreeDraw_OnAShape_PutsTheStrokeUnderThePointer()
+        {
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"10\" my_grid_y=\"5\" my_grid_w=\"20\" my_grid_h=\"20\" my_shape_name=\"Rectangle\"></my_shape>");
+            MyDrawnShape rect = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            MyPoint at = H.Run(() => MyBase.CalcLogical_LocOffset("", rect) + rect.myLoc_Copy);
+
+            // the shape's pencil, then a stroke across the shape
+            H.Run(() => MyDrawnShape.myBut_FreeDraw(rect.FD_ButtonList.First()));
+            H.Run(() => {
+                MyView_Stk vs = drawing.Get_myView_Stk(false);
+                vs.TouchDown_Event("", at + new MyPoint(20, 20));
+                vs.Panning_Event("", at + new MyPoint(40, 30), 0);
+                vs.TouchUp_Event("", at + new MyPoint(60, 40));
+            });
+
+            MyPoint first = H.Run(() => rect.gridPoint_FreeDraw_List.First().myPt(rect.myW, rect.myH));
+            Assert.InRange(first.X, 39, 41);
+            Assert.InRange(first.Y, 29, 31);
+        }
+
+        [Fact]
         public void Graph_InAnOpenedFile_IsPlotted()
         {
             // a drawing of 150 grids holding a grid that graphs y = 2x
