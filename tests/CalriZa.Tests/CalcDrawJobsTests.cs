@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using FenvaTra;
 using TMA_Cloud;
@@ -33,6 +34,16 @@ namespace CalriZa.Tests
             });
             H.RunToDo();
             return H.Run(() => APP.getTopmostMyPage());
+        }
+
+        /// <summary>A drawing row of 150 grids holding a grid of 5 hashes each way that graphs y = the given right side.</summary>
+        static string graphRow(string right)
+        {
+            return "<my_eqrow_drw><my_eqlabel><mi>@@A;</mi><mi>@@1;</mi></my_eqlabel><my_drawing my_grid_h=\"150\">" +
+                "<my_shape my_grid_x=\"20\" my_grid_y=\"75\" my_grid_end_x=\"120\" my_grid_end_y=\"75\" my_grid_fixed_x=\"70\" my_grid_fixed_y=\"75\"" +
+                " my_grid_hashes_left=\"5\" my_grid_hashes_right=\"5\" my_grid_hashes_up=\"5\" my_grid_hashes_down=\"5\" my_shape_name=\"Grid\">" +
+                "<eq_list><obj><eq_xml><my_textfield><mi>@@y;</mi><mo>@@equals;</mo>" + right + "</my_textfield></eq_xml><color>1</color><line>2</line></obj></eq_list>" +
+                "</my_shape></my_drawing></my_eqrow_drw>";
         }
 
         static MyEqRow row(MyPage page, int i) { return (MyEqRow)page.ChildFirst().ChildAt(i); }
@@ -122,16 +133,41 @@ namespace CalriZa.Tests
         public void Graph_InAnOpenedFile_IsPlotted()
         {
             // a drawing of 150 grids holding a grid that graphs y = 2x
-            MyPage page = open("<my_eqrow_drw><my_eqlabel><mi>@@A;</mi><mi>@@1;</mi></my_eqlabel><my_drawing my_grid_h=\"150\">" +
-                "<my_shape my_grid_x=\"20\" my_grid_y=\"75\" my_grid_end_x=\"120\" my_grid_end_y=\"75\" my_grid_fixed_x=\"70\" my_grid_fixed_y=\"75\"" +
-                " my_grid_hashes_left=\"5\" my_grid_hashes_right=\"5\" my_grid_hashes_up=\"5\" my_grid_hashes_down=\"5\" my_shape_name=\"Grid\">" +
-                "<eq_list><obj><eq_xml><my_textfield><mi>@@y;</mi><mo>@@equals;</mo><mn>@@2;</mn><mi>@@x;</mi></my_textfield></eq_xml><color>1</color><line>2</line></obj></eq_list>" +
-                "</my_shape></my_drawing></my_eqrow_drw>");
+            MyPage page = open(graphRow("<mn>@@2;</mn><mi>@@x;</mi>"));
             MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildFirst()).Drawing);
             MyDrawnShape grid = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
 
             Assert.Equal(150 * H.Run(() => drawing.grid_Spacing), H.Run(() => drawing.myH));
             Assert.NotEmpty(H.Run(() => grid.graphEq_List.First().linePts.ToArray()));
+        }
+
+        [Fact]
+        public void Graph_AfterAZoomStep_IsDrawnAtItsAxesSpacing()
+        {
+            MyPage page = open(graphRow("<mn>@@2;</mn><mi>@@x;</mi><mo>@@plus;</mo><mn>@@1;</mn>"));
+            MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildFirst()).Drawing);
+            MyDrawnShape grid = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            // at each paint: the axes' hash (10 grids) and the height the line meets the y axis at
+            int hash = 0, intercept = 0;
+            H.Run(() => page.Get_myView_Stk(false).myControl_BitMap.Paint += (o, e) => {
+                hash = 10 * drawing.grid_Spacing;
+                MyBase.PointPair at0 = grid.graphEq_List.First().linePts.ToArray().OrderBy(pp => Math.Abs(pp.pt0.X)).First();
+                intercept = -at0.pt0.Y;
+            });
+            int hashBefore = H.Run(() => 10 * drawing.grid_Spacing);
+
+            // two steps of the header's zoom in (the first also narrows the drawing)
+            for (int i = 0; i < 2; i++) {
+                H.Run(() => APP.m_ZoomIn(null));
+                H.RunToDo();
+            }
+            int hashZoomed = hash, interceptZoomed = intercept;
+            H.Run(() => APP.m_ZoomReset(null));
+            H.RunToDo();
+
+            // the spacing changed, and the last paint drew the line through the y axis's 1
+            Assert.NotEqual(hashBefore, hashZoomed);
+            Assert.InRange(interceptZoomed, hashZoomed - 3, hashZoomed + 3);
         }
 
         [Fact]
