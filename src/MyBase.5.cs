@@ -870,9 +870,9 @@ namespace FenvaTra
         public bool CalcSizeLayout_NoThreadChk(string indent, eDebug debug_action = eDebug.Turn_Off, bool skipResets = false, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)
         {
             // The counter counts calls to this entry point. It runs layout without the thread
-            // check, and without placing drawing XYs.
+            // check; drawings lay out their shapes too (a PDF page's graphs are drawn from them).
             CalcSizeLayout_Counter += 1;
-            return doCalcSizeLayout(indent, debug_action, skipResetMins: skipResets, skip_xys: true, memberName: m, sourceFilePath: s, sourceLineNumber: n);
+            return doCalcSizeLayout(indent, debug_action, skipResetMins: skipResets, memberName: m, sourceFilePath: s, sourceLineNumber: n);
         }
 
         public bool CalcSizeLayout_skip_XYs(string indent, eDebug debug_action = eDebug.Turn_Off, [CallerMemberName] string m = "", [CallerFilePath] string s = "", [CallerLineNumber] int n = 0)

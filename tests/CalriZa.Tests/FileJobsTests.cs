@@ -5,6 +5,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using FenvaTra;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
 using PdfSharp.Pdf.IO;
 using TMA_Cloud;
 using Xunit;
@@ -331,22 +333,56 @@ namespace CalriZa.Tests
             Assert.Equal(path, OpenPath());
         }
 
-        [Fact]
-        public void The_pdf_button_exports_the_open_page_to_a_pdf()
+        // The document opened and exported with the editor's pdf button: the new pdf's path.
+        static string ExportPdf(string name, string xml = Page)
         {
             SignedIn();
-            Open(NewDoc("printed.tma"));
+            Open(NewDoc(name, xml));
             string pdfs = H.Run(() => MyFileSystem.kTMA_MyDocs_Path__PDFs);
             string[] before = Directory.Exists(pdfs) ? Directory.GetFiles(pdfs) : new string[0];
 
             H.Click(MyForms.Form_Editor._myPdfBut);
 
-            string pdf = Directory.GetFiles(pdfs).Except(before).Single();
+            return Directory.GetFiles(pdfs).Except(before).Single();
+        }
+
+        [Fact]
+        public void The_pdf_button_exports_the_open_page_to_a_pdf()
+        {
+            string pdf = ExportPdf("printed.tma");
+
             Assert.StartsWith(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "CalriZa"), pdf);
             Assert.Contains("printed_tma", pdf);
             using (var doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Import))
                 Assert.Equal(1, doc.PageCount);
             H.Key(Keys.Return);     // the "PDF created" message's OK
+        }
+
+        [Fact]
+        public void A_graph_is_drawn_in_the_pdf()
+        {
+            // an equation row, a comment row, and a drawing whose grid graphs y = 2x + 1 in its first colour
+            string pdf = ExportPdf("graphed.tma", "<my_project><list><obj><my_page><my_section>" +
+                "<my_eqrow><my_eqlabel><mi>@@A;</mi><mi>@@1;</mi></my_eqlabel><my_cell><mi>@@y;</mi></my_cell><my_cell><mo>@@equals;</mo></my_cell><my_cell><mn>@@3;</mn></my_cell></my_eqrow>" +
+                "<my_eqrow_cmt><my_eqlabel><mi>@@A;</mi><mi>@@2;</mi></my_eqlabel><my_eq_cmt><mi>@@h;</mi><mi>@@i;</mi></my_eq_cmt></my_eqrow_cmt>" +
+                "<my_eqrow_drw><my_eqlabel><mi>@@A;</mi><mi>@@3;</mi></my_eqlabel><my_drawing my_grid_h=\"60\">" +
+                "<my_shape my_grid_x=\"34\" my_grid_y=\"30\" my_grid_end_x=\"94\" my_grid_end_y=\"30\" my_grid_fixed_x=\"64\" my_grid_fixed_y=\"30\"" +
+                " my_grid_hashes_left=\"3\" my_grid_hashes_right=\"3\" my_grid_hashes_up=\"2\" my_grid_hashes_down=\"2\" my_shape_name=\"Grid\">" +
+                "<eq_list><obj><eq_xml><my_textfield><mi>@@y;</mi><mo>@@equals;</mo><mn>@@2;</mn><mi>@@x;</mi><mo>@@plus;</mo><mn>@@1;</mn></my_textfield></eq_xml><color>1</color><line>2</line></obj></eq_list>" +
+                "</my_shape></my_drawing></my_eqrow_drw></my_section></my_page></obj></list></my_project>");
+            MyColor curve = H.Run(() => MyDrawnShape.ShapeColorList[1].color);
+            H.Key(Keys.Return);
+
+            // the page's picture (RGB) has the curve's colour along the line
+            int pixels = 0;
+            using (var doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Import)) {
+                var pic = (PdfDictionary)((PdfReference)doc.Pages[0].Resources.Elements.GetDictionary("/XObject").Elements.Values.Single()).Value;
+                Assert.True(pic.Stream.TryUnfilter());
+                byte[] rgb = pic.Stream.Value;
+                for (int i = 0; i + 2 < rgb.Length; i += 3)
+                    if (rgb[i] == curve.R && rgb[i + 1] == curve.G && rgb[i + 2] == curve.B) pixels++;
+            }
+            Assert.True(pixels > 200, pixels + " pixels of the curve");
         }
 
         [Fact]
