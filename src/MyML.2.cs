@@ -566,7 +566,8 @@ namespace FenvaTra
         /// <summary>
         /// mb as MathML: each class through its own writer (combos, functions, drawings, shapes,
         /// row notes, multi-line stacks), plain stacks and nodes here. innerOnly leaves out mb's own
-        /// element; without doWrapper an mrow_wrapper gives only its content.
+        /// element (a cell's also the mrow holding its content); without doWrapper an mrow_wrapper
+        /// gives only its content.
         /// </summary>
         static string getXml_recurse(string indent, MyBase mb, bool no_color, bool no_pos, bool innerOnly, bool no_shapes, bool need_cursor, bool doWrapper, bool debug_this)
         {
@@ -657,7 +658,7 @@ namespace FenvaTra
                     {
                         foreach (MyBase kid in kids)
                         {
-                            string kid_xml = getXml_recurse(indent + "    ", kid, no_color, no_pos, false, no_shapes, need_cursor, true, debug_this);
+                            string kid_xml = getXml_recurse(indent + "    ", kid, no_color, no_pos, innerOnly && mb is MyCell && kid._myXmlElement == "mrow", no_shapes, need_cursor, true, debug_this);
                             // a project keeps its pages as a list of objects
                             inner += (mb is MyProject) ? obj(kid_xml) : kid_xml;
                         }

@@ -153,6 +153,16 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void SwapSides_SwapsTheCells_AndAnEqualsGivesNoWarning()
+        {
+            newDocument();
+            Type("x"); Key(Keys.Tab); Type("1");
+            Key(Keys.S | Keys.Control | Keys.Shift);
+            Assert.False(Run(() => MyForms.getTopInstance("")._myMsgPnl.isVisible()));
+            Assert.Equal(left("<mn>1;</mn>") + "<my_cell  my_row=\"1\" my_col=\"3\"><mo>equals;</mo></my_cell>" + right("<mo>x;</mo>"), firstRowCells());
+        }
+
+        [Fact]
         public void Pages_AreAddedAndStepped_FromTheKeysAndTheWindowBar()
         {
             newDocument();
@@ -237,7 +247,7 @@ namespace CalriZa.Tests
             tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell, Entity.EmptyBox));
             Assert.Null(Run(() => APP.DD__TT_OpMenu));
             Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal
-                + right("<mrow><msup><mrow ><mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow></mrow><mrow ><mn>2;</mn></mrow></msup></mrow>"), firstRowCells());
+                + right("<mrow><msup><mrow ><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow><mrow ><mn>2;</mn></mrow></msup></mrow>"), firstRowCells());
         }
     }
 }
