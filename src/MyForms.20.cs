@@ -217,13 +217,12 @@ namespace FenvaTra
                                       if (APP.isValid(xml_Row))
                                         {
                                                     String calcAllResults2 = MyOp.makeEquation_calc(indent, xml_Row, asString);
-                                                          // A failed calculation comes back as an error
-                                                          // message written as MathML, so these letter
-                                                          // fragments are matched to detect it and stop before
+                                                          // A failed calculation comes back as the
+                                                          // not-a-number text written as MathML, so it is
+                                                          // matched to detect it and stop before
                                                           // the page is changed; APP.msg2 carries the detail
                                                           // into the message box and is then emptied.
-                                                          if(!APP.isValid(calcAllResults2) || calcAllResults2.Contains("<mo>N</mo><mi>o</mi><mi>t</mi>") || calcAllResults2.Contains("<mo>N</mo><mi>u</mi><mi>m</mi>")
-                                                                || calcAllResults2.Contains("<mi>b</mi><mi>e</mi><mi>r</mi>"))
+                                                          if(!APP.isValid(calcAllResults2) || calcAllResults2.Contains(MyOp.kNot_A_Number_xml))
                                                               { MyDebug.DPrint(Global.sprintf("{0} '{1}'", indent, xml_Row), MyDebug.kNoTrim);
                                                                 APP.SendMsgBox_OK(indent, "Invalid input for calculator.", APP.msg2);
                                                                 APP.msg2 = "";

@@ -77,6 +77,16 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void CtrlR_OnWhatIsNoNumber_SaysSo_AndWritesNothingInTheRow()
+        {
+            MyEqRow r = row(open(eqRow("<mn>@@2;</mn><mi>@@y;</mi><mo>@@minus;</mo><mn>@@6;</mn>", "<mo>@@EmptyBox;</mo>")), 0);
+            select(r, r.LeftCell);
+            H.Key(Keys.R | Keys.Control);
+            Assert.Equal("Invalid input for calculator.", H.Run(() => MyForms.getTopInstance("")._myMsgLbl_2.myText));
+            Assert.DoesNotContain("@@N;", H.Run(() => ML.getXml("", r.LeftCell)));
+        }
+
+        [Fact]
         public void CtrlD_AfterCtrlR_StartsTheNextStepWithoutTheRedlinedSymbols()
         {
             MyPage page = open(eqRow("<mn>5</mn><mi>y</mi>", "<mn>7</mn><mo>@@minus;</mo><mn>1</mn><mn>2</mn>"));
