@@ -119,6 +119,7 @@ namespace FenvaTra
         public class ast : ML.EntityPair { public static ML.EntityPair _this_ = new ast(); public ast() : base("&ast", "\u002a") { _this_ = this; } }
         public class plus : ML.EntityPair { public static ML.EntityPair _this_ = new plus(); public plus() : base("&plus", "\u002b") { _this_ = this; } }
         public class comma : ML.EntityPair { public static ML.EntityPair _this_ = new comma(); public comma() : base("&comma", "\u002c") { _this_ = this; } }
+        public class u__002D : ML.EntityPair { public static ML.EntityPair _this_ = new u__002D(); public u__002D() : base("&u__002D", "\u002d") { _this_ = this; } }
         public class period : ML.EntityPair { public static ML.EntityPair _this_ = new period(); public period() : base("&period", "\u002e") { _this_ = this; } }
         public class sol : ML.EntityPair { public static ML.EntityPair _this_ = new sol(); public sol() : base("&sol", "\u002f") { _this_ = this; } }
         public class colon : ML.EntityPair { public static ML.EntityPair _this_ = new colon(); public colon() : base("&colon", "\u003a") { _this_ = this; } }
@@ -368,7 +369,7 @@ namespace FenvaTra
                     tilde._this_, _0._this_, _1._this_, _2._this_, _3._this_, _4._this_, _5._this_, _6._this_,
                     _7._this_, _8._this_, _9._this_, excl._this_, quot._this_, num._this_, dollar._this_,
                     percnt._this_, euro._this_, lpar._this_, rpar._this_, ast._this_, plus._this_, comma._this_,
-                    period._this_, sol._this_, colon._this_, semi._this_, equals._this_, quest._this_, commat._this_,
+                    u__002D._this_, period._this_, sol._this_, colon._this_, semi._this_, equals._this_, quest._this_, commat._this_,
                     lbrack._this_, fracsl._this_, bslash._this_, rbrack._this_, Hat._this_, under._this_,
                     lbrace._this_, vert._this_, rbrace._this_, u__2318._this_, pound._this_, yen._this_,
                     Atilde._this_, Auml._this_, Aring._this_, AElig._this_, Ccedil._this_, Egrave._this_,

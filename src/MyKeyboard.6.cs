@@ -199,14 +199,14 @@ namespace FenvaTra
                     {
                         // This key moves to the second element table. Its label is the range it
                         // opens and is only display text.
-                        str = ML.mstring("55" + Entity.hyphen.getUCode() + "103", attr___my_scaler(0.75f));
+                        str = ML.mstring("55-103", attr___my_scaler(0.75f));
                         myTouch = new MyTouches(MyKey.Chem2_Clicked);
                     }
                     else
                     {
                         // This key moves back to the first table, which Chem_AddElements fills
                         // with elements 1 through 54.
-                        str = ML.mstring("1" + Entity.hyphen.getUCode() + "54", attr___my_scaler(0.75f));
+                        str = ML.mstring("1-54", attr___my_scaler(0.75f));
                         myTouch = new MyTouches(MyKey.Chem1_Clicked);
                     }
 

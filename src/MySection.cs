@@ -148,8 +148,8 @@ namespace FenvaTra
         #region labels
         /// <summary>
         /// Labels each shown row with the section letter and its number, A1, A2...; the first
-        /// row's label also shows the compress mark, + compressed and a hyphen (U+2010: '-' has no
-        /// entity) open (not in a PDF).
+        /// row's label also shows the compress mark, + compressed and a hyphen (U+2010) open (not in
+        /// a PDF).
         /// </summary>
         public void DoRowLabels(string indent)
         {

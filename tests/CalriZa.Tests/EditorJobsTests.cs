@@ -70,9 +70,9 @@ namespace CalriZa.Tests
                 Tap(MyForms.Form_Editor._this_._myKeyboardPB, key.X, key.Y);
             }
             Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><mo>q;</mo><mo>w;</mo></mrow></my_cell>", pageXml());
-            // the periodic tables' range keys (55-103, 1-54) draw their dash as the hyphen, not a space
-            foreach (int kb in new[] { MyKey.KybrdIdx_Chem, MyKey.KybrdIdx_Chem2 })
-                Assert.NotNull(Run(() => find(MyKeyboard.List_Kybrds[kb], Entity.hyphen, typeof(MyKey))));
+            // the periodic tables' range keys draw their '-', not a space
+            Assert.Contains("55-103", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem])));
+            Assert.Contains("1-54", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem2])));
 
             Click(MyForms.Form_Editor._myKeyboardBut);
             Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
