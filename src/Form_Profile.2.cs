@@ -504,10 +504,6 @@ namespace FenvaTra
 						OpenMsgBox_OKBut( indent, $"Invalid nickname {nickname}", null );
 						return;
 					}
-					// The nickname is written into the login before the original password is
-					// checked; if that check fails below, this value stays in the login even
-					// though nothing went to the cloud.
-					MyCntx.Current_Login.NickName = nickname;
 				}
 
 				// A blank new-password box means the password is kept; a non-blank one must pass

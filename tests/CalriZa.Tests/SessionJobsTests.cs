@@ -253,7 +253,7 @@ namespace CalriZa.Tests
         }
 
         [Fact]
-        public void Profile_SavesANewNickname_ToTheCloud()
+        public void Profile_SavesANewNickname_ToTheCloud_AlsoAfterASaveRefusedForAWrongPassword()
         {
             string user = H.Register("nick");
             SignIn(user, "pass");
@@ -262,6 +262,10 @@ namespace CalriZa.Tests
             Menu("Profile");
             Assert.True(Shows(MyForms.eForms.eForm_Profile));
             TypeInto(MyForms.Form_Profile._myNicknameTB, "Annie");
+            TypeInto(MyForms.Form_Profile._myCurPassTB, "wrong");
+            H.Click(MyForms.Form_Profile._mySaveBut);
+            Assert.Equal("Invalid original Password ", Msg);
+            OK();
             TypeInto(MyForms.Form_Profile._myCurPassTB, "pass");
             H.Click(MyForms.Form_Profile._mySaveBut);
 
