@@ -70,9 +70,9 @@ namespace CalriZa.Tests
                 Tap(MyForms.Form_Editor._this_._myKeyboardPB, key.X, key.Y);
             }
             Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><mo>q;</mo><mo>w;</mo></mrow></my_cell>", pageXml());
-            // the periodic tables' range keys (55-103, 1-54) draw their dash as the hyphen, not a space
-            foreach (int kb in new[] { MyKey.KybrdIdx_Chem, MyKey.KybrdIdx_Chem2 })
-                Assert.NotNull(Run(() => find(MyKeyboard.List_Kybrds[kb], Entity.hyphen, typeof(MyKey))));
+            // the periodic tables' range keys draw their '-', not a space
+            Assert.Contains("55-103", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem])));
+            Assert.Contains("1-54", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem2])));
 
             Click(MyForms.Form_Editor._myKeyboardBut);
             Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
@@ -152,6 +152,16 @@ namespace CalriZa.Tests
         {
             Point pt = Run(() => middle(item()));
             Tap(MyForms.Form_Editor._myEditorPB, pt.X, pt.Y);
+        }
+
+        [Fact]
+        public void SwapSides_SwapsTheCells_AndAnEqualsGivesNoWarning()
+        {
+            newDocument();
+            Type("x"); Key(Keys.Tab); Type("1");
+            Key(Keys.S | Keys.Control | Keys.Shift);
+            Assert.False(Run(() => MyForms.getTopInstance("")._myMsgPnl.isVisible()));
+            Assert.Equal(left("<mn>1;</mn>") + "<my_cell  my_row=\"1\" my_col=\"3\"><mo>equals;</mo></my_cell>" + right("<mo>x;</mo>"), firstRowCells());
         }
 
         [Fact]
@@ -252,7 +262,7 @@ namespace CalriZa.Tests
             tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell, Entity.EmptyBox));
             Assert.Null(Run(() => APP.DD__TT_OpMenu));
             Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal
-                + right("<mrow><msup><mrow ><mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow></mrow><mrow ><mn>2;</mn></mrow></msup></mrow>"), firstRowCells());
+                + right("<mrow><msup><mrow ><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow><mrow ><mn>2;</mn></mrow></msup></mrow>"), firstRowCells());
         }
     }
 }
