@@ -295,10 +295,10 @@ namespace FenvaTra
                 {
                     ((MySection)mb).CompressMe(indent);
                 }
-                // a new row (my_newrow) comes without a row note: its right cell ends with an empty one, as read files' rows do
-                if (mb is MyEqRow newRow && newRow.isNewRow && xE.GetElementsByTagName("my_row_note").Count == 0)
+                // a row built without a row note (a new row, a swapped one) gets an empty one at the end of its right cell, as read files' rows have
+                if (mb is MyEqRow eqRow && xE.GetElementsByTagName("my_row_note").Count == 0)
                 {
-                    addBuiltChild(indent, newRow.RightCell, new MyRowNote(indent, "", true));
+                    addBuiltChild(indent, eqRow.RightCell, new MyRowNote(indent, "", true));
                 }
             }
 
