@@ -379,7 +379,10 @@ namespace FenvaTra
       {
         var diag = (MyDrawing)this;
 
+        // The drawing is not sized by the zoom; its height keeps as many grids at the new spacing.
+        int spacing_was = diag.grid_Spacing;
         diag.setGrid_Scaler(indent, scaler);
+        diag.Set_fixed_Height(indent, diag.myH * diag.grid_Spacing / spacing_was);
 
         if (diag.HasChildren())
         foreach (MyBase sib in diag.ChildListToArray())

@@ -215,6 +215,22 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void Drawing_AfterAZoomStep_KeepsItsGrids_AndSavesThem()
+        {
+            MyPage page = open(graphRow("<mn>@@2;</mn><mi>@@x;</mi>"));
+            MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildFirst()).Drawing);
+
+            H.Click(MyForms.Form_Editor._myZoomInBut);
+            int h = H.Run(() => drawing.myH), grids_h = H.Run(() => 150 * drawing.grid_Spacing);
+            string xml = H.Run(() => page.getXml(""));
+            H.Click(MyForms.Form_Editor._myZoomOutBut);
+
+            // as high as its 150 grids at the zoomed spacing, and saved with 150
+            Assert.Equal(grids_h, h);
+            Assert.Contains("my_grid_h=\"150\"", xml);
+        }
+
+        [Fact]
         public void RowColour_FromTheMenu_ColoursTheLabelAndEachCell()
         {
             MyPage page = open(eqRow("<mi>x</mi>", "<mn>1</mn>"));
