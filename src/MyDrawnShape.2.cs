@@ -465,7 +465,7 @@ namespace FenvaTra
         }
         /// <summary>
         /// Same conversion for the freehand points. The returned points are new objects, so
-        /// changing them does not move the stored points.
+        /// changing them does not move the stored points; a stroke break stays (-1,-1), invalid.
         /// </summary>
         public  MyArrayList<MyPoint>    getGridPoint_FreeDraw_List(string indent)
         {
@@ -474,7 +474,7 @@ namespace FenvaTra
             {
                 foreach (MyPoint_Rel p in gridPoint_FreeDraw_List) 
                 {
-                    MyPoint myPt = p.myPt(myRect.W, myRect.H);
+                    MyPoint myPt = (p.X == -1 || p.Y == -1) ? new MyPoint(-1, -1) : p.myPt(myRect.W, myRect.H);
                     retList.Add(new MyPoint(myPt));
                 }
             }

@@ -152,25 +152,51 @@ namespace CalriZa.Tests
             Assert.Equal((hash, hash), H.Run(() => (rect.myW, rect.myH)));
         }
 
-        [Fact]
-        public void FreeDraw_OnAShape_PutsTheStrokeUnderThePointer()
+        /// <summary>
+        /// A drawing holding a rectangle of this many grids, whose pencil then draws a stroke over it
+        /// (pressed, dragged and lifted at these points from its corner, which comes back in at).
+        /// </summary>
+        static MyDrawnShape stroke(int grids, out MyPoint at, MyPoint down, MyPoint drag, MyPoint up)
         {
-            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"10\" my_grid_y=\"5\" my_grid_w=\"20\" my_grid_h=\"20\" my_shape_name=\"Rectangle\"></my_shape>");
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"10\" my_grid_y=\"5\" my_grid_w=\"" + grids + "\" my_grid_h=\"" + grids + "\" my_shape_name=\"Rectangle\"></my_shape>");
             MyDrawnShape rect = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
-            MyPoint at = H.Run(() => MyBase.CalcLogical_LocOffset("", rect) + rect.myLoc_Copy);
+            MyPoint corner = at = H.Run(() => MyBase.CalcLogical_LocOffset("", rect) + rect.myLoc_Copy);
 
-            // the shape's pencil, then a stroke across the shape
             H.Run(() => MyDrawnShape.myBut_FreeDraw(rect.FD_ButtonList.First()));
             H.Run(() => {
                 MyView_Stk vs = drawing.Get_myView_Stk(false);
-                vs.TouchDown_Event("", at + new MyPoint(20, 20));
-                vs.Panning_Event("", at + new MyPoint(40, 30), 0);
-                vs.TouchUp_Event("", at + new MyPoint(60, 40));
+                vs.TouchDown_Event("", corner + down);
+                vs.Panning_Event("", corner + drag, 0);
+                vs.TouchUp_Event("", corner + up);
             });
+            return rect;
+        }
+
+        [Fact]
+        public void FreeDraw_OnAShape_PutsTheStrokeUnderThePointer()
+        {
+            MyDrawnShape rect = stroke(20, out MyPoint at, new MyPoint(20, 20), new MyPoint(40, 30), new MyPoint(60, 40));
 
             MyPoint first = H.Run(() => rect.gridPoint_FreeDraw_List.First().myPt(rect.myW, rect.myH));
             Assert.InRange(first.X, 39, 41);
             Assert.InRange(first.Y, 29, 31);
+        }
+
+        [Fact]
+        public void FreeDraw_OnASmallShape_EndsTheStrokeWhereItIsLifted()
+        {
+            // a shape under 100 px, where the stroke's break in percent came to the corner's pixel
+            MyDrawnShape rect = stroke(10, out MyPoint at, new MyPoint(10, 10), new MyPoint(30, 20), new MyPoint(50, 40));
+            H.RunToDo();
+
+            // the paint draws nothing on the way from the stroke's end (50,40) to the shape's corner
+            Control view = H.Run(() => (Control)rect.Get_myView_Stk(false).myControl_BitMap);
+            System.Drawing.Bitmap bmp = H.Run(() => {
+                var b = new System.Drawing.Bitmap(view.Width, view.Height);
+                view.DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, view.Width, view.Height));
+                return b;
+            });
+            Assert.True(bmp.GetPixel(at.X + 10, at.Y + 8).R > 128);
         }
 
         [Fact]
