@@ -84,7 +84,7 @@ namespace CalriZa.Tests
 
             string xml = H.Run(() => ML.getXml("", r.RightCell));
             Assert.Contains("<mo  my_deleted=\"True\">@@minus;</mo><mn  my_deleted=\"True\">@@2;</mn><mo  my_deleted=\"True\">@@times;</mo>", xml);
-            Assert.EndsWith("</mrow><mn>@@2;</mn></my_cell>", xml);
+            Assert.Contains("</mrow><mn>@@2;</mn><my_row_note", xml);
         }
 
         [Fact]
