@@ -387,7 +387,8 @@ namespace FenvaTra
             switch (tag)
             {
                 case "my_project": mb = new MyProject(indent, "xml_proj"); break;
-                case "my_page": mb = new MyPage(indent, null); break;
+                // a page fills the width of its view, as a saved page's my_stretch says
+                case "my_page": mb = new MyPage(indent, null); mb.setIsStretched_w(); break;
                 case "my_section":
                 case "my_section_cmp": mb = new MySection(indent, ""); break;
                 case "my_eqrow": mb = new MyEqRow(indent, ""); break;

@@ -139,6 +139,18 @@ namespace CalriZa.Tests
             Assert.Contains(H.Run(() => drawing.ChildListToArray()), mb => mb is MyDrawnShape s && s.myShape == MyBase.eDrawMode_Shape.eGrid);
         }
 
+        [Fact]
+        public void NewDrawing_FromTheMenu_IsAsWideAsThePageView()
+        {
+            MyPage page = open(eqRow("<mi>x</mi>", "<mn>1</mn>"));
+            H.Run(() => APP.setSelected_EqRow("", row(page, 0)));
+            H.Run(() => APP.m_NewDrawing(null));
+            H.RunToDo();
+            MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildAt(1)).Drawing);
+            // the drawing stretches to its row's end, and the row to the page view's
+            Assert.Equal(H.Run(() => page.Get_myScrollablePage(false).myW), H.Run(() => drawing.myLoc_X + drawing.myW));
+        }
+
         /// <summary>An opened file's drawing (of 40 grids) holding these shapes, selected as a touch on it selects it and laid out.</summary>
         static MyDrawing drawingWith(string shapes)
         {
