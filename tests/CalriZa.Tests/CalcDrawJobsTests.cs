@@ -122,14 +122,20 @@ namespace CalriZa.Tests
             Assert.Same(H.Run(() => table.getTableMtxCell(2, 1)), H.Run(() => (APP.New_ActiveNode ?? APP.ActiveNode)?.Get_MatrixCell(false)));
         }
 
+        /// <summary>A drawing added from the menu under a file's one equation row.</summary>
+        static MyDrawing newDrawing(out MyPage page)
+        {
+            MyPage p = page = open(eqRow("<mi>x</mi>", "<mn>1</mn>"));
+            H.Run(() => APP.setSelected_EqRow("", row(p, 0)));
+            H.Run(() => APP.m_NewDrawing(null));
+            H.RunToDo();
+            return H.Run(() => ((MyEqRowDrw)p.ChildFirst().ChildAt(1)).Drawing);
+        }
+
         [Fact]
         public void NewDrawing_FromTheMenu_HasItsOwnHeight_AndTakesAGrid()
         {
-            MyPage page = open(eqRow("<mi>x</mi>", "<mn>1</mn>"));
-            H.Run(() => APP.setSelected_EqRow("", row(page, 0)));
-            H.Run(() => APP.m_NewDrawing(null));
-            H.RunToDo();
-            MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildAt(1)).Drawing);
+            MyDrawing drawing = newDrawing(out MyPage page);
             // as high as a new drawing is, not its row label's height
             Assert.True(H.Run(() => drawing.myH) > 100);
 
@@ -142,11 +148,7 @@ namespace CalriZa.Tests
         [Fact]
         public void NewDrawing_FromTheMenu_IsAsWideAsThePageView()
         {
-            MyPage page = open(eqRow("<mi>x</mi>", "<mn>1</mn>"));
-            H.Run(() => APP.setSelected_EqRow("", row(page, 0)));
-            H.Run(() => APP.m_NewDrawing(null));
-            H.RunToDo();
-            MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildAt(1)).Drawing);
+            MyDrawing drawing = newDrawing(out MyPage page);
             // the drawing stretches to its row's end, and the row to the page view's
             Assert.Equal(H.Run(() => page.Get_myScrollablePage(false).myW), H.Run(() => drawing.myLoc_X + drawing.myW));
         }
