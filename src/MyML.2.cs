@@ -117,6 +117,11 @@ namespace FenvaTra
                 {
                     mb.ForceClrIsSelected_recur(indent, null);
                 }
+                // a page read back builds its note shapes from the corners applyAttrs gave its items
+                if (mb is MyPage page)
+                {
+                    page.NoteShapes_fromCorners(indent, page.NoteShape_List);
+                }
             }
             return mb;
         }

@@ -339,5 +339,17 @@ namespace CalriZa.Tests
             Assert.Matches("<mrow  note_shape=\" NS@7-([0-9]+)-0 NS@7-\\1-1 NS@7-\\1-2 NS@7-\\1-3\" ><mn>@@7;</mn><mo>@@plus;</mo><mn>@@5;</mn></mrow>",
                            H.Run(() => page.getXml_MyPage("")));
         }
+
+        [Fact]
+        public void NoteLine_ReadFromAFile_IsOnThePageAndSavedAgain()
+        {
+            // an arrow from the 2 to the 5, as a file holds it
+            MyPage page = open(eqRow("<mn note_shape=\" NS@9-5-0\">2</mn><mi>x</mi>", "<mn>7</mn><mo>@@plus;</mo><mn note_shape=\" NS@9-5-1\">5</mn>"));
+
+            Assert.Equal(1, H.Run(() => page.NoteShape_List.Count));
+            string xml = H.Run(() => page.getXml_MyPage(""));
+            Assert.Contains("<mn  note_shape=\" NS@9-5-0\" >@@2;</mn>", xml);
+            Assert.Contains("<mn  note_shape=\" NS@9-5-1\" >@@5;</mn>", xml);
+        }
     }
 }
