@@ -1358,6 +1358,13 @@ namespace FenvaTra {
 				this.grid_len_right = mergeStyle_int(this.grid_len_right, attr.grid_len_right);
 				this.grid_len_up = mergeStyle_int(this.grid_len_up, attr.grid_len_up);
 				this.grid_len_down = mergeStyle_int(this.grid_len_down, attr.grid_len_down);
+				this.ZoomScaler = mergeStyle_float(this.ZoomScaler, attr.ZoomScaler);
+				this.HashScaler = mergeStyle_float(this.HashScaler, attr.HashScaler);
+				this.Minor_HashLines = mergeStyle_bool(this.Minor_HashLines, attr.Minor_HashLines);
+				this.Major_HashLines = mergeStyle_bool(this.Major_HashLines, attr.Major_HashLines);
+				this.HashLabels = mergeStyle_bool(this.HashLabels, attr.HashLabels);
+				this.Axis_X = mergeStyle_bool(this.Axis_X, attr.Axis_X);
+				this.Axis_Y = mergeStyle_bool(this.Axis_Y, attr.Axis_Y);
 				this.hash_start = mergeStyle_int(this.hash_start, attr.hash_start);
 				this.grid_spacing = mergeStyle_int(this.grid_spacing, attr.grid_spacing);
 

@@ -236,6 +236,16 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void Grid_InAnOpenedFile_KeepsItsOwnSettings_AndSavesThem()
+        {
+            // zoomed to two units a hash, hashes twice as big, lines, labels and axes hidden
+            string settings = "ZoomScaler=\"2.000\" HashScaler=\"2.000\" Minor_HashLines=\"True\" Major_HashLines=\"True\" HashLabels=\"True\" Axis_X=\"True\" Axis_Y=\"True\"";
+            MyPage page = open(graphRow("<mn>@@2;</mn><mi>@@x;</mi>").Replace("my_shape_name=\"Grid\"", "my_shape_name=\"Grid\" " + settings));
+
+            Assert.Contains(settings, System.Text.RegularExpressions.Regex.Replace(H.Run(() => page.getXml("")), " +", " "));
+        }
+
+        [Fact]
         public void Graph_AfterAZoomStep_IsDrawnAtItsAxesSpacing()
         {
             MyPage page = open(graphRow("<mn>@@2;</mn><mi>@@x;</mi><mo>@@plus;</mo><mn>@@1;</mn>"));
