@@ -1539,13 +1539,17 @@ namespace FenvaTra
                                 }
 
                                 // A drawing menu stores the drop point: the shape's own location
-                                // when a shape was hit, otherwise the touch. The paste runs only
-                                // if it is a paste-shape operation.
+                                // when a shape was hit, otherwise the touch, both in the drawing.
+                                // The paste runs only if it is a paste-shape operation.
                                 if (MyOp.DD__OpMenuReason == MyOp.eOMReason.drawing)
                                 {
                                     if (drawnShape != null)
                                     {
                                         rel_pt_out = MyBase.CalcLoc_Drawing(indent, drawnShape);
+                                    }
+                                    else if (drawing != null)
+                                    {
+                                        rel_pt_out -= drawing.myLoc_Copy;
                                     }
                                     DD__setSavedRelativePt(indent, rel_pt_out);
                                     if (DD__OPMenu_wantPasteShape)

@@ -145,6 +145,7 @@ namespace FenvaTra
                         // move-cursor size. For example, W 60, H 30 and a cursor size of 10 shift
                         // X by -30+5 and Y by -10+3. A point only shifts by the cursor size, so it
                         // does not land exactly on top of another point.
+                        shape.adjustShape_SizeLoc (indent, relPt);
                         if (shape.myShape != eDrawMode_Shape.ePoint)
                            {
                            move_Pt.X -= shape.myW / 2;

@@ -163,17 +163,30 @@ namespace CalriZa.Tests
             return drawing;
         }
 
+        /// <summary>The middle of an item, in the coordinates of the view it is drawn in.</summary>
+        static MyPoint middle(MyBase mb) { return H.Run(() => MyBase.CalcLoc_nested("", mb) + new MyPoint(mb.myW / 2, mb.myH / 2)); }
+
         [Fact]
-        public void NewRectangle_FromTheDrawingsTool_IsOneHashEachWay()
+        public void NewRectangle_FromTheDrawingsMenu_IsOneHashEachWay_AndLandsOnTheTouch()
         {
-            MyDrawing drawing = drawingWith("");
+            // a drawing that holds a shape (an empty one is laid out again, wider, as its first shape goes in)
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
+            Control view = MyForms.Form_Editor._myEditorPB;
+            MyPoint at = middle(drawing);
 
-            H.Run(() => APP.m_NewDrawingRectangle(new MyPoint(150, 100), false, false));
-            H.RunToDo();
+            // the drawing's menu (a right click on it), its Rectangle, then a touch on the drawing
+            H.Tap(view, at.X, at.Y, MouseButtons.Right);
+            MyPoint but = middle(H.Run(() => APP.DD__TT_OpMenu.getRowStk_for("", MyOp.eOp.shape_Rectangle)));
+            H.Tap(view, but.X, but.Y);
+            H.Tap(view, at.X, at.Y);
 
-            MyDrawnShape rect = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            MyDrawnShape rect = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
             int hash = H.Run(() => MyDrawing.getGridsPerHash * drawing.grid_Spacing);
             Assert.Equal((hash, hash), H.Run(() => (rect.myW, rect.myH)));
+            // the touch is on the new shape
+            MyPoint corner = H.Run(() => MyBase.CalcLoc_nested("", rect));
+            Assert.InRange(at.X - corner.X, 0, hash);
+            Assert.InRange(at.Y - corner.Y, 0, hash);
         }
 
         /// <summary>
