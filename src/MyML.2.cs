@@ -522,6 +522,8 @@ namespace FenvaTra
             // Its move/resize handles and side buttons, after its content so a text box keeps its
             // text as first child; the drawing's layout places them.
             shape.addCursorPts(indent, null);
+            // a grid's hash lines and labels, as its settings say (other shapes have none)
+            shape.reAddLinesAndLabels(indent);
             return shape;
         }
 

@@ -224,7 +224,7 @@ namespace CalriZa.Tests
         }
 
         [Fact]
-        public void Graph_InAnOpenedFile_IsPlotted()
+        public void Graph_InAnOpenedFile_IsPlotted_OnItsHashLinesAndLabels()
         {
             // a drawing of 150 grids holding a grid that graphs y = 2x
             MyPage page = open(graphRow("<mn>@@2;</mn><mi>@@x;</mi>"));
@@ -233,6 +233,9 @@ namespace CalriZa.Tests
 
             Assert.Equal(150 * H.Run(() => drawing.grid_Spacing), H.Run(() => drawing.myH));
             Assert.NotEmpty(H.Run(() => grid.graphEq_List.First().linePts.ToArray()));
+            // on its hash lines, labelled at its 5 hashes each way
+            Assert.NotEmpty(H.Run(() => grid.myLines_vert.ToArray()));
+            Assert.Equal(20, H.Run(() => grid.myLabels_horz.Count + grid.myLabels_vert.Count));
         }
 
         [Fact]
