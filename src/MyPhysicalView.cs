@@ -1544,10 +1544,11 @@ namespace FenvaTra
     ML.EntityPair ent, MyColor c)
     {
       clip_rect.ScaleBy(Global.DensityFactor);
-      g.Save();
+      GraphicsState state = g.Save();
 
       bool success = myDrawMe_DrawNodeBits(indent, g, clip_rect, node, str, ent, c, myGraphicsReset);
 
+      g.Restore(state);
       myGraphicsReset(g);
       return success;
     }

@@ -73,6 +73,21 @@ namespace CalriZa.Tests
             // the periodic tables' range keys draw their '-', not a space
             Assert.Contains("55-103", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem])));
             Assert.Contains("1-54", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem2])));
+            // the chemistry keyboard draws its keys, its first element's in that element's colour
+            Run(() => MyKey.OpenChem(null));
+            RunToDo();
+            Control view = MyForms.Form_Editor._this_._myKeyboardPB;
+            MyColor c = Run(() => MyKeyboard.PeriodicTableList.First().color);
+            Bitmap kb = Run(() => {
+                var b = new Bitmap(view.Width, view.Height);
+                view.DrawToBitmap(b, new Rectangle(0, 0, view.Width, view.Height));
+                return b;
+            });
+            bool drawn = false;
+            for (int x = 0; x < kb.Width; x += 2)
+                for (int y = 0; y < kb.Height; y += 2)
+                    drawn |= kb.GetPixel(x, y).ToArgb() == Color.FromArgb(c.R, c.G, c.B).ToArgb();
+            Assert.True(drawn);
 
             Click(MyForms.Form_Editor._myKeyboardBut);
             Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
