@@ -173,9 +173,10 @@ namespace FenvaTra {
                                 // (3+4)*10*2 = 140 points.
                                 w = (shape.getGrid_hashes_left + shape.getGrid_hashes_right) * drawing.grid_Spacing * MyDrawing._getGridsPerHash(shape.majorHashSizeScaler);
                                 h = (shape.getGrid_hashes_up + shape.getGrid_hashes_down) * drawing.grid_Spacing * MyDrawing._getGridsPerHash(shape.majorHashSizeScaler);
-                                // A grid laid out at a new size (a zoom scales the spacing, not the
-                                // width) has its graphs redrawn below, at the spacing of its axes.
-                                respaced |= shape.myRect == null || shape.myRect.W != w;
+                                // A grid whose graphs were calculated at another spacing (a zoom
+                                // scales the spacing, and has already sized the grid for it) has
+                                // them redrawn below, at the spacing of its axes.
+                                respaced |= shape.graphEq_Spacing != drawing.grid_Spacing;
                             }
                             break;
                             default: {

@@ -719,6 +719,7 @@ namespace FenvaTra
         {
             if (graphEq_List == null)
                 return;
+            graphEq_Spacing = Grid_Spacing;
             foreach (MyGraphEq eq in graphEq_List.ToArray())
                 eq.CalcGraph(indent);
         }

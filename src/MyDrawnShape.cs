@@ -108,6 +108,8 @@ namespace FenvaTra
         public MyBase.eDrawMode_Shape myShape = MyBase.eDrawMode_Shape.none;
         public MyArrayList<MyPoint_Rel> gridPoint_FreeDraw_List = new MyArrayList<MyPoint_Rel>();
         public MyLinkedList<MyGraphEq> graphEq_List = new MyLinkedList<MyGraphEq>();
+        // The grid spacing its graphs were last calculated at (reCalcGraph).
+        public int graphEq_Spacing = 0;
 
         public MyArrayList<MyPoint_Rel> gridPoint_AdjCorners_List = new MyArrayList<MyPoint_Rel>();
 

@@ -132,6 +132,15 @@ namespace CalriZa.Tests
             return H.Run(() => ((MyEqRowDrw)p.ChildFirst().ChildAt(1)).Drawing);
         }
 
+        /// <summary>A grid put in the drawing from its menu.</summary>
+        static MyDrawnShape newGrid(MyDrawing drawing)
+        {
+            H.Run(() => APP.setSelected_Drawing("", drawing));
+            H.Run(() => APP.m_NewDrawingGrid(new MyPoint(150, 150), false, false));
+            H.RunToDo();
+            return H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape s && s.myShape == MyBase.eDrawMode_Shape.eGrid));
+        }
+
         [Fact]
         public void NewDrawing_FromTheMenu_HasItsOwnHeight_AndTakesAGrid()
         {
@@ -139,10 +148,7 @@ namespace CalriZa.Tests
             // as high as a new drawing is, not its row label's height
             Assert.True(H.Run(() => drawing.myH) > 100);
 
-            H.Run(() => APP.setSelected_Drawing("", drawing));
-            H.Run(() => APP.m_NewDrawingGrid(new MyPoint(150, 150), false, false));
-            H.RunToDo();
-            Assert.Contains(H.Run(() => drawing.ChildListToArray()), mb => mb is MyDrawnShape s && s.myShape == MyBase.eDrawMode_Shape.eGrid);
+            Assert.NotNull(newGrid(drawing));
         }
 
         [Fact]
@@ -238,9 +244,10 @@ namespace CalriZa.Tests
         [Fact]
         public void Graph_AfterAZoomStep_IsDrawnAtItsAxesSpacing()
         {
-            MyPage page = open(graphRow("<mn>@@2;</mn><mi>@@x;</mi><mo>@@plus;</mo><mn>@@1;</mn>"));
-            MyDrawing drawing = H.Run(() => ((MyEqRowDrw)page.ChildFirst().ChildFirst()).Drawing);
-            MyDrawnShape grid = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            // a drawing from the menu, its grid given y = 2x + 1 as an equation dropped on it is
+            MyDrawing drawing = newDrawing(out MyPage page);
+            MyDrawnShape grid = newGrid(drawing);
+            H.Run(() => grid.graphEq_List__Add("", "<my_textfield><mi>@@y;</mi><mo>@@equals;</mo><mn>@@2;</mn><mi>@@x;</mi><mo>@@plus;</mo><mn>@@1;</mn></my_textfield>", 1, 2));
             // at each paint: the axes' hash (10 grids) and the height the line meets the y axis at
             int hash = 0, intercept = 0;
             H.Run(() => page.Get_myView_Stk(false).myControl_BitMap.Paint += (o, e) => {
@@ -250,18 +257,17 @@ namespace CalriZa.Tests
             });
             int hashBefore = H.Run(() => 10 * drawing.grid_Spacing);
 
-            // two steps of the header's zoom in (the first also narrows the drawing)
-            for (int i = 0; i < 2; i++) {
-                H.Run(() => APP.m_ZoomIn(null));
-                H.RunToDo();
-            }
+            // a step of the header's zoom out, then back in (the grid already sized for it)
+            H.Run(() => APP.m_ZoomOut(null));
+            H.RunToDo();
             int hashZoomed = hash, interceptZoomed = intercept;
-            H.Run(() => APP.m_ZoomReset(null));
+            H.Run(() => APP.m_ZoomIn(null));
             H.RunToDo();
 
-            // the spacing changed, and the last paint drew the line through the y axis's 1
+            // the spacing changed, and each last paint drew the line through the y axis's 1
             Assert.NotEqual(hashBefore, hashZoomed);
             Assert.InRange(interceptZoomed, hashZoomed - 3, hashZoomed + 3);
+            Assert.InRange(intercept, hash - 3, hash + 3);
         }
 
         [Fact]
