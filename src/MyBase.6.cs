@@ -328,7 +328,8 @@ namespace FenvaTra {
 
 			// Calling Set_Width here causes problems for strip-stk therefore I've added the "ignoreMinSizeCalc_w" exception here. 
 			if (this is MyDrawnShape ds) {
-				// NOP
+				// a shape keeps its own size, so its buttons add no width to its drawing
+				my_w = myWidth;
 			} else {
 				if (!this.ignoreMinSizeCalc_w) {
 					this.setChildrenSize_w(indent, ret_w);

@@ -250,8 +250,8 @@ namespace CalriZa.Tests
             });
             int hashBefore = H.Run(() => 10 * drawing.grid_Spacing);
 
-            // two steps of the header's zoom in (the first also narrows the drawing)
-            for (int i = 0; i < 2; i++) {
+            // three steps of the header's zoom in (the first also narrows the drawing)
+            for (int i = 0; i < 3; i++) {
                 H.Run(() => APP.m_ZoomIn(null));
                 H.RunToDo();
             }
@@ -278,6 +278,28 @@ namespace CalriZa.Tests
             // as high as its 150 grids at the zoomed spacing, and saved with 150
             Assert.Equal(grids_h, h);
             Assert.Contains("my_grid_h=\"150\"", xml);
+        }
+
+        /// <summary>The drawing of a file of this one page, opened as the picker opens a file.</summary>
+        static MyDrawing openedDrawing(string page)
+        {
+            H.Start();
+            H.OpenDocument("<my_project><list><obj>" + page + "</obj></list></my_project>");
+            return H.Run(() => ((MyEqRowDrw)APP.getTopmostMyPage().ChildFirst().ChildFirst()).Drawing);
+        }
+
+        [Fact]
+        public void Drawing_SavedAndReadBack_LaysOutAtTheSpacingItWasSavedAt()
+        {
+            // a grid graphing y = 2x, its page laid out again by a zoom step out and back in, then saved
+            MyDrawing drawing = openedDrawing("<my_page><my_section>" + graphRow("<mn>@@2;</mn><mi>@@x;</mi>") + "</my_section></my_page>");
+            H.Click(MyForms.Form_Editor._myZoomOutBut);
+            H.Click(MyForms.Form_Editor._myZoomInBut);
+            int spacing = H.Run(() => drawing.grid_Spacing);
+            string xml = H.Run(() => drawing.Get_myPage(false).getXml(""));
+
+            MyDrawing read = openedDrawing(xml);
+            Assert.Equal(spacing, H.Run(() => read.grid_Spacing));
         }
 
         [Fact]
