@@ -300,6 +300,12 @@ namespace FenvaTra
                 {
                     addBuiltChild(indent, eqRow.RightCell, new MyRowNote(indent, "", true));
                 }
+                // a row built without a read row's attributes (a new row, a new file's) lays out its cells as read rows do: its left side justified right, its right side stretched to the row's end
+                if (mb is MyEqRow madeRow && !xE.HasAttribute("my_stretch"))
+                {
+                    madeRow.LeftCell.myHorzAlign = eHorzAlign.Right;
+                    madeRow.RightCell.setIsStretched_w();
+                }
             }
 
             if (parent != null)
@@ -389,10 +395,11 @@ namespace FenvaTra
                 case "my_project": mb = new MyProject(indent, "xml_proj"); break;
                 // a page fills the width of its view, as a saved page's my_stretch says
                 case "my_page": mb = new MyPage(indent, null); mb.setIsStretched_w(); break;
+                // a section and its equation and comment rows fill their parent's width, as saved ones' my_stretch says
                 case "my_section":
-                case "my_section_cmp": mb = new MySection(indent, ""); break;
-                case "my_eqrow": mb = new MyEqRow(indent, ""); break;
-                case "my_eqrow_cmt": mb = new MyEqRowCmt(indent, ""); break;
+                case "my_section_cmp": mb = new MySection(indent, ""); mb._myAttr.stretch_w = true; break;
+                case "my_eqrow": mb = new MyEqRow(indent, ""); mb._myAttr.stretch_w = true; break;
+                case "my_eqrow_cmt": mb = new MyEqRowCmt(indent, ""); mb._myAttr.stretch_w = true; break;
                 case "my_eqrow_drw": mb = new MyEqRowDrw(indent, ""); break;
                 case "my_eqlabel":
                     mb = new MyEqLabel(indent, "", null);

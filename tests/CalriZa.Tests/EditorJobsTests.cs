@@ -52,10 +52,10 @@ namespace CalriZa.Tests
             Key(Keys.Return); Type("z");                                              // a new row
 
             string xml = pageXml();
-            Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><msup><mrow ><mo>x;</mo></mrow><mrow ><mn>2;</mn></mrow></msup><mo>minus;</mo>"
-                + "<mfrac><mrow ><mo>y;</mo></mrow><mrow ><mn>3;</mn></mrow></mfrac></mrow></my_cell>", xml);
+            Assert.Contains(left("<mrow><msup><mrow ><mo>x;</mo></mrow><mrow ><mn>2;</mn></mrow></msup><mo>minus;</mo>"
+                + "<mfrac><mrow ><mo>y;</mo></mrow><mrow ><mn>3;</mn></mrow></mfrac></mrow>"), xml);
             Assert.Contains(right("<mrow><mo>lpar;</mo><mn>5;</mn><mo>rpar;</mo></mrow>"), xml);
-            Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel><my_cell  my_row=\"1\" my_col=\"2\"><mo>z;</mo></my_cell>", xml);
+            Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel>" + left("<mo>z;</mo>"), xml);
         }
 
         [Fact]
@@ -69,7 +69,7 @@ namespace CalriZa.Tests
                 Point key = Run(() => middle(find(APP.CurrentKeyboard, ent, typeof(MyKey))));
                 Tap(MyForms.Form_Editor._this_._myKeyboardPB, key.X, key.Y);
             }
-            Assert.Contains("<my_cell  my_row=\"1\" my_col=\"2\"><mrow><mo>q;</mo><mo>w;</mo></mrow></my_cell>", pageXml());
+            Assert.Contains(left("<mrow><mo>q;</mo><mo>w;</mo></mrow>"), pageXml());
             // the periodic tables' range keys draw their '-', not a space
             Assert.Contains("55-103", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem])));
             Assert.Contains("1-54", Run(() => ML.myInnerText("", MyKeyboard.List_Kybrds[MyKey.KybrdIdx_Chem2])));
@@ -87,9 +87,10 @@ namespace CalriZa.Tests
         }
 
         const string kBal = "<my_cell  my_row=\"1\" my_col=\"3\"><mrow><mo>equals;</mo></mrow></my_cell>";
-        static string left(string mrow) => "<my_cell  my_row=\"1\" my_col=\"2\">" + mrow + "</my_cell>";
-        /// <summary>A right cell: the mrow, then the row's empty row note.</summary>
-        static string right(string mrow) => "<my_cell  my_row=\"1\" my_col=\"4\">" + mrow + kEmptyNote + "</my_cell>";
+        /// <summary>A left cell, justified right as read rows' are.</summary>
+        static string left(string mrow) => "<my_cell  my_row=\"1\" my_col=\"2\" my_justify=\"Right\">" + mrow + "</my_cell>";
+        /// <summary>A right cell, stretched to its row's end as read rows' are: the mrow, then the row's empty row note.</summary>
+        static string right(string mrow) => "<my_cell  my_stretch=\"True\" my_row=\"1\" my_col=\"4\">" + mrow + kEmptyNote + "</my_cell>";
         const string kEmptyNote = "<my_row_note  my_widthp=\"25\" my_stretch_h=\"True\" my_docked_r=\"True\" my_enabled=\"True\"><mrow  my_stretch=\"True\" my_stretch_h=\"True\"><mo>EmptyBox;</mo></mrow></my_row_note>";
         const string kEmptyRight = "<mrow><mo>EmptyBox;</mo></mrow>";
 
@@ -227,6 +228,22 @@ namespace CalriZa.Tests
             Assert.Equal(0, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
             Run(() => APP.m_ToggleRowNotes(null)); RunToDo();
             Assert.Equal(1, Run(() => APP.getTopmostMyPage().GetVisibleRowNotes_Cnt()));
+        }
+
+        [Fact]
+        public void NewRows_SpanTheirSection_AsReadRowsDo_AlsoAfterTheSectionFoldsAndOpens()
+        {
+            newDocument();
+            Type("a"); Key(Keys.Return); Type("z");
+            Key(Keys.Up | Keys.Control); Key(Keys.Down | Keys.Control);
+            Run(() => {
+                MyBase section = APP.getTopmostMyPage().ChildAt(0);
+                Assert.Equal(APP.getTopmostMyPage().myW, section.myW);
+                foreach (MyBase row in section.ChildListToArray()) {
+                    Assert.Equal(section.myW, row.myW);
+                    if (row is MyEqRow eqRow) Assert.Equal(row.myW, eqRow.RightCell.myX + eqRow.RightCell.myW);
+                }
+            });
         }
 
         [Fact]
