@@ -19,20 +19,11 @@ namespace CalriZa.Tests
             return CloudML.build_EqRow("<mrow><mo>A</mo><mn>1</mn></mrow>", "<mrow>" + left + "</mrow>", "<mrow><mo>@@equals;</mo></mrow>", "<mrow>" + right + "</mrow>");
         }
 
-        /// <summary>A one-page file with these rows, opened in the editor as Do_FileOpen opens a file's contents.</summary>
+        /// <summary>A one-page file with these rows, opened in the editor as the picker opens a file.</summary>
         static MyPage open(string rows)
         {
             H.Start();
-            string xml = "<my_project><list><obj><my_page><my_section>" + rows + "</my_section></my_page></obj></list></my_project>";
-            H.Run(() => {
-                // a file of the user's own folder (the folders under the root are editable)
-                MyFileInfo dir = MyFileInfo.createInfoForDir("calc", 0, null, Guid.NewGuid(), "My Files", MyFileSystem.myRootFileInfo, eFileLoc.local);
-                MyFileInfo fi = MyFileInfo.createInfoForFile("calc", 0, null, "Jobs.tma", Guid.NewGuid(), dir, false, false,
-                                                             eFileLoc.local, eFSPermission.read_write, eFileType.equation);
-                APP.LoadPagesFromXml("", xml, fi.FileName, DateTime.Now, true, fi);
-                MyForms.OpenForm("", MyForms.Form_Editor._this_);
-            });
-            H.RunToDo();
+            H.OpenDocument("<my_project><list><obj><my_page><my_section>" + rows + "</my_section></my_page></obj></list></my_project>");
             return H.Run(() => APP.getTopmostMyPage());
         }
 
@@ -178,10 +169,10 @@ namespace CalriZa.Tests
             // a drawing that holds a shape (an empty one is laid out again, wider, as its first shape goes in)
             MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
             Control view = MyForms.Form_Editor._myEditorPB;
-            MyPoint at = middle(drawing);
+            MyPoint menu = middle(drawing), at = menu - new MyPoint(H.Run(() => drawing.myW / 4), 0);
 
-            // the drawing's menu (a right click on it), its Rectangle, then a touch on the drawing
-            H.Tap(view, at.X, at.Y, MouseButtons.Right);
+            // the drawing's menu (a right click on it), its Rectangle, then a touch on the drawing beside the menu (still open)
+            H.Tap(view, menu.X, menu.Y, MouseButtons.Right);
             MyPoint but = middle(H.Run(() => APP.DD__TT_OpMenu.getRowStk_for("", MyOp.eOp.shape_Rectangle)));
             H.Tap(view, but.X, but.Y);
             H.Tap(view, at.X, at.Y);
