@@ -242,7 +242,7 @@ namespace FenvaTra {
          // use the active-node's fontDef: IF one, if node-is-stack then get font-def, might be null
          //
          if (ActiveNode is MyStack && ((ActiveNode as MyStack)._myStkFontDef != null) &&
-             new_n is MyStack && (new_n as MyStack)._myStkFontDef.fontType == eFontType.Default &&
+             new_n is MyStack && (new_n as MyStack)._myStkFontDef?.fontType == eFontType.Default &&
              ActiveParent_n._myStkFontDef != null && ActiveParent_n._myStkFontDef.fontType != eFontType.Default) {
             (new_n as MyStack)._myStkFontDef.fontType = ActiveParent_n._myStkFontDef.fontType;
             insNodeHasFntDefs = true;

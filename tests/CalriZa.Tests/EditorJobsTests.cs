@@ -88,6 +88,12 @@ namespace CalriZa.Tests
                 for (int y = 0; y < kb.Height; y += 2)
                     drawn |= kb.GetPixel(x, y).ToArgb() == Color.FromArgb(c.R, c.G, c.B).ToArgb();
             Assert.True(drawn);
+            // the table opens on Be: its symbol key types Be, and again right after it
+            for (int i = 0; i < 2; i++) {
+                Point be = Run(() => middle(MyKeyboard.Periodic_Keys[6]));
+                Tap(view, be.X, be.Y);
+            }
+            Assert.Contains("<mo>w;</mo><mrow><mi>B;</mi><mi>e;</mi></mrow><mrow><mi>B;</mi><mi>e;</mi></mrow>", pageXml());
 
             Click(MyForms.Form_Editor._myKeyboardBut);
             Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
