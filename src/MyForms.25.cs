@@ -233,7 +233,6 @@ namespace FenvaTra
 
                 MyEqRow eqRow = useActiveNode.Get_myEqRow(false);
                 MyEqRowCmt eqRowCmt = useActiveNode.Get_myEqRowCmt(false);
-                MyCell cell = useActiveNode.Get_myCell(false);
                 MyDrawnShape drawnShape = useActiveNode.Get_myDrawnShape(false);
                 MyComment comment = useActiveNode.Get_myComment(false);
                 // The first non-null container, checked in the order equation row, comment row,
@@ -244,9 +243,6 @@ namespace FenvaTra
                     MyDebug.DPrint(DebugStuff.Global.sprintf("{0} row, likely format problem", indent));
                     return;
                 }
-                // Height is recorded before deleting so the code after the loop can tell whether
-                // the rest of the page needs relayout.
-                int origHeight = row.myH;
                 MyBase cursorNode = useActiveNode;
 
                 MyBase deleteMe = null;
@@ -358,24 +354,16 @@ namespace FenvaTra
 
                 APP.DoAutoSave_Local(indent);
                 // Relayout depends on the container. A drawn shape also recalculates the graphs of
-                // its drawing. A balance cell lays out its whole view stack. A plain row lays out
-                // only itself, unless its height changed.
+                // its drawing. A row lays out its whole view stack, as a typed key does
+                // (InsertAtCursor): laid out alone it would lose its section's column widths.
                 if (drawnShape != null)
                 {
                     drawnShape.CalcSizeLayout(indent, eDebug.Turn_Off, true, true, true);
                     drawnShape.Get_myDrawing(false)?.reCalcGraphs(indent);
                 }
-                else if (cell != null && cell.isBalanceCell)
-                {
-                    row.Get_myView_Stk(false)?.CalcSizeLayout(indent);
-                }
                 else
                 {
-                    row.CalcSizeLayout(indent, eDebug.Turn_Off, false, true, true);
-                    // The page stack is relaid only when the row's height changed, because only
-                    // then do the rows below it move.
-                    if (row.myH != origHeight)
-                        page?.Get_myView_Stk(false)?.CalcSizeLayout(indent);
+                    row.Get_myView_Stk(false)?.CalcSizeLayout(indent);
                 }
                 APP.RefreshMe(indent, row);
             }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using FenvaTra;
 using Xunit;
@@ -274,6 +275,23 @@ namespace CalriZa.Tests
             Type("a"); Key(Keys.Return); Type("z"); Key(Keys.Tab); Type("5");
             Key(Keys.Back); Type("7");
             Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel>" + left("<mo>z;</mo>") + kBal + right("<mn>7;</mn>"), pageXml());
+        }
+
+        [Fact]
+        public void ReadRow_KeepsItsColumns_WhenBackSpaced_AsWhenTyped()
+        {
+            Start();
+            OpenDocument(TMA_Cloud.CloudML.kAlgebra);
+            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            // the demo's row D2, 29x=116: its cells' places and widths
+            MyEqRow row = Run(() => APP.getTopmostMyPage().ChildListToArray().SelectMany(sec => sec.ChildListToArray()).OfType<MyEqRow>()
+                .First(r => r.GetChild_myEqLabel().getXml("").Contains("<mi>@@D;</mi><mi>@@2;</mi>")));
+            string cells() => Run(() => string.Join(" ", row.ChildListToArray().Select(c => c.myX + "+" + c.myW)));
+            tap(() => row.RightCell.ChildAt(0));
+            Key(Keys.End); Key(Keys.Back);
+            string backSpaced = cells();
+            Type("6");
+            Assert.Equal(cells(), backSpaced);
         }
     
         [Fact]
