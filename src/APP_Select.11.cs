@@ -156,7 +156,8 @@ namespace FenvaTra
 						MyPage  dbg_mp = DD__Target_Info.Page;
 						bool  addTo_UserSpace = true;
 						MyDrawnShape  new_tf;
-						MyForms.Form_Editor.insertShape(indent, ML.makeShape_textField(menu_text), DD__Target_EqRowDrw.Drawing, DD__SavedRelativePt,
+						// The touch was kept in the drawing row's frame; insertShape places the text box in the drawing's.
+						MyForms.Form_Editor.insertShape(indent, ML.makeShape_textField(menu_text), DD__Target_EqRowDrw.Drawing, DD__SavedRelativePt - DD__Target_EqRowDrw.Drawing.myLoc_Copy,
                                                 out new_tf, ctrlDown, shifted, addTo_UserSpace);
 						// The menu is closed on a plain paste; a shifted paste keeps it open only
 						// while doShift is also set.

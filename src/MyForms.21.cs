@@ -27,6 +27,9 @@ namespace FenvaTra
             public static void PasteAtCursor(string indent, MyBase activeCursor = null, MyPoint rel_pt = null, bool from_Ctrl_V = false, bool shifted = false, MyBase row = null)
             {
                 indent += "Paste: ";
+                // A touch in a drawing comes in its row's frame; insertShape places shapes in the drawing's.
+                if (row is MyDrawing)
+                    rel_pt -= row.myLoc_Copy;
 
                 MyBase parent0 = activeCursor;
 

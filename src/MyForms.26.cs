@@ -82,14 +82,14 @@ namespace FenvaTra
                            }
 
                         // set the grid for the textbox, incase it is not resized after.
-                        shape?.setGrid_X (grid_X - 5);
+                        shape?.setGrid_X (grid_X);
                         shape?.setGrid_Y (grid_Y);
 
                         shape.adjustShape_SizeLoc (indent, relPt);
                         break;
                      case eDrawMode_Shape.eGrid:
                         //set the x position but not length
-                        shape.setGrid_fixed_X (grid_X - 5);
+                        shape.setGrid_fixed_X (grid_X);
                         shape.setGrid_fixed_Y (grid_Y);
 
                         MyDebug.DPrint (  Global.sprintf ("{0}{1} getGrid_fixed_X:Y: {2}:{3} ",

@@ -163,25 +163,65 @@ namespace CalriZa.Tests
         /// <summary>The middle of an item, in the coordinates of the view it is drawn in.</summary>
         static MyPoint middle(MyBase mb) { return H.Run(() => MyBase.CalcLoc_nested("", mb) + new MyPoint(mb.myW / 2, mb.myH / 2)); }
 
+        /// <summary>The drawing's menu (a right click on its middle), this op's button, then a touch (given back) on the drawing beside the menu (still open), a quarter of its width left.</summary>
+        static MyPoint fromTheMenu(MyDrawing drawing, MyOp.eOp op)
+        {
+            Control view = MyForms.Form_Editor._myEditorPB;
+            MyPoint menu = middle(drawing), at = menu - new MyPoint(H.Run(() => drawing.myW / 4), 0);
+            H.Tap(view, menu.X, menu.Y, MouseButtons.Right);
+            MyPoint but = middle(H.Run(() => APP.DD__TT_OpMenu.getRowStk_for("", op)));
+            H.Tap(view, but.X, but.Y);
+            H.Tap(view, at.X, at.Y);
+            return at;
+        }
+
         [Fact]
         public void NewRectangle_FromTheDrawingsMenu_IsOneHashEachWay_AndLandsOnTheTouch()
         {
             // a drawing that holds a shape (an empty one is laid out again, wider, as its first shape goes in)
             MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
-            Control view = MyForms.Form_Editor._myEditorPB;
-            MyPoint menu = middle(drawing), at = menu - new MyPoint(H.Run(() => drawing.myW / 4), 0);
-
-            // the drawing's menu (a right click on it), its Rectangle, then a touch on the drawing beside the menu (still open)
-            H.Tap(view, menu.X, menu.Y, MouseButtons.Right);
-            MyPoint but = middle(H.Run(() => APP.DD__TT_OpMenu.getRowStk_for("", MyOp.eOp.shape_Rectangle)));
-            H.Tap(view, but.X, but.Y);
-            H.Tap(view, at.X, at.Y);
+            MyPoint at = fromTheMenu(drawing, MyOp.eOp.shape_Rectangle);
 
             MyDrawnShape rect = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
             int hash = H.Run(() => MyDrawing.getGridsPerHash * drawing.grid_Spacing);
             Assert.Equal((hash, hash), H.Run(() => (rect.myW, rect.myH)));
             // the touch is on the new shape
             MyPoint corner = H.Run(() => MyBase.CalcLoc_nested("", rect));
+            Assert.InRange(at.X - corner.X, 0, hash);
+            Assert.InRange(at.Y - corner.Y, 0, hash);
+        }
+
+        [Fact]
+        public void NewTextBox_FromTheDrawingsMenu_HasItsCornerAtTheTouch()
+        {
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
+            MyPoint at = fromTheMenu(drawing, MyOp.eOp.shape_Equation);
+
+            MyDrawnShape box = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            Assert.True(H.Run(() => box.isTextBox));
+            // on the grid point nearest the touch
+            MyPoint corner = H.Run(() => MyBase.CalcLoc_nested("", box));
+            int spacing = H.Run(() => drawing.grid_Spacing);
+            Assert.InRange(at.X - corner.X, -spacing / 2, spacing / 2);
+            Assert.InRange(at.Y - corner.Y, -spacing / 2, spacing / 2);
+        }
+
+        [Fact]
+        public void Shape_CopiedThenPastedByATouchInItsDrawing_LandsOnTheTouch()
+        {
+            // a rectangle a hash each way, as the menu's (a paste centres it on the touch as the menu does)
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"10\" my_grid_h=\"10\" my_shape_name=\"Rectangle\"></my_shape>");
+            Control view = MyForms.Form_Editor._myEditorPB;
+            MyPoint rect = middle(H.Run(() => Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape))), at = middle(drawing);
+
+            // the rectangle touched (selected) and copied, then a touch elsewhere in the drawing
+            H.Tap(view, rect.X, rect.Y);
+            H.Key(Keys.C | Keys.Control);
+            H.Tap(view, at.X, at.Y);
+
+            MyDrawnShape pasted = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            MyPoint corner = H.Run(() => MyBase.CalcLoc_nested("", pasted));
+            int hash = H.Run(() => MyDrawing.getGridsPerHash * drawing.grid_Spacing);
             Assert.InRange(at.X - corner.X, 0, hash);
             Assert.InRange(at.Y - corner.Y, 0, hash);
         }
