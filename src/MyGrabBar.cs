@@ -649,12 +649,15 @@ namespace FenvaTra
 
             setMyTitle(indent, filenameOnly, eHorzAlign.Left);
 
-            // ask file panel to reposition its title, as needed
+            // ask file panel to reposition its title, as needed. Laid out alone, the title stretches to
+            // the bar's end; it goes back to its text's width, for the bar's layout to stretch it
+            // between the buttons: the bar's layout keeps a stretched width, and would widen the bar
             MyPoint title_loc = _myTitle.myLoc_Copy;
             _myTitle.CalcSizeLayout(indent, eDebug.Turn_Off);
 
             _myTitle.myLoc_X = title_loc.X;
             _myTitle.myLoc_Y = title_loc.Y;
+            _myTitle.Set_Width(indent, _myTitle.ChildrenSize_W);
 
         } // LoadButtons_title
 

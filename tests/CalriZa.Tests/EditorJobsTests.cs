@@ -200,6 +200,23 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void PageBar_StaysInItsWindow_WithItsCloseButton_AfterANewPageAndAStep()
+        {
+            void barInWindow() => Run(() => {
+                MyPageDiag diag = APP.getTopmostPageDiag();
+                MyBase close = named(diag, "TxtFld_Cls");
+                Assert.Equal(diag.myW, diag.GetChild_myGrabBar().myW);
+                Assert.True(close.myX + close.myW <= diag.myW);
+            });
+            newDocument();
+            barInWindow();
+            Key(Keys.N | Keys.Control);
+            barInWindow();
+            tap(() => named(APP.getTopmostPageDiag(), "TxtFld_Prev"));
+            barInWindow();
+        }
+
+        [Fact]
         public void Zoom_ScalesThePageInAndBackOut()
         {
             newDocument();
