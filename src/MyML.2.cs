@@ -611,7 +611,17 @@ namespace FenvaTra
             string attrs = "";
             if (mb._myAttr != null)
             {
-                attrs = (no_pos ? "" : mb._myAttr.ToString_Size()) + mb._myAttr.ToString(no_color, no_pos, no_shapes, !need_cursor);
+                attrs = (no_pos ? "" : mb._myAttr.ToString_Size()) + mb._myAttr.ToString(no_color, no_pos, no_shapes, true);
+            }
+            // the cursor's place: the active node's side (the pending node first, as the cursor is
+            // drawn), on that node, where MyNode.FromXml_Node reads it back; no side (a touched
+            // node) is its right, where typing goes. The attrs' own cursor flags are only what a
+            // node was read with, stale once the cursor moves
+            if (need_cursor && mb is MyNode && mb == (APP.New_ActiveNode ?? APP.ActiveNode))
+            {
+                if (mb.WhichCursor == eCursorLoc.Left) attrs = MyAttrs.attr___my_cursor_lt(true, attrs);
+                else if (mb.WhichCursor == eCursorLoc.Box) attrs = MyAttrs.attr___my_cursor_box(true, attrs);
+                else attrs = MyAttrs.attr___my_cursor_rt(true, attrs);
             }
             if (!no_shapes)
             {

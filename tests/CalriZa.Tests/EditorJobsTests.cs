@@ -150,6 +150,22 @@ namespace CalriZa.Tests
             Key(Keys.Y | Keys.Control);
             Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
         }
+
+        [Fact]
+        public void UndoAndRedo_PutTheCursorBack()
+        {
+            // a file's row, its 7 touched (the cursor then has no side; typing goes after it)
+            Start();
+            OpenDocument("<my_project><list><obj><my_page><my_section>" + TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@y;</mi>",
+                "<mo>@@equals;</mo>", "<mn>@@7;</mn>") + "</my_section></my_page></obj></list></my_project>");
+            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell, Entity._7));
+            Type("7");
+            Key(Keys.Z | Keys.Control); Type("2");
+            Assert.Contains("<mn>7;</mn><mn>2;</mn><my_row_note", pageXml());
+            Key(Keys.Z | Keys.Control); Key(Keys.Y | Keys.Control); Key(Keys.Back);
+            Assert.Contains("<mn>7;</mn><my_row_note", pageXml());
+        }
     
         /// <summary>A button of the editor's panels, by its name.</summary>
         static MyForms.MyControl_Button button(string name)
