@@ -487,9 +487,10 @@ namespace FenvaTra {
     }
     /// <summary>
     /// Drawings lay out their own elements; cells and equation rows are skipped here, and so is
-    /// everything inside them.
+    /// everything inside them. Returns true if a drawing's height changed (a new grid spacing).
     /// </summary>
-    private void CalcDrawing_XYs(string indent, bool debug_this) {
+    private bool CalcDrawing_XYs(string indent, bool debug_this) {
+      bool resized = false;
       if (debug_this) { DebugStuff.MyDebug.DPrint(Global.sprintf("{0}{1,-40} Layout drawing cells/lines: {2}", indent, Dynamics.NamedPtr_rect(this), Count)); }
       string current_indent = indent;
       indent = current_indent + "    ";
@@ -498,15 +499,18 @@ namespace FenvaTra {
         MyBase child = each_child.current;
         if (debug_this) { DebugStuff.MyDebug.DPrint(Global.sprintf("{0}{1,-40} In Loop: {2}", indent, Dynamics.NamedPtr_rect(child), child.Count)); }
         if (child is MyDrawing) {
+          int h = child.myH;
           (child as MyDrawing).calc_XYWHs(indent, child as MyDrawing);
+          resized |= child.myH != h;
         } else if (child is MyCell || child is MyEqRow || child is MyEqRowCmt) {
           // Do Nothing
         } else if (child.HasChildren()) {
-          child.CalcDrawing_XYs(indent + "   |", debug_this);
+          resized |= child.CalcDrawing_XYs(indent + "   |", debug_this);
         }
         each_child.next();
       }
       indent = current_indent;
+      return resized;
     }
     /// <summary>
     /// Clips each child's height to the inner height of this horizontal stack, so no child is

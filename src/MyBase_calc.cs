@@ -84,6 +84,7 @@ namespace FenvaTra
       { MyDebug.DPrint_whereFrom($"{indent}{Dynamics.NamedPtr_rect(this), -70}======================= CalcSizeLayout Enter =========="); }
       bool timingOut = false;
       bool isCascaded = false;
+      bool drawingResized = false;
 
 
       // Row labels are built before any sizing, for this page, for every page of a diagram, or for
@@ -215,7 +216,7 @@ namespace FenvaTra
           CenterChild_v_recur(indent, APP.Debug_Allow_DebugCalcs);
 
           if (!skip_xys)
-            CalcDrawing_XYs(indent, APP.Debug_Allow_DebugCalcs);
+            drawingResized = CalcDrawing_XYs(indent, APP.Debug_Allow_DebugCalcs);
 
           // Wrapping runs only on a full pass over a stack. With skipResetMins the old mins stay
           // in place, so the wrap is skipped. The result of the wrap is not used.
@@ -271,6 +272,10 @@ namespace FenvaTra
         MyDebug.DPrint_Output($"{indent} stk: {ex.StackTrace}");
         Global.DumpException(ex);
       }
+      // A drawing's grid spacing follows its width, laid out above, so a drawing given a new
+      // height by it (calc_XYWHs) is laid out again, for its row and the rows below to take it.
+      if (drawingResized)
+        doCalcSizeLayout(indent, debug_action, skipResetMins, skipPrescaledValues, forceMins, skip_xys, memberName, sourceFilePath, sourceLineNumber);
       // timingOut is never set here, so a call that gets this far always returns false.
       return timingOut;
     }

@@ -277,11 +277,11 @@ namespace FenvaTra
                 default:
                     mb = makeContainer(indent, tag, read_only, act);
                     mb.applyAttrs(indent, myAttr);
-                    // a drawing read back starts with no height: its first layout gives it the
-                    // grids its my_grid_h saved, at the spacing its width gives (calc_XYWHs)
+                    // a drawing read back is as high as the grids its my_grid_h saved, at the spacing
+                    // it has; a layout that gives it another spacing keeps as many grids (calc_XYWHs)
                     if (mb is MyDrawing drawing && drawing.drawing_grid_h > 0)
                     {
-                        drawing.myRect.Height = 0;
+                        drawing.myRect.Height = drawing.drawing_grid_h * drawing.grid_Spacing;
                         drawing.Set_fixed_Height(indent, 0);
                     }
                     break;

@@ -326,6 +326,26 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void Drawing_ReadFromAFileOrAnUndoStep_HasItsSavedGrids_AndItsRowIsAsHigh()
+        {
+            // an equation row, then a drawing of 150 grids; in grids: the drawing's height and its row's
+            MyPage page = open(eqRow("<mi>y</mi>", "<mo>@@EmptyBox;</mo>") + graphRow("<mn>@@2;</mn><mi>@@x;</mi>"));
+            Func<(int, int)> grids = () => H.Run(() => {
+                MyDrawing d = ((MyEqRowDrw)page.ChildFirst().ChildAt(1)).Drawing;
+                return (d.myH / d.grid_Spacing, d._myParent.myH / d.grid_Spacing);
+            });
+            Assert.Equal((150, 150), grids());
+
+            // a 3 typed in the equation row's box, then undone back to the step the open saved
+            MyPoint box = middle(H.Run(() => row(page, 0).RightCell.ChildFirst().ChildFirst()));
+            H.Tap(MyForms.Form_Editor._myEditorPB, box.X, box.Y);
+            H.Type("3");
+            H.Key(Keys.Z | Keys.Control);
+            H.Key(Keys.Z | Keys.Control);
+            Assert.Equal((150, 150), grids());
+        }
+
+        [Fact]
         public void RowColour_FromTheMenu_ColoursTheLabelAndEachCell()
         {
             MyPage page = open(eqRow("<mi>x</mi>", "<mn>1</mn>"));
