@@ -72,19 +72,22 @@ namespace CalriZa.Tests
 
         /// <summary>
         /// Pumps the program's messages (its timers run the to-do queue) until the queue has stayed
-        /// empty for a while and `until` (asked on the program's thread) holds; false on timeout.
+        /// empty for a while (a few pumps and 200 ms: the background autosave comes every few
+        /// seconds, and a pump that paints many open windows is slow) and `until` (asked on the
+        /// program's thread) holds; false on timeout.
         /// </summary>
         public static bool RunToDo(Func<bool> until = null, int seconds = 20)
         {
             return Run(() => {
-                DateTime end = DateTime.Now.AddSeconds(seconds);
+                DateTime end = DateTime.Now.AddSeconds(seconds), busy = DateTime.Now;
                 int quiet = 0;
                 while (DateTime.Now < end) {
                     Application.DoEvents();
                     Thread.Sleep(10);
                     bool idle = APP.Initialized && !APP.waitForStartupTimer && APP.ToDoSync_FIFO.Count == 0;
                     quiet = idle ? quiet + 1 : 0;
-                    if (quiet >= 20 && (until == null || until())) return true;
+                    if (!idle) busy = DateTime.Now;
+                    if (quiet >= 3 && DateTime.Now - busy >= TimeSpan.FromMilliseconds(200) && (until == null || until())) return true;
                 }
                 return false;
             });
