@@ -14,13 +14,19 @@ namespace CalriZa.Tests
         static string pageXml() => Run(() => APP.getTopmostMyPage().getXml(""))
             .Replace("@@", "").Replace(" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"", "").Replace(" my_justify=\"Left\"", "");
 
+        /// <summary>A document (a my_project's xml) opened in the editor as the picker opens a file.</summary>
+        static void open(string xml)
+        {
+            Start();
+            OpenDocument(xml);
+            // a message another test's steps left open is closed, as its OK button does
+            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+        }
+
         /// <summary>A new empty document in the editor and a click on its equation row's left box.</summary>
         static void newDocument()
         {
-            Start();
-            OpenDocument(TMA_Cloud.CloudML.kEmptyFile);
-            // a message another test's steps left open is closed, as its OK button does
-            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            open(TMA_Cloud.CloudML.kEmptyFile);
             Point pt = Run(() => middle(MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.EmptyBox)));
             Tap(MyForms.Form_Editor._myEditorPB, pt.X, pt.Y);
         }
@@ -156,10 +162,8 @@ namespace CalriZa.Tests
         public void UndoAndRedo_PutTheCursorBack()
         {
             // a file's row, its 7 touched (the cursor then has no side; typing goes after it)
-            Start();
-            OpenDocument("<my_project><list><obj><my_page><my_section>" + TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@y;</mi>",
+            open("<my_project><list><obj><my_page><my_section>" + TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@y;</mi>",
                 "<mo>@@equals;</mo>", "<mn>@@7;</mn>") + "</my_section></my_page></obj></list></my_project>");
-            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
             tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell, Entity._7));
             Type("7");
             Key(Keys.Z | Keys.Control); Type("2");
@@ -269,11 +273,9 @@ namespace CalriZa.Tests
         [Fact]
         public void RowNote_TakesTypedText_AndHidesAndShows()
         {
-            Start();
             string row = TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@y;</mi>", "<mo>@@equals;</mo>",
                 "<mn>@@7;</mn><my_row_note my_enabled=\"True\"><mrow><mo>@@EmptyBox;</mo></mrow></my_row_note>");
-            OpenDocument("<my_project><list><obj><my_page><my_section>" + row + "</my_section></my_page></obj></list></my_project>");
-            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            open("<my_project><list><obj><my_page><my_section>" + row + "</my_section></my_page></obj></list></my_project>");
             tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell.GetChild_myRowNote(), Entity.EmptyBox));
             Type("hi");
             Assert.Contains("<my_row_note  my_widthp=\"25\" my_stretch_h=\"True\" my_docked_r=\"True\" my_enabled=\"True\"><mrow  my_stretch=\"True\" my_stretch_h=\"True\"><mo>h;</mo><mo>i;</mo></mrow></my_row_note>", pageXml());
@@ -313,9 +315,7 @@ namespace CalriZa.Tests
         [Fact]
         public void ReadRow_KeepsItsColumns_WhenBackSpaced_AsWhenTyped()
         {
-            Start();
-            OpenDocument(TMA_Cloud.CloudML.kAlgebra);
-            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
+            open(TMA_Cloud.CloudML.kAlgebra);
             // the demo's row D2, 29x=116: its cells' places and widths
             MyEqRow row = Run(() => APP.getTopmostMyPage().ChildListToArray().SelectMany(sec => sec.ChildListToArray()).OfType<MyEqRow>()
                 .First(r => r.GetChild_myEqLabel().getXml("").Contains("<mi>@@D;</mi><mi>@@2;</mi>")));
