@@ -164,9 +164,12 @@ namespace TMA_Cloud
     {
       get
       {
+        // A closed socket has no stream: under Mono a TcpClient closed while another thread
+        // reads from it stays Connected, and GetStream throws ObjectDisposedException.
         if (
           (__tcp_client != null) &&
-          (__tcp_client.Connected == true)
+          (__tcp_client.Connected == true) &&
+          (_isDeleted == false)
           )
         {
           //----------------------

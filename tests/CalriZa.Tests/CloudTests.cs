@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using CloudServer;
 using FenvaTra;
 using TMA_Cloud;
@@ -135,6 +138,30 @@ namespace CalriZa.Tests
             Assert.True(reached);
             server.SetPaid(user, true);
             Assert.True(xCloud.IsUserUpToDate(I, user, out reached));
+        }
+
+        [Fact]
+        public void A_connection_closed_under_a_blocked_read_closes_its_client_without_throwing()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var tcp = new TcpClient();
+            tcp.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            listener.AcceptTcpClient();
+            var client = new MyClient("closed");
+            var socket = new MySocket(tcp, client);
+            client.set_my_socket(I, socket);
+            // one thread reads while the receive path closes the connection (myReceive), then its caller closes the socket
+            var reader = new Thread(() => { try { tcp.GetStream().Read(new byte[1], 0, 1); } catch (IOException) { } });
+            reader.Start();
+            Thread.Sleep(100);
+            tcp.Client.Close();
+            tcp.Close();
+            reader.Join();
+            socket.CloseSocket(I);
+            client.CloseClient(I);
+            Assert.Null(socket.netStream);
+            listener.Stop();
         }
     }
 }
