@@ -682,8 +682,8 @@ namespace FenvaTra
                     {
                         // The arc guide line runs from the centre to the first adjusted corner
                         // point, scaled by the shape size and moved by its location. Both ends are
-                        // shifted right by the cursor size. First() throws if the corner list is
-                        // empty.
+                        // shifted right by the cursor size. The corners come with the arc (from
+                        // ML.kNewArcCircle or its file).
                         MyPoint arcLine_begin_pt = shape.myRect.Center;
                         arcLine_begin_pt.X += SysConst.kDef_DrawingMoveCursorSize;
 

@@ -57,7 +57,8 @@ namespace FenvaTra
 
         // new shapes for a drawing (MyForms.25 NewDrawing_*): the shape kind is the shape name; each is
         // one hash (MyDrawing.getGridsPerHash grids) each way, a line from corner to corner; a point
-        // takes no size (the layout's smallest)
+        // takes no size (the layout's smallest); a compass arc its three corners in percent of its
+        // box (MyDrawnShape.ParseGridPts): the arc's start (top) and end (right), then its centre
         public static string kNewRectangle { get { return makeShape(MyBase.DrawMode_Shape__Rect); } }
         public static string kNewSquare { get { return makeShape(MyBase.DrawMode_Shape__Square); } }
         public static string kNewLine { get { return makeShape(MyBase.DrawMode_Shape__Line); } }
@@ -66,7 +67,7 @@ namespace FenvaTra
         public static string kNewEllipse { get { return makeShape(MyBase.DrawMode_Shape__Ellipse); } }
         public static string kNewPoint { get { return makeShape(MyBase.DrawMode_Shape__Point, ""); } }
         public static string kNewArc { get { return makeShape(MyBase.DrawMode_Shape__Arc); } }
-        public static string kNewArcCircle { get { return makeShape(MyBase.DrawMode_Shape__ArcCircle); } }
+        public static string kNewArcCircle { get { return makeShape(MyBase.DrawMode_Shape__ArcCircle, null, list(obj("50,0") + obj("100,50") + obj("50,50"))); } }
         public static string kEmptyImage { get { return makeShape(MyBase.DrawMode_Shape__Image); } }
         public static string kEmptyProtractor { get { return makeShape(MyBase.DrawMode_Shape__Protractor); } }
         public static string kEmptyFreeDraw { get { return makeShape(MyBase.DrawMode_Shape__FreeDraw); } }
@@ -205,10 +206,10 @@ namespace FenvaTra
         public static string op_seq_list(string inner, string attribs = "") { return CreateXml(inner, "op_seq_list", attribs); }
         public static string obj(string inner, string attribs) { return CreateXml_NestChk(inner, Ele__obj, attribs); }
 
-        static string makeShape(string shape_name, string attribs = null)
+        static string makeShape(string shape_name, string attribs = null, string inner = "")
         {
             int g = MyDrawing.getGridsPerHash;
-            return my_shape("", MyAttrs.attr___my_shape_name(shape_name)
+            return my_shape(inner, MyAttrs.attr___my_shape_name(shape_name)
                                 + (attribs ?? MyAttrs.attr___my_grid_w(g) + MyAttrs.attr___my_grid_h(g) + MyAttrs.attr___my_grid_end_x(g) + MyAttrs.attr___my_grid_end_y(g)));
         }
 

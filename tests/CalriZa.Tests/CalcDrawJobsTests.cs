@@ -163,6 +163,17 @@ namespace CalriZa.Tests
         /// <summary>The middle of an item, in the coordinates of the view it is drawn in.</summary>
         static MyPoint middle(MyBase mb) { return H.Run(() => MyBase.CalcLoc_nested("", mb) + new MyPoint(mb.myW / 2, mb.myH / 2)); }
 
+        /// <summary>The view an item is in, as it paints.</summary>
+        static System.Drawing.Bitmap painted(MyBase mb)
+        {
+            Control view = H.Run(() => (Control)mb.Get_myView_Stk(false).myControl_BitMap);
+            return H.Run(() => {
+                var b = new System.Drawing.Bitmap(view.Width, view.Height);
+                view.DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, view.Width, view.Height));
+                return b;
+            });
+        }
+
         /// <summary>The drawing's menu (a right click on its middle), this op's button, then a touch (given back) on the drawing beside the menu (still open), a quarter of its width left.</summary>
         static MyPoint fromTheMenu(MyDrawing drawing, MyOp.eOp op)
         {
@@ -204,6 +215,26 @@ namespace CalriZa.Tests
             int spacing = H.Run(() => drawing.grid_Spacing);
             Assert.InRange(at.X - corner.X, -spacing / 2, spacing / 2);
             Assert.InRange(at.Y - corner.Y, -spacing / 2, spacing / 2);
+        }
+
+        [Fact]
+        public void CompassArc_FromTheDrawingsMenu_IsDrawnWithItsCorners_AndReadBackWithThem()
+        {
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
+            fromTheMenu(drawing, MyOp.eOp.shape_Compass);
+
+            MyDrawnShape arc = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            Func<MyDrawnShape, string> corners = s => H.Run(() => string.Join(" ", s.gridPoint_AdjCorners_List.Select(p => p.X + "," + p.Y)));
+            // its start (top), end (right) and centre, each with its handle
+            Assert.Equal("50,0 100,50 50,50", corners(arc));
+            Assert.Equal(3, H.Run(() => arc.cursorPts.Count(c => c.cursor == MyBase.eShapeCursor.corner)));
+            // the paint draws the arc (black) in its box
+            System.Drawing.Bitmap bmp = painted(arc);
+            MyPoint at = H.Run(() => MyBase.CalcLogical_LocOffset("", arc) + arc.myLoc_Copy);
+            int w = H.Run(() => arc.myW);
+            Assert.Contains(Enumerable.Range(0, w * w), i => bmp.GetPixel(at.X + i % w, at.Y + i / w).R < 100);
+            // its saved xml reads back with the same corners
+            Assert.Equal(corners(arc), corners(H.Run(() => (MyDrawnShape)ML.MakeFromXml("", ML.getXml("", arc)))));
         }
 
         [Fact]
@@ -264,12 +295,7 @@ namespace CalriZa.Tests
             H.RunToDo();
 
             // the paint draws nothing on the way from the stroke's end (50,40) to the shape's corner
-            Control view = H.Run(() => (Control)rect.Get_myView_Stk(false).myControl_BitMap);
-            System.Drawing.Bitmap bmp = H.Run(() => {
-                var b = new System.Drawing.Bitmap(view.Width, view.Height);
-                view.DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, view.Width, view.Height));
-                return b;
-            });
+            System.Drawing.Bitmap bmp = painted(rect);
             Assert.True(bmp.GetPixel(at.X + 10, at.Y + 8).R > 128);
         }
 
