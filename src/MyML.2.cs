@@ -748,8 +748,9 @@ namespace FenvaTra
         }
 
         /// <summary>
-        /// The radical sign of a root: the bar over the radical (its top border) and the hook and
-        /// stroke in the radical's left margin; drawn again each time the root is set up.
+        /// The radical sign of a root: the bar over the radical (its top border, drawn in the
+        /// border's colour and width) and the hook and stroke in the index column left of it,
+        /// rising to where the bar starts; drawn again each time the root is set up.
         /// </summary>
         public static void AddSqrtLines(string indent, MyMroot root, bool debug_this)
         {
@@ -761,10 +762,12 @@ namespace FenvaTra
             radical.setBorderType(eBorderType.Top, eBorderType.none, eBorderType.none, eBorderType.none);
             MyColor color = MyColors.Black;
             int width = SysConst.kDef_EqCursor_LineWidth;
-            radical._myLineList = new List<MyDrawnShape>
+            radical._myBorderColor = color;
+            radical._myBorderLineWidth = width;
+            root._VertStk._myLineList = new List<MyDrawnShape>
             {
-                new MyDrawnShape(indent, radical, new MyPoint_Rel(0, 60), new MyPoint_Rel(3, 100), width, color),
-                new MyDrawnShape(indent, radical, new MyPoint_Rel(3, 100), new MyPoint_Rel(7, 0), width, color),
+                new MyDrawnShape(indent, radical, new MyPoint_Rel(0, 60), new MyPoint_Rel(40, 90), width, color),
+                new MyDrawnShape(indent, radical, new MyPoint_Rel(40, 90), new MyPoint_Rel(100, 0), width, color),
             };
             if (debug_this)
             {

@@ -105,6 +105,36 @@ namespace CalriZa.Tests
             Click(MyForms.Form_Editor._myKeyboardBut);
             Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
         }
+
+        [Fact]
+        public void SquareRoot_FromTheSoftKeyboard_IsDrawnWithItsHookAndItsBarOverTheRadicand_InsideItsRow()
+        {
+            newDocument();
+            Click(MyForms.Form_Editor._myKeyboardBut);
+            Point key = Run(() => middle(find(APP.CurrentKeyboard, Entity.EmptyBox, typeof(MyKey))));   // the root key, its radical an empty box
+            Tap(MyForms.Form_Editor._this_._myKeyboardPB, key.X, key.Y);
+            Type("5");
+            Click(MyForms.Form_Editor._myKeyboardBut);
+            Assert.Contains(left("<mrow><mroot><mrow ><mn>5;</mn></mrow><mrow><mn>2;</mn></mrow></mroot></mrow>"), pageXml());
+
+            MyEqRow row = Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow());
+            MyMroot root = Run(() => row.LeftCell.GetChild_myMroot());
+            Rectangle rect(MyBase mb) => Run(() => { MyPoint p = MyBase.CalcLoc_nested("", mb); return new Rectangle(p.X, p.Y, mb.myW, mb.myH); });
+            Rectangle radical = rect(root._radical), five = rect(find(root._radical, Entity._5, typeof(MyNode))), sign = rect(root._VertStk), line = rect(row);
+            Control view = MyForms.Form_Editor._myEditorPB;
+            Bitmap bmp = Run(() => {
+                var b = new Bitmap(view.Width, view.Height);
+                view.DrawToBitmap(b, new Rectangle(0, 0, view.Width, view.Height));
+                return b;
+            });
+            bool black(int x, int y) { Color c = bmp.GetPixel(x, y); return c.R < 100 && c.G < 100 && c.B < 100; }
+            // the bar: the radical's top line, over the whole radicand
+            for (int x = five.Left; x < five.Right; x++)
+                Assert.True(black(x, radical.Top) || black(x, radical.Top + 1));
+            // the sign: in the column left of the radical, and nothing of the root below its row
+            Assert.Contains(true, from x in Enumerable.Range(sign.Left, sign.Width) from y in Enumerable.Range(sign.Top, sign.Height) select black(x, y));
+            Assert.DoesNotContain(true, from x in Enumerable.Range(sign.Left, radical.Right - sign.Left) from y in Enumerable.Range(line.Bottom, 5) select black(x, y));
+        }
     
         /// <summary>The cells of the first equation row, from its left cell on.</summary>
         static string firstRowCells()
