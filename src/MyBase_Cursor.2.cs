@@ -188,6 +188,7 @@ namespace FenvaTra
             {
                 doingShiftedKeys = false;
                 LiveSelection_List.Clear();
+                firstShiftTouchNode = null;
             }
         }
         /// <summary>

@@ -134,13 +134,30 @@ namespace CalriZa.Tests
                 + right("<mrow><mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow></mrow>"), firstRowCells());
 
             // a cut in an equation row red-lines the selection (marks it deleted) and copies it
-            Key(Keys.Tab | Keys.Shift); Key(Keys.End);
+            // (End leaves the cursor on the typed side's own row, whose first shifted step takes it whole: a Left puts it on the 1)
+            Key(Keys.Tab | Keys.Shift); Key(Keys.End); Key(Keys.Left);
             Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift);
             Key(Keys.X | Keys.Control);
             Key(Keys.Return); Key(Keys.V | Keys.Control);
             string xml = pageXml();
             Assert.Contains(left("<mrow><mo>x;</mo><mo  my_deleted=\"True\">plus;</mo><mn  my_deleted=\"True\">1;</mn></mrow>"), xml);
             Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel>" + left("<mo>plus;</mo><mn>1;</mn>"), xml);
+        }
+
+        [Fact]
+        public void Cut_AfterAPaste_TakesTheTermsJustSelected()
+        {
+            // 2y-4=12: -4 copied from the left cell, pasted at the right cell's end, selected there and cut
+            open("<my_project><list><obj><my_page><my_section>" + TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>",
+                "<mn>@@2;</mn><mi>@@y;</mi><mo>@@minus;</mo><mn>@@4;</mn>", "<mo>@@equals;</mo>", "<mn>@@1;</mn><mn>@@2;</mn>")
+                + "</my_section></my_page></obj></list></my_project>");
+            tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().LeftCell, Entity.y));
+            Key(Keys.End); Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift); Key(Keys.C | Keys.Control);
+            Key(Keys.Tab); Key(Keys.End); Key(Keys.V | Keys.Control);
+            Key(Keys.Left | Keys.Shift); Key(Keys.Left | Keys.Shift); Key(Keys.X | Keys.Control);
+            string xml = pageXml();
+            Assert.Contains("<mo>minus;</mo><mn>4;</mn></my_cell>", xml);
+            Assert.Contains("<mn>1;</mn><mn>2;</mn><mo  my_deleted=\"True\">minus;</mo><mn  my_deleted=\"True\">4;</mn>", xml);
         }
 
         [Fact]
