@@ -23,7 +23,6 @@ public partial class Form_Editor : MyFormType
 
 		// handle toDos that manipulate the form
 		switch( td._myToDo ){
-		  case APP.eToDo.eSwapSides:
 		  case APP.eToDo.eRemoveRedLine:
 		  case APP.eToDo.eMatrixMenu:
 		  case APP.eToDo.ePasteNote:
@@ -265,7 +264,9 @@ public partial class Form_Editor : MyFormType
 		    break;
 
 		  case APP.eToDo.eSwapSides:
+		    // the undo step keeps the cursor where it was before the swap; then it goes off with the old row
 		    td.Edits( indent );
+		    APP.TurnCurrentCursorOff( indent );
 
 		    SwapSides( indent, (MyBase)td._myBase );
 		    break;

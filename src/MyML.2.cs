@@ -291,6 +291,17 @@ namespace FenvaTra
             {
                 return null;
             }
+            // a combo, a function or a row note reads its children itself and hands no cursor
+            // back: the node among them read with the cursor's place has it
+            if (mb is MyComboBase || mb is MyFunction || mb is MyRowNote)
+            {
+                MyLinkedList<MyNode> nodes = new MyLinkedList<MyNode>("");
+                mb.getListOfNodes(indent, nodes);
+                foreach (MyNode n in nodes)
+                {
+                    if (n._myAttr.cursor_lt || n._myAttr.cursor_rt || n._myAttr.cursor_box) cursor = n;
+                }
+            }
 
             if (buildKids)
             {
@@ -554,10 +565,25 @@ namespace FenvaTra
             return xml;
         }
 
+        /// <summary>
+        /// Set while a write asks for the cursor (an undo step): the parts' own writers (combos,
+        /// functions, drawings and their shapes, a text box) write their children without the flags.
+        /// </summary>
+        static bool writingCursor = false;
+
         public static string getXml(string indent, MyBase mb, eGetXml flags, bool debug_this = false)
         {
-            return getXml_recurse(indent, mb, flags.HasFlag(eGetXml.no_color), flags.HasFlag(eGetXml.no_pos), flags.HasFlag(eGetXml.inner_only),
-                                  flags.HasFlag(eGetXml.no_shapes), flags.HasFlag(eGetXml.need_cursor), true, debug_this);
+            bool saved_writingCursor = writingCursor;
+            writingCursor |= flags.HasFlag(eGetXml.need_cursor);
+            try
+            {
+                return getXml_recurse(indent, mb, flags.HasFlag(eGetXml.no_color), flags.HasFlag(eGetXml.no_pos), flags.HasFlag(eGetXml.inner_only),
+                                      flags.HasFlag(eGetXml.no_shapes), flags.HasFlag(eGetXml.need_cursor), true, debug_this);
+            }
+            finally
+            {
+                writingCursor = saved_writingCursor;
+            }
         }
 
         public static string getXml_withDebug(string indent, MyBase mb, bool no_color_pos, bool innerOnly, bool no_shapes, bool debug_this)
@@ -617,7 +643,7 @@ namespace FenvaTra
             // drawn), on that node, where MyNode.FromXml_Node reads it back; no side (a touched
             // node) is its right, where typing goes. The attrs' own cursor flags are only what a
             // node was read with, stale once the cursor moves
-            if (need_cursor && mb is MyNode && mb == (APP.New_ActiveNode ?? APP.ActiveNode))
+            if ((need_cursor || writingCursor) && mb is MyNode && mb == (APP.New_ActiveNode ?? APP.ActiveNode))
             {
                 if (mb.WhichCursor == eCursorLoc.Left) attrs = MyAttrs.attr___my_cursor_lt(true, attrs);
                 else if (mb.WhichCursor == eCursorLoc.Box) attrs = MyAttrs.attr___my_cursor_box(true, attrs);

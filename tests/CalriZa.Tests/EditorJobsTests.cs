@@ -171,6 +171,26 @@ namespace CalriZa.Tests
             Key(Keys.Z | Keys.Control); Key(Keys.Y | Keys.Control); Key(Keys.Back);
             Assert.Contains("<mn>7;</mn><my_row_note", pageXml());
         }
+
+        [Fact]
+        public void Undo_PutsTheCursorBack_InAPower_AfterASwap_AndInARowNote()
+        {
+            // in a power, x^23: Ctrl-Z, then a typed 5 goes after the 2
+            newDocument();
+            Type("x"); Key(Keys.D6 | Keys.Shift); Type("2"); Type("3");
+            Key(Keys.Z | Keys.Control); Type("5");
+            Assert.Contains("<mrow ><mn>2;</mn><mn>5;</mn></mrow></msup>", pageXml());
+            // the swap undone, the cursor is where it was before it
+            Key(Keys.S | Keys.Control | Keys.Shift); Key(Keys.Z | Keys.Control); Type("6");
+            Assert.Contains(left("<mrow><msup><mrow ><mo>x;</mo></mrow><mrow ><mn>2;</mn><mn>5;</mn><mn>6;</mn></mrow></msup></mrow>"), pageXml());
+            // in a row note
+            open("<my_project><list><obj><my_page><my_section>" + TMA_Cloud.CloudML.build_EqRow("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@y;</mi>", "<mo>@@equals;</mo>",
+                "<mn>@@7;</mn><my_row_note my_enabled=\"True\"><mrow><mo>@@EmptyBox;</mo></mrow></my_row_note>") + "</my_section></my_page></obj></list></my_project>");
+            tap(() => MyBase.Get_ChildWithEntity(APP.getTopmostMyPage().GetMyChildren_myEqRow().RightCell.GetChild_myRowNote(), Entity.EmptyBox));
+            Type("h"); Type("i");
+            Key(Keys.Z | Keys.Control); Type("j");
+            Assert.Contains("<mo>h;</mo><mo>j;</mo></mrow></my_row_note>", pageXml());
+        }
     
         /// <summary>A button of the editor's panels, by its name.</summary>
         static MyForms.MyControl_Button button(string name)
