@@ -256,7 +256,12 @@ namespace FenvaTra
 		}
 
 
-		public static MyPageDiag PageChanged = null;
+		/// <summary>
+		/// The page window that changed and waits for the background autosave below; none once
+		/// that save is queued or the window has been closed.
+		/// </summary>
+		private static MyPageDiag this___PageChanged = null;
+		public static MyPageDiag PageChanged { get => this___PageChanged?.hasParent == true ? this___PageChanged : null; set => this___PageChanged = value; }
 		private static long autoSave_lastTime_sec = 0;
 		private static long autoSave_timeSinceLast_sec { get => MyClk.CurrentRunTime_sec() - autoSave_lastTime_sec; set => autoSave_lastTime_sec = value; }
 
@@ -268,6 +273,7 @@ namespace FenvaTra
 				{
 					addMyToDo("background: ", eToDo.eAutoSaveFile_Local, PageChanged);
 				}
+				PageChanged = null;
 				autoSave_timeSinceLast_sec = MyClk.CurrentRunTime_sec();
 			}
 

@@ -169,6 +169,25 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void A_closed_page_window_is_not_saved_over_its_file_again()
+        {
+            SignedIn();
+            string path = NewDoc("reopened.tma", CloudML.kEmptyFile);
+            Open(path);
+            TapFirstBox();
+            H.Type("z");
+            H.Run(() => APP.getTopmostPageDiag().GetChild_myGrabBar()._my_Close(null));   // the page bar's X
+            H.RunToDo();
+            NewDoc("reopened.tma");     // the file changed since
+            Open(path);
+            H.Key(Keys.N | Keys.Control);   // a new page, saved at once
+
+            H.RunToDo(() => false, 7);  // past the background autosave's 5-6 s
+
+            Assert.DoesNotContain("z;</mo>", Content(path));
+        }
+
+        [Fact]
         public void Save_as_from_the_editor_menu_writes_the_page_to_the_new_file_and_opens_it()
         {
             SignedIn();

@@ -72,8 +72,8 @@ namespace CalriZa.Tests
 
         /// <summary>
         /// Pumps the program's messages (its timers run the to-do queue) until the queue has stayed
-        /// empty for a while (a few pumps and 200 ms: the background autosave comes every few
-        /// seconds, and a pump that paints many open windows is slow) and `until` (asked on the
+        /// empty for a while (a few pumps and 200 ms: the background autosave comes a few seconds
+        /// after a change, and a pump that paints many open windows is slow) and `until` (asked on the
         /// program's thread) holds; false on timeout.
         /// </summary>
         public static bool RunToDo(Func<bool> until = null, int seconds = 20)
