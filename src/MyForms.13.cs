@@ -312,7 +312,7 @@ namespace FenvaTra
                 mouseOverThisBM = this;
             }
 
-            private void BitMap_MouseWheel(object sender, MouseEventArgs e)
+            public void BitMap_MouseWheel(object sender, MouseEventArgs e)
             {
                 // Delta comes in multiples of 120 per wheel notch, so one notch at the usual 3
                 // lines per notch gives 3 lines and 60 pixels; a Delta too small to make a whole
@@ -323,6 +323,9 @@ namespace FenvaTra
                 {
                     BM_doMouseScroll("BMs->>>: ", scrollAmount, CalriZa.MainWindow.CtrlKeyDown, null);
                 }
+                // Handled, the wheel this control gets itself (on Windows) is not passed on to the
+                // main window, which would hand it back here.
+                if (e is HandledMouseEventArgs) { ((HandledMouseEventArgs)e).Handled = true; }
             }
 
             private void BitMap_MouseLeave(object sender, EventArgs e)

@@ -752,6 +752,14 @@ namespace CalriZa
         }
 
 
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            // Mono gives the wheel to the focused control, this window, not to the control under
+            // the pointer: it goes on to the bitmap the pointer entered last.
+            MyControl_BitMap.mouseOverThisBM?.BitMap_MouseWheel(this, e);
+            base.OnMouseWheel(e);
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             char     key   = e.KeyChar;

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FenvaTra;
 using Xunit;
@@ -352,6 +353,19 @@ namespace CalriZa.Tests
             Assert.Null(Run(() => APP.DD__TT_OpMenu));
             Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal
                 + right("<mrow><msup><mrow ><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow><mrow ><mn>2;</mn></mrow></msup></mrow>"), firstRowCells());
+        }
+
+        [Fact]
+        public void Wheel_TheMainWindowGets_ScrollsThePageUnderThePointer()
+        {
+            open(TMA_Cloud.CloudML.kAlgebra);
+            // the pointer enters the page; a notch down goes, as Mono sends it, to the main window
+            Run(() => {
+                typeof(Control).GetMethod("OnMouseEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MyForms.Form_Editor._myEditorPB, new object[] { System.EventArgs.Empty });
+                typeof(MainWindow).GetMethod("OnMouseWheel", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Window, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120) });
+            });
+            RunToDo();
+            Assert.True(Run(() => APP.getTopmostMyPage().Get_myLogDiagWin().GetChild_myScrollablePage().myLoc_Y) < 0);
         }
     }
 }
