@@ -306,7 +306,7 @@ namespace FenvaTra
             float    atomic_wt                   =   (float)Math.Round(pe.atomicWt, 2);
             // Flipping shows the weight as a reciprocal, so 12.01 becomes 1/12.01.
             if (!flip)
-                gramsStruct_1                     =   ML.mn (atomic_wt, annotation_0);
+                gramsStruct_1                     =   ML.mrow_wrapper (ML.mn (atomic_wt, annotation_0));
             else
             {
                 string   numb_one     =   ML.mn (1, annotation_0);
