@@ -498,6 +498,8 @@ namespace FenvaTra
             shape.isReadOnly = read_only;
             shape.applyAttrs(indent, myAttr);
             shape.myShape = MyDrawnShape.get_eShape(myAttr.shape_name);
+            // a polygon's side count, saved as my_misc_int
+            shape.set_numSides(indent, shape.getNumSides);
 
             foreach (XmlElement child in elementsOf(xE))
             {

@@ -57,7 +57,7 @@ namespace FenvaTra
 
         // new shapes for a drawing (MyForms.25 NewDrawing_*): the shape kind is the shape name; each is
         // one hash (MyDrawing.getGridsPerHash grids) each way, a line from corner to corner; a point
-        // takes no size (the layout's smallest)
+        // takes no size (the layout's smallest); a polygon carries its side count (my_misc_int)
         public static string kNewRectangle { get { return makeShape(MyBase.DrawMode_Shape__Rect); } }
         public static string kNewSquare { get { return makeShape(MyBase.DrawMode_Shape__Square); } }
         public static string kNewLine { get { return makeShape(MyBase.DrawMode_Shape__Line); } }
@@ -76,9 +76,9 @@ namespace FenvaTra
         public static string kEmptyTri_Adj { get { return makeShape(MyBase.DrawMode_Shape__Tri_Adj); } }
         public static string kEmptyRect_Adj { get { return makeShape(MyBase.DrawMode_Shape__Rect_Adj); } }
         public static string kEmptyAngle_Adj { get { return makeShape(MyBase.DrawMode_Shape__Angle_Adj); } }
-        public static string kEmptyPoly_Pent { get { return makeShape(MyBase.DrawMode_Shape__Poly_Pent); } }
-        public static string kEmptyPoly_Hex { get { return makeShape(MyBase.DrawMode_Shape__Poly_Hex); } }
-        public static string kEmptyPoly_Oct { get { return makeShape(MyBase.DrawMode_Shape__Poly_Oct); } }
+        public static string kEmptyPoly_Pent { get { return makeShape(MyBase.DrawMode_Shape__Poly_Pent, sides: 5); } }
+        public static string kEmptyPoly_Hex { get { return makeShape(MyBase.DrawMode_Shape__Poly_Hex, sides: 6); } }
+        public static string kEmptyPoly_Oct { get { return makeShape(MyBase.DrawMode_Shape__Poly_Oct, sides: 8); } }
         /// <summary>A grid with five hashes each way from its fixed point.</summary>
         public static string kEmptyGrid
         {
@@ -205,11 +205,12 @@ namespace FenvaTra
         public static string op_seq_list(string inner, string attribs = "") { return CreateXml(inner, "op_seq_list", attribs); }
         public static string obj(string inner, string attribs) { return CreateXml_NestChk(inner, Ele__obj, attribs); }
 
-        static string makeShape(string shape_name, string attribs = null)
+        static string makeShape(string shape_name, string attribs = null, int sides = 0)
         {
             int g = MyDrawing.getGridsPerHash;
             return my_shape("", MyAttrs.attr___my_shape_name(shape_name)
-                                + (attribs ?? MyAttrs.attr___my_grid_w(g) + MyAttrs.attr___my_grid_h(g) + MyAttrs.attr___my_grid_end_x(g) + MyAttrs.attr___my_grid_end_y(g)));
+                                + (attribs ?? MyAttrs.attr___my_grid_w(g) + MyAttrs.attr___my_grid_h(g) + MyAttrs.attr___my_grid_end_x(g) + MyAttrs.attr___my_grid_end_y(g))
+                                + (sides != 0 ? MyAttrs.attr___my_misc_int(sides) : ""));
         }
 
         /// <summary>A text box shape holding the text field textfield_xml (a my_textfield).</summary>

@@ -207,6 +207,18 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void Hexagon_FromTheDrawingsMenu_HasSixSides_AndKeepsThemReadFromAFile()
+        {
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
+            fromTheMenu(drawing, MyOp.eOp.shape_Poly_Hex);
+            Func<MyDrawing, int> sides = d => H.Run(() => ((MyDrawnShape)Array.FindLast(d.ChildListToArray(), mb => mb is MyDrawnShape)).numSides);
+            Assert.Equal(6, sides(drawing));
+
+            // saved, and the file read back
+            Assert.Equal(6, sides(openedDrawing(H.Run(() => drawing.Get_myPage(false).getXml("")))));
+        }
+
+        [Fact]
         public void Shape_CopiedThenPastedByATouchInItsDrawing_LandsOnTheTouch()
         {
             // a rectangle a hash each way, as the menu's (a paste centres it on the touch as the menu does)
