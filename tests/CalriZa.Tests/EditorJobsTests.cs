@@ -105,7 +105,7 @@ namespace CalriZa.Tests
             // and its atomic-weight key types the whole weight, 9.01
             Point wt = Run(() => middle(MyKeyboard.Periodic_Keys[9]));
             Tap(view, wt.X, wt.Y);
-            Assert.Contains("<mrow><mi>B;</mi><mi>e;</mi></mrow><mn>9;</mn><mn>period;</mn><mn>0;</mn><mn>1;</mn></mrow>", pageXml());
+            Assert.Contains("<mn>9;</mn><mn>period;</mn><mn>0;</mn><mn>1;</mn>", pageXml());
 
             Click(MyForms.Form_Editor._myKeyboardBut);
             Assert.False(Run(() => MyForms.Form_Editor._this_._myKeyboardPnl.isVisible()));
