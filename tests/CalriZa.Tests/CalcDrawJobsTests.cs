@@ -164,15 +164,7 @@ namespace CalriZa.Tests
         static MyPoint middle(MyBase mb) { return H.Run(() => MyBase.CalcLoc_nested("", mb) + new MyPoint(mb.myW / 2, mb.myH / 2)); }
 
         /// <summary>The view an item is in, as it paints.</summary>
-        static System.Drawing.Bitmap painted(MyBase mb)
-        {
-            Control view = H.Run(() => (Control)mb.Get_myView_Stk(false).myControl_BitMap);
-            return H.Run(() => {
-                var b = new System.Drawing.Bitmap(view.Width, view.Height);
-                view.DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, view.Width, view.Height));
-                return b;
-            });
-        }
+        static System.Drawing.Bitmap painted(MyBase mb) => H.Painted(H.Run(() => (Control)mb.Get_myView_Stk(false).myControl_BitMap));
 
         /// <summary>The drawing's menu (a right click on its middle), this op's button, then a touch (given back) on the drawing beside the menu (still open), a quarter of its width left.</summary>
         static MyPoint fromTheMenu(MyDrawing drawing, MyOp.eOp op)

@@ -86,11 +86,7 @@ namespace CalriZa.Tests
             RunToDo();
             Control view = MyForms.Form_Editor._this_._myKeyboardPB;
             MyColor c = Run(() => MyKeyboard.PeriodicTableList.First().color);
-            Bitmap kb = Run(() => {
-                var b = new Bitmap(view.Width, view.Height);
-                view.DrawToBitmap(b, new Rectangle(0, 0, view.Width, view.Height));
-                return b;
-            });
+            Bitmap kb = Painted(view);
             bool drawn = false;
             for (int x = 0; x < kb.Width; x += 2)
                 for (int y = 0; y < kb.Height; y += 2)
@@ -126,12 +122,7 @@ namespace CalriZa.Tests
             MyMroot root = Run(() => row.LeftCell.GetChild_myMroot());
             Rectangle rect(MyBase mb) => Run(() => { MyPoint p = MyBase.CalcLoc_nested("", mb); return new Rectangle(p.X, p.Y, mb.myW, mb.myH); });
             Rectangle radical = rect(root._radical), five = rect(find(root._radical, Entity._5, typeof(MyNode))), sign = rect(root._VertStk), line = rect(row);
-            Control view = MyForms.Form_Editor._myEditorPB;
-            Bitmap bmp = Run(() => {
-                var b = new Bitmap(view.Width, view.Height);
-                view.DrawToBitmap(b, new Rectangle(0, 0, view.Width, view.Height));
-                return b;
-            });
+            Bitmap bmp = Painted(MyForms.Form_Editor._myEditorPB);
             bool black(int x, int y) { Color c = bmp.GetPixel(x, y); return c.R < 100 && c.G < 100 && c.B < 100; }
             // the bar: the radical's top line, over the whole radicand
             for (int x = five.Left; x < five.Right; x++)

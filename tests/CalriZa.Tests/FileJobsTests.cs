@@ -288,13 +288,9 @@ namespace CalriZa.Tests
             H.RunToDo(() => MyForms.getTop(I) == MyForms.eForms.eForm_Home);
 
             // the first row's middle, right of its text, as the list draws it
-            Color row = H.Run(() => {
-                Control list = MyForms.Form_Home._myHistoryList.getMyBM_Child();
-                using (var bmp = new Bitmap(list.Width, list.Height)) {
-                    list.DrawToBitmap(bmp, new Rectangle(0, 0, list.Width, list.Height));
-                    return bmp.GetPixel(list.Width / 2, 5);
-                }
-            });
+            Control list = H.Run(() => MyForms.Form_Home._myHistoryList.getMyBM_Child());
+            Color row;
+            using (Bitmap bmp = H.Painted(list)) row = bmp.GetPixel(list.Width / 2, 5);
 
             Assert.NotEqual(Color.Black.ToArgb(), row.ToArgb());
             H.Key(Keys.Return);     // home left as the other tests leave it: the chosen file opens

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -202,6 +203,16 @@ namespace CalriZa.Tests
             });
             Click(MyForms.Form_Signin._myLoginBut);
             Assert.True(RunToDo(() => APP.Modes.Connected_User && MyCntx.Current_Login.UserName == user));
+        }
+
+        /// <summary>A control as it paints, drawn on the program's thread.</summary>
+        public static Bitmap Painted(Control view)
+        {
+            return Run(() => {
+                var b = new Bitmap(view.Width, view.Height);
+                view.DrawToBitmap(b, new Rectangle(0, 0, view.Width, view.Height));
+                return b;
+            });
         }
 
         /// <summary>A form's button clicked through its handler (as a mouse release on it does); then the to-do queue runs.</summary>
