@@ -568,8 +568,9 @@ namespace FenvaTra
         }
 
         /// <summary>
-        /// Set while a write asks for the cursor (an undo step): the parts' own writers (combos,
-        /// functions, drawings and their shapes, a text box) write their children without the flags.
+        /// Set while a write asks for the cursor (an undo step), as every such write starts here: the
+        /// parts' own writers (combos, functions, drawings and their shapes, a text box) write their
+        /// children without the flags.
         /// </summary>
         static bool writingCursor = false;
 
@@ -645,7 +646,7 @@ namespace FenvaTra
             // drawn), on that node, where MyNode.FromXml_Node reads it back; no side (a touched
             // node) is its right, where typing goes. The attrs' own cursor flags are only what a
             // node was read with, stale once the cursor moves
-            if ((need_cursor || writingCursor) && mb is MyNode && mb == (APP.New_ActiveNode ?? APP.ActiveNode))
+            if (writingCursor && mb is MyNode && mb == (APP.New_ActiveNode ?? APP.ActiveNode))
             {
                 if (mb.WhichCursor == eCursorLoc.Left) attrs = MyAttrs.attr___my_cursor_lt(true, attrs);
                 else if (mb.WhichCursor == eCursorLoc.Box) attrs = MyAttrs.attr___my_cursor_box(true, attrs);
