@@ -57,9 +57,10 @@ namespace FenvaTra
 
         // new shapes for a drawing (MyForms.25 NewDrawing_*): the shape kind is the shape name; each is
         // one hash (MyDrawing.getGridsPerHash grids) each way, a line from corner to corner; a point
-        // takes no size (the layout's smallest); a compass arc its three corners in percent of its
-        // box (MyDrawnShape.ParseGridPts): the arc's start (top) and end (right), then its centre; a
-        // polygon carries its side count (my_misc_int)
+        // takes no size (the layout's smallest); an arc and a compass arc their three corners in
+        // percent of the box (MyDrawnShape.ParseGridPts): the arc's start (top) and end (right),
+        // then its centre; an adjustable triangle its three corners, an adjustable rectangle the
+        // box's four in order; a polygon carries its side count (my_misc_int)
         public static string kNewRectangle { get { return makeShape(MyBase.DrawMode_Shape__Rect); } }
         public static string kNewSquare { get { return makeShape(MyBase.DrawMode_Shape__Square); } }
         public static string kNewLine { get { return makeShape(MyBase.DrawMode_Shape__Line); } }
@@ -67,7 +68,7 @@ namespace FenvaTra
         public static string kNewUnitCircle { get { return makeShape(MyBase.DrawMode_Shape__UnitCircle); } }
         public static string kNewEllipse { get { return makeShape(MyBase.DrawMode_Shape__Ellipse); } }
         public static string kNewPoint { get { return makeShape(MyBase.DrawMode_Shape__Point, ""); } }
-        public static string kNewArc { get { return makeShape(MyBase.DrawMode_Shape__Arc); } }
+        public static string kNewArc { get { return makeShape(MyBase.DrawMode_Shape__Arc, null, list(obj("50,0") + obj("100,50") + obj("50,50"))); } }
         public static string kNewArcCircle { get { return makeShape(MyBase.DrawMode_Shape__ArcCircle, null, list(obj("50,0") + obj("100,50") + obj("50,50"))); } }
         public static string kEmptyImage { get { return makeShape(MyBase.DrawMode_Shape__Image); } }
         public static string kEmptyProtractor { get { return makeShape(MyBase.DrawMode_Shape__Protractor); } }
@@ -75,8 +76,8 @@ namespace FenvaTra
         public static string kEmptyTri_R { get { return makeShape(MyBase.DrawMode_Shape__Tri_R); } }
         public static string kEmptyTri_R3060 { get { return makeShape(MyBase.DrawMode_Shape__Tri_R3060); } }
         public static string kEmptyTri_Eq { get { return makeShape(MyBase.DrawMode_Shape__Tri_Eq); } }
-        public static string kEmptyTri_Adj { get { return makeShape(MyBase.DrawMode_Shape__Tri_Adj); } }
-        public static string kEmptyRect_Adj { get { return makeShape(MyBase.DrawMode_Shape__Rect_Adj); } }
+        public static string kEmptyTri_Adj { get { return makeShape(MyBase.DrawMode_Shape__Tri_Adj, null, list(obj("50,0") + obj("100,100") + obj("0,100"))); } }
+        public static string kEmptyRect_Adj { get { return makeShape(MyBase.DrawMode_Shape__Rect_Adj, null, list(obj("0,0") + obj("100,0") + obj("100,100") + obj("0,100"))); } }
         public static string kEmptyAngle_Adj { get { return makeShape(MyBase.DrawMode_Shape__Angle_Adj); } }
         public static string kEmptyPoly_Pent { get { return makeShape(MyBase.DrawMode_Shape__Poly_Pent, sides: 5); } }
         public static string kEmptyPoly_Hex { get { return makeShape(MyBase.DrawMode_Shape__Poly_Hex, sides: 6); } }
