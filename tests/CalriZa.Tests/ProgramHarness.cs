@@ -155,12 +155,15 @@ namespace CalriZa.Tests
         /// <summary>
         /// The document (a my_project's xml) opened in the editor as the picker opens a file the
         /// signed-in user keeps on this device (Form_Home.OpenFile): it is written to the user's
-        /// folder, in a folder of their files, first. The user counts as signed in.
+        /// folder, in a folder of their files, first. The user counts as signed in, and the files
+        /// opened before are closed, as a sign-in closes them: each blink of the cursor repaints
+        /// every open page window, so with many left open the to-do queue is never idle.
         /// </summary>
         public static void OpenDocument(string xml, string user = "editor@test.example")
         {
             Run(() => {
-                // signed in as a sign-in leaves it: the login's and the context's last user
+                // signed in as a sign-in leaves it: the login's and the context's last user, no file open
+                MyForms.Form_Editor.closeAllFiles("");
                 MyCntx.Current_Login.UserName = user;
                 MyCntx.theContext.Last_UserName = user;
                 MyFileSystem.Verify_InternalApp_Dir("", user);
