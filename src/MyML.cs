@@ -68,8 +68,9 @@ namespace FenvaTra
         public static string kNewUnitCircle { get { return makeShape(MyBase.DrawMode_Shape__UnitCircle); } }
         public static string kNewEllipse { get { return makeShape(MyBase.DrawMode_Shape__Ellipse); } }
         public static string kNewPoint { get { return makeShape(MyBase.DrawMode_Shape__Point, ""); } }
-        public static string kNewArc { get { return makeShape(MyBase.DrawMode_Shape__Arc, null, list(obj("50,0") + obj("100,50") + obj("50,50"))); } }
-        public static string kNewArcCircle { get { return makeShape(MyBase.DrawMode_Shape__ArcCircle, null, list(obj("50,0") + obj("100,50") + obj("50,50"))); } }
+        static string kArcCorners { get { return list(obj("50,0") + obj("100,50") + obj("50,50")); } }
+        public static string kNewArc { get { return makeShape(MyBase.DrawMode_Shape__Arc, null, kArcCorners); } }
+        public static string kNewArcCircle { get { return makeShape(MyBase.DrawMode_Shape__ArcCircle, null, kArcCorners); } }
         public static string kEmptyImage { get { return makeShape(MyBase.DrawMode_Shape__Image); } }
         public static string kEmptyProtractor { get { return makeShape(MyBase.DrawMode_Shape__Protractor); } }
         public static string kEmptyFreeDraw { get { return makeShape(MyBase.DrawMode_Shape__FreeDraw); } }
