@@ -210,31 +210,13 @@ namespace CalriZa.Tests
         }
 
         [Fact]
-        public void CompassArc_FromTheDrawingsMenu_IsDrawnWithItsCorners_AndReadBackWithThem()
-        {
-            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
-            fromTheMenu(drawing, MyOp.eOp.shape_Compass);
-
-            MyDrawnShape arc = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
-            Func<MyDrawnShape, string> corners = s => H.Run(() => string.Join(" ", s.gridPoint_AdjCorners_List.Select(p => p.X + "," + p.Y)));
-            // its start (top), end (right) and centre, each with its handle
-            Assert.Equal("50,0 100,50 50,50", corners(arc));
-            Assert.Equal(3, H.Run(() => arc.cursorPts.Count(c => c.cursor == MyBase.eShapeCursor.corner)));
-            // the paint draws the arc (black) in its box
-            System.Drawing.Bitmap bmp = painted(arc);
-            MyPoint at = H.Run(() => MyBase.CalcLogical_LocOffset("", arc) + arc.myLoc_Copy);
-            int w = H.Run(() => arc.myW);
-            Assert.Contains(Enumerable.Range(0, w * w), i => bmp.GetPixel(at.X + i % w, at.Y + i / w).R < 100);
-            // its saved xml reads back with the same corners
-            Assert.Equal(corners(arc), corners(H.Run(() => (MyDrawnShape)ML.MakeFromXml("", ML.getXml("", arc)))));
-        }
-
-        [Fact]
-        public void ArcAndAdjustableShapes_FromTheDrawingsMenu_AreDrawnWithTheirCorners_AndReadBackWithThem()
+        public void ArcsAndAdjustableShapes_FromTheDrawingsMenu_AreDrawnWithTheirCorners_AndReadBackWithThem()
         {
             Func<MyDrawnShape, string> corners = s => H.Run(() => string.Join(" ", s.gridPoint_AdjCorners_List.Select(p => p.X + "," + p.Y)));
-            // the arc: its start (top), end (right) and centre; the adjustable triangle and rectangle: their corners in order
-            foreach (var (op, kept) in new[] { (MyOp.eOp.shape_Arc, "50,0 100,50 50,50"), (MyOp.eOp.shape_Tri_adj, "50,0 100,100 0,100"), (MyOp.eOp.shape_Rect_adj, "0,0 100,0 100,100 0,100") })
+            // an arc and a compass arc: their start (top), end (right) and centre, drawn inside their box;
+            // the adjustable triangle and rectangle: their corners in order, their sides on the box's edges, a pixel or two out
+            foreach (var (op, kept, margin) in new[] { (MyOp.eOp.shape_Arc, "50,0 100,50 50,50", 0), (MyOp.eOp.shape_Compass, "50,0 100,50 50,50", 0),
+                                                    (MyOp.eOp.shape_Tri_adj, "50,0 100,100 0,100", 2), (MyOp.eOp.shape_Rect_adj, "0,0 100,0 100,100 0,100", 2) })
             {
                 MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
                 fromTheMenu(drawing, op);
@@ -243,10 +225,10 @@ namespace CalriZa.Tests
                 // its corners, each with its handle
                 Assert.Equal(kept, corners(shape));
                 Assert.Equal(kept.Split(' ').Length, H.Run(() => shape.cursorPts.Count(c => c.cursor == MyBase.eShapeCursor.corner)));
-                // the paint draws it (black) on its box (its sides lie on the box's edges, a pixel or two out)
+                // the paint draws it (black) on its box
                 System.Drawing.Bitmap bmp = painted(shape);
-                MyPoint at = H.Run(() => MyBase.CalcLogical_LocOffset("", shape) + shape.myLoc_Copy) - new MyPoint(2, 2);
-                int w = H.Run(() => shape.myW) + 4;
+                MyPoint at = H.Run(() => MyBase.CalcLogical_LocOffset("", shape) + shape.myLoc_Copy) - new MyPoint(margin, margin);
+                int w = H.Run(() => shape.myW) + 2 * margin;
                 Assert.Contains(Enumerable.Range(0, w * w), i => bmp.GetPixel(at.X + i % w, at.Y + i / w).R < 100);
                 // its saved xml reads back with the same corners
                 Assert.Equal(kept, corners(H.Run(() => (MyDrawnShape)ML.MakeFromXml("", ML.getXml("", shape)))));
