@@ -356,6 +356,7 @@ namespace FenvaTra
                     return;
                 }
 
+                setLogDiag(indent, null);
                 setPage(indent, null);
                 setEqRow(indent, null);
                 setRowCmt(indent, null);
