@@ -560,7 +560,7 @@ namespace FenvaTra
             {
                 MyDrawnShape shapeSelected = (MyDrawnShape)drawing.Selected_Shapes.First();
 
-                MyLinkedList<ShapeCursor> shapesTouched = theVS.FindShapes_Touched(indent, touchedPt, onlyOneShape);
+                MyLinkedList<ShapeCursor> shapesTouched = (theVS ?? UserSpace_VS).FindShapes_Touched(indent, touchedPt, onlyOneShape);
 
                 if (isValid(shapesTouched) && (shapesTouched.Count >= 1))
                 {
@@ -810,9 +810,9 @@ namespace FenvaTra
                 ShapeCursor cursorStart;
                 // Hit-tests the two rectangle corners, which gives the rows where the selection
                 // starts and ends.
-                MyBase startBase = theVS.FindTopMost_myBase(indent, selRect.TopLeft, ref rel_pt_sel, out cursorStart, isPanning, false);
+                MyBase startBase = (theVS ?? UserSpace_VS).FindTopMost_myBase(indent, selRect.TopLeft, ref rel_pt_sel, out cursorStart, isPanning, false);
                 ShapeCursor cursorEnd;
-                MyBase endBase = theVS.FindTopMost_myBase(indent, selRect.BottomRight, ref rel_pt_sel, out cursorEnd, isPanning, false);
+                MyBase endBase = (theVS ?? UserSpace_VS).FindTopMost_myBase(indent, selRect.BottomRight, ref rel_pt_sel, out cursorEnd, isPanning, false);
                 MyBase start_row = startBase?.Get_my_Row(indent);
                 MyBase end_row = endBase?.Get_my_Row(indent);
                 if (local_DD__Debug)
@@ -907,7 +907,7 @@ namespace FenvaTra
                         DPrint(sprintf("{0}DD__State: {1} ", indent, DD__getState, effective_PageDiag?.myX, effective_PageDiag?.myY));
                     }
 
-                    MyLinkedList<ShapeCursor> shapesUnder = theVS.FindShapes_Touched(indent, touchedPt, onlyOneShape);
+                    MyLinkedList<ShapeCursor> shapesUnder = (theVS ?? UserSpace_VS).FindShapes_Touched(indent, touchedPt, onlyOneShape);
                     if (isValid(shapesUnder) && (shapesUnder.Count >= 1))
                     {
                         if (local_DD__Debug)
