@@ -404,7 +404,7 @@ public static partial class APP
 			// the multi-row clipboard. A type not listed above leaves x empty, and then nothing is
 			// copied.
 			if(isValid(x)) {
-				x+= ML.obj(x);
+				x = ML.obj(x);
 				set_ClipBoard_multiRow_xml(indent, ML.list(x));
 				}
 			}
