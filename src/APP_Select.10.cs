@@ -92,7 +92,7 @@ namespace FenvaTra
 
                 // Treated as a comment drag when the menu is inserting a row into a comment or
                 // when the touch lands in a row note.
-                bool reInsertRowIntoCommentDragging = DD__TT_OpMenu.isTT_InsertRowIntoCmt || (topMostMyBase.Get_myRowNote(false) != null);
+                bool reInsertRowIntoCommentDragging = (DD__TT_OpMenu?.isTT_InsertRowIntoCmt == true) || (topMostMyBase.Get_myRowNote(false) != null);
 
 
                 bool InCommentEvenIfOnOneRow = false;
