@@ -493,7 +493,7 @@ namespace FenvaTra
                     MyDebug.DPrint(Global.sprintf("{0}ToDoSync_FIFO not duplicate: {1}   {2}", indent, td, method?.GetHashCode()));
                     }
                 }
-            addMyToDo(indent, td, method, pt, tm, b, m, p, l);
+            addMyToDo(indent, td, method, pt, tm, b, b1, m, p, l);
             }
 
         /// <summary>
