@@ -385,7 +385,7 @@ namespace FenvaTra
             ___ClipBoard_Cmt_xml = ML.mrow_wrapper(xml); // this wrapper if required for the clipboard because we DO want the closing element
             if (Debug_Clipboards) MyDebug.DPrint_whereFrom(sprintf("{0} setting:  cmt: {1}   '{2}'", indent, insertIntoCmt, xml));
             ClpBrd_forLatePaste_xml = null;
-            ClipBoard_xml = xml_text_only;
+            ___ClipBoard_xml = xml_text_only;
             if (isValid(xml))
             {
                 Set_SysClipboard_xml(indent, xml);
