@@ -79,7 +79,7 @@ namespace FenvaTra {
             bool isNewTb = Selected_MyTextBox != t;
             if (Selected_MyTextBox != null && isNewTb) {
                 MyControl_TextBox myControl_TextBox = Selected_MyTextBox.myControl_TextBox;
-                if (MyForms.getTop(indent) != MyForms.eForms.eForm_Waiting) {
+                if (myControl_TextBox != null && MyForms.getTop(indent) != MyForms.eForms.eForm_Waiting) {
                     MyForms.MyEvent.callEventMethod(indent, MyForms.MyEvent.makeEventName(MyForms.getTop(indent), MyForms.kTextBox_Name, MyForms.kUnfocussed_Name, Selected_MyTextBox.myControl_TextBox.Name), myControl_TextBox, 
                          new MyForms.MyEventArgs(MyForms.MyEventArgs.eEventType.eListView_Row, 0) , MyForms.getTopInstance(indent));
                 }
@@ -274,6 +274,7 @@ namespace FenvaTra {
                         // Row was removed and file smashed.  see APP.MoveRowUpDn() save xml ...
                         x = null;
                     }
+                    else x = y;
                 }
                 setNew_ActiveNode(indent, x);
             }
