@@ -155,7 +155,7 @@ namespace FenvaTra
 
                     DPrint($"{indent} set the new cursor {NamedPtr(new_cursor)}");
                     Set_NewActiveNode(indent, new_cursor);
-                    new_cursor.WhichCursor = eCursorLoc.Right;
+                    if (new_cursor != null) new_cursor.WhichCursor = eCursorLoc.Right;
 
                     RefreshMe(indent, tf);
                 }
