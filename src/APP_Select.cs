@@ -123,6 +123,7 @@ namespace FenvaTra {
                 ___doFS_Rename ||
                 ___doFS_Delete ||
                 ___doShift ||
+                ___doHideShapes ||
                 ___doSelectShape ||
                 ___doBrackTopLeader ||
                 ___doBrackBotLeader ||
@@ -130,6 +131,7 @@ namespace FenvaTra {
                 ___doRectangleLeader ||
                 ___doBrackTop ||
                 ___doBrackBot ||
+                ___doLineBot ||
                 ___doEllipse ||
                 ___doRectangle ||
                 ___doLine;
