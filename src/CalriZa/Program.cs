@@ -52,7 +52,7 @@ namespace CalriZa
                     APP.arg_str = args[i].ToString();
                 }
             }
-            bool allowed = true;
+            bool allowed = false;
             using Mutex mutex = new Mutex(false, "Local\\" + "1DDFB948-19F1-417C-903D-BE05335DB8A4");
 
             if (!allowed && !mutex.WaitOne(10, false))
@@ -207,10 +207,18 @@ namespace CalriZa
             string lastLine = null;
             // Only the last line counts. An empty file leaves lastLine null, which isValid is then
             // asked to judge.
-            foreach (string line in File.ReadLines(e.FullPath))
+            try
             {
-                MyDebug.myConsoleWrite("---- OnChanged: " + line);
-                lastLine = line;
+                foreach (string line in File.ReadLines(e.FullPath))
+                {
+                    MyDebug.myConsoleWrite("---- OnChanged: " + line);
+                    lastLine = line;
+                }
+            }
+            catch (IOException ex)
+            {
+                MyDebug.myConsoleWrite("Exp: " + ex.Message);
+                return;
             }
             if (APP.isValid(lastLine))
             {
