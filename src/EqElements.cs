@@ -489,6 +489,11 @@ namespace FenvaTra
 
 				if (op != null && op.Value == charToFind)
 				{
+					if (index + 2 >= this.Stack.Count)
+					{
+						this.hadParseError = true;
+						return;
+					}
 					EqElement lhs = this.Stack[index];
 					EqElement rhs = this.Stack[index + 2];
 
@@ -555,6 +560,7 @@ namespace FenvaTra
 							// correct only while Add copies each item one for one here.
 							this.Stack.RemoveRange(startIndex, subTerm.Stack.Count);
 							this.Stack.Insert(startIndex, subTerm);
+							index = startIndex + 1;
 							break;
 						}
 						subTerm.Add(item);
