@@ -730,7 +730,7 @@ namespace FenvaTra
                             {
                                 op += ML.mo(Entity.lpar, "");
                             }
-                            else if (!removeFences && this.isFencedNegative)
+                            if (!removeFences && this.isFencedNegative)
                             {
                                 op = op + ML.mo(Entity.lpar, "") + ML.mo(Entity.minus, "");
                             }
@@ -790,6 +790,11 @@ namespace FenvaTra
 
 
 
+
+                            if (!removeFences && this.isFencedNegative)
+                            {
+                                rc += ML.mo(Entity.rpar, "");
+                            }
 
                             // For a fenced group, the closing parenthesis is appended and the
                             // whole result is then wrapped in mfenced.
@@ -953,6 +958,8 @@ namespace FenvaTra
                     MyDebug.DPrint(DebugStuff.Global.sprintf("{0}{1}  {2}                    {3}{4}", indent, _this_.namedPtr, _this_.ToString_long(), num_numer, MyToken.getMathString(varStk_numer)));
                 }
             }
+
+            num_numer = num_numer * num_multiplier;
         }
 
 
@@ -1268,7 +1275,7 @@ namespace FenvaTra
                     // ftokList unchanged.
                     if (arr.Length >= 2 && arr[1].isImpliedPlus)
                     {
-                        _num_ = 1;
+                        _num_ = isFencedNegative ? -1 : 1;
                         foreach (MyToken token in tokenList.ToArray())
                         {
                             if (ftokList == null) { ftokList = new MyLinkedList<MyToken>(""); }
@@ -1346,7 +1353,7 @@ namespace FenvaTra
                         int endMe;
                         MyLinkedList<MyBase> vStk;
                         MyLinkedList<MyToken> ftokList_;
-                        this.extractComponents(indent, out endMe, out vStk, out ftokList_, debug_this);
+                        if (!debug_this) { this.extractComponents(indent, out endMe, out vStk, out ftokList_, true); }
 
                         MyDebug.DoAssert(false, DebugStuff.Global.sprintf("{0}{1} {2} have to have either a number or a variable or both: ", indent, namedPtr, ToString_long()) );
                     }
