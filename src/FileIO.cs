@@ -384,9 +384,9 @@ namespace FenvaTra
                             maxInstance = i;
                         }
 
-                        // After the loop this holds the last file in the list, which is the oldest
+                        // After the loop this holds the first file in the list, which is the newest
                         // by creation time.
-                        toSend_fullPath = f.FullName;
+                        if (toSend_fullPath == "") { toSend_fullPath = f.FullName; }
                     }
 
                     // This second pass must run after the first loop has finished, because the
