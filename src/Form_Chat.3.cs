@@ -143,10 +143,10 @@ partial class MyForms
                     // Keeps the label text from being empty when the entry has no filename.
                     if (!APP.isValid(filename))
                         filename = "no-name-fixme";
-                    // The filename is concatenated into markup without escaping, so a name
-                    // containing < or & can make MakeFromXml fail. The direct cast on the next
-                    // line would then throw.
-                    string msgStr = "<my_message><mrow><mtext>" + filename + "</mtext></mrow></my_message>";
+                    // The filename is escaped before it is concatenated into markup, so a name
+                    // containing < or & stays plain text and MakeFromXml still builds a MyMessage
+                    // for the direct cast on the next line.
+                    string msgStr = "<my_message><mrow><mtext>" + System.Security.SecurityElement.Escape(filename) + "</mtext></mrow></my_message>";
                     MyMessage icon_tf = (MyMessage)ML.MakeFromXml(indent,
                             msgStr, doCallback,
                             new MyTouches(DoOpenMsgPage, APP.DoNothing), ref success);
