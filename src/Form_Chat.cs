@@ -413,9 +413,11 @@ namespace FenvaTra
         // need "local" references to reduce visual page load.  Load only when
         // object accessed, ie when visible
         _myEntryEditor    = entryEditor    ();
-        // The contact, group and message list fields are not assigned here, so they stay null
-        // unless set elsewhere.
+        // The contact, group and message list fields are assigned here as well.
         _myEntryPB        = entryPB        ();
+        _myContactList    = contactList    ();
+        _myGroupsList     = groupsList     ();
+        _myTxtMsgList     = txtMsgList     ();
 
         _myContactsOuterPnl = contactsOuterPnl    ();
         _myContactsPnl      = contactsPnl         ();
