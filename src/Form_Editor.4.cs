@@ -485,10 +485,11 @@ namespace FenvaTra
                     DebugStuff.MyDebug.DPrint(sprintf("{0} [{1}] {2} {3} {4} {5}      MyKey.numKeyboards {6} =======================================================================================",
                                           indent, whichKeyboard, getRight ? "getRight" : "getLeft", isNarrow ? "isNarrow" : "not-Narrow", hasxKeyboard ? "hasKeyboard" : "no-Keyboard", Dynamics.NamedPtr(APP.CurrentKeyboard), MyKey.numKeyboards));
 
-                    // The loop ends only when it lands on an index whose keyboard is enabled in
-                    // Settings; if none is enabled it never exits. Starting from -1 (no current
+                    // The loop ends when it lands on an index whose keyboard is enabled in
+                    // Settings, or after one full lap if none is enabled. Starting from -1 (no current
                     // keyboard) and moving right, the first index tried is 0; moving left, it is
                     // numKeyboards - 1.
+                    int tries = 0;
                     do
                     {
                         if (getRight)
@@ -646,7 +647,7 @@ namespace FenvaTra
                             }
                         }
                     }
-                    while (true);
+                    while (++tries < MyKey.numKeyboards);
 
                     DebugStuff.MyDebug.DPrint(sprintf("{0} [ {1} ]  {2}", indent, whichKeyboard, getKeyboardName(whichKeyboard)));
                 }
