@@ -548,7 +548,7 @@ namespace FenvaTra
                 // automatically relabel the unlabeled rows
                 section.DoRowLabels(indent);
                 // optional:  if we're copying from a row, set new left cell width to that amount
-                if (afterRow is MyEqRow)
+                if ((afterRow is MyEqRow) && (new_Act is MyEqRow))
                 {
                     MyBase new_cell = new_Act.ChildAt(1);
                     new_cell.ClearFixedMinSize(indent);
