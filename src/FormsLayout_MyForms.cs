@@ -495,7 +495,7 @@ public void reCalc_ContentPnl_Default(string indent)
             // myScrollBy is zero or negative when the list is scrolled down, so its negation is
             // the list coordinate showing at the top of the view.
             var visibleRange_HeightTop = -vs.myScrollBy;
-            var visibleRange_HeightBottom = bm.myH - visibleRange_HeightTop;
+            var visibleRange_HeightBottom = bm.myH + visibleRange_HeightTop;
 
             if (isVerbose) DPrint_Output(sprintf("{0}visible_top   : {1}  ", indent, visibleRange_HeightTop));
             if (isVerbose) DPrint_Output(sprintf("{0}visible_bottom: {1}  ", indent, visibleRange_HeightBottom));
