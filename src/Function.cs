@@ -62,7 +62,7 @@ namespace FenvaTra
                 Functions["ceiling"] = new FunctionCallback(Math.Ceiling);
                 Functions["floor"]   = new FunctionCallback(Math.Floor);
                 // Max and min are only in Functions2, so they need exactly two arguments. With one
-                // argument the Functions lookup throws KeyNotFoundException.
+                // argument the result is NaN.
                 Functions2["max"]    = new FunctionCallback2(Math.Max);
                 Functions2["min"]    = new FunctionCallback2(Math.Min);
                 Functions["sin"]     = new FunctionCallback(Trig.Sin);
@@ -214,8 +214,14 @@ namespace FenvaTra
                     {
                             double AA = MyTrig.Asin(value);
                             rval = FuncInputDeg[m_func].Invoke(value);
-                    } else
+                    } else if (Functions.ContainsKey(m_func))
                     rval = Functions[m_func].Invoke(value);
+                    else
+                    {
+                        MyDebug.DPrint(sprintf("no function which takes {0} arguments", m_terms.Count));
+                        if (EqParser.Debug_NaN) MyDebug.DPrint(sprintf("Function returns Nan"));
+                        return double.NaN;
+                    }
 
                     if (double.IsNaN(rval))
                     {
