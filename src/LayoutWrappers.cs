@@ -210,14 +210,14 @@ namespace FenvaTra
             ClipMB_Stack= new MyLinkedList<MyBase>("");
         }
         /// <summary>
-        /// Same steps as push_clipGraphics.
+        /// Puts back the stacks that push_clipGraphics moved to the saved slots.
         /// </summary>
         public static void pop_clipGraphics(string indent, object g)
         {
-            saved_ClipStack = ClipStack;
-            ClipStack = new MyLinkedList<MyRectangle>("");
-            saved_ClipMB_Stack = ClipMB_Stack;
-            ClipMB_Stack = new MyLinkedList<MyBase>("");
+            ClipStack = saved_ClipStack;
+            saved_ClipStack = new MyLinkedList<MyRectangle>("");
+            ClipMB_Stack = saved_ClipMB_Stack;
+            saved_ClipMB_Stack = new MyLinkedList<MyBase>("");
         }
         /// <summary>
         /// Narrows the clip to rect and records it together with ldb. For a null or default-size
