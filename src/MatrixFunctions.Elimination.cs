@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace FenvaTra
@@ -36,8 +37,8 @@ namespace FenvaTra
 				int r = 0;
 				for (int c = 0; c < result.UnknownsCount; c++)
 				{
-					double val = result.FullMatrix[r, c];
-					double ans = result.FullMatrix[r, result.TotalColumnCount - 1];
+					double val = r < result.TotalRowCount ? result.FullMatrix[r, c] : 0;
+					double ans = r < result.TotalRowCount ? result.FullMatrix[r, result.TotalColumnCount - 1] : 0;
 
 					// Exact comparison: a reduced pivot slightly off 1 from rounding is treated as
 					// a missing pivot.
@@ -48,11 +49,16 @@ namespace FenvaTra
 					}
 					else if (state == MatrixSolutionState.Unique)
 					{
-						// A missing pivot with a zero right-hand side leaves a free variable;
-						// otherwise the system is marked as having no solution.
-						if (ans == 0) state = MatrixSolutionState.Infinite;
-						else state = MatrixSolutionState.None;
+						// A missing pivot leaves a free variable.
+						state = MatrixSolutionState.Infinite;
 					}
+				}
+
+				// Rows past the last pivot have all-zero unknowns; a nonzero right-hand side there
+				// means the system has no solution.
+				for (; r < result.TotalRowCount; r++)
+				{
+					if (result.FullMatrix[r, result.TotalColumnCount - 1] != 0) state = MatrixSolutionState.None;
 				}
 			}
 
@@ -129,6 +135,7 @@ namespace FenvaTra
 			result.TotalColumnCount = colCount;
 			result.AugmentedColumnCount = augmentedCols;
 			result.AugmentedColumns = ExtractColumns(matrix, result.UnknownsCount, colCount - 1);
+			result.Rank = pivotRow;
 
 			if (augmentedCols > 0 && form == MatrixReductionForm.ReducedRowEchelonForm)
 			{
@@ -329,9 +336,9 @@ namespace FenvaTra
 				{
 					string content = cols[col].Trim();
 
-					// Double.Parse uses the current culture; an empty cell or a row longer than
+					// Double.Parse uses the invariant culture; an empty cell or a row longer than
 					// the first throws.
-					result[row, col] = Double.Parse(content);
+					result[row, col] = Double.Parse(content, CultureInfo.InvariantCulture);
 				}
 			}
 
@@ -357,7 +364,7 @@ namespace FenvaTra
 			{
 				for (int col = 0; col < colCount; col++)
 				{
-					str += matrix[row, col].ToString();
+					str += matrix[row, col].ToString(CultureInfo.InvariantCulture);
 					if (col == aug - 1) str += " | ";
 					else str += ", ";
 				}
