@@ -867,7 +867,8 @@ namespace FenvaTra {
 				attrib.end_type = MyConvert.ToInt32(E.GetAttribute(str___my_end_type), 0);
 
 				attrib.filename = MyConvert.ToString(E.GetAttribute(str___my_filename));
-				attrib.mathvariant = MyConvert.ToInt32(E.GetAttribute(str___my_mathvariant), 0);
+				string mv = E.GetAttribute(str___my_mathvariant);
+				attrib.mathvariant = (mv == mvariant___bold || mv == mvariant___italic) ? (int)getTypeFromVariant(mv) : MyConvert.ToInt32(mv, 0);
 				attrib.note_shape = MyConvert.ToString(E.GetAttribute(str___my_note_shape));
 				attrib.close = MyConvert.ToString(E.GetAttribute(str___my_close));
 				attrib.separators = MyConvert.ToString(E.GetAttribute(str___my_separators));
@@ -1610,7 +1611,7 @@ namespace FenvaTra {
 				retVal += " " + str___my_enabled + "=\"" + enabled + "\"";
 			}
 			if (isValid(hyperlink)) {
-				retVal += " " + str___my_hyperlink + "=\"" + hyperlink + "\"";
+				retVal += " " + str___my_hyperlink + "=\"" + System.Security.SecurityElement.Escape(hyperlink) + "\"";
 			}
 			if (isValid(sequence)) {
 				retVal += " " + str___my_sequence + "=\"" + sequence + "\"";
@@ -1632,7 +1633,7 @@ namespace FenvaTra {
 				retVal += " " + str___my_new_f1 + "=\"" + new_f1 + "\"";
 			}
 			if (isValid(filename)) {
-				retVal += " " + str___my_filename + "=\"" + filename + "\"";
+				retVal += " " + str___my_filename + "=\"" + System.Security.SecurityElement.Escape(filename) + "\"";
 			}
 			if (mathvariant != 0) {
 				// The variant is written as its name. Only Bold and Italic produce text; any other
@@ -1641,7 +1642,7 @@ namespace FenvaTra {
 			}
 			if (!no_shapes) {
 				if ((note_shape != null) && (note_shape != "")) {
-					retVal += " " + str___my_note_shape + "=\"" + note_shape + "\"";
+					retVal += " " + str___my_note_shape + "=\"" + System.Security.SecurityElement.Escape(note_shape) + "\"";
 				}
 			}
 			if ((close != null) && (close != "")) {
