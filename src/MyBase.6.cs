@@ -211,11 +211,12 @@ namespace FenvaTra {
 			int my_w = 0;
 
 			int fixed_Max_w = this.fixedMax_W();
-			// A limit of zero or less means "no limit"; the Min runs when either side is positive,
-			// so one positive limit against a zero other yields zero here, which the later "> 0"
-			// tests then read as unlimited.
-			if (stkMax_W > 0 || fixed_Max_w>0) {
+			// A limit of zero or less means "no limit"; the Min runs when both sides are positive,
+			// otherwise the one positive limit, if any, is kept.
+			if (stkMax_W > 0 && fixed_Max_w>0) {
 				stkMax_W = Math.Min(stkMax_W, fixed_Max_w);
+			} else {
+				stkMax_W = Math.Max(stkMax_W, fixed_Max_w);
 			}
 
 			if (dbg) DebugStuff.MyDebug.DPrint(sprintf("{0}{1,-40}   stkMax_W: {2}", indent, this.NamedPtr_rect(), stkMax_W), false);
@@ -316,6 +317,8 @@ namespace FenvaTra {
 					// The stack has a max-width, which force USER choice.
 					max_child_w = Math.Min(stkMax_W, ret_w);
 					if (dbg) DebugStuff.MyDebug.DPrint(sprintf("{0}{1,-40}  G. Setting ret_w: {2}  fixed_MinSize: {3}", indent, this.NamedPtr_rect(), max_child_w, _fixed_MinSize?.ToString()), false);
+				} else {
+					max_child_w = ret_w;
 				}
 
 				my_w = max_child_w;
@@ -368,8 +371,10 @@ namespace FenvaTra {
 				return;
 			}
 			int fixed_Max_h = this.fixedMax_H();
-			if (stkMax_H > 0 || fixed_Max_h > 0) {
+			if (stkMax_H > 0 && fixed_Max_h > 0) {
 				stkMax_H = Math.Min(stkMax_H, fixed_Max_h);
+			} else {
+				stkMax_H = Math.Max(stkMax_H, fixed_Max_h);
 			}
 
 			int children_h;
