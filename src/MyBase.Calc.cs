@@ -165,14 +165,14 @@ namespace FenvaTra
                 MySize mySz = lb.mySize_RO;
                 int my_mg = 0;
                 // Children that sit between others are followed by the inner margin. The last
-                // child is followed by the outer margin, which gives the block its bottom padding.
+                // child gets no trailing margin here; the outer margin is added once after the loop.
                 if (lb != this.ChildLast())
                 {
                   my_mg = lb._myParent.myInnerMargins.Height;
                 }
                 else
                 {
-                  my_mg = lb._myParent.myMargins.Height;
+                  my_mg = 0;
                 }
 
                 // The next child starts below this one plus its trailing margin.
@@ -206,8 +206,7 @@ namespace FenvaTra
           }
         }
         indent = saveIndent;
-        // Adds the outer margin once more to the running maximum. In vertical stacks this comes on
-        // top of the margin already added after the last child.
+        // Adds the outer margin to the running maximum, giving the block its bottom padding.
         max_y += myMargins.Height;
 
         if (debug_this)
