@@ -850,7 +850,7 @@ namespace FenvaTra
             {
                 if (this._myAttr == null)
                     return 0;
-                return (this._myAttr.grid_x + this._myAttr.grid_w) / 2;
+                return this._myAttr.grid_x + this._myAttr.grid_w / 2;
             }
         }
 
@@ -860,7 +860,7 @@ namespace FenvaTra
             {
                 if (this._myAttr == null)
                     return 0;
-                return (this._myAttr.grid_y + this._myAttr.grid_h) / 2;
+                return this._myAttr.grid_y + this._myAttr.grid_h / 2;
             }
         }
 
