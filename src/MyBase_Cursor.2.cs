@@ -18,6 +18,9 @@ namespace FenvaTra
             if (isEditable || isSelectable)
                 return true;
 
+            if (MyChildList == null)
+                return false;
+
             foreach (var item in MyChildList)
             {
                 if (item.HasEditableChildren())
