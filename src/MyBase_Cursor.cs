@@ -57,6 +57,7 @@ namespace FenvaTra
 			MyPoint	use_pt;
 
 			ShapeCursor temp_touched = null;
+			bool freeDraw_offset_restored = false;
 
 			MyBase[] use_found_list = null;
 			bool deselect_Shapes = false;
@@ -214,11 +215,15 @@ namespace FenvaTra
 							}
 
 							// In free-draw mode drawn shapes are not hit-tested; the offset is
-							// added back instead. This undoes the earlier subtraction once for
-							// each drawn shape met.
+							// added back instead. This undoes the earlier subtraction once,
+							// at the first drawn shape met.
 							if (doingFreeDraw)
 							{
-								use_pt += myLoc_Copy;
+								if (!freeDraw_offset_restored)
+								{
+									use_pt += myLoc_Copy;
+									freeDraw_offset_restored = true;
+								}
 							}
 							else
 							{
