@@ -914,14 +914,16 @@ namespace FenvaTra
                 }
             } // next 
             // Half the handle width is added to move from each handle's top-left corner to its
-            // center; botLeft gets neither this nor offset_pt.
+            // center.
             topLeft.Add(curSize);
+            botLeft.Add(curSize);
             botRight.Add(curSize);
             topRight.Add(curSize);
             center_xy.Add(curSize);
 
 
             topLeft.Add(offset_pt);
+            botLeft.Add(offset_pt);
             botRight.Add(offset_pt);
             topRight.Add(offset_pt);
             center_xy.Add(offset_pt);
