@@ -749,9 +749,9 @@ namespace FenvaTra {
 							break;
 						foreach (MyPoint_Rel g in shape.gridPoint_AdjCorners_List) {
 							if (eDrawMode_Shape.eAngle_Adj == shape.myShape) {
-								// An angle draws only two sides, but the closing segment still
-								// joins the first point to the last one kept.
-								if (paintSides >= 2)
+								// An angle draws only two sides, through its first three points,
+								// and gets no closing segment.
+								if (paintSides >= 3)
 									break;
 							}
 							final_pt		= g.myPt(x_w, y_h);
@@ -766,8 +766,9 @@ namespace FenvaTra {
 							prev_pt		= final_pt;
 							paintSides++;
 						}
-						_myArr.Add(
-						new PointPair(orig_pt, prev_pt, 0, null));
+						if (eDrawMode_Shape.eAngle_Adj != shape.myShape)
+							_myArr.Add(
+							new PointPair(orig_pt, prev_pt, 0, null));
 					}
 					break;
 					case eDrawMode_Shape.eRect:
@@ -834,7 +835,7 @@ namespace FenvaTra {
 						MyPoint			pt3				=
 						new MyPoint(
 						pt1.X+n_rect.W/2,
-						pt1.Y-n_rect.W*Math.Sin(0.7853985));
+						pt1.Y-n_rect.W*Math.Sin(Math.PI/3.0));
 						_myArr.Add(
 						new PointPair(pt1, pt2, 0, null));
 						_myArr.Add(
