@@ -222,7 +222,7 @@ namespace FenvaTra {
 				// For a drawn shape the end point is moved further by the centre of its moveMe
 				// cursor rectangle; the Y step uses the rectangle width, so this assumes square
 				// cursor rectangles.
-				endPt = CalcLogical_LocOffset( indent, mb ) + mb.myLoc_Copy + new MyPoint( mb.myW / 2, mb.myH / 2 );
+				endPt = CalcLogical_LocOffset( indent, mb ) + mb.myLoc_Copy;
 				if ( mb is MyDrawnShape ) {
 					foreach ( var ca in ( mb as MyDrawnShape ).cursorPts ) {
 						if ( ca.cursor == eShapeCursor.moveMe ) {
@@ -332,14 +332,13 @@ namespace FenvaTra {
 						from_pt.X += endPt_mb.myX;
 						from_pt.Y += endPt_mb.myY;
 						from_pt = from_pt + new MyPoint( mb.myW / 2, mb.myH / 2 );
-						aRect = new MyRectangle( from_pt.X, from_pt.Y, endPt_mb.myW, endPt_mb.myH );
+						aRect = new MyRectangle( from_pt.X - endPt_mb.myW / 2, from_pt.Y - endPt_mb.myH / 2, endPt_mb.myW, endPt_mb.myH );
 					}
 					to_pt = new MyPoint( rect.Center.X, rect.Center.Y );
 					if ( debug_this ) MyDebug.DPrint( Global.sprintf( "{0} draw shape.._leader      line  {1} -->> {2}", indent, from_pt.ToString(), to_pt.ToString() ) );
 
-					// This rectangle has its top-left at the box centre, so its centre is shifted
-					// by half the box size from the real centre.
-					MyRectangle myRect = new MyRectangle( to_pt.X + rect.W/2, to_pt.Y + rect.H/2, rect.W, rect.H );
+					// This rectangle has the box size and is centred on the box centre.
+					MyRectangle myRect = new MyRectangle( to_pt.X - rect.W/2, to_pt.Y - rect.H/2, rect.W, rect.H );
 
 					rectLength = getCenterToEdge( indent, aRect, myRect.Center );
 					endPtLength = getCenterToEdge( indent, myRect, aRect.Center );
@@ -365,8 +364,6 @@ namespace FenvaTra {
 					to_pt = new MyPoint( ns.activePt );
 
 					MyPoint ul = CalcLogical_LocOffset( indent, endPt_mb ) + endPt_mb.myLoc_Copy;
-					ul.X = ul.X + endPt_mb.myW / 2;
-					ul.Y = ul.Y + endPt_mb.myH / 2;
 					MyRectangle rect_mb = new MyRectangle( ul.X, ul.Y, endPt_mb.myW, endPt_mb.myH );
 
 					int rectLength = getCenterToEdge( indent, rect_mb, to_pt );
