@@ -219,6 +219,7 @@ namespace FenvaTra
 
                 // Leave the foreach after one merge: prev and tok are no longer on fList, so the
                 // scan restarts through the while loop with somethingCloned.
+                somethingCloned = true;
                 break;
                 }
               }
@@ -292,7 +293,7 @@ namespace FenvaTra
               if ( ML.msup_xml ( vstr, out bstr1, out pstr1 ) &&
                  ML.msup_text ( vstr, out x1, out y1 ) &&
                  int.TryParse ( y1, out int pow_1 ) )
-                rstr = ML.msubsup ( bstr1, pstr1, ML.mn ( power*pow_1 ) );
+                rstr = ML.msup ( bstr1, ML.mn ( power*pow_1 ) );
 
               break;
 
@@ -306,8 +307,9 @@ namespace FenvaTra
               break;
 
             case eNodeOperator.eSqrt:
-              rstr = v0.InnerXml;
-              if ( power >= 2 )
+              if ( power == 1 )
+                result = mbVar;
+              if ( power == 2 )
                 rstr = v0.InnerXml;
               break;
 
