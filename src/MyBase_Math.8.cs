@@ -293,11 +293,12 @@ namespace FenvaTra
 				}
 			}
 			
-			// Only a message is shown here; execution continues and the row paste is still
-			// attempted.
+			// A whole row cannot go into a selection, so a message is shown and nothing is
+			// pasted.
 			if (doingOp == MyOp.eOp.Equation_row)
 			{
 				APP.SendMsgBox_OK(indent, "Cannot paste a whole row into a selection");
+				return null;
 			}
 
 			string xml;
