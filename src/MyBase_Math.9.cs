@@ -366,8 +366,8 @@ namespace FenvaTra
                     && Count == him.Count)
                 {
                     ret = true;
-                    MyBase[] lhs = ChildListToArray();
-                    MyBase[] rhs = him.ChildListToArray();
+                    MyBase[] lhs = ChildListToArray() ?? new MyBase[0];
+                    MyBase[] rhs = him.ChildListToArray() ?? new MyBase[0];
                     for (int ii = 0; ii < lhs.Length; ++ii)
                     {
                         if (!lhs[ii].Equals(rhs[ii]))
