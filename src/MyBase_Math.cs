@@ -227,7 +227,7 @@ namespace FenvaTra
                 if (ML.isDelimiter("", node, ML.myDelimiters))
                 {
                     this.myMathType = eMathType.eDelimiter;
-                    nextIsSign = false;
+                    nextIsSign = true;
                     return;
                 }
                 // An opening bracket also starts a fresh expression, so a plus or minus after it
