@@ -133,10 +133,9 @@ namespace FenvaTra
                     MyDebug.DPrint(Global.sprintf($"{indent}{this.NamedPtr_rect(), -40} {_myParent.NamedPtr_rect()}"));
                 }
                 int x = 0;
-                // The previous sibling is used only when the element is neither first nor last.
-                // The last child of a left-to-right row therefore always goes to the parent's left
-                // margin. A drawn-on-top sibling is skipped the same way as in right docking.
-                if (_myParent.myOrientation == eStkDir.Horz_LeftRight && idx > 0 && idx < List_Im_On.Count - 1)
+                // The previous sibling is used only when the element is not first.
+                // A drawn-on-top sibling is skipped the same way as in right docking.
+                if (_myParent.myOrientation == eStkDir.Horz_LeftRight && idx > 0)
                 {
                     MyBase sibling = List_Im_On.AtIndex(idx - 1);
                     if (!(sibling.myType.isMyView_Stk && ((MyView_Stk)sibling).drawOnTop))
