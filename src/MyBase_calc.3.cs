@@ -54,7 +54,6 @@ namespace FenvaTra {
               DebugStuff.MyDebug.DPrint(Global.sprintf("{0}{1,-40} new max_h: {2}   ", indent, Dynamics.NamedPtr(child), max_h));
             }
           }
-          max_h = Math.Max(max_h, child.myHeight);
           if (debug_this) {
             DebugStuff.MyDebug.DPrint(Global.sprintf("{0}{1,-40} max_h: {2}", indent, Dynamics.NamedPtr_rect(child), max_h));
           }
