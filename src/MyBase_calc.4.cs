@@ -133,7 +133,7 @@ namespace FenvaTra
                         mb.RematchChild_forVert(indent + Indent, debug_this);
                     }
                 }
-                if (max_height != old_height)
+                if (max_height != 0 && max_height != old_height)
                 {
                     this.setChildrenSize_h(indent, max_height);
                     if (debug_this)
@@ -311,8 +311,9 @@ namespace FenvaTra
                             if (debug_this) MyDebug.DPrint_whereFrom(Global.sprintf(
                                 "{0}{1}  Do the word wrap", indent, NamedPtr(mb)));
 
-                            changed = mb.ChildList_DoMultiLine(indent);
-                            if (changed)
+                            bool rowChanged = mb.ChildList_DoMultiLine(indent);
+                            changed |= rowChanged;
+                            if (rowChanged)
                             {
                                 // After a wrap changes a row, the parent's vertical positions and
                                 // centering are redone right away, before the next sibling is
@@ -325,7 +326,7 @@ namespace FenvaTra
 
                         }
                         else if (mb.HasChildren())
-                            DoMultiline_Wrap(indent + Indent, mb as MyStack);
+                            changed |= DoMultiline_Wrap(indent + Indent, mb as MyStack);
                         else if (debug_this)
                         {
                             MyDebug.DPrint(Global.sprintf("{0}{1} skip the wordWrap",
