@@ -111,7 +111,7 @@ namespace FenvaTra {
                 }
                 if (height != this.myHeight) {
                     if (this._fixed_Size != null && this._fixed_Size.H > 1) {
-                        this.Set_mySize(indent, new MySize(width, this._fixed_Size.H));
+                        this.Set_mySize(indent, new MySize(this.myWidth, this._fixed_Size.H));
                         this.setChildrenSize_h(indent, this._fixed_Size.H);
                     } else {
                         this.setMySize_MinChk(indent, new MySize(this.myWidth, height));
