@@ -200,7 +200,7 @@ namespace FenvaTra
         addCurTime(ref time, ref timeFor_ChildList_Expand);
 
 
-        (this as MyStack).ClrChildren_fixedTemp(indent);
+        (this as MyStack)?.ClrChildren_fixedTemp(indent);
         ExpandForMargins_rcrs(indent);
         addCurTime(ref time, ref timeFor_ChildList_Expand);
         #endregion -----------------------
