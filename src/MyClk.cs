@@ -176,7 +176,7 @@ namespace FenvaTra
 
         public static string calcDeltaTime(ref long local_timer)
         {
-            return myFormatedTime(calcDeltaTime_ms(ref local_timer));
+            return myFormatedTime(calcDeltaTime_ms(ref local_timer) * TimeSpan.TicksPerMillisecond);
         }
 
         //======================
@@ -184,10 +184,10 @@ namespace FenvaTra
 
         public static long calcDeltaTime_ms(long local_timer = 0)
         {
-            // A zero timer means measure from start; _start_utc is absolute ticks while
-            // CurrentRunTime is relative, so this mixes the two scales.
+            // A zero timer means measure from start; CurrentRunTime is already relative to
+            // the start, so its value is the elapsed time.
             if (local_timer == 0)
-                local_timer = _start_utc;
+                return toMillis(CurrentRunTime());
 
             var now = CurrentRunTime();
             long ticks = now - local_timer;
