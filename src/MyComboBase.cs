@@ -441,7 +441,7 @@ namespace FenvaTra
                         return 1;
 
                     case ML.kM_Root:
-                        return 1;
+                        return -1;
                     default:
                         return -1;
 
