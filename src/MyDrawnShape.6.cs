@@ -130,6 +130,12 @@ namespace FenvaTra {
                             new_creep_end_x = 1;
                         }
 
+                        if (leftover_add_rem_x >= 100) {
+                            leftover_add_rem_x -= 100;
+                            new_end_x += 1;
+                            new_creep_end_x = -1;
+                        }
+
                         int new_end_x_rem = leftover_add_rem_x;
 
                         if (bShowLoc) {
@@ -358,6 +364,12 @@ namespace FenvaTra {
                             leftover_add_rem_y += 100;
                             new_end_y -= 1;
                             new_creep_end_y = 1;
+                        }
+
+                        if (leftover_add_rem_y >= 100) {
+                            leftover_add_rem_y -= 100;
+                            new_end_y += 1;
+                            new_creep_end_y = -1;
                         }
 
                         int new_end_y_rem = leftover_add_rem_y;
