@@ -487,7 +487,7 @@ namespace FenvaTra
                                 if (orig_w != new_w)
                                 {
                                     int diff = orig_w - new_w;
-                                    if (topLeftMoved)
+                                    if (topLeftMoved_X)
                                     {
                                         diff = -diff;
                                     }
