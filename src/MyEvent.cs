@@ -100,9 +100,9 @@ namespace FenvaTra
       // downcast form adn invoke the event method
       string className = methodToInvoke_str.Remove ( 0, methodToInvoke_str.IndexOf ( "_" ) + 1 );
       // The class name is the text between the first and second underscore, e.g. "BT_About_x"
-      // gives "About". A name with no second underscore makes IndexOf return -1, and Remove then
-      // throws.
-      className = className?.Remove ( className.IndexOf ( "_" ) );
+      // gives "About". A name with no second underscore gives an empty class name, which falls to
+      // the default case.
+      className = className.IndexOf ( "_" ) >= 0 ? className.Remove ( className.IndexOf ( "_" ) ) : "";
       // Each case acts only when that form's static instance exists. A null instance leaves done
       // true, so the generic handling below is skipped.
       switch ( "Form_" + className )
