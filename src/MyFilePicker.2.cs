@@ -46,9 +46,9 @@ namespace FenvaTra // MyFilePicker
                     {
                         displayName = fi.dirPathStr + fi.NicknameOrFilename;
                     }
-                    // This returns rather than continues, so reaching a MyDocs entry ends the
-                    // listing of this whole level, including every entry after it.
-                    if (fi.isMyDocsFile) return;
+                    // This continues rather than returns, so a MyDocs entry is skipped and the
+                    // entries after it are still listed.
+                    if (fi.isMyDocsFile) continue;
 
 
 
