@@ -161,6 +161,10 @@ namespace FenvaTra
 			FromTooPair_List.Clear("");
 			Make_FromToolist_recur(indent, fi_list_from, dest_dir, MyDocs_too_MyDocs, MyDocs_too_Cloud, Cloud_too_MyDocs, Cloud_too_Cloud);
 
+			// Clashing names are renamed on the freshly built pairs, before anything is copied.
+			if (dest_dir.Count != 0)
+				fixConflictedNamesInClipboard(indent, dest_dir);
+
 			// Every destination entry gets the FileLoc of the first pair's destination, so a
 			// single paste never mixes local and cloud targets.
 			FixFileLoc(indent, FromTooPair_List);
@@ -290,6 +294,11 @@ namespace FenvaTra
 						{
 							MyDebug.DPrint($"{indent}Get contents from cloud:  {fi_clone.FileName} ");
 							string cloud_path = xCloud.GetCloudFile(indent, fi_clone, out FS_Attribute GetCloud_attr, out string GetCloud_eMsg);
+							if (!APP.isValid(cloud_path) || APP.isValid(GetCloud_eMsg))
+							{
+								MyForms.OpenMsgBox_OKBut(indent, new string[] { "File copy failed", GetCloud_eMsg }, null);
+								return;
+							}
 							string xdataXML_placeholder;
 							var fi_attrRemote = xCloud.decodeFileAttributes(indent, cloud_path, out xdataXML_placeholder);
 							if (fi_attrRemote != null)
@@ -503,10 +512,7 @@ namespace FenvaTra
 				return false;
 			}
 
-			// Renaming only runs against a non-empty paste folder, and it works on
-			// FromTooPair_List, which still holds the pairs from the previous paste at this point.
-			if (paste_dir.Count != 0)
-				fixConflictedNamesInClipboard(indent, paste_dir);
+			// Renaming of clashing names runs inside PasteAll, once FromTooPair_List is rebuilt.
 
 			MyDebug.DPrint($"{indent}Paste the files");
 			if (APP.isValid(MyFilePicker.MarkedFilesDirs_List, 1))
