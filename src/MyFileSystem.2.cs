@@ -63,7 +63,7 @@ namespace FenvaTra
 
         public static void myFS_DoRestore(string indent, MyFileInfo restore_fi, out string eErr)
         {
-            MyD.DPrint_whereFrom(Global.sprintf("{0} {1}   initial_FS: {2}", indent, restore_fi.FileName));
+            MyD.DPrint_whereFrom(Global.sprintf("{0} {1}   initial_FS: {2}", indent, restore_fi.FileName, restore_fi));
 
             // get the File System
             var           files = MyFileSystem.GetLocalDirLists(indent);
@@ -127,10 +127,6 @@ namespace FenvaTra
                 // stay local only.
                 if (!file_fi.isMyDocsFile)
                 {
-                    // Add the file
-                    MyD.DPrint($"{indent} add to the base list dir");
-                    base_dir_fi.AddSortByString(indent, file_fi);
-
                     // Check if connected
                     if (xCloud.isConnected_User(null))
                     {
@@ -155,7 +151,12 @@ namespace FenvaTra
                                 file_fi = null;
                             }
                             else
+                            {
                                 MyD.DPrint($"{indent} new file created with content sent {file_fi.FileName}");
+                                // Add the file
+                                MyD.DPrint($"{indent} add to the base list dir");
+                                base_dir_fi.AddSortByString(indent, file_fi);
+                            }
                         }
                     }
                     else
