@@ -147,6 +147,7 @@ namespace FenvaTra
                             loc.Owner, loc.Owner_id, cld.myGroup, loc.FileName, loc.FileID, cld.parent,
                             false, cld.isShared, eFileLoc.cloud_my, eFSPermission.read_write,
                             loc.FileType, DateTime.MinValue, null, "");
+                        new_fi.isDirectory = loc.isDirectory;
                         new_fi.isHelpFlag = cld.isHelpFlag;
 
                         // **
