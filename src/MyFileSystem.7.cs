@@ -204,6 +204,7 @@ namespace FenvaTra
                     String ext;
                     bool valid;
                     valid = xCloud.Delete_Cloud(indent, cld, out ext);
+                    if (!valid) return false;
                     deleted = true;
                 }
             }
@@ -319,6 +320,7 @@ namespace FenvaTra
                         }
                         else
                         {
+                            contents_okay = false;
                             MyDebug.DoAssert(false, eyeCatcher);
                         }
                         // This return skips the removal of new_fi below, so an ID-change entry can
