@@ -735,12 +735,14 @@ namespace FenvaTra {
                     System.IO.Directory.CreateDirectory( full_name );
                 }
                 else {
-                    xCloud.writeCompressedFile( indent, full_name, compressed_content, fi, false );
+                    if (!xCloud.writeCompressedFile( indent, full_name, compressed_content, fi, false ))
+                        throw new System.IO.IOException( full_name );
                 }
             }
             catch (Exception ex) {
                 MyDebug.DPrint( Global.sprintf( "{0}write failed: {1} ", indent, ex.Message ) );
                 MyDebug.DPrint( Global.sprintf( "{0}write failed: {1} ", indent, ex.StackTrace ), MyDebug.kNoTrim );
+                throw;
             }
         } // phys_WriteFile
 
