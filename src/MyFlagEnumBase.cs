@@ -53,9 +53,7 @@ namespace FenvaTra
     }
     private bool isSet(int bitNum)
     {
-      // 1 << bitNum is an int shift, so bit numbers of 32 or more wrap instead of reaching the
-      // upper half of the long.
-      return (___current & (1 << bitNum)) != 0;
+      return (___current & (1L << bitNum)) != 0;
     }
     private MyArrayList<string> names = new MyArrayList<string>();
     public class flag
@@ -72,10 +70,9 @@ namespace FenvaTra
       }
       public bool b { get { return _this_.isSet(this); } }
       /// <summary>
-      /// Also an int shift widened to long; bitNum 31 gives a negative value that sets every upper
-      /// bit once widened.
+      /// A long shift, so every bit number up to 63 maps to its own bit.
       /// </summary>
-      public long theFlag { get { return 1 << bitNum; } }
+      public long theFlag { get { return 1L << bitNum; } }
       public string ToString()
       {
         return name;
