@@ -138,14 +138,15 @@ namespace FenvaTra {
         }
         public static bool iterate(out T item, ref MyForEach<T> instance) {
             if (instance != null) {
+                bool hadItem = instance.inRange;
                 if (instance.myReverse) {
                     item = instance.getPrev();
                 } else {
                     item = instance.getNext();
                 }
                 // A null item ends the walk, so a list holding null stops early. For value types
-                // the item is never null, so this only returns false once the instance is null.
-                return item != null;
+                // the item is never null, so the walk ends when the index leaves the array.
+                return hadItem && item != null;
             }
             item = default(T);
             return false;
