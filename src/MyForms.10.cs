@@ -53,7 +53,7 @@ namespace FenvaTra
                  // A caret at or past the last node, including the clamped end of text, goes on
                  // the right side of the last node. For example, with 3 nodes and caret 3, the
                  // cursor sits right of node 2.
-                 if (newCaret >= nodes_count)
+                 if (newCaret >= nodes_count && nodes_count > 0)
                  {
                   if (APP.Debug_Cursor)    {    DPrint(sprintf("{0}{1}   newCaret: {2}   nodes.Count: {3}", indent, this.NamedPtr, newCaret, nodes_count));  }
 
@@ -198,6 +198,11 @@ namespace FenvaTra
                 else if (this.myTextBox_w != null)
                 {
                  this.myTextBox_w.ClearList(indent, false);
+
+                 MyStack mathMSTK = (MyStack)ML.MakeFromXml(indent, ML.mrow(ML.mo(txt), ""));
+
+                 this.myTextBox_w.myAddChild(indent, mathMSTK, false); // since we are not ADDING but RESETTING, 
+
                  this.myTextBox_w.myRect = this.TextBox_VS.myRect;
 
                  this.myTextBox_w.Set_fixed_Size(indent, null);
