@@ -79,7 +79,7 @@ namespace FenvaTra {
                     MyDebug.DPrint(Global.sprintf("{0} ActivePinching, ignore the MouseDrag", indent));
                     return true;
                 }
-                mouseOverThisBM = this;
+                mouseOverThisBM = null;
                 return true;
             }
             /// <summary>
