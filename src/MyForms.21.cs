@@ -190,6 +190,7 @@ namespace FenvaTra
                         op_xml = APP.ClipBoard_Cmt_xml;
                     }
                     bool insertCmt = APP.InsertRowIntoComment || (activeCursor?.Get_myRowNote(false) != null);
+                    bool movedToPlain = false;
                     if (APP.isValid(op_xml) && insertCmt)
                     {
                         // A row or comment copied while the target is a comment, or while rows are
@@ -197,6 +198,7 @@ namespace FenvaTra
                         // comment branch below inserts it as content instead of as a new row.
                         APP.ClipBoard_xml = op_xml;
                         op_xml = null;
+                        movedToPlain = true;
                     }
                     if (from_Ctrl_V)
                     {
@@ -224,7 +226,7 @@ namespace FenvaTra
                     //   the mouse point was the center when
                     //   the cell was copied.
                     //---------------------------------
-                    if (op_xml == null)
+                    if (op_xml == null && !movedToPlain)
                     {
 
                         //--------------------------------
