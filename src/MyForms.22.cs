@@ -414,7 +414,7 @@ namespace FenvaTra
 					//cos(x)^2
 
 					MyLinkedList<MyBase> saveList = new MyLinkedList<MyBase>("");
-					if (APP.isValid(list, 1))
+					if (APP.isValid(list, 1) && first_idx >= 0)
 					{
 						//grab the list
 						for (int i = last_idx; i >= first_idx; i--)
