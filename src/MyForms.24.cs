@@ -205,8 +205,8 @@ namespace FenvaTra
 
 
                             // Unlike SquareSelection, the children are found through the cell's
-                            // parent that holds the selection, and they are chosen by their
-                            // isSelected flag, not by membership in this selection's array.
+                            // parent that holds the selection; as there, they are chosen by
+                            // membership in this selection's array.
                             MyStack selection_parent = myCell_first.GetParentWithSelection();
 
 
@@ -219,7 +219,7 @@ namespace FenvaTra
                                     MyDebug.DPrint(Global.sprintf("{0} parAry[{1}] {2}", indent, parAryIdx, Dynamics.NamedPtr(child)), false);
                                     parAryIdx++;
 
-                                    if (child.isSelected)
+                                    if (APP.isOnArray(indent, child, selection_array))
                                     {
                                         MyDebug.DPrint(Global.sprintf("{0} get selection as xml {1}", indent, Dynamics.NamedPtr(child)), false);
                                         child.List_Im_On.Remove(child);
@@ -301,6 +301,7 @@ namespace FenvaTra
                         if (zoomIn)
                             currentZoomIncrements++;
                         else
+                        if (currentZoom - zoomInc > 0)
                             currentZoomIncrements--;
 
                         MyDebug.DPrint_whereFrom(Global.sprintf("{0}currentZoomIncrements: {1}", indent, currentZoomIncrements), false);
@@ -431,9 +432,8 @@ namespace FenvaTra
                     // existing one, because callers pass currentZoom.
                     current_page_diag.currentScale = scale;
 
-                    // An undo entry is appended here too, so a zoom made through
-                    // zoomDiagWin(indent, zoomIn) records two entries.
-                    current_page.Page_UndoXmlList_Append(indent);
+                    // No undo entry is appended here; the zoomDiagWin callers record it before
+                    // scaling.
 
                     current_page_diag.SavePreScaledValues(indent);
 
@@ -457,8 +457,8 @@ namespace FenvaTra
                 get
                 {
                     // Zoom is linear in the step count: 0 steps gives 1.0, and each step adds or
-                    // removes zoomInc. Enough zoom-out steps reach a factor of zero or below,
-                    // because the count has no lower bound here.
+                    // removes zoomInc. zoomDiagWin stops zoom-out steps before the factor would
+                    // reach zero or below.
                     return 1.0F + ((float)currentZoomIncrements * zoomInc);
                 }
             }
