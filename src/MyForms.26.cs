@@ -261,7 +261,7 @@ namespace FenvaTra
                retBool = false;
                }
 
-            if (!retBool && row != null)
+            if (retBool && row != null)
                {
                MySection parent = row.Get_mySection(false);
                if (parent != null)
@@ -508,8 +508,9 @@ namespace FenvaTra
                {
                MyLinkedList<MyBase> ll = null;
                MyBase alt_trgtRow = null;
-               // The next visible row is looked up only for Up and Down when no node is active. It
-               // serves as a fallback target and as the next row for Shift-extension.
+               // The neighbouring visible row (previous for Up, next for Down) is looked up only for
+               // Up and Down when no node is active. It serves as a fallback target and as the next
+               // row for Shift-extension.
                if ((dir == eKeyDirection.Up || dir == eKeyDirection.Down) && APP.ActiveNode == null && trgtRow != null)
                   {
                   MyPage page = trgtRow.Get_myPage(false);
@@ -520,6 +521,7 @@ namespace FenvaTra
                         MyDebug.DPrint (Global.sprintf ("{0} row: {1}", indent, rw.namedPtr));
 
                      bool next_t = false;
+                     MyBase prev_rw = null;
                      foreach (MyBase rw in ll)
                         {
                         if (next_t)
@@ -528,10 +530,18 @@ namespace FenvaTra
                            break;
                            }
                         if (trgtRow == rw)
+                           {
+                           if (dir == eKeyDirection.Up)
+                              {
+                              alt_trgtRow = prev_rw;
+                              break;
+                              }
                            next_t = true;
+                           }
+                        prev_rw = rw;
                         }
-                     // When the current row is the last visible row, or is not in the list, the
-                     // target wraps around to the first row.
+                     // When no neighbouring visible row is found, or the current row is not in the
+                     // list, the target falls back to the first row.
                      if (alt_trgtRow == null)
                         alt_trgtRow = ll.First();
 
@@ -840,9 +850,14 @@ namespace FenvaTra
          // add it after active node
          else
             {
-            // The target is normalised to its equation row, so the insert index is counted among
-            // the section's children.
-            row = row.Get_myEqRow(false);
+            // The target is normalised to its equation, comment or drawing row, so the insert index
+            // is counted among the section's children.
+            row = (MyBase)row.Get_myEqRow(false) ?? (MyBase)row.Get_myEqRowCmt(false) ?? row.Get_myEqRowDrw(false);
+            if (row == null)
+               {
+               APP.SendMsgBox_OK(indent, "Please select cell or row", myDoNothing_OK);
+               return;
+               }
 
             MyDebug.DPrint (Global.sprintf ("{0}after insert", indent));
 
