@@ -378,9 +378,9 @@ namespace FenvaTra {
       string name, string nickname, out MyColor backColor, out MyColor fontColor, bool group) {
       if (APP.isValid(name)) {
         // A name that is a phone number has a digit as its first character, so the nickname's
-        // first letter is used for the icon instead; the colour lookup is then keyed by the
-        // nickname, not the number.
-        if (APP.isNumber(name)){
+        // first letter is used for the icon instead when there is one; the colour lookup is then
+        // keyed by the nickname, not the number.
+        if (APP.isNumber(name) && APP.isValid(nickname)){
           name = nickname;
         }
         // Only ASCII A..Z choose a letter icon; any other first character (digit, symbol, accented
