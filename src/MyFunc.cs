@@ -569,7 +569,7 @@ namespace FenvaTra
                 if (_mid == null) mid_xml = "<mrow my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mo>@@EmptyBox;</mo></mrow>";
                 if (_under == null) under_xml = "<mrow my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mo>@@EmptyBox;</mo></mrow>";
 
-                do_ComboBase(indent + kDebugName + ": ", "", "", under_xml, mid_xml, "",
+                do_ComboBase(indent + kDebugName + ": ", "", under_xml, mid_xml, "", "",
                     read_only, act, debug_this);
                 fixedXml = true;
             }
@@ -703,7 +703,7 @@ namespace FenvaTra
                 if (_mid == null) mid_xml = "<mrow my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mo>@@EmptyBox;</mo></mrow>";
                 if (_over == null) over_xml = "<mrow my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mo>@@EmptyBox;</mo></mrow>";
 
-                do_ComboBase(indent + kDebugName + ": ", "", "", "", mid_xml, over_xml,
+                do_ComboBase(indent + kDebugName + ": ", "", "", mid_xml, over_xml, "",
                     read_only, act, debug_this);
                 fixedXml = true;
             }
