@@ -200,12 +200,12 @@ public bool xml2str (string indent, XmlNode xE, System.Text.StringBuilder retSB,
 {
 	bool sts = true;
 	retSB.Append("(");
-	if (!EqParser.xml2Str_recur(indent, ML.Get_XmlDocElement(indent, this.function.getXml(indent), false, false, false), retSB))
+	if (this.function == null || !EqParser.xml2Str_recur(indent, ML.Get_XmlDocElement(indent, this.function.getXml(indent), false, false, false), retSB))
 		sts = false;
 	retSB.Append(")");
 
 	retSB.Append("(");
-	if (!EqParser.xml2Str_recur(indent, ML.Get_XmlDocElement(indent, this.argument.getXml(indent), false, false, false), retSB))
+	if (this.argument == null || !EqParser.xml2Str_recur(indent, ML.Get_XmlDocElement(indent, this.argument.getXml(indent), false, false, false), retSB))
 		sts = false;
 	retSB.Append(")");
 	return sts;
