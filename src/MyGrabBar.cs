@@ -197,9 +197,9 @@ namespace FenvaTra
         {
             string indent = Global.__METHOD__("_my_helpButton") + ": ";
 
-            // When the enable check returns true for this button, help is not toggled.
+            // When the enable check returns false for this button, help is not toggled.
             MyDiagButton but = (o as MyBase).Get_myDiagButton();
-            if (but != null && but.handleEnableCheck(indent, true))
+            if (but != null && !but.handleEnableCheck(indent, true))
                 return eKeyBehavior.DoNothing;
 
             try
