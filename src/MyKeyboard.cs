@@ -562,7 +562,7 @@ namespace FenvaTra
                 addKeyColumn_XML(indent, sz, kybrd,
                                                 getXmlForEntity(Entity.bsol),
                                                 act,
-                                                getXmlForEntity(Entity.bsol, navStack_scale),
+                                                getXmlForEntity(Entity.BackSpace, navStack_scale),
                                                 new MyTouches(MyKey.MyBackspace),
                                                 getXmlForEntity(Entity.Enter, navStack_scale),
                                                 new MyTouches(MyKey.MyEnter));
