@@ -58,6 +58,7 @@ namespace FenvaTra
                 // in ascending atomic-number order, since every row break and blank is keyed to a
                 // specific element number.
                 numRows                           = kbrd2.AddRow (indent, SysConst.kPeriodicTableKey_W + SysConst.kDefLayout_Key_Margin_Y);
+                int            mainRow            = numRows;
                 foreach (perElement pe in peAry)
                 {
                     if (pe.number >= first_element)
@@ -76,13 +77,17 @@ namespace FenvaTra
                         // Elements 57 and 89 start a separate row for their series. The single
                         // blank key shifts that row one slot to the right.
                         if (pe.number == 57 || pe.number == 89) {
+                            mainRow                   = numRows;
                             numRows                   = kbrd2.AddRow (indent, SysConst.kPeriodicTableKey_W + SysConst.kDefLayout_Key_Margin_Y);
                             InsertBlankKey (indent, kbrd2, numRows, 1);
                         }
                         MyKey  key                = InsertKey (indent, kbrd2, numRows, pe);
                         // Two blanks after 71 and 103 pad the end of the series row.
-                        if (pe.number == 71 || pe.number == 103)
+                        // Later elements go back to the main period row.
+                        if (pe.number == 71 || pe.number == 103) {
                             InsertBlankKey (indent, kbrd2, numRows, 2);
+                            numRows               = mainRow;
+                        }
                         // If both 4 and 58 are in range, the later one, 58, is what lastKey ends
                         // up holding.
                         if (pe.number == 4 || pe.number == 58)
