@@ -230,7 +230,7 @@ namespace FenvaTra
                 }
             }
             // With no anchor given, the item goes to the end of the list.
-            if (on_list == null) {
+            if (on_list == null || (on_list.Equals(default(T)) && !this._list.Contains(on_list))) {
                 lock (_loopLock_atIndex)
                 {
                     this._list.AddLast(n);
@@ -286,7 +286,7 @@ namespace FenvaTra
             }
             // With no anchor given, the item goes to the head of the list. AddFirst relies on
             // this.
-            if (on_list == null) {
+            if (on_list == null || (on_list.Equals(default(T)) && !this._list.Contains(on_list))) {
                 lock (_loopLock_atIndex){
                     this._list.AddFirst(n);
                 }
@@ -528,10 +528,10 @@ namespace FenvaTra
             this._value = str;
         }
         /// <summary>
-        /// This hides object.ToString instead of overriding it, so a call through an object
-        /// reference returns the type name.
+        /// This overrides object.ToString, so a call through an object reference returns the
+        /// wrapped string.
         /// </summary>
-        public string ToString(){
+        public override string ToString(){
             return this._value;
         }
     }
