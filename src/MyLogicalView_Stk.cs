@@ -202,9 +202,9 @@ namespace FenvaTra {
                      break;
 
                   case eHorzAlign.Right:
-                     // Right alignment puts the view's left edge at this view's right edge; the
-                     // view's width is not subtracted.
-                     topLeft_pt.X = gW;
+                     // Right alignment puts the view's right edge at this view's right edge; the
+                     // view's width is subtracted.
+                     topLeft_pt.X = gW - view_to_add.mySize_RO.Width;
                      break;
 
                   case eHorzAlign.Center:
