@@ -17,7 +17,7 @@ namespace FenvaTra
         public MyMultiLineTF(string indent, string name, eHorzAlign horz) : base(indent, name, horz)
         {
             // Type bits are OR-ed, so any bits set by the base constructor stay set.
-            myType.SetBit(bClassType.myTextField);
+            myType.SetBit(bClassType.myMultiLineTF);
             _myXmlElement = "my_multiline";
             setIsLeaveEmptyBox();
         }
