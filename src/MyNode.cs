@@ -564,9 +564,10 @@ namespace FenvaTra
                 }
 
                 setPauseCursorBlink(indent, true);
-                // The text field's onUp is called without a null check, so a text field with an
-                // action must supply onUp.
-                var ret = tf.ButtonClick_Action.onUp(this);      // onClick Can change keyboard
+                // The text field's onUp is optional. Without it the tap does nothing.
+                var ret = eKeyBehavior.DoNothing;
+                if (tf.ButtonClick_Action.onUp != null)
+                    ret = tf.ButtonClick_Action.onUp(this);      // onClick Can change keyboard
 
                 if (ret == eKeyBehavior.LeaveKeyboard_On)
                 {
