@@ -271,7 +271,7 @@ namespace FenvaTra
                         if (power_suffix != "0")
                         {
                             scient = ML.mo(Entity.times);
-                            if (power_suffix != "1")
+                            if (power_suffix != "1" || minus != "")
                                 scient += ML.msup(ML.mn(1) + ML.mn(0), minus + power);
                             else
                                 scient += ML.mn(1) + ML.mn(0);
