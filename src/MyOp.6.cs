@@ -828,10 +828,9 @@ namespace FenvaTra
                         clip_xml = sxm_lt;
                     }
 
-                    // Both RemoveElement calls read MHM_xml, so the second result replaces the
-                    // first and the clip_xml picked just above is thrown away.
-                    clip_xml = ML.RemoveElement(indent, MHM_xml, "my_row_note");
-                    clip_xml = ML.RemoveElement(indent, MHM_xml, "my_row_button");
+                    // Row notes and row buttons are removed from the clip_xml picked just above.
+                    clip_xml = ML.RemoveElement(indent, clip_xml, "my_row_note");
+                    clip_xml = ML.RemoveElement(indent, clip_xml, "my_row_button");
 
                     // Button previews never touch the clipboard. Only real menu actions copy the
                     // row.
