@@ -36,7 +36,8 @@ namespace FenvaTra
             DD__TT_OpMenu.setupEquation(indent, _xml2, MyOp.eOp.Equation_calc);
             DD__TT_OpMenu.setupEquation(indent, _xml2, MyOp.eOp.Equation_calced);
             var tts = tt as MyOp;
-            (tts.getRowStk_for("", MyOp.eOp.Equation_calc).myObject as MyOp.OpMenuBut_Stuff).xml = _xml2;
+            if (tts.getRowStk_for("", MyOp.eOp.Equation_calc)?.myObject is MyOp.OpMenuBut_Stuff calcStuff)
+                calcStuff.xml = _xml2;
             tts.getRowStk_for("", MyOp.eOp.Equation_calc)?.setisActive(indent, false);
             tts.getRowStk_for("", MyOp.eOp.Equation_calced)?.setisActive(indent, false);
             tts.getRowStk_for("", MyOp.eOp.Calculator)?.setisActive(indent, false);
@@ -289,10 +290,10 @@ namespace FenvaTra
         /// </summary>
         public static bool onClk_copyRow(string indent, MyRowStk rowStk, MyToolTip tt)
         {
-            rowStk.clearMutEx_Active(indent);
-            // Read after the group is cleared, so the value seen here is the state left by
-            // clearMutEx_Active.
+            // Read before the group is cleared, so the toggle flips the button's prior state
+            // and not the cleared one.
             bool wasActive = rowStk.isActive;
+            rowStk.clearMutEx_Active(indent);
             rowStk.setisActive(indent, !wasActive);
             if (rowStk.isActive)
             {
