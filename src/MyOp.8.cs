@@ -190,9 +190,9 @@ namespace FenvaTra
         public static bool onClk_CopySelection(string indent, MyRowStk rowStk, MyToolTip tt) {
             MyDebug.DPrint(Global.sprintf("{0} here:    {1} ", indent, Get_eOp_for(rowStk))); 
 
-            // This also needs DD__Source.Drawing to be non-null, even though the line after the
-            // copy checks it.
-            APP.setSelected_EqRowDrw(indent,  APP.DD__Source.Drawing.Get_myEqRowDrw(false), kNotShifted);
+            // DD__Source.Drawing may be null, e.g. for a selection inside a cell; the eq row
+            // drawing is then set from null.
+            APP.setSelected_EqRowDrw(indent,  APP.DD__Source.Drawing?.Get_myEqRowDrw(false), kNotShifted);
 
             MyForms.Form_Editor.CopySelOrCellOrCmt(indent);
         
