@@ -181,8 +181,8 @@ public string SS_NamedPtr { get { return DebugStuff.Global.AddLeading_Hex("PageD
 		{
 			get
 			{
-				// Count here is the base stack's Count, not _myPageList.Count.
-				return Count > 1;
+				// Counts pages in _myPageList, not the base stack's children.
+				return _myPageList.Count > 1;
 			}
 		}
 //========================================================================
