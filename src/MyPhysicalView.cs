@@ -600,11 +600,14 @@ namespace FenvaTra
       }
       MyPoint test_end_pt = new MyPoint(end_pt);
 
-      start_pt.X += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_X_rem, drawing.grid_Spacing);
-      start_pt.Y += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_Y_rem, drawing.grid_Spacing);
+      if (drawing != null)
+      {
+        start_pt.X += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_X_rem, drawing.grid_Spacing);
+        start_pt.Y += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_Y_rem, drawing.grid_Spacing);
 
-      end_pt.X += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_end_X_rem, drawing.grid_Spacing);
-      end_pt.Y += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_end_Y_rem, drawing.grid_Spacing);
+        end_pt.X += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_end_X_rem, drawing.grid_Spacing);
+        end_pt.Y += MyDrawnShape.getPixelsFrom_rem(shape.getGrid_end_Y_rem, drawing.grid_Spacing);
+      }
 
       if (APP.Debug_Paint_Verbose & showDebug)
       {
@@ -2352,8 +2355,8 @@ namespace FenvaTra
               System.Drawing.Drawing2D.GraphicsPath p1 = new System.Drawing.Drawing2D.GraphicsPath();
               p1.AddLines(drawPts.ToArray());
               g.DrawPath(pen, p1);
-              drawPts.Clear();
             }
+            drawPts.Clear();
           }
         }
         if (drawPts.Count > 1)
