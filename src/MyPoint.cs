@@ -11,7 +11,12 @@ namespace FenvaTra
     public System.Drawing.PointF myPointF;
     public string ToString() { return Global.sprintf("x:y {0,3}:{1,-3}", this.X, this.Y); }
 
-    public bool Equals(object obj)
+    public override int GetHashCode()
+    {
+      return this.X ^ (this.Y << 16);
+    }
+
+    public override bool Equals(object obj)
     {
       bool rt = false;
       // Casts obj without a type check, so a different type throws InvalidCastException.
