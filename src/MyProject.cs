@@ -101,13 +101,12 @@ namespace FenvaTra
             MyView_Stk ret = null;
             var indent = MyDebug.GetIndent();
             bool debug = false;
+            bool ood = DebugStuff.Global.Disable_OnPaint;
             try
             {
                 if (debug) MyDebug.DPrint($"{indent}");
                 // Painting is suppressed while sections are repositioned and the old flag is
-                // restored afterwards; if an exception is thrown the restore line is skipped and
-                // painting stays disabled.
-                bool ood = DebugStuff.Global.Disable_OnPaint;
+                // restored afterwards, also when an exception is thrown.
                 DebugStuff.Global.Disable_OnPaint = true;
                 int W_Max = 0;
                 
@@ -148,6 +147,7 @@ namespace FenvaTra
             }
             catch (Exception e)
             {
+                DebugStuff.Global.Disable_OnPaint = ood;
                 DebugStuff.Global.DumpException(e);
             }
             return ret;
