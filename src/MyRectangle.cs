@@ -77,8 +77,8 @@ namespace FenvaTra {
 			int	w_dy = (int)(w0s + h0c);
 			
 			// translate center point to origin
-			xB += Center.X;
-			yB += Center.Y;
+			xB = Center.X;
+			yB = Center.Y;
 
 			botLeft  = new MyPoint(xB + W_dx, yB + W_dy);
 			botRight = new MyPoint(xB + w_dx, yB + w_dy);
@@ -316,13 +316,14 @@ namespace FenvaTra {
 			Radius = r;
 		}
 		/// <summary>
-		/// The radius is not set here, so the copy path that passes a radius ends up with Radius 0.
+		/// Sets the rectangle and the radius directly, with no debug trace.
 		/// </summary>
 		private void InitMyRect_noDebug(int x=0, int y=0, int w=1, int h=1, int r= 0) {
 			_r.X = x;
 			_r.Y = y;
 			_r.Width = w;
 			_r.Height = h;
+			Radius = r;
 		}
 		public String ToString() {
 			return Global.FormatRectStr(X, Y, Width, Height, Radius,
