@@ -5,8 +5,8 @@ using System.Windows;
 namespace FenvaTra
 {
     /// <summary>
-    /// Integer width and height. Each instance gets an increasing number as its hash code, so equal
-    /// sizes normally hash differently.
+    /// Integer width and height. The hash code is derived from width and height, so equal
+    /// sizes hash alike.
     /// </summary>
     public class MySize
     {
@@ -72,7 +72,7 @@ namespace FenvaTra
 
         public override int GetHashCode()
         {
-            return _myHashInstance;
+            return unchecked((this.Width * 397) ^ this.Height);
         }
         /// <summary>
         /// Compares width and height only; a null or non-MySize argument throws instead of
