@@ -267,7 +267,7 @@ namespace FenvaTra
 
                     if (kid is MyStack)
                     {
-                        if ((kid as MyStack).getSign(out isNeg) == true)
+                        if ((kid as MyStack).getSign(out bool neg) == true)
                         {
                             if (ret == true)
                             {
@@ -275,6 +275,7 @@ namespace FenvaTra
                                 break;
                             }
 
+                            isNeg = neg;
                             ret = true;
                         }
                     }
@@ -377,8 +378,6 @@ namespace FenvaTra
                                 int magn = MyToken.getMagnitude(dig);
                                 digit *= (magn);
                                 digit += (dig);
-
-                                digit = dig;
                             }
                         }
                         else if (kid is MyNode)
@@ -1921,11 +1920,11 @@ namespace FenvaTra
                             // list list is a list of lists, can't check _mb_ here
                             check_inner = true;
                         }
-                    }
-                    else if (APP.Use_MultipleSelectionAreas)
-                    {
-                        // starts a new list for any further selections
-                        currentList = null;
+                        else if (APP.Use_MultipleSelectionAreas && !((_mb_ is MyStack) && _mb_.HasChildren()))
+                        {
+                            // starts a new list for any further selections
+                            currentList = null;
+                        }
                     }
 
                     if (!check_inner)
@@ -2436,10 +2435,11 @@ namespace FenvaTra
 
                     if (outer.ChildFirst() is MyStack)
                     {
-                        outer = outer.ChildFirst() as MyStack;
-                        outer.RemoveMe(indent);
-                        parent.myAddChild(indent, outer);
-                        return outer;
+                        MyStack inner = outer.ChildFirst() as MyStack;
+                        inner.RemoveMe(indent);
+                        int pos = outer.RemoveMe(indent, false);
+                        parent.myAddChild(indent, inner, true, pos);
+                        return inner;
                     }
                 }
             }
