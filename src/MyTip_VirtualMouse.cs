@@ -206,12 +206,12 @@ namespace FenvaTra
       _myVM_ArrowButtonBL.myLoc_Y = nMoveButton_Height + nButtonHeight;
       _myVM_ArrowButtonBR.myLoc_Y = nMoveButton_Height + nButtonHeight;
 
-      nW = nButtonWidth + nButtonWidth; nH = (int)(nButtonWidth * .5f);
+      nW = nButtonWidth + nButtonWidth; nH = (int)(nMoveButton_Height * .5f);
       arrowRow = new MyStack (indent, "arrows_horz", new MyRectangle (0, 0, nW, nH),
             true, eStkDir.Horz_LeftRight, eHorzAlign.Left, eVertAlign.Center);
       arrowRow.Set_fixed_Size (indent);
 
-      nW = nButtonWidth + nButtonWidth; nH = nButtonWidth;
+      nW = nButtonWidth + nButtonWidth; nH = nButtonHeight;
       buttonRow = new MyStack (indent, "inner_horz", new MyRectangle (0, 0, nW, nH), true, eStkDir.Horz_LeftRight, eHorzAlign.Left, eVertAlign.Center);
       buttonRow.Set_fixed_Size (indent);
 
