@@ -229,7 +229,7 @@ namespace FenvaTra
         /// A multi-element token counts as multiplication only through the invisible-times flag.
         /// </summary>
         public bool isMult { get { if (list.Count != 1)
-                    return __isInvisibleTimes;
+                    return isInvisibleTimes || __isInvisibleTimes;
                 return First.isMult; } }
         public bool isMinus { get { if (list.Count != 1) return false; return First.isMinus; } }
         public bool isOp_Plus { get { if (list.Count != 1) return false; return First.isOp_Plus; } }
@@ -364,6 +364,7 @@ namespace FenvaTra
             int sign = 1;
             bool isFirst = true;
             bool foundDecimalPt = false;
+            float fracScale = 1;
             MyForEach<MyBase> nfe;
             MyForEach<MyBase>.init(out nfe, list, false);
             MyBase mb;
@@ -379,11 +380,19 @@ namespace FenvaTra
                 }
                 else if (!foundDecimalPt && mb.isDecimalPt)
                 {
-                    foundDecimalPt = false;
+                    foundDecimalPt = true;
+                    isFloat = true;
+                    _float = number;
                 }
                 else if (mb.isNumber_Digit)
                 {
-                    number = number * 10 + mb.myNumber;
+                    if (foundDecimalPt)
+                    {
+                        fracScale /= 10;
+                        _float += mb.myNumber * fracScale;
+                    }
+                    else
+                        number = number * 10 + mb.myNumber;
                     isNum = true;
                 }
                 else
@@ -1216,7 +1225,11 @@ namespace FenvaTra
 			MyLinkedList<MyBase> listIn2;
 			int idx2;
 			if (getListImOn_recur(_mb2, this.list, out listIn2, out idx2))
+			{
 				listIn2.Remove(idx2);
+				if (listIn2 == listIn1 && idx2 < idx1)
+					idx1--;
+			}
 
 
 			mbList.Remove(_mb1);
@@ -1404,7 +1417,7 @@ namespace FenvaTra
                 float f_abs = 0;
                 if (ML.getNumber(degree_xml1, out int i_d1) && ML.getNumber(degree_xml2, out int i_d2))
                 {
-                    f_abs = (1 / i_d1) + (1 / i_d2);
+                    f_abs = 1f / ((1f / i_d1) + (1f / i_d2));
                     string new_xml = ML.mroot(base_xml1, ML.mn(f_abs));
 
                     replaceMBsWithNew(indent, new_xml, _root1, _root2, mbList, debug_this);
@@ -1426,7 +1439,7 @@ namespace FenvaTra
                 float f_abs = 0;
                 if (ML.getNumber(degree_xml2, out int i_d2))
                 {
-                    f_abs = (1 / i_d2);
+                    f_abs = 1f / (0.5f + (1f / i_d2));
                     string new_xml = ML.mroot(base_xml1, ML.mn(f_abs));
 
                     replaceMBsWithNew(indent, new_xml, _sqrt, _root, mbList, debug_this);
@@ -1464,7 +1477,7 @@ namespace FenvaTra
                 float f_abs = 0;
                 if (ML.getNumber(num_xml1, out int i_n1) && ML.getNumber(sub_xml2, out int i_n2))
                 {
-                    f_abs = (float)i_n1 + (float)(1 / i_n2);
+                    f_abs = (float)i_n1 + (1f / i_n2);
                     string new_xml = ML.msup(base_xml1, ML.mn(f_abs));
 
                     replaceMBsWithNew(indent, new_xml, _sup, _root, mbList, debug_this);
