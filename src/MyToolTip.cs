@@ -157,6 +157,7 @@ namespace FenvaTra {
         /// more than 3.
         /// </summary>
         public void                 ScrollContentsUp(string indent, int lines = 1) {
+            Display_TotalLines = (rowStk_List == null) ? 0 : rowStk_List.Select(r => r.myRow).Distinct().Count();
             if (Display_TotalLines - Display_FirstLine > Display_Lines) {
                 Display_FirstLine++;
                 BuildRowStkFlds(indent);
@@ -232,7 +233,7 @@ namespace FenvaTra {
         /// </summary>
         public void processKey_Enter(string indent) {
             MyBase node = (MyTextField)CurrentTextField;
-            if (node.ButtonClick_Action == null) {
+            if (node != null && node.ButtonClick_Action == null) {
                 MyBase child = node.GetChild_myNode();
                 if (child != null && child.ButtonClick_Action != null) {
                     APP.ProcessKeyBehaviorRet(indent, child.ButtonClick_Action.onUp(null));
