@@ -64,7 +64,7 @@ namespace FenvaTra
             xml_str = string.Copy(text);
         }
 
-        public string ToString()
+        public override string ToString()
         {
             return DebugStuff.Global.sprintf("{0}", xml_str);
         }
