@@ -288,8 +288,8 @@ namespace TMA_Cloud
 
             bool b_login = xCloud.ConnectToCloud(indent, eCloudCmd.Connect_DataTooCloud, xCloud.myClient_Admin, xCloud.tmaSupportAdmin, xCloud.tmaSupportPass, out string modeName, out string err);
             APP.Modes.setConnected_User(indent, b_login, modeName, _UserName);
-            MyDebug.DPrint($"{indent}{xCloud.myClient_User.NamedPtr} Logged In: {MyClk.SinceLast(ref _myClient_Login_Start)}", false);
-            ret = true;
+            MyDebug.DPrint($"{indent}{xCloud.myClient_User.NamedPtr} {(b_login ? "Logged In" : "Login failed")}: {MyClk.SinceLast(ref _myClient_Login_Start)}", false);
+            ret = b_login;
 
             return ret;
         }
