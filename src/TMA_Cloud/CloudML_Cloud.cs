@@ -518,7 +518,6 @@ namespace TMA_Cloud
 			get
 			{ 
 				return 	" <my_cell " +  MyAttrs.attr___my_row(1) + MyAttrs.attr___my_col(MyEqRow.kRight_myCol) +  ">" +
-							kEmptyBoxStk + ">" +
 						kEmptyBoxStk +
 						"</my_cell>";
 			}
@@ -893,7 +892,7 @@ namespace TMA_Cloud
 				{
 					for (int rry = 0; rry < 20; rry++)
 					{
-						MyDebug.DPrint(Global.sprintf("{0}must have <list> element here   got {1}         list_xml: '{2}'", indent, xE.LocalName));
+						MyDebug.DPrint(Global.sprintf("{0}must have <list> element here   got {1}         list_xml: '{2}'", indent, xE.LocalName, xE.OuterXml));
 					}
 					return list;
 				}
@@ -947,7 +946,7 @@ namespace TMA_Cloud
 				{
 					for (int rry = 0; rry < 20; rry++)
 					{
-						MyDebug.DPrint(Global.sprintf("{0}must have <list> element here   got {1}         list_xml: '{2}'", indent, xE.LocalName));
+						MyDebug.DPrint(Global.sprintf("{0}must have <list> element here   got {1}         list_xml: '{2}'", indent, xE.LocalName, xE.OuterXml));
 					}
 					return list;
 				}
