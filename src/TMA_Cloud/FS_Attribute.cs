@@ -100,6 +100,7 @@ namespace TMA_Cloud
 			if (E != null)
 			{
 				FS_Attribute attr = FS_Attribute.GetAttribs("", E);
+				if (attr == null) return;
 
 				modified = attr.modified;
 				this.notify = attr.notify;
@@ -109,6 +110,7 @@ namespace TMA_Cloud
 
 				this.curPage = attr.curPage;
 				this.permission = attr.permission;
+				this.perm_request = attr.perm_request;
 
 				this.name = attr.name;
 				this.fileID = attr.fileID;
