@@ -288,6 +288,7 @@ namespace TMA_Cloud
         xCloud.UpdateNextPingTime();
 
         //========================================================
+        bool sent_ok = true;
         if( __tcp_client.Client != null )
         {
           __tcp_client.Client.SendTimeout = 15 * 1000; //15 seconds;
@@ -296,11 +297,12 @@ namespace TMA_Cloud
           if( send_len != send_this.Length )
           {
             MyDebug.DPrint( Global.sprintf( "{0}Error ========= Sent: {1} bytes    with error: {2} ", indent, send_len, errorCode ) );
+            sent_ok = false;
           }
         }
 
         //============================================
-        ret = true;
+        ret = sent_ok;
         if( APP.Debug_HTTP_Verbose ) MyDebug.DPrint( Global.sprintf( "{0}{1} leaving ============ ", indent, ToString() ) );
         MyDebug.TaskPauseIndent--;
       }
@@ -457,14 +459,27 @@ namespace TMA_Cloud
         //========================================================
         _readTimeout = false;
 
-        int bytes_read = myReceive( indent, __tcp_client, xCloud.kHeaderSize, header_bytes, 0, timeout_ms,
-                out timed_out, out bool closed );
+        int bytes_read = 0;
+        bool closed = false;
+        do
+        {
+          int got = myReceive( indent, __tcp_client, xCloud.kHeaderSize - bytes_read, header_bytes, bytes_read, timeout_ms,
+                  out timed_out, out closed );
+          if( got <= 0 || timed_out || closed ) break;
+          bytes_read += got;
+        } while( bytes_read < xCloud.kHeaderSize );
+
+        if( bytes_read < xCloud.kHeaderSize )
+        {
+          if( bytes_read > 0 ) timed_out = false;
+          header_bytes = null;
+        }
 
         if( closed )
         {
           //===================================================
-          _isDeleted = true;
           string close = MyDebug.DPrint( Global.sprintf( "{0}{1}  connection was closed likely by us: ", indent, this.ToString() ) );
+          CloseSocket( indent );
           handleSocketClose( indent, close );
         }
 
@@ -635,8 +650,8 @@ namespace TMA_Cloud
                 out bool timed_out, out bool closed );
               if( closed )
               {
-                _isDeleted = true;
                 string close = MyDebug.DPrint(Global.sprintf("{0}{1}  connection was closed likely by us: ", indent, ToString() ));
+                CloseSocket(indent);
                 handleSocketClose(indent, close );
                 return;
               }
