@@ -521,9 +521,8 @@ namespace TMA_Cloud {
         }
 
         public  string getFullPath() {
-            // getDirPathStr already ends with a separator, so this puts two separators before the
-            // file name.
-            string ret = getDirPathStr() + SysConst.kSeparatorStr + FileName;
+            // getDirPathStr already ends with a separator, so the file name follows it directly.
+            string ret = getDirPathStr() + FileName;
             return ret;
         }
         public static string getFullPath_Debug() {
@@ -1201,6 +1200,7 @@ namespace TMA_Cloud {
             // parent stays unchanged.
             if (!APP.isValid(fi.FileName))
                 return;
+            fi.parent = this;   // we were parent object when we were pulled off the list - should be old parent too but lets not assume anything.
             // Shared files use the picker comparison because their names are not unique; others
             // sort by full tree path.
             if (fi.isShared) {
@@ -1213,9 +1213,6 @@ namespace TMA_Cloud {
             if (APP.Debug_FS_Lists) {
                 MyDebug.DPrint_whereFrom(Global.sprintf("{0}  dir[] {1} <<<===  {2}", indent, this.FileName, fi.FileName));
             }
-            // The parent is set after insertion, so the comparison runs with the entry's old
-            // parent during SortString.
-            fi.parent = this;   // we were parent object when we were pulled off the list - should be old parent too but lets not assume anything.
         }
         /// <summary>
         /// Puts the late date modified first..
