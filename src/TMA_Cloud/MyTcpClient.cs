@@ -66,7 +66,7 @@ namespace TMA_Cloud
 
             cmd_id = xx._cmd_id_;
             user = xx.name;
-            return false;
+            return true;
         }
 
         /// <summary>
