@@ -299,9 +299,9 @@ namespace TMA_Cloud
                 string err_msg;
                 fs = decodeFileAttributes(indent, node.OuterXml, out err_msg);
                 MyDebug.DoAssert(fs != null, "Must have FS attributes here");
-                // Edit rights are held only if the server names the current login as editor;
+                // Edit rights are held only if the server names the requested user as editor;
                 // otherwise the method returns false and fi.EditedBy is left unchanged.
-                if (!MyCntx.Current_Login.UserName.Equals(fs.edited_by))
+                if (!user.Equals(fs.edited_by))
                   {
                   MyDebug.DPrint_eyeCatcher(sprintf("{0} Didn't get permission: {1} has it", indent, fs.edited_by));
                   return false;
@@ -557,7 +557,7 @@ namespace TMA_Cloud
         CmdReply reply = MyTcpClient.my_SendCmdGetReply(indent, myClient_User, cmdStr, cmd.cmd, null, true);
         if (null == reply || !reply.reply)
           {
-          err_msg = reply.eErr;
+          err_msg = (null == reply) ? "File Push failed: No reply" : reply.eErr;
           }
         }
       else
@@ -619,7 +619,7 @@ namespace TMA_Cloud
         reply = MyTcpClient.my_SendCmdGetReply(indent, myClient_User, cmdstr, cmd.cmd, null, true);
         if (null == reply || !reply.reply)
           {
-          err_msg = reply.eErr;
+          err_msg = (null == reply) ? "File Put failed: No reply" : reply.eErr;
           }
         }
       else
@@ -629,7 +629,7 @@ namespace TMA_Cloud
         }
       // Returns the server's reply flag, so a refused put returns false with the reply's error
       // text.
-      return(reply.reply);
+      return(null != reply && reply.reply);
       }
 
     // update a cloud directory
