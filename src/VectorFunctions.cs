@@ -61,10 +61,11 @@ namespace FenvaTra
       double dotProduct = DotProduct ( vector1, vector2 );
       double magnitudeProduct = GetMagnitude ( vector1 ) * GetMagnitude ( vector2 );
 
-      // A zero-length input makes the magnitude product zero and the result NaN, and rounding can
-      // push the ratio slightly past 1, which also gives NaN. Example: {1,0} and {0,1} give
+      // A zero-length input makes the magnitude product zero and the result NaN, and the ratio is
+      // clamped to [-1, 1] so rounding cannot push it out of range. Example: {1,0} and {0,1} give
       // acos(0) = pi/2.
-      double output = Math.Acos ( dotProduct / magnitudeProduct );
+      double ratio = Math.Max ( -1.0, Math.Min ( 1.0, dotProduct / magnitudeProduct ) );
+      double output = Math.Acos ( ratio );
 
       if ( unit == AngleUnit.Degrees )
         output = MathNet.Numerics.Trig.RadianToDegree ( output );
