@@ -64,6 +64,9 @@ namespace CalriZa.Tests
                 + "<mfrac><mrow ><mo>y;</mo></mrow><mrow ><mn>3;</mn></mrow></mfrac></mrow>"), xml);
             Assert.Contains(right("<mrow><mo>lpar;</mo><mn>5;</mn><mo>rpar;</mo></mrow>"), xml);
             Assert.Contains("<mi>A;</mi><mi>3;</mi></my_eqlabel>" + left("<mo>z;</mo>"), xml);
+            // a power after a lone right bracket takes an empty base and leaves what is before it
+            Type("+2)"); Key(Keys.D6 | Keys.Shift);
+            Assert.Contains("<mo>z;</mo><mo>plus;</mo><mn>2;</mn><mo>rpar;</mo><msup>", pageXml());
         }
 
         [Fact]
@@ -311,6 +314,11 @@ namespace CalriZa.Tests
             Click(MyForms.Form_Editor._myZoomOutBut);
             Assert.Equal(1f, Run(() => APP.getTopmostPageDiag().currentScale));
             Assert.Equal(h, Run(() => APP.getTopmostMyPage().GetMyChildren_myEqRow().myH));
+            // zoomed out again and again, the page stays the right way up, and zoom in brings it back
+            for (int i = 0; i < 8; i++) Click(MyForms.Form_Editor._myZoomOutBut);
+            Assert.True(Run(() => APP.getTopmostPageDiag().currentScale) > 0);
+            while (Run(() => MyForms.Form_Editor.currentZoomIncrements) < 0) Click(MyForms.Form_Editor._myZoomInBut);
+            Assert.Equal(1f, Run(() => APP.getTopmostPageDiag().currentScale));
         }
 
         [Fact]
@@ -324,6 +332,10 @@ namespace CalriZa.Tests
             Click(button("secRowDecBut"));
             Assert.True(Run(() => sec.isCompressed));
             Assert.Equal(3, Run(() => sec.Count));
+            // a folded section takes no new row: Enter only says so
+            Key(Keys.Return);
+            Assert.Equal(3, Run(() => sec.Count));
+            Run(() => MyForms.getTopInstance("").TurnMsg_Off(""));
             Click(button("secRowIncBut"));
             Assert.Equal(4, Run(() => sec.Count));
             Assert.Equal(4, Run(() => sec.totalRowCount));

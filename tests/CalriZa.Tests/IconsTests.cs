@@ -27,6 +27,13 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void UserIconIsTheNicknamesInitial_OrTheFallbackForANumberWithoutOne()
+        {
+            Assert.Same(Entity.B_icon, MyForms.getUserInitials("5551234567", "Bob", out _, out _, false));
+            Assert.Same(Entity.Z, MyForms.getUserInitials("5551234567", "", out _, out _, false));
+        }
+
+        [Fact]
         public void EntityGlyphIsFoundByName()
         {
             Entity.init_Entity("");
