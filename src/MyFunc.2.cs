@@ -43,7 +43,7 @@ namespace FenvaTra
                 }
                 // The parts are rebuilt from the patched markup, and fixedXml tells the caller
                 // that the markup now differs from what was passed in.
-                do_ComboBase(indent + kDebugName + ": ", "", "", under_xml, mid_xml, over_xml,
+                do_ComboBase(indent + kDebugName + ": ", "", under_xml, mid_xml, over_xml, "",
                     read_only, act, debug_this);
                 fixedXml = true;
             }
