@@ -15,6 +15,7 @@ namespace CalriZa.Tests
             Assert.Equal(42.0, new EqParser().Calculate("", "10+3*(4-1)^2-sqrt(x+7)+x", "x=9"), 9);
             Assert.Equal(-4.0, new EqParser().Calculate("", "-2^2"), 9);
             Assert.Equal(7.0, new EqParser().Calculate("", "2x+y", "x=3; y=1"), 9);
+            Assert.Equal(54.0, new EqParser().Calculate("", "2*3*4+5*6"), 9);
         }
 
         [Fact]
@@ -25,6 +26,7 @@ namespace CalriZa.Tests
             Assert.True(term.hadParseError);
             Assert.True(double.IsNaN(term.eqVal_Result));
             Assert.True(double.IsNaN(new EqParser().Calculate("", "2+*3")));
+            Assert.True(double.IsNaN(new EqParser().Calculate("", "2^")));
             Assert.True(double.IsNaN(new EqParser().Calculate("", "z+1")));      // z never set
             Assert.Throws<ParseException>(() => new EqParser().Calculate("", "x", "x=1=2"));
         }
@@ -63,6 +65,12 @@ namespace CalriZa.Tests
             Assert.Equal(MatrixSolutionState.Infinite, many.SolutionState);
             Assert.Equal(MatrixSolutionState.None, none.SolutionState);
             Assert.Equal(2, many.Rank);
+            // x = 1, y = 2, x + y = 5 has none; x + y = 1, z = 3 leaves y free.
+            Assert.Equal(MatrixSolutionState.None, MatrixFunctions.Eliminate(new double[,] { { 1, 0, 1 }, { 0, 1, 2 }, { 1, 1, 5 } },
+                MatrixReductionForm.ReducedRowEchelonForm, 1).SolutionState);
+            Assert.Equal(MatrixSolutionState.Infinite, MatrixFunctions.Eliminate(new double[,] { { 1, 1, 0, 1 }, { 0, 0, 1, 3 } },
+                MatrixReductionForm.ReducedRowEchelonForm, 1).SolutionState);
+            Assert.Equal(2, MatrixFunctions.GetRank(new double[,] { { 1, 2, 3 }, { 2, 4, 6 }, { 1, 1, 1 } }));
         }
 
         [Fact]
