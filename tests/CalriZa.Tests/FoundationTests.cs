@@ -36,6 +36,16 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void LinkedList_of_numbers_takes_items_first_and_last_without_an_anchor()
+        {
+            var list = new MyLinkedList<double>("");
+            list.Add(2.5);
+            list.AddFirst(1.5);
+            list.InsertAfter(3.5);
+            Assert.Equal(new[] { 1.5, 2.5, 3.5 }, list.ToArray());
+        }
+
+        [Fact]
         public void DPrint_writes_the_trace_only_while_enabled_and_asserts_never_throw()
         {
             string path = Path.GetTempFileName();

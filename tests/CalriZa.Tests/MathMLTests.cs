@@ -140,6 +140,15 @@ namespace CalriZa.Tests
             Assert.True(ML.getNumber(ML.mn(19), out int n));
             Assert.Equal(19, n);
             Assert.False(ML.getNumber(ML.mi("x"), out int _));
+
+            // Digits and signs inside a nested row count with those before them.
+            MyStack row = (MyStack)ML.MakeFromXml("", ML.mrow(ML.mn(1) + ML.mrow(ML.mn(23), ""), ""));
+            Assert.True(row.getNumber_Int(out int digits));
+            Assert.Equal(123, digits);
+            row = (MyStack)ML.MakeFromXml("", ML.mrow(ML.mo(Entity.minus) + ML.mrow(ML.mi("x"), ""), ""));
+            row.setMathType("", false);
+            Assert.True(row.getSign(out bool isNeg));
+            Assert.True(isNeg);
         }
     }
 }
