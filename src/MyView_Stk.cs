@@ -380,7 +380,7 @@ namespace FenvaTra
                             topLeft_pt.X = 0;
                             break;
                         case eHorzAlign.Right:
-                            topLeft_pt.X = win_width;
+                            topLeft_pt.X = win_width - view_to_add.mySize_RO.Width;
                             break;
                         case eHorzAlign.Center:
                             topLeft_pt.X = (win_width - view_to_add.mySize_RO.Width) / 2;
