@@ -155,7 +155,7 @@ namespace FenvaTra {
                 if (topLeft_pt.X == 0) {
                     switch (horz) {
                         case eHorzAlign.Left: topLeft_pt.X = 0; break;
-                        case eHorzAlign.Right: topLeft_pt.X = width; break;
+                        case eHorzAlign.Right: topLeft_pt.X = width - view_to_add.mySize_RO.Width; break;
                         // With a page width of 800 and a view width of 300, X becomes 250. A view
                         // wider than the page gives a negative X, which is not clamped here.
                         case eHorzAlign.Center: topLeft_pt.X = (width - view_to_add.mySize_RO.Width) / 2;
