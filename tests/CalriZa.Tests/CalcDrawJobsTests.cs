@@ -248,6 +248,26 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void EquilateralTriangleAndAngle_AreDrawnWithTheirSides()
+        {
+            // the menu's equilateral triangle: three sides as long as its box is wide
+            MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
+            fromTheMenu(drawing, MyOp.eOp.shape_Triangle_eq);
+            MyDrawnShape tri = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            var sides = H.Run(() => MyBase.getShapeLineIndicies("", tri, tri.myRect_RO, null));
+            Assert.Equal(3, sides.Count);
+            int w = H.Run(() => tri.myW);
+            Assert.All(sides, pp => Assert.InRange(Math.Sqrt(Math.Pow(pp.pt1.X - pp.pt0.X, 2) + Math.Pow(pp.pt1.Y - pp.pt0.Y, 2)), w - 2, w + 2));
+
+            // an angle read from a file: two sides, through its three corners
+            drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Angle_Adj\">" + ML.list(ML.obj("0,0") + ML.obj("0,100") + ML.obj("100,100")) + "</my_shape>");
+            MyDrawnShape angle = H.Run(() => (MyDrawnShape)Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
+            var lines = H.Run(() => MyBase.getShapeLineIndicies("", angle, angle.myRect_RO, null));
+            MyRectangle r = H.Run(() => angle.myRect_RO);
+            Assert.Equal(new[] { (0, 0, 0, r.H), (0, r.H, r.W, r.H) }, lines.Select(pp => (pp.pt0.X - r.X, pp.pt0.Y - r.Y, pp.pt1.X - r.X, pp.pt1.Y - r.Y)));
+        }
+
+        [Fact]
         public void Shape_CopiedThenPastedByATouchInItsDrawing_LandsOnTheTouch()
         {
             // a rectangle a hash each way, as the menu's (a paste centres it on the touch as the menu does)

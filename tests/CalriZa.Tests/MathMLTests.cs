@@ -54,6 +54,8 @@ namespace CalriZa.Tests
             // plain characters and an unwrapped script read as their entities, in rows
             string written = roundTrip("<msup><mi>x</mi><mn>2</mn></msup>", out _);
             Assert.Equal("<msup>" + kRow + "<mi>@@x;</mi></mrow>" + kRow + "<mn>@@2;</mn></mrow></msup>", written);
+            // a bold symbol is written back bold
+            Assert.Contains("my_mathvariant=\"bold\"", roundTrip("<mi my_mathvariant=\"bold\">x</mi>", out _));
         }
 
         [Fact]
