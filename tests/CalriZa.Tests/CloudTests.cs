@@ -125,6 +125,11 @@ namespace CalriZa.Tests
             Assert.Contains(fi.FileID.ToString(), list);
             xCloud.decodeFileAttributes(I, xCloud.GetCloudFile(I, fi, out _, out err), out string contents);
             Assert.Equal(Page, contents);
+            // the contact takes the editing and hands it back to the owner
+            Assert.True(xCloud.PermReq_ofShareFile(I, fi, out _));
+            Assert.Equal(contact, fi.EditedBy);
+            Assert.True(xCloud.PermReqOff_ofShareFile(I, fi, out _));
+            Assert.Equal(owner, fi.EditedBy);
 
             Assert.True(SignIn(outsider, xCloud.kDefaultPassword, out err), err);
             Assert.Null(xCloud.GetCloudFile(I, fi, out _, out err));
