@@ -174,6 +174,16 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void CopiedCommentRow_StaysOnTheClipboard()
+        {
+            open("<my_project><list><obj><my_page><my_section>" + TMA_Cloud.CloudML.build_EqRowCmt("<mi>@@A;</mi><mi>@@2;</mi>", "<mi>@@h;</mi><mi>@@i;</mi>")
+                + "</my_section></my_page></obj></list></my_project>");
+            tap(() => find(APP.getTopmostMyPage(), Entity.h, typeof(MyNode)));
+            Key(Keys.C | Keys.Control);
+            Assert.Contains("<my_eqrow_cmt", Run(() => APP.ClipBoard_Cmt_xml));
+        }
+
+        [Fact]
         public void Cut_AfterAPaste_TakesTheTermsJustSelected()
         {
             // 2y-4=12: -4 copied from the left cell, pasted at the right cell's end, selected there and cut
