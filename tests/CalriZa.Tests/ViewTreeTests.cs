@@ -20,6 +20,8 @@ namespace CalriZa.Tests
             a.Set_fixed_Size("", 40, 20);
             MyStack b = stack("b");
             b.Set_fixed_MinSize("", new MySize(60, 20));
+            // two stacks with no children yet are alike
+            Assert.True(a.Equals(b));
             row.myAddChild("", a);
             row.myAddChild("", b);
             vs.myAddChild("", row);
@@ -102,6 +104,10 @@ namespace CalriZa.Tests
                 Assert.Same(sec, rows[i]._myParent);
             }
             Assert.Equal(40, sec.myH);
+            // with a margin, the section ends one margin below its last row
+            sec.myMargins = new MySize(0, 5);
+            sec.Calc_Ys("");
+            Assert.Equal(rows[3].myY + 10 + 5, sec.myH);
             // A compressed section is refused for editing; an open one is not.
             Assert.True(sec.checkCompressed(""));
         }
