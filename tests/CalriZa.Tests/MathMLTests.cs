@@ -84,6 +84,17 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void Row_TakesItsHeightFromItsContent_NotFromABracketLeftTaller()
+        {
+            ML.initSpecialChars("");
+            MyBase row = ML.MakeFromXml("", ML.mrow(ML.mo(Entity.lpar) + ML.mi(Entity.x) + ML.mo(Entity.rpar)));
+            int x_h = row.ChildAt(1).myH;
+            // the bracket still as tall as what it held before
+            row.ChildFirst().Set_Height("", 3 * x_h);
+            Assert.Equal(x_h, row.AlignChild_h("", false));
+        }
+
+        [Fact]
         public void Entity_FoundByName_AndByCodePoint()
         {
             ML.EntityPair box = Entity.EmptyBox;
