@@ -296,7 +296,7 @@ namespace FenvaTra
       /// <summary>
       /// File name handed to the queue and trace calls below as their caller file.
       /// </summary>
-      private const string sourceFileName = "Form_Signin.2.cs";
+      private const string sourceFileName = "Form_Signin.Handlers.cs";
 
       private static void ClrFocus_UserTB(string indent) {
         _myUserTB.clrFocus(indent);

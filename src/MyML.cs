@@ -55,7 +55,7 @@ namespace FenvaTra
         public static string kLeftPar_xml { get { return mrow(mo(Entity.lpar)); } }
         public static string kRightPar_xml { get { return mrow(mo(Entity.rpar)); } }
 
-        // new shapes for a drawing (MyForms.25 NewDrawing_*): the shape kind is the shape name; each is
+        // new shapes for a drawing (MyForms.EditorNewDrawing NewDrawing_*): the shape kind is the shape name; each is
         // one hash (MyDrawing.getGridsPerHash grids) each way, a line from corner to corner; a point
         // takes no size (the layout's smallest); an arc and a compass arc their three corners in
         // percent of the box (MyDrawnShape.ParseGridPts): the arc's start (top) and end (right),
