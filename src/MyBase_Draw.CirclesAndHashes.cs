@@ -191,9 +191,9 @@ namespace FenvaTra {
 			MyArrayList<PointPair>
 				ptArray				= new MyArrayList<PointPair>();
 			try {
-				MyDrawing			obviousWorkaround =
+				MyDrawing			drawing =
 				shape.Get_myDrawing(false);
-				if (obviousWorkaround == null ||
+				if (drawing == null ||
 				shape.Grid_Spacing == 0 ||
 				shape.Grid_Spacing == 2 ||
 				!APP.isValid(equations))
@@ -218,10 +218,10 @@ namespace FenvaTra {
 				// density factor; the code computes it but grid_offset_pt, not this centre, is
 				// what gets passed to ProcessResult.
 				int					center_y		=
-				(int)(shape.getGrid_Y*obviousWorkaround.grid_Spacing*DebugStuff.Global.DensityFactor);
+				(int)(shape.getGrid_Y*drawing.grid_Spacing*DebugStuff.Global.DensityFactor);
 				grid_offset_pt.X	= shape.getGrid_vertLineTop_X;
 				int					center_x		=
-				(int)(shape.getGrid_vertLineTop_X*obviousWorkaround.grid_Spacing*DebugStuff.Global.DensityFactor);
+				(int)(shape.getGrid_vertLineTop_X*drawing.grid_Spacing*DebugStuff.Global.DensityFactor);
 				grid_center_xy		=
 				new MyPoint(center_x, center_y);
 				double				x_from			= 0;
@@ -545,7 +545,7 @@ namespace FenvaTra {
 		MyRectangle	rect, MyPoint offset_pt) {
 			MyArrayList<PointPair>
 				_myArr			= new MyArrayList<PointPair>();
-			MyDrawing		obviousWorkaround =
+			MyDrawing		drawing =
 			shape.Get_myDrawing(false);
 			if (rect==null&&offset_pt!=null) {
 				#region (rect == null && offset_pt != null)
@@ -619,8 +619,8 @@ namespace FenvaTra {
 						new MyPoint(shape.getGrid_X, shape.getGrid_Y);
 						MyPoint			x_to			=
 						new MyPoint(shape.getGrid_end_X, shape.getGrid_end_Y);
-						x_from.ScaleBy(obviousWorkaround.grid_Spacing);
-						x_to.ScaleBy(obviousWorkaround.grid_Spacing);
+						x_from.ScaleBy(drawing.grid_Spacing);
+						x_to.ScaleBy(drawing.grid_Spacing);
 						x_from.ScaleBy(DebugStuff.Global.DensityFactor);
 						x_to.ScaleBy(DebugStuff.Global.DensityFactor);
 						// The ends are swapped so the axis always runs left to right.
@@ -638,8 +638,8 @@ namespace FenvaTra {
 						new MyPoint(shape.getGrid_vertLineTop_X, shape.getGrid_vertLineTop_Y);
 						MyPoint			y_to			=
 						new MyPoint(shape.getGrid_vertLineBot_X, shape.getGrid_vertLineBot_Y);
-						y_from.ScaleBy(obviousWorkaround.grid_Spacing);
-						y_to.ScaleBy(obviousWorkaround.grid_Spacing);
+						y_from.ScaleBy(drawing.grid_Spacing);
+						y_to.ScaleBy(drawing.grid_Spacing);
 						y_from.ScaleBy(DebugStuff.Global.DensityFactor);
 						y_to.ScaleBy(DebugStuff.Global.DensityFactor);
 						if (y_from.X > y_to.X) {
