@@ -1023,19 +1023,19 @@ namespace FenvaTra
           }
           else    // not showing all borders:  check them one by one
           {
-            int left, top, right, bottom;
-            loc_rect.get(out left, out top, out right, out bottom);
-            // These are else-if tests. When the bottom line is missing, only the bottom is
+            int left, top, width, height;
+            loc_rect.get(out left, out top, out width, out height);
+            // These are else-if tests. When the bottom line is missing, only the height is
             // extended by the line width, even when the right line is also missing.
             if (!MyBase._myBorder_Bottom(borderType))
             {
-              bottom = bottom + lineWidth;
+              height = height + lineWidth;
             }
             else if (!MyBase._myBorder_Right(borderType))
             {
-              right = right + lineWidth;
+              width = width + lineWidth;
             }
-            MyRectangle r2 = new MyRectangle(left, top, right, bottom);
+            MyRectangle r2 = new MyRectangle(left, top, width, height);
 
             if (MyBase._myBorder_Top(borderType) || MyBase._myBorder_TopBottom(borderType))
             {
