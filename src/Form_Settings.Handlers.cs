@@ -423,9 +423,9 @@ namespace FenvaTra
             }
 
             /// <summary>
-            /// Writes the keyboard list from scratch. A keyboard is added only when it is
-            /// unchecked, while AutoKeyb and SelectionRect are added only when checked, and
-            /// restoreSettings_Sync expects exactly this. Changing one side means changing the
+            /// Writes the keyboard list from scratch. A keyboard or DisableToolTips is added only
+            /// when it is unchecked, while AutoKeyb and SelectionRect are added only when checked,
+            /// and restoreSettings_Sync expects exactly this. Changing one side means changing the
             /// other.
             /// </summary>
             public static void SaveSettings_Sync(string indent)
@@ -463,6 +463,8 @@ namespace FenvaTra
                     MyCntx.addEntryToSettings(indent, Ele__AutoKeyb);
                 if (isCkd_SelectionRect)
                     MyCntx.addEntryToSettings(indent, Ele__SelectionRect);
+                if (!isCkd_DisableToolTips)
+                    MyCntx.addEntryToSettings(indent, Ele__DisableToolTips);
                 // Nothing is persisted until this call. The entries added above only change the
                 // context held in memory.
                 MyCntx.SaveOrCreate_Context(indent, DateTime.MinValue);
@@ -474,9 +476,9 @@ namespace FenvaTra
             }
             /// <summary>
             /// Keyboards are stored inverted: the saved list names the keyboards the user turned
-            /// off, so every keyboard flag starts true and a listed name clears it. AutoKeyb and
-            /// SelectionRect work the other way round, starting false and set true only when their
-            /// name is present.
+            /// off, so every keyboard flag starts true and a listed name clears it; DisableToolTips
+            /// likewise. AutoKeyb and SelectionRect work the other way round, starting false and
+            /// set true only when their name is present.
             /// </summary>
             public static void restoreSettings_Sync(string indent)
             {
@@ -495,8 +497,7 @@ namespace FenvaTra
                 bool f_KybrdSetEquality = true;
                 bool f_KybrdTrig = true;
                 bool f_AutoKeyb = false;
-                // No entry for disabled tool tips is read in the switch below, so this box always
-                // comes back checked when settings are restored.
+                // Like the keyboards, the disable tool tips box is saved by name when unchecked.
                 bool f_DisableToolTips = true;
                 bool f_SelectionRect = false;
 
@@ -556,6 +557,9 @@ namespace FenvaTra
                                 break;
                             case Ele__AutoKeyb:
                                 f_AutoKeyb = true;
+                                break;
+                            case Ele__DisableToolTips:
+                                f_DisableToolTips = false;
                                 break;
                             default:
                                 break;

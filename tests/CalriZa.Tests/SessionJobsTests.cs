@@ -206,16 +206,22 @@ namespace CalriZa.Tests
             H.Run(() => APP.addMyToDo("", APP.eToDo.eOpenForm, MyForms.eForms.eForm_Settings));
             Assert.True(Shows(MyForms.eForms.eForm_Settings));
             bool wasOn = H.Run(() => MyForms.Form_Settings.isCkd_KybrdGreek);
+            bool tipsWasOn = H.Run(() => MyForms.Form_Settings.isCkd_DisableToolTips);
             H.Click(MyForms.Form_Settings._myKybrdGreek);
+            H.Click(MyForms.Form_Settings._myDisableToolTips);
             H.Click(MyForms.Form_Settings._mySaveBut);
             Assert.Equal(wasOn, H.Run(() => MyCntx.getKeyboardsList_fromXml("").Contains(MyForms.Form_Settings.Ele__KybrdGreek)));
+            Assert.Equal(tipsWasOn, H.Run(() => MyCntx.getKeyboardsList_fromXml("").Contains(MyForms.Form_Settings.Ele__DisableToolTips)));
 
             H.Run(() => APP.addMyToDo("", APP.eToDo.eOpenForm, MyForms.eForms.eForm_Signin));
             Assert.True(Shows(MyForms.eForms.eForm_Signin));
             H.Run(() => APP.addMyToDo("", APP.eToDo.eOpenForm, MyForms.eForms.eForm_Settings));
             Assert.True(Shows(MyForms.eForms.eForm_Settings));
             Assert.Equal(!wasOn, H.Run(() => MyForms.Form_Settings.isCkd_KybrdGreek));
+            H.Run(() => MyForms.Form_Settings.restoreSettings_Sync(""));     // as loading the saved context does at start
+            Assert.Equal(!tipsWasOn, H.Run(() => MyForms.Form_Settings.isCkd_DisableToolTips));
             H.Click(MyForms.Form_Settings._myKybrdGreek);     // as it was
+            H.Click(MyForms.Form_Settings._myDisableToolTips);
             H.Click(MyForms.Form_Settings._mySaveBut);
         }
 
