@@ -210,17 +210,21 @@ namespace FenvaTra
                         }
                         else
                         {
-                            // When help is already shown, some reasons add another field to the
-                            // first one or two rows. These rows then end up with more than one
-                            // help field; reasons 0 or other values add nothing.
+                            // When help is already shown, some reasons renew the field of the
+                            // first one or two rows, whose equations may have been reloaded
+                            // without it. A field still there is removed first, so each row keeps
+                            // one; reasons 0 or other values add nothing.
                             if (hrs_reason_start == 1)
                             {
+                                removeHelpTxtField(indent, oldStk.ChildFirst() as MyStack);
                                 makeHelpTxtField(indent, oldStk.ChildFirst() as MyStack);
                                 return;
                             }
                             else if (hrs_reason_start == 2)
                             {
+                                removeHelpTxtField(indent, oldStk.ChildAt(0) as MyStack);
                                 makeHelpTxtField(indent, oldStk.ChildAt(0) as MyStack);
+                                removeHelpTxtField(indent, oldStk.ChildAt(1) as MyStack);
                                 makeHelpTxtField(indent, oldStk.ChildAt(1) as MyStack);
                                 return;
                             }

@@ -426,6 +426,18 @@ namespace CalriZa.Tests
                 .Replace(" my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"", "");
             Assert.Contains("<msup><mrow ><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow><mrow ><mn>2;</mn></mrow></msup>", preview);
 
+            // with help shown, an op picked and the help set up again, each row keeps one help label; hidden, none is left
+            FieldInfo showHelp = typeof(MyOp).GetField("showHelp", BindingFlags.NonPublic | BindingFlags.Static);
+            int helpLabels(MyBase mb) => (mb is MyTextField ? 1 : 0) + Enumerable.Range(0, mb.Count).Sum(i => helpLabels(mb.ChildAt(i)));
+            int shut = Run(() => helpLabels(APP.DD__OpMenu_Diag));
+            Run(() => { showHelp.SetValue(null, true); APP.DD__OpMenu_Diag.setupHelpContents(""); });
+            int shown = Run(() => helpLabels(APP.DD__OpMenu_Diag));
+            tap(() => find(APP.DD__TT_OpMenu, Entity.Squared, typeof(MyNode)));
+            Run(() => APP.DD__OpMenu_Diag.setupHelpContents(""));
+            Assert.Equal(shown, Run(() => helpLabels(APP.DD__OpMenu_Diag)));
+            Run(() => { showHelp.SetValue(null, false); APP.DD__OpMenu_Diag.setupHelpContents(""); });
+            Assert.Equal(shut, Run(() => helpLabels(APP.DD__OpMenu_Diag)));
+
             Key(Keys.Escape);
             Assert.Null(Run(() => APP.DD__TT_OpMenu));
             Assert.Equal(left("<mrow><mo>x;</mo><mo>plus;</mo><mn>1;</mn></mrow>") + kBal + right(kEmptyRight), firstRowCells());
