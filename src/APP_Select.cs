@@ -436,15 +436,15 @@ namespace FenvaTra {
         }
 
         /// <summary>
-        /// Uses the pan button, the same as doForcedPan, so both modes share one button's hold and
-        /// repaint.
+        /// Uses the palm button, so palm mode holds and repaints its own button, as doForcedPan
+        /// does the pan button.
         /// </summary>
         public static bool doForcedPalm {
             get {
                 return ___doForcedPalm;
             }
             set {
-                ___doForcedPalm = doStickyButton(Form_Editor._myPanBut, value);
+                ___doForcedPalm = doStickyButton(Form_Editor._myPalmBut, value);
             }
         }
 
