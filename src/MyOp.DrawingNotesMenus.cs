@@ -88,9 +88,7 @@ namespace FenvaTra
 			setupButtons_Insert(indent, list1, ref list2, true);
 			makeBut(indent, list1, null, "", eOp.Comment_2, null, eOp_range.next_row, eOp_nav.skip, "", mk_strs(), onClk_doNothing);
 
-			// This Close button reuses the copy icon, tooltip and onClk_CopySelection handler of
-			// the CopySelection button.
-			makeBut(indent, list1, null, "", eOp.Close, Entity.But_FileCopy, eOp_range.addCol, eOp_nav.skip, "", mk_strs("Copy selected terms for ", "insert into drawing on touch"), onClk_CopySelection, onArrow_oper);
+			makeBut(indent, list1, null, "", eOp.Close, Entity.But_FileCopy, eOp_range.addCol, eOp_nav.skip, "", mk_strs("Copy the whole drawing", "for pasting, and close"), onClk_CopyDrawing, onArrow_oper);
 
 
 

@@ -183,6 +183,15 @@ namespace CalriZa.Tests
         {
             // a drawing that holds a shape (an empty one is laid out again, wider, as its first shape goes in)
             MyDrawing drawing = drawingWith("<my_shape my_grid_x=\"1\" my_grid_y=\"1\" my_grid_w=\"5\" my_grid_h=\"5\" my_shape_name=\"Rectangle\"></my_shape>");
+            // with a shape selected, the menu's Close button ("Copy Drawing and Close") copies the whole drawing and closes
+            H.Run(() => drawing.Selected_DrawnShapes__Add("", Array.Find(drawing.ChildListToArray(), mb => mb is MyDrawnShape)));
+            MyPoint menu = middle(drawing);
+            H.Tap(MyForms.Form_Editor._myEditorPB, menu.X, menu.Y, MouseButtons.Right);
+            MyPoint close = middle(H.Run(() => APP.DD__TT_OpMenu.getRowStk_for("", MyOp.eOp.Close)));
+            H.Tap(MyForms.Form_Editor._myEditorPB, close.X, close.Y);
+            Assert.Null(H.Run(() => APP.DD__TT_OpMenu));
+            Assert.Contains("<my_drawing", H.Run(() => APP.ClipBoard_Drawing_xml) ?? "");
+
             MyPoint at = fromTheMenu(drawing, MyOp.eOp.shape_Rectangle);
 
             MyDrawnShape rect = H.Run(() => (MyDrawnShape)Array.FindLast(drawing.ChildListToArray(), mb => mb is MyDrawnShape));
