@@ -128,7 +128,7 @@ namespace FenvaTra
             // example, from caret 4 it selects nodes 3,2,1,0 and ends at -1.
             caret--;
             if (myTextStack != null)
-               if (caret > 0)
+               if (caret >= 0)
                   { while (caret >= 0)
                      {
                      MyNode n1 = (MyNode) myTextStack.ChildAt(caret--);

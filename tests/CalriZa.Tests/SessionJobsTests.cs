@@ -78,6 +78,12 @@ namespace CalriZa.Tests
             Assert.True(File.Exists(DebugStuff.MyDebug.MyDebug_FullPathName));
             TypeInto(S._myUserTB, "who@test.example");
             Assert.Equal("who@test.example", H.Run(() => S._myUserTB.myText));
+
+            // Shift+Home from just after the first character selects that character.
+            H.Key(Keys.Home);
+            H.Key(Keys.Right);
+            H.Key(Keys.Home | Keys.Shift);
+            Assert.True(H.Run(() => S._myUserTB.getTextStack().ChildAt(0).isSelected));
         }
 
         [Fact]
