@@ -95,16 +95,16 @@ namespace FenvaTra
          DPrint(sprintf( "{0}current caret: {1}   text '{2}'", indent, caret, text ));
 
          // The caret moves right even when the text is empty. For a shifted move, only the
-         // character at the new caret index is toggled.
+         // character just passed, left of the new caret index, is toggled.
          caret += 1;
          if (APP.isValid( text ))
             {
             MyStack myTextStack = ctrl.getTextStack();
             if (shifted)
                if (myTextStack != null)
-                  if (caret <= myTextStack.Count - 1)
+                  if (caret <= myTextStack.Count)
                      {
-                     MyNode n1 = (MyNode) myTextStack.ChildAt(caret);
+                     MyNode n1 = (MyNode) myTextStack.ChildAt(caret - 1);
                      if (n1.isSelected) 
                         n1.clrIsSelected();           //configured to just deselect the letter being passed.
                      else              

@@ -79,8 +79,15 @@ namespace CalriZa.Tests
             TypeInto(S._myUserTB, "who@test.example");
             Assert.Equal("who@test.example", H.Run(() => S._myUserTB.myText));
 
-            // Shift+Home from just after the first character selects that character.
+            // Shift+Right from the start selects the first character, the one passed over, as
+            // Shift+Left back over it unselects it.
             H.Key(Keys.Home);
+            H.Key(Keys.Right | Keys.Shift);
+            Assert.True(H.Run(() => S._myUserTB.getTextStack().ChildAt(0).isSelected && !S._myUserTB.getTextStack().ChildAt(1).isSelected));
+            H.Key(Keys.Left | Keys.Shift);
+            Assert.False(H.Run(() => S._myUserTB.getTextStack().ChildAt(0).isSelected));
+
+            // Shift+Home from just after the first character selects that character.
             H.Key(Keys.Right);
             H.Key(Keys.Home | Keys.Shift);
             Assert.True(H.Run(() => S._myUserTB.getTextStack().ChildAt(0).isSelected));
