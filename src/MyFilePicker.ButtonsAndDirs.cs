@@ -351,9 +351,8 @@ namespace FenvaTra {
                     // folder be caught before the new one is accepted.
                     MyLinkedList<MyFileInfo> ll_curMarked = new MyLinkedList<MyFileInfo>("");
                     // The flag is flipped before the scan so the file just clicked is counted
-                    // among the marked ones. When the folder test fails, the early return leaves
-                    // isMarked flipped, but setEntity_MarkedButton never runs, so the checkbox
-                    // icon keeps its old look.
+                    // among the marked ones. When the folder test fails, the flag is cleared again
+                    // before the early return, so the file stays unmarked as its checkbox shows.
                     fi.isMarked = !fi.isMarked;
                     MyDiagButton db = rowStk.GetChild_myDiagButton(eDiagCheckBoxType.Marked);
 
@@ -372,6 +371,7 @@ namespace FenvaTra {
                                     fi_dir0 = fi_2.parent;
                                 if (!ReferenceEquals(fi_dir0, fi_2.parent)) {
                                     APP.SendMsgBox_OK(indent, "Only files/folers in the same", "folder can be combined", MyFormType.myDoNothing_OK);
+                                    fi.isMarked = false;
                                     return eKeyBehavior.DoNothing;
                                 }
                             }
