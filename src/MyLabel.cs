@@ -25,6 +25,7 @@ namespace FenvaTra
       _myBorderColor = line_color ?? SysConst.kDef_Button_LineColor;
 
       SetChildren_FontSize(indent, font_size);
+      SetChildren_FontColor(indent, font_color);
       _myAttr.no_cursor_lt = true;
       _myAttr.no_cursor_rt = true;
     }
