@@ -424,7 +424,7 @@ namespace FenvaTra
                 if (_fixed_MaxSize != null)
                 {
                     if (_fixed_MaxSize.Width > 0)
-                        tmp = Math.Max(_fixed_MaxSize.Width, tmp);  // use min max of that size
+                        tmp = Math.Min(_fixed_MaxSize.Width, tmp);  // use min max of that size
                 }
                 if (ls.Width != tmp)
                 {

@@ -63,6 +63,9 @@ namespace CalriZa.Tests
             Assert.Equal(30, a.myW);
             a.Set_Width("", 90);
             Assert.Equal(50, a.myW);
+            // A width asked under the maximum is taken, not raised to it.
+            a.setMySize_MinChk("", new MySize(40, 10));
+            Assert.Equal(40, a.myW);
         }
 
         [Fact]
