@@ -512,14 +512,14 @@ namespace FenvaTra
 
         public MyBase getLast_NodeIn_Sup()
         {
-            MyBase retNode = _base.GetChild_myNode();
+            MyBase retNode = _super.GetLastChild_myNode();
             return retNode;
         }
 
 
         public MyBase getLast_MyBaseIn_Sup()
         {
-            MyBase retNode = _base.ChildFirst();
+            MyBase retNode = _super.ChildLast();
             return retNode;
         }
 

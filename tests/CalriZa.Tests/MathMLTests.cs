@@ -46,6 +46,9 @@ namespace CalriZa.Tests
             Assert.True(ML.msup_xml(written, out string base_xml, out string sup_xml));
             Assert.True(ML.getNumber(sup_xml, out int power));
             Assert.Equal(2, power);
+            // The last node of the superscript is the 2, not the base's x.
+            Assert.Equal(Entity._2, ((MyNode)sup.getLast_NodeIn_Sup()).myEntity);
+            Assert.Equal(Entity._2, ((MyNode)sup.getLast_MyBaseIn_Sup()).myEntity);
         }
 
         [Fact]
