@@ -23,8 +23,9 @@ namespace FenvaTra
 
 			/// <summary>
 			/// Wraps the current selection in the bracket pair ent/ent_r, or inserts an empty pair
-			/// at the cursor when nothing is selected. The work finishes with a local autosave on
-			/// both paths.
+			/// at the cursor when nothing is selected. With neither a selection nor a cursor (e.g. after
+			/// a click on a row's label) nothing is inserted. The work finishes with a local autosave on
+			/// every path.
 			/// </summary>
 			public static void InsertPairOrWrap(string indent, EntityPair ent, EntityPair ent_r)
 			{
@@ -87,7 +88,7 @@ namespace FenvaTra
 
 					MyDebug.DPrint(sprintf("{0}Done", indent));
 				}
-				else
+				else if (APP.ActiveNode != null)
 				{
 					//valid selection does not exist tone the editor
 					//so here we will just insert the paren pair without an embedded copy
