@@ -337,15 +337,13 @@ namespace FenvaTra
             if (_base1 == null || _super == null) {
                 MyDebug.DPrint($"{indent} Fixing func:  {namedPtr}");
                 if (_base1 == null) {
-                    // The empty-box fallbacks are crossed here: a missing _base1 replaces root_xml
-                    // and a missing _super replaces radical_xml. do_ComboBase below takes root_xml
-                    // in the slot just before radical_xml, the reverse of the order the base
-                    // constructor call uses.
-                    root_xml = "<mrow my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mo>@@EmptyBox;</mo></mrow>";
-                }
-                if (_super == null) {
                     radical_xml = "<mrow my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mo>@@EmptyBox;</mo></mrow>";
                 }
+                if (_super == null) {
+                    root_xml = "<mrow my_no_cursor_lt=\"True\" my_no_cursor_rt=\"True\"><mo>@@EmptyBox;</mo></mrow>";
+                }
+                // do_ComboBase builds the radical anew, so a radical already built comes off first.
+                _base1?.RemoveMe(indent);
                 do_ComboBase(indent + kDebugName + ": ", "", "", "", root_xml, radical_xml, read_only, act, debug_this);
                 fixedXml = true;
             }
@@ -369,8 +367,7 @@ namespace FenvaTra
                 _base1.myMargins = new MySize(new_x, 2);
                 _base1.myInnerMargins = new MySize(1, 0);
             }
-            // _root is dereferenced here before the null-conditional on the next line, so a null
-            // _super would throw at this point.
+            // The fix-up above leaves both parts in place, so _root is not null here.
             _root.checkAnySelected = true;
             _root?.setIsLeaveEditableSpace();
             _base1?.setIsLeaveEmptyBox();

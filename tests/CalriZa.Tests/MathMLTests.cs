@@ -69,6 +69,11 @@ namespace CalriZa.Tests
             Assert.True(ML.msqrt_xml(written, out string radical));
             Assert.Equal(ML.mi(Entity.x), radical);
             Assert.False(ML.msqrt_xml(ML.mroot(ML.mi(Entity.x), ML.mn(Entity._3)), out _));
+            // a root read without its index gets an empty box for the index and keeps its radical, once
+            MyMroot noIndex = Assert.IsType<MyMroot>(ML.MakeFromXml("", "<mroot><mi>x</mi></mroot>"));
+            Assert.Equal(2, noIndex.Count);
+            Assert.Equal(ML.mi(Entity.x), ML.getXml_InnerXml("", noIndex._radical));
+            Assert.Contains(Entity.EmptyBox.getEntity(), noIndex._root.getXml(""));
         }
 
         [Fact]
