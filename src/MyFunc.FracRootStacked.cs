@@ -143,10 +143,10 @@ namespace FenvaTra
                 base(indent, ele_name, numer_xml, denom_xml, read_only, act, ref fixedXml, out isNull, debug_this) {
             // The base MyFrac constructor sets a bottom border on the numerator and a top border
             // on the denominator, which draws the fraction bar. Clearing all borders here after it
-            // runs gives the stacked form with no bar. This line would throw if the base
-            // constructor left _numer null.
-            _numer.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
-            _denom.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
+            // runs gives the stacked form with no bar. A stacked fraction with both parts missing
+            // has neither (isNull), so there is nothing to clear.
+            _numer?.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
+            _denom?.setBorderType(eBorderType.none, eBorderType.none, eBorderType.none, eBorderType.none);
         } //^ MyStacked
     } //^ MyStacked
 

@@ -32,6 +32,8 @@ namespace CalriZa.Tests
             MyFrac frac = Assert.IsType<MyFrac>(mb);
             Assert.Equal(ML.mn(Entity._1), ML.getXml_InnerXml("", frac._numer));
             Assert.Equal(xml, written);
+            // a stacked fraction with neither part is dropped, as an empty fraction is
+            Assert.Null(ML.MakeFromXml("", "<mstacked></mstacked>"));
         }
 
         [Fact]
