@@ -293,9 +293,9 @@ namespace FenvaTra
 
 
 			/// <summary>
-			/// Inserts a superscript around the selection, or over the token before the cursor. A
-			/// name from the list below gets a -1 exponent followed by an empty bracket pair for
-			/// the argument.
+			/// Inserts a superscript around the selection, or over the token before the cursor (with
+			/// neither, nothing). A name from the list below gets a -1 exponent followed by an empty
+			/// bracket pair for the argument.
 			/// </summary>
 			public static void InsertSuperscript(string indent)
 			{
@@ -349,7 +349,7 @@ namespace FenvaTra
 
 					MyDebug.DPrint(sprintf("{0}Done", indent));
 				}
-				else
+				else if (APP.ActiveNode != null)
 				{
 					//valid selecction does not exist tone the editor
 					//so here we will just insert the paren pair without an embedded copy

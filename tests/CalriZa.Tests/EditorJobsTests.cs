@@ -67,11 +67,12 @@ namespace CalriZa.Tests
             // a power after a lone right bracket takes an empty base and leaves what is before it
             Type("+2)"); Key(Keys.D6 | Keys.Shift);
             Assert.Contains("<mo>z;</mo><mo>plus;</mo><mn>2;</mn><mo>rpar;</mo><msup>", pageXml());
-            // a click on a row's label leaves no cursor and no selection; a bracket then puts nothing in
+            // a click on a row's label leaves no cursor and no selection; a bracket or a power then puts nothing in
             Point label = Run(() => middle(APP.getTopmostMyPage().GetMyChildren_myEqRow().ChildFirst()));
             Tap(MyForms.Form_Editor._myEditorPB, label.X, label.Y);
             string before = pageXml();
             Run(() => MyForms.Form_Editor.InsertParens(""));
+            Run(() => MyForms.Form_Editor.InsertSuperscript(""));
             Assert.Equal(before, pageXml());
         }
 
