@@ -47,9 +47,9 @@ public class MyTable : MyStack
 
  public Matrix myCoreMatrix {
    get {  // if this is an empty matrix then build the matrix, otherwise return __myCoreMatrix. Access it through here
-    // The matrix is sized only on first access; rows or columns added later do not resize it, so
-    // indexing past the original size can fail.
-    if(__myCoreMatrix == null) {
+    // The matrix is sized on first access and sized again when rows or columns were added or
+    // removed since, so every cell has its place.
+    if(__myCoreMatrix == null || __myCoreMatrix.InnerMatrix.GetLength(0) != this.Rows || __myCoreMatrix.InnerMatrix.GetLength(1) != this.Columns) {
      __myCoreMatrix = new Matrix(this.Rows, this.Columns);
     }
 

@@ -113,6 +113,20 @@ namespace CalriZa.Tests
             Assert.Same(H.Run(() => table.getTableMtxCell(2, 1)), H.Run(() => (APP.New_ActiveNode ?? APP.ActiveNode)?.Get_MatrixCell(false)));
         }
 
+        [Fact]
+        public void Matrix_RowsInserted_AreReadInTheirPlaces()
+        {
+            MyPage page = open(eqRow("<mi>M</mi>", ML.new_Matrix_MTR_identity("", 2)));
+            MyTable table = H.Run(() => (MyTable)row(page, 0).RightCell.ChildFirst().ChildFirst());
+            MyStack newRow() => H.Run(() => table.MakeRow("", new[] { ML.MakeFromXml("", ML.mn(5)), ML.MakeFromXml("", ML.mn(6)) }, 2));
+
+            Assert.Equal(2, H.Run(() => table.myCoreMatrix.InnerMatrix.GetLength(0)));
+            MyStack appended = newRow();
+            H.Run(() => table.InsertMatrixRow("", appended, 2));
+            // the matrix read again has a place for the new row
+            Assert.Equal(3, H.Run(() => table.myCoreMatrix.InnerMatrix.GetLength(0)));
+        }
+
         /// <summary>A drawing added from the menu under a file's one equation row.</summary>
         static MyDrawing newDrawing(out MyPage page)
         {
