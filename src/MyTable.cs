@@ -268,9 +268,9 @@ public class MyTable : MyStack
        MyDebug.DPrint(DebugStuff.Global.sprintf("{0}{1}   column width matches, check row to insert in range row: {2}", indent, Dynamics.NamedPtr( this), row), false);
        if(row <= this.Rows) {
          MyDebug.DPrint(DebugStuff.Global.sprintf("{0}{1}   column width matches, insert row at: {2}", indent, Dynamics.NamedPtr( this), row), false);
-        // Rows from Rows - 1 up to Rows are appended instead of inserted. For example, with 3
-        // rows, row 2 goes to the end, not before the last row.
-        if(row < this.Rows - 1)
+        // A row below Rows is inserted before that row; row Rows is appended. For example, with 3
+        // rows, row 2 goes before the last row.
+        if(row < this.Rows)
          this.myRows.myAddChild( indent, new_row, true, row);
         else
          this.myRows.myAddChild( indent, new_row);
@@ -286,8 +286,7 @@ public class MyTable : MyStack
     public void InsertMatrixColumn(string indent, MyBase[] list, int col) {
     
      MyDebug.DPrint( DebugStuff.Global.sprintf( "{0}{1}  current: {2}  col: {3}", indent, Dynamics.NamedPtr( this), this.Columns, col), false);
-     // A column equal to Columns fails this check, so columns cannot be appended here even though
-     // the last valid index appends.
+     // A column equal to Columns fails this check, so columns cannot be appended here.
      MyDebug.DoAssert( col < this.Columns, "column too high");
      MyDebug.DoAssert( list.Length == this.Rows, DebugStuff.Global.sprintf( "incorrect number of rows passed in: exp: {0}  got: {1}", this.Rows, list.Length));
      foreach(MyBase mb in list) {
@@ -297,9 +296,9 @@ public class MyTable : MyStack
       for(int i = 0; i < this.Rows; i++) {
         MyDebug.DPrint( DebugStuff.Global.sprintf( "{0}{1}  Current row:col  {2}:{3}", indent, Dynamics.NamedPtr( this), this.Rows, this.Columns), false);
         MyBase n0 = this.myRows.ChildAt(i);
-        // The last existing index, Columns - 1, appends instead of inserting before the last cell,
-        // which matches the row rule above.
-        if(col < this.Columns-1) 
+        // Every existing index, the last one too, inserts before that cell, which matches the row
+        // rule above.
+        if(col < this.Columns) 
         n0.myAddChild( indent, list[i], true, col);
         else
         n0.myAddChild( indent, list[i]);

@@ -125,6 +125,14 @@ namespace CalriZa.Tests
             H.Run(() => table.InsertMatrixRow("", appended, 2));
             // the matrix read again has a place for the new row
             Assert.Equal(3, H.Run(() => table.myCoreMatrix.InnerMatrix.GetLength(0)));
+            // a row and a column put at the last index go before the last row and the last column
+            MyStack inserted = newRow();
+            H.Run(() => table.InsertMatrixRow("", inserted, 2));
+            Assert.Same(inserted, H.Run(() => table.getTableRow(3)));
+            Assert.Same(appended, H.Run(() => table.getTableRow(4)));
+            MyBase[] column = H.Run(() => Enumerable.Range(0, 4).Select(i => (MyBase)new MyTableCell("", "mtd", false)).ToArray());
+            H.Run(() => table.InsertMatrixColumn("", column, 1));
+            Assert.Equal(column, H.Run(() => Enumerable.Range(0, 4).Select(i => table.myRows.ChildAt(i).ChildAt(1)).ToArray()));
         }
 
         /// <summary>A drawing added from the menu under a file's one equation row.</summary>
