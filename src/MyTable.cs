@@ -114,7 +114,7 @@ public class MyTable : MyStack
         MyStack t_stk = this.GetChild_myTableStack();
         // Row and column are 1-based here, so 0 passes this check but then asks for child -1.
         if((row <= this.Rows) && (col <= this.Columns))
-          return (MatrixCell)(t_stk.ChildAt(row-1) as MyStack).ChildAt( col-1);  // could do both of these in one line  
+          return (MatrixCell)(t_stk.ChildAt(row-1) as MyStack).ChildAt( col-1).ChildFirst();  // could do both of these in one line  
         return null;
       }
    public MyBase getTableRow(int row) {

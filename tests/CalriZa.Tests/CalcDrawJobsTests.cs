@@ -120,6 +120,7 @@ namespace CalriZa.Tests
             MyTable table = H.Run(() => (MyTable)row(page, 0).RightCell.ChildFirst().ChildFirst());
             MyStack newRow() => H.Run(() => table.MakeRow("", new[] { ML.MakeFromXml("", ML.mn(5)), ML.MakeFromXml("", ML.mn(6)) }, 2));
 
+            Assert.Same(H.Run(() => table.getTableMtxCell(1, 2)), H.Run(() => table.getTableCell(1, 2)));
             Assert.Equal(2, H.Run(() => table.myCoreMatrix.InnerMatrix.GetLength(0)));
             MyStack appended = newRow();
             H.Run(() => table.InsertMatrixRow("", appended, 2));
