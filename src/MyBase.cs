@@ -22,8 +22,8 @@ namespace FenvaTra
         }
 
         /// <summary>
-        /// After a whole combo, function or table is found to be deleted, the check moves to the
-        /// parent's combo so that enclosing structures can also be found fully deleted. The three
+        /// After a whole combo, function or table is found to be deleted, the check moves on to
+        /// its parent, so that enclosing structures can also be found fully deleted. The three
         /// branches are tried in order, and only the first one that exists is used.
         /// </summary>
         public void checkIfWholeFunc_Deleted(string indent)
@@ -39,7 +39,7 @@ namespace FenvaTra
                         // it.
                         var parent = this.Get_myComboBase(false)._myParent;
                         if (parent != null)
-                            parent.Get_myComboBase(false)?.checkIfWholeFunc_Deleted(indent);
+                            parent.checkIfWholeFunc_Deleted(indent);
                     }
                 }
             }
@@ -48,11 +48,11 @@ namespace FenvaTra
                 if (this.Get_myFunction(false).checkDelete_WholeFunc(indent))
                 {
                     // continue up the chain
-                    if (this.Get_myComboBase(false) != null)  // did a deletion test, could be null
+                    if (this.Get_myFunction(false) != null)  // did a deletion test, could be null
                     {
-                        var parent = this.Get_myComboBase(false)._myParent;
+                        var parent = this.Get_myFunction(false)._myParent;
                         if (parent != null)
-                            parent.Get_myComboBase(false)?.checkIfWholeFunc_Deleted(indent);
+                            parent.checkIfWholeFunc_Deleted(indent);
                     }
                 }
             }
@@ -61,10 +61,10 @@ namespace FenvaTra
                 if (this.Get_myTable(false).checkDelete_WholeTable(indent))
                 {
                     // continue up the chain
-                    if (this.Get_myComboBase(false) != null)  // did a deletion test, could be null
+                    if (this.Get_myTable(false) != null)  // did a deletion test, could be null
                     {
-                        var parent = this.Get_myComboBase(false)._myParent;
-                        parent?.Get_myComboBase(false)?.checkIfWholeFunc_Deleted(indent);
+                        var parent = this.Get_myTable(false)._myParent;
+                        parent?.checkIfWholeFunc_Deleted(indent);
                     }
                 }
             }

@@ -64,6 +64,26 @@ namespace CalriZa.Tests
         }
 
         [Fact]
+        public void WholeFunction_IsFoundDeleted_WhenWhatItHoldsIsStruckLast()
+        {
+            // f(g(x)) and f(x^2): f struck first, then the argument; its last symbol lies in the
+            // inner function or power, whose check moves up to f
+            foreach (string arg in new[] { "<mfunc>" + ML.mrow(ML.mi("g")) + ML.mrow(ML.mi("x")) + "</mfunc>", ML.msup(ML.mi("x"), ML.mn("2")) })
+            {
+                MyStack row = (MyStack)ML.MakeFromXml("", ML.mrow("<mfunc>" + ML.mrow(ML.mi("f")) + ML.mrow(arg) + "</mfunc>"));
+                MyFunction f = Assert.IsType<MyFunction>(row.ChildFirst());
+                f.function.setIsDeleted_recur("", true);
+                f.argument.setIsDeleted_recur("", true);
+                Assert.True(f.isSelected);
+            }
+            // a table in a table's cell: the inner table's check moves up to the outer table
+            string inner = "<mtable><mtr><mtd>" + ML.mrow(ML.mi("x")) + "</mtd></mtr></mtable>";
+            MyTable outer = (MyTable)ML.MakeFromXml("", ML.mrow("<mtable><mtr><mtd>" + ML.mrow(inner) + "</mtd></mtr></mtable>")).ChildFirst();
+            outer.myRows.ChildFirst().ChildFirst().ChildFirst().ChildFirst().setIsDeleted_recur("", true);
+            Assert.True(outer.isDeleted);
+        }
+
+        [Fact]
         public void SquareRoot_KeepsItsIndexWhenWrittenBack()
         {
             string written = roundTrip("<msqrt><mi>x</mi></msqrt>", out MyBase mb);
