@@ -96,6 +96,16 @@ namespace CalriZa.Tests
             Assert.Equal(2, noIndex.Count);
             Assert.Equal(ML.mi(Entity.x), ML.getXml_InnerXml("", noIndex._radical));
             Assert.Contains(Entity.EmptyBox.getEntity(), noIndex._root.getXml(""));
+            // a root is not a trig function: extractTrig hands back no parts of it
+            noIndex.setMathType("", false);
+            new MyToken().extractTrig("", noIndex, out MyBase func, out MyBase argument, false);
+            Assert.Null(func);
+            Assert.Null(argument);
+            // a two-part function node of the trig kind gives its function and argument
+            noIndex.myOperator = MyBase.eNodeOperator.eTrig;
+            new MyToken().extractTrig("", noIndex, out func, out argument, false);
+            Assert.Same(noIndex.ChildAt(0), func);
+            Assert.Same(noIndex.ChildAt(1), argument);
         }
 
         [Fact]
