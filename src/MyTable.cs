@@ -149,14 +149,14 @@ public class MyTable : MyStack
          mb.List_Im_On = null;         
          o_mtd.myAddChild( indent, mb);   
       }
-      // Row and column are 0-based here, and the cell is appended to the end of the row rather
-      // than placed at col.
+      // Row and column are 0-based here, and the cell is placed before the cell at col; a row
+      // with no cell at col gets it at its end.
       if(row < this.Rows) {
        MyDebug.DPrint( DebugStuff.Global.sprintf( "{0}{1}  Current row:col  {2}:{3}", indent, Dynamics.NamedPtr( this), this.Rows, this.Columns), false);
        if(col < this.Columns) {
         MyDebug.DPrint( DebugStuff.Global.sprintf( "{0}{1}  Insert cell at:  {2}", indent, Dynamics.NamedPtr( this), row, col), false);
         MyStack n0 = this.myRows.ChildAt( row) as MyStack ;
-        n0.myAddChild( indent, o_mtd);
+        n0.myAddChild( indent, o_mtd, true, col);
        }
        else 
         MyDebug.DoAssert( false, "column must be in range of this table");

@@ -134,6 +134,10 @@ namespace CalriZa.Tests
             MyBase[] column = H.Run(() => Enumerable.Range(0, 4).Select(i => (MyBase)new MyTableCell("", "mtd", false)).ToArray());
             H.Run(() => table.InsertMatrixColumn("", column, 1));
             Assert.Equal(column, H.Run(() => Enumerable.Range(0, 4).Select(i => table.myRows.ChildAt(i).ChildAt(1)).ToArray()));
+            // a cell put at a column goes before that column's cell
+            MyBase seven = H.Run(() => ML.MakeFromXml("", ML.mn(7)));
+            H.Run(() => table.insertCell("", seven, 1, 1));
+            Assert.Same(seven, H.Run(() => table.myRows.ChildAt(1).ChildAt(1).ChildFirst()));
         }
 
         /// <summary>A drawing added from the menu under a file's one equation row.</summary>
