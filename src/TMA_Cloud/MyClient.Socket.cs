@@ -165,7 +165,8 @@ namespace TMA_Cloud
       get
       {
         // A closed socket has no stream: under Mono a TcpClient closed while another thread
-        // reads from it stays Connected, and GetStream throws ObjectDisposedException.
+        // reads from it stays Connected, and GetStream throws ObjectDisposedException; the
+        // receive path closes the client before its caller marks the socket closed (_isDeleted).
         if (
           (__tcp_client != null) &&
           (__tcp_client.Connected == true) &&
@@ -173,7 +174,8 @@ namespace TMA_Cloud
           )
         {
           //----------------------
-          return __tcp_client?.GetStream();
+          try { return __tcp_client?.GetStream(); }
+          catch (ObjectDisposedException) { }
         }
         return null;
       }

@@ -163,6 +163,8 @@ namespace CalriZa.Tests
             tcp.Client.Close();
             tcp.Close();
             reader.Join();
+            // a disconnect on another thread asks for the stream before the receive path's caller closes the socket
+            client.CloseClient(I);
             socket.CloseSocket(I);
             client.CloseClient(I);
             Assert.Null(socket.netStream);
