@@ -783,7 +783,7 @@ namespace FenvaTra
 			func = null;
 			argument = null;
 
-			if (function.myMathType == MyBase.eMathType.eFunction && function.myOperator == MyBase.eNodeOperator.eTrig && function.Count == 2)
+			if (function.M_isFunction && function.myOperator == MyBase.eNodeOperator.eTrig && function.Count == 2)
 			{
 				func = function.ChildAt(0);
 				argument = function.ChildAt(1);
